@@ -1,0 +1,11 @@
+namespace BeterSysUtil
+{
+    /// <summary>
+    /// This class has no members.
+    /// </summary>
+    public class StoredProcedures
+    {
+
+        
+    }
+}
