@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ScriptaUtil;
-using ScriptaAV1;
 using BeterSysDataLayer;
 
 namespace BeterSysUtil

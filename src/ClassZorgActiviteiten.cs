@@ -3,7 +3,6 @@ using System.Linq;
 using BeterSysDataLayer;
 using System.Data;
 using ZendatixUtil;
-using ZendatixAV1;
 using System.Windows.Forms;
 
 namespace BeterSysUtil

@@ -3,18 +3,12 @@ using System.Data;
 using System.Web.Services;
 using System.Windows.Forms;
 using ZendatixUtil;
-using BSSuite;
-using BeterSysOrganisaties;
-using BeterSysDagLib;
 using System.Linq;
-using BeterSysBagLib;
 
 using System.Globalization; // voor datum verwerken
-using BeterSysSociosLib;
 using System.Collections;  // voor HashTable
 using BeterSysDataLayer;
 using Ionic.Zip; //voor output pakken in 1 bestand (hebben)
-using BeterSysZorgMail;
 
 namespace BeterSysUtil
 {

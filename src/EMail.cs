@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Forms;
 using BeterSysDataLayer.EmailOnderwerpen;
 using BeterSysDataLayer.EmailTemplates;
-using BeterSysDataLayer.UitgevoerdeZorg;
 using BeterSysDataLayer.ZKVContractGroepen;
 
 using ZendatixUtil;

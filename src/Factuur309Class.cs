@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using BeterSysDataLayer.Patient;
 using BeterSysDataLayer.PatientZKV;
 using BeterSysDataLayer.PatientAdres;
-using BeterSysDataLayer.PatientFacturenFactoring;
 using ScriptaUtil;
 using System.Collections.Generic;
-using BeterSysDataLayer.Zorgtraject;
 using System.Threading.Tasks;
 
 namespace BeterSysUtil

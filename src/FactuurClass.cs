@@ -9,7 +9,6 @@ using System.IO;
 using System.Windows.Forms;
 using ScriptaUtil;
 using BeterSysDataLayer;
-using ScriptaUtil.BusinessLogic;
 
 namespace BeterSysUtil
 {

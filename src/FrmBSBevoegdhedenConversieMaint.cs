@@ -13,7 +13,7 @@ namespace BeterSysUtil
     /// every user whose old flag column in BSccGebruikers is true, then saves the record and
     /// closes.
     /// </summary>
-    public class FrmBSBevoegdhedenConversieMaint : ScriptaUtil.FrmBSScriptaMaint
+    public class FrmBSBevoegdhedenConversieMaint : FrmBSScriptaMaint
     {
         /// <summary>
         /// -1 means a new conversion: the Shown handler then fills the fields from the values below

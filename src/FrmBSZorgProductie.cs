@@ -7,31 +7,15 @@ using System.Windows.Forms;
 
 using ScriptaUtil;
 
-using BeterSysDataLayer.Rest;
 
 using static ScriptaUtil.Helper;
-using static BeterSysUtil.Helper;
 using System.ComponentModel;
-using BeterSysDataLayer.ConnectionClasses;
-using BeterSysDataLayer.Methods;
-using BeterSysDataLayer.Dao;
-using BeterSysDataLayer.Fields;
-using BeterSysDataLayer.Hwp;
-using BeterSysUtil.Hwp;
-using BeterSysDataLayer.BSimaOd;
-using BeterSysZorgMail;
 using System.Net.Mail;
 using System.Xml.Serialization;
-using BeterSysUtil.BsimaOd;
 using System.Web.Services.Description;
-using BeterSysUtil.Binding.BSimaCa.BSimaXmlGateSchemas;
 using System.Security.Policy;
-using BeterSysUtil.BsimaTop;
 
 using System.Web;
-using BeterSysUtil.BsimaCa;
-using BeterSysDataLayer.Ontsluiting;
-using BeterSysUtil.Ontsluiting;
 #pragma warning restore IDE0005
 #pragma warning disable IDE1006
 #pragma warning disable IDE0018

@@ -1,4 +1,3 @@
-using BeterSysZorgMail;
 using ScriptaUtil;
 using System;
 using System.ComponentModel;

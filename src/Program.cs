@@ -2,8 +2,6 @@ namespace BeterSysUtil
 {
     using System.Data;
     using ZendatixUtil;
-    using BeterSysLayer;
-    using BeterSysZorgMail;
 
     /// <summary>
     /// Process-wide settings and cached tables that the helper classes in this library share.

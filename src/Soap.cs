@@ -1,6 +1,5 @@
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
-using BeterSysLayer;
 using System.Windows.Forms;
 using Ionic.Zip;
 using System.Web.Services;

@@ -1,5 +1,4 @@
 using BeterSysUtil.vz801802Production;
-using Scripta.Code.General;
 using ScriptaUtil;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using System;
 using ZendatixUtil;
 using System.Data;
-using BeterSysLayer;
 using System.Windows.Forms;
-using BeterSysZorgMail;
 
 
 

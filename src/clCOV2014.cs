@@ -1,5 +1,4 @@
 using BeterSysDataLayer;
-using ZendatixAV1;
 using ZendatixUtil;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Scripta.Code.General;
 using ScriptaUtil;
 using System;
 using System.Data;

@@ -5,7 +5,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using ScriptaUtil;
 using AxAcroPDFLib;
-using BeterSysData;
 using FastReport;
 
 namespace BeterSysUtil

@@ -1,0 +1,11 @@
+using System;
+using System.Data;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace BeterSysDataLayer.PatientEmail
+{
+    public class PatientEmail
+    {
+    }
+}
