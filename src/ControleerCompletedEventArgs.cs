@@ -1,11 +1,29 @@
-using System;
-using System.Data;
-using System.Threading.Tasks;
-using System.Windows.Forms;
+namespace BeterSysUtil {
+    using System;
+    using System.ComponentModel;
 
-namespace BeterSysUtil
-{
-    public partial class ControleerCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
-    {
+
+    /// <summary>
+    /// Event data of ControleerCompletedEventHandler: the answer of an asynchronous Controleer call.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.1432")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class ControleerCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private object[] results;
+
+        internal ControleerCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public ControleerResponseType Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((ControleerResponseType)(this.results[0]));
+            }
+        }
     }
 }

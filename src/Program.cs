@@ -55,5 +55,12 @@ namespace BeterSysUtil
         public static DataTable dtAdministratiesAccountView = new DataTable();
         public static DataTable dtAdministratiesBeterSys = new DataTable();
         public static bool ShowDebugMessages = false;
+        public static bool ScriptaMedewerker { get => ZendatixMedewerker; set => ZendatixMedewerker = value; }
+        public static int ScriptaBreedte { get => ZendatixBreedte; set => ZendatixBreedte = value; }
+        public static string ScriptaCode { get => ZendatixCode; set => ZendatixCode = value; }
+        /// <summary>
+        /// Local folder, with a trailing separator, where scans fetched from the file server are kept.
+        /// </summary>
+        public static string lokaalImagePad = @"c:\myfiles\BeterSys\Images\";
     }
 }
