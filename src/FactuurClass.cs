@@ -621,7 +621,7 @@ namespace BeterSysUtil
             if (!ControleerDBCData(dtDBC))
                 return;
 
-            DataTable dtFactuurRegels = FactuurRegelBerekening.FactuurRegels();
+            DataTable dtFactuurRegels = ohw.FactuurRegels();
             runnummer = await DataTabellen.HaalSysteemTabelInt(Vestiging, 365);
             for (int i = 0; i < dtDBC.Rows.Count; i++)
             {
@@ -635,7 +635,7 @@ namespace BeterSysUtil
                 FactuurRegel["HoofdDiagnoseCode"] = dtDBC.Rows[i]["HoofdDiagnoseCode"].ToString();
                 FactuurRegel["BehandelasGevalideerd"] = dtDBC.Rows[i]["BehandelasGevalideerd"].ToString();
                 FactuurRegel["Machtiging"] = dtDBC.Rows[i]["Machtiging"].ToString();
-                FactuurRegelBerekening.VulFactuurRegel(FactuurRegel, Vestiging, runnummer);
+                ohw.VulFactuurRegel(FactuurRegel, Vestiging, runnummer);
 
                 int PatientNummer = System.Convert.ToInt32(dtDBC.Rows[i]["PatientNummer"]);
                 int DBCNummer = System.Convert.ToInt32(dtDBC.Rows[i]["DBCNummer"]);

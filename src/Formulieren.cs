@@ -29,6 +29,11 @@ namespace BeterSysUtil
         public static bool FactuurFlag = false;
         public static List<string> DebugMededelingen = new List<string>();
 
+        public static void MaakMcb(Form Formulier, TextBox Voorbeeld, DataTable dt, string NaamMcb, string[,] Kolommen, string ValueMember, string DisplayMember, ToolTip HelpTekst)
+        {
+            Formulier.MaakMcb(Voorbeeld, dt, NaamMcb, Kolommen, ValueMember, DisplayMember, HelpTekst);
+        }
+
         public static string BeterSysDisplayText(string VersieNummer)
         {
             return "BeterSys (" + VersieNummer + "), " + ScriptaUtil.Program.Gebruiker + ", " + Program.dtVestiging.Rows[0]["VestigingNaam"].ToString();

@@ -1,11 +1,232 @@
 using System;
 using System.Data;
+using System.Data.Common;
+using System.Diagnostics;
+using System.Globalization;
 using System.Threading.Tasks;
-using System.Windows.Forms;
+using MySqlConnector;
 
 namespace ScriptaUtil
 {
+    /// <summary>
+    /// The MySQL layer: queries and statements of the library go through here. An empty or null
+    /// connection string means BeterSysUtil.Program.ConnectString. Errors are traced and, when
+    /// asked, stored in BS{vv}Foutmeldingen; a failed query gives null, a failed statement false.
+    /// </summary>
     public static class ScriptaMySql
     {
+        /// <summary>
+        /// Guards against logging an error that comes from logging an error.
+        /// </summary>
+        [ThreadStatic]
+        private static bool prvBezigMetLoggen;
+
+        internal static string Verbinding(string ConnectString)
+        {
+            return string.IsNullOrEmpty(ConnectString) ? BeterSysUtil.Program.ConnectString : ConnectString;
+        }
+
+        /// <summary>
+        /// Runs a query and returns its rows, or null on an error.
+        /// </summary>
+        /// <param name="NaamTabel">TableName of the result.</param>
+        /// <param name="LogFout">Store an error in BS{vv}Foutmeldingen (it is always traced).</param>
+        public static DataTable dtAlgemeen(string sql, string ConnectString = "", string NaamTabel = "", bool LogFout = true)
+        {
+            try
+            {
+                using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
+                {
+                    con.Open();
+                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
+                    using (MySqlDataReader rd = cmd.ExecuteReader())
+                    {
+                        DataTable dt = MaakTabel(rd, NaamTabel);
+                        while (rd.Read())
+                        {
+                            VoegRijToe(rd, dt);
+                        }
+                        return dt;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Fout(ex, "ScriptaMySql.dtAlgemeen", sql, LogFout);
+                return null;
+            }
+        }
+
+        public static async Task<DataTable> dtAlgemeenAsync(string sql, string ConnectString = "", string NaamTabel = "Terug", bool LogFout = false)
+        {
+            try
+            {
+                using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
+                {
+                    await con.OpenAsync();
+                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
+                    using (MySqlDataReader rd = await cmd.ExecuteReaderAsync())
+                    {
+                        DataTable dt = MaakTabel(rd, NaamTabel);
+                        while (await rd.ReadAsync())
+                        {
+                            VoegRijToe(rd, dt);
+                        }
+                        return dt;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Fout(ex, "ScriptaMySql.dtAlgemeenAsync", sql, LogFout);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Runs a statement; false on an error.
+        /// </summary>
+        public static bool RunSQL(string sql, string ConnectString = "", bool LogFout = true)
+        {
+            try
+            {
+                using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
+                {
+                    con.Open();
+                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
+                    {
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Fout(ex, "ScriptaMySql.RunSQL", sql, LogFout);
+                return false;
+            }
+        }
+
+        /// <param name="LogSQLInstructie">Put the statement itself in the stored error.</param>
+        /// <param name="AanroependeFunctie">Caller, named in the stored error.</param>
+        public static async Task<bool> RunSQLAsync(string sql, string ConnectString = "", bool LogFout = true, bool LogSQLInstructie = true, string AanroependeFunctie = "")
+        {
+            try
+            {
+                using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
+                {
+                    await con.OpenAsync();
+                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
+                    {
+                        await cmd.ExecuteNonQueryAsync();
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                string plaats = "ScriptaMySql.RunSQLAsync" + (string.IsNullOrEmpty(AanroependeFunctie) ? "" : " " + AanroependeFunctie);
+                Fout(ex, plaats, LogSQLInstructie ? sql : "", LogFout);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Date as an SQL literal: '2024-03-01', or 2024-03-01 without quotes when MetQuotes is false.
+        /// </summary>
+        public static string MaakMySqlDatum(DateTime Datum, bool MetQuotes = true)
+        {
+            return Quote(Datum.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), MetQuotes);
+        }
+
+        /// <summary>
+        /// Date given as text (as a DataRow value prints it), as a quoted SQL literal.
+        /// </summary>
+        public static string MaakMySqlDatum(string Datum)
+        {
+            DateTime d;
+            if (!DateTime.TryParse(Datum, CultureInfo.CurrentCulture, DateTimeStyles.None, out d)
+                && !DateTime.TryParse(Datum, CultureInfo.InvariantCulture, DateTimeStyles.None, out d))
+            {
+                d = DateTime.Parse(Datum, new CultureInfo("nl-NL"));
+            }
+            return MaakMySqlDatum(d, true);
+        }
+
+        /// <summary>
+        /// Date and time as an SQL literal: '2024-03-01 14:05:00' (no quotes when MetQuotes is false).
+        /// </summary>
+        public static string MaakMySqlDatumTijd(DateTime Datum, bool MetQuotes = true)
+        {
+            return Quote(Datum.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), MetQuotes);
+        }
+
+        /// <summary>
+        /// Time of day as an SQL literal: '14:05:00' (no quotes when MetQuotes is false).
+        /// </summary>
+        public static string MaakMySqlTijd(DateTime Tijd, bool MetQuotes = true)
+        {
+            return Quote(Tijd.ToString("HH:mm:ss", CultureInfo.InvariantCulture), MetQuotes);
+        }
+
+        private static string Quote(string waarde, bool MetQuotes)
+        {
+            return MetQuotes ? "'" + waarde + "'" : waarde;
+        }
+
+        /// <summary>
+        /// Columns of the result; a repeated name (from a join) gets a number, as a data adapter does.
+        /// </summary>
+        private static DataTable MaakTabel(DbDataReader rd, string NaamTabel)
+        {
+            DataTable dt = new DataTable(NaamTabel ?? "");
+            for (int i = 0; i < rd.FieldCount; i++)
+            {
+                string naam = rd.GetName(i);
+                string uniek = naam;
+                for (int n = 1; dt.Columns.Contains(uniek); n++)
+                {
+                    uniek = naam + n.ToString();
+                }
+                dt.Columns.Add(uniek, rd.GetFieldType(i));
+            }
+            return dt;
+        }
+
+        private static void VoegRijToe(DbDataReader rd, DataTable dt)
+        {
+            object[] waardes = new object[rd.FieldCount];
+            rd.GetValues(waardes);
+            dt.Rows.Add(waardes);
+        }
+
+        /// <summary>
+        /// Traces an error and, when LogFout is set, stores it in BS{vv}Foutmeldingen under the
+        /// next number of counter 800 (the one Formulieren.BewaarFoutmelding uses).
+        /// </summary>
+        internal static void Fout(Exception ex, string Plaats, string sql, bool LogFout)
+        {
+            Trace.WriteLine(Plaats + ": " + ex.Message + (string.IsNullOrEmpty(sql) ? "" : "\r\nSQL: " + sql));
+            if (!LogFout || prvBezigMetLoggen)
+            {
+                return;
+            }
+            prvBezigMetLoggen = true;
+            try
+            {
+                int nummer = SysteemTabel.Teller(SysteemTabel.TabelNaam(BeterSysUtil.Program.Vestiging, "BS"), 800, 1, "");
+                Exception melding = string.IsNullOrEmpty(sql) ? ex : new Exception(ex.Message + "\r\nSQL: " + sql, ex);
+                ScriptaUtils.BewaarFoutmelding("", "BS" + BeterSysUtil.Program.VestigingString + "Foutmeldingen",
+                    BeterSysUtil.Program.Gebruiker + " " + Environment.MachineName, "ScriptaMySql", nummer, melding, Plaats, "");
+            }
+            catch (Exception ex2)
+            {
+                Trace.WriteLine("Foutmelding niet bewaard: " + ex2.Message);
+            }
+            finally
+            {
+                prvBezigMetLoggen = false;
+            }
+        }
     }
 }
