@@ -101,7 +101,7 @@ namespace BeterSysUtil
                 }
             }
 
-            int PatientFactuurVolgnummer = await BeterSysDataLayer.DataTabellen.HaalSysteemTabelInt(Program.Vestiging, 360);
+            int PatientFactuurVolgnummer = await DataTabellen.HaalSysteemTabelInt(Program.Vestiging, 360);
             string sql = "Select * from BS" + Program.VestigingString + "ZorgSubTrajecten where ZorgSubTrajectNummer = " + ZorgSubTrajectNummer + ";";
             DataTable dtZorgSubTraject = DataTabellen.dtAlgemeen(sql, Program.MySQLServer);
             if (dtZorgSubTraject.Rows.Count == 0)
@@ -1179,9 +1179,9 @@ namespace BeterSysUtil
             int patientnummer = System.Convert.ToInt32(dtDBCFactuur.Rows[0]["PatientNummer"]);
             if (dtDBCFactuur.Rows[0]["FactuurNummer"].ToString() == "")
             {
-                string FactuurNummer = await BeterSysDataLayer.DataTabellen.HaalSysteemTabelString(Program.Vestiging, 362);
-                FactuurNummer += (await BeterSysDataLayer.DataTabellen.HaalSysteemTabelInt(Program.Vestiging, 361, 1)).ToString();
-                FactuurNummer += await BeterSysDataLayer.DataTabellen.HaalSysteemTabelString(Program.Vestiging, 363);
+                string FactuurNummer = await DataTabellen.HaalSysteemTabelString(Program.Vestiging, 362);
+                FactuurNummer += (await DataTabellen.HaalSysteemTabelInt(Program.Vestiging, 361, 1)).ToString();
+                FactuurNummer += await DataTabellen.HaalSysteemTabelString(Program.Vestiging, 363);
                 string strFactuurDatum = ScriptaMySql.MaakMySqlDatum(DateTime.Today, true);
                 string[] velden = new string[3];
                 velden[0] = "FactuurNummer";
@@ -1858,9 +1858,9 @@ namespace BeterSysUtil
                     RegelNummer = 1;
                     if (HerprintFactuur == "0")
                     {
-                        sFactuurNummer = await BeterSysDataLayer.DataTabellen.HaalSysteemTabelString(Vestiging, 362);
-                        sFactuurNummer += (await BeterSysDataLayer.DataTabellen.HaalSysteemTabelInt(Vestiging, 361, 1)).ToString();
-                        sFactuurNummer += await BeterSysDataLayer.DataTabellen.HaalSysteemTabelString(Vestiging, 363);
+                        sFactuurNummer = await DataTabellen.HaalSysteemTabelString(Vestiging, 362);
+                        sFactuurNummer += (await DataTabellen.HaalSysteemTabelInt(Vestiging, 361, 1)).ToString();
+                        sFactuurNummer += await DataTabellen.HaalSysteemTabelString(Vestiging, 363);
                     }
                     else
                     {
@@ -2097,7 +2097,7 @@ namespace BeterSysUtil
                                         waardesfoutmelding2[2] = "Record 2 heeft onjuiste lengte, " + sFactuurRegel;
                                         waardesfoutmelding2[3] = ProductieBestand.ToString();
                                         waardesfoutmelding2[4] = runnummer.ToString();
-                                        await Formulieren.BewaarGegevens("FacturenFoutmeldingen", Program.Vestiging, "", await BeterSysDataLayer.DataTabellen.HaalSysteemTabelInt(Vestiging, 366), "FoutmeldingNummer", veldenfoutmelding, waardesfoutmelding2, false);
+                                        await Formulieren.BewaarGegevens("FacturenFoutmeldingen", Program.Vestiging, "", await DataTabellen.HaalSysteemTabelInt(Vestiging, 366), "FoutmeldingNummer", veldenfoutmelding, waardesfoutmelding2, false);
 
                                     };
                                     DataRow r2 = dtFactuurRegels.NewRow();
@@ -2143,7 +2143,7 @@ namespace BeterSysUtil
                                         waardesfoutmelding2[2] = "Record 4 heeft onjuiste lengte, " + sFactuurRegel;
                                         waardesfoutmelding2[3] = ProductieBestand.ToString();
                                         waardesfoutmelding2[4] = runnummer.ToString();
-                                        await Formulieren.BewaarGegevens("FacturenFoutmeldingen", Program.Vestiging, "", await BeterSysDataLayer.DataTabellen.HaalSysteemTabelInt(Vestiging, 366), "FoutmeldingNummer", veldenfoutmelding, waardesfoutmelding2, false);
+                                        await Formulieren.BewaarGegevens("FacturenFoutmeldingen", Program.Vestiging, "", await DataTabellen.HaalSysteemTabelInt(Vestiging, 366), "FoutmeldingNummer", veldenfoutmelding, waardesfoutmelding2, false);
 
                                     };
                                     DataRow r4 = dtFactuurRegels.NewRow();
@@ -2664,9 +2664,9 @@ namespace BeterSysUtil
         }
         public static async System.Threading.Tasks.Task<string> FactuurNummer(int Vestiging)
         {
-            string str1 = await BeterSysDataLayer.DataTabellen.HaalSysteemTabelString(Vestiging, 362);
+            string str1 = await DataTabellen.HaalSysteemTabelString(Vestiging, 362);
             string str2 = (await DataTabellen.HaalSysteemTabelInt(Vestiging, 361)).ToString();
-            string str3 = await BeterSysDataLayer.DataTabellen.HaalSysteemTabelString(Vestiging, 363);
+            string str3 = await DataTabellen.HaalSysteemTabelString(Vestiging, 363);
 
             return str1 + str2 + str3;
         }

@@ -31,7 +31,63 @@ namespace BeterSysUtil
 
         public static void MaakMcb(Form Formulier, TextBox Voorbeeld, DataTable dt, string NaamMcb, string[,] Kolommen, string ValueMember, string DisplayMember, ToolTip HelpTekst)
         {
-            Formulier.MaakMcb(Voorbeeld, dt, NaamMcb, Kolommen, ValueMember, DisplayMember, HelpTekst);
+            ZendatixUtil.McbUitbreiding.MaakMcb(Formulier, Voorbeeld, dt, NaamMcb, Kolommen, ValueMember, DisplayMember, HelpTekst);
+        }
+
+        public static void AddTekstKolom(DataGridView dgv, string KolomNaam, string Header, string DataEigenschap, int Breedte, int Decimalen,
+            string ToolTip = "", string Uitlijning = "L", bool Bewerkbaar = false, bool Zichtbaar = true, bool Vet = false, bool Bevroren = false, string Formaat = "")
+        {
+            ScriptaUtil.Formulieren.AddTekstKolom(dgv, KolomNaam, Header, DataEigenschap, Breedte, Decimalen, ToolTip, Uitlijning, Bewerkbaar, Zichtbaar, Vet, Bevroren, Formaat);
+        }
+
+        public static void AddCheckBoxKolom(DataGridView dgv, string KolomNaam, string Header, string DataEigenschap, int Breedte, string ToolTip = "", bool Bewerkbaar = false)
+        {
+            ScriptaUtil.Formulieren.AddCheckBoxKolom(dgv, KolomNaam, Header, DataEigenschap, Breedte, ToolTip, Bewerkbaar);
+        }
+
+        public static void AddButtonKolom(DataGridView dgv, string KolomNaam, string Header, int Breedte, string ToolTip)
+        {
+            ScriptaUtil.Formulieren.AddButtonKolom(dgv, KolomNaam, Header, Breedte, ToolTip);
+        }
+
+        public static void DGVMarkeerRegel(DataGridView dgv, int RegelNummer, bool Markeer = true)
+        {
+            ScriptaUtil.Formulieren.DGVMarkeerRegel(dgv, RegelNummer, Markeer);
+        }
+
+        public static void ScriptaVelden(Control Scherm, Color Kleur)
+        {
+            ScriptaUtil.Formulieren.ScriptaVelden(Scherm, Kleur);
+        }
+
+        public static string EscapeQuotes(string Tekst)
+        {
+            return ScriptaUtil.Formulieren.EscapeQuotes(Tekst);
+        }
+
+        public static string StripSpaces(string Tekst, char[] Tekens = null)
+        {
+            return ScriptaUtil.Formulieren.StripSpaces(Tekst, Tekens);
+        }
+
+        public static string VervangSpecialeTekens(string Tekst)
+        {
+            return ScriptaUtil.Formulieren.VervangSpecialeTekens(Tekst);
+        }
+
+        public static bool TestBSN(string BSN)
+        {
+            return ScriptaUtil.Formulieren.TestBSN(BSN);
+        }
+
+        public static Task ZendatixFoutmelding(string Melding, string Plaats, string Extra)
+        {
+            return ZendatixUtil.Formulieren.ZendatixFoutmelding(Melding, Plaats, Extra);
+        }
+
+        public static Task ZendatixFoutmeldingAsync(string Melding, string Plaats, string Extra)
+        {
+            return ZendatixUtil.Formulieren.ZendatixFoutmeldingAsync(Melding, Plaats, Extra);
         }
 
         public static string BeterSysDisplayText(string VersieNummer)

@@ -1,11 +1,15 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
-using System.Windows.Forms;
 
 namespace BeterSysUtil
 {
+    /// <summary>
+    /// The maintenance base under its newer name; all of it is FrmBSScriptaMaint.
+    /// </summary>
     public class FrmBSZendatixMaint : FrmBSScriptaMaint
     {
+        public FrmBSZendatixMaint()
+        {
+            Name = "FrmBSZendatixMaint";
+        }
     }
 }

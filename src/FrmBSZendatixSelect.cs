@@ -1,11 +1,15 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
-using System.Windows.Forms;
 
 namespace BeterSysUtil
 {
+    /// <summary>
+    /// The select base under its newer name; all of it is FrmBSScriptaSelect.
+    /// </summary>
     public class FrmBSZendatixSelect : FrmBSScriptaSelect
     {
+        public FrmBSZendatixSelect()
+        {
+            Name = "FrmBSZendatixSelect";
+        }
     }
 }

@@ -36,7 +36,7 @@ namespace BeterSysUtil
         /// </summary>
         public static bool PrintRapport(int RapportNummer, DataTable RapportInhoud)
         {
-            Rapport = BeterSysDataLayer.DataTabellen.dtAlgemeen("Select * from BSccRapportDefinitie where RapportNummer = " + RapportNummer.ToString() + ";");
+            Rapport = DataTabellen.dtAlgemeen("Select * from BSccRapportDefinitie where RapportNummer = " + RapportNummer.ToString() + ";");
             if (Rapport.Rows.Count == 0)
             {
                 ZendatixMessageBoxNew.Show("Rapport " + RapportNummer.ToString() + " is niet gedefinieerd in de database, waarschuw Zendatix Consultancy.");
@@ -44,7 +44,7 @@ namespace BeterSysUtil
             }
             // Columns are drawn in RapportVeldVolgorde order, with RapportVeldNummer breaking
             // ties.
-            RapportVelden = BeterSysDataLayer.DataTabellen.dtAlgemeen("Select * from BSccRapportVelden where RapportNummer = " + RapportNummer.ToString() + " Order by RapportVeldVolgorde, RapportVeldNummer;");
+            RapportVelden = DataTabellen.dtAlgemeen("Select * from BSccRapportVelden where RapportNummer = " + RapportNummer.ToString() + " Order by RapportVeldVolgorde, RapportVeldNummer;");
             if (RapportVelden.Rows.Count == 0)
             {
                 ZendatixMessageBoxNew.Show("De velden van rapport " + RapportNummer.ToString() + " is niet gedefinieerd in de database, waarschuw Zendatix Consultancy.");

@@ -5,7 +5,14 @@ using System.Windows.Forms;
 
 namespace BeterSysDataLayer.ReceptStandaard
 {
+    /// <summary>
+    /// Standaardrecepten per arts (BS{vv}ReceptStandaard).
+    /// </summary>
     public class ReceptStandaard
     {
+        public static DataTable dtReceptStandaard
+        {
+            get { return DataLaagSql.dtAlgemeen("Select * from " + DataLaagSql.Tabel("ReceptStandaard") + " order by ReceptStandaardNaam"); }
+        }
     }
 }

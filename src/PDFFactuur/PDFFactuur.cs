@@ -215,7 +215,7 @@ namespace PDFFactuur
 
         private static XFont ZonderOnderstreping(XFont font)
         {
-            return new XFont(font.Name, font.Size, font.Style & ~XFontStyleEx.Underline);
+            return new XFont(font.FontFamily.Name, font.Size, font.Style & ~XFontStyleEx.Underline);
         }
 
         private void TekenRegels(XGraphics gfx, double hoogte, XFont standaard, List<string> meldingen)

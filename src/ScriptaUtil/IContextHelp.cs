@@ -1,11 +1,12 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
-using System.Windows.Forms;
 
 namespace ScriptaUtil
 {
+    /// <summary>
+    /// A screen that names its own help subject.
+    /// </summary>
     public interface IContextHelp
     {
+        string ContextHelpID { get; }
     }
 }

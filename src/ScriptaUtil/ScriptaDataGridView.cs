@@ -1,11 +1,14 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace ScriptaUtil
 {
+    /// <summary>
+    /// Grid of the select screens; pubSQLDGV is the query its rows come from.
+    /// </summary>
     public class ScriptaDataGridView : DataGridView
     {
+        public string ContextHelpID { get; set; }
+        public string pubSQLDGV { get; set; } = "";
     }
 }

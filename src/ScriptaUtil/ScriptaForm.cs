@@ -1,11 +1,18 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
-using System.Windows.Forms;
+using ZendatixUtil;
 
 namespace ScriptaUtil
 {
-    public class ScriptaForm : Form
+    /// <summary>
+    /// Base form of the screens, with the shared tool tip ttScripta.
+    /// </summary>
+    public class ScriptaForm : ZendatixForm
     {
+        protected ScriptaToolTip ttScripta;
+
+        public ScriptaForm()
+        {
+            ttScripta = new ScriptaToolTip();
+        }
     }
 }

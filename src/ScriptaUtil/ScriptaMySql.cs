@@ -4,14 +4,15 @@ using System.Data.Common;
 using System.Diagnostics;
 using System.Globalization;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using MySqlConnector;
 
 namespace ScriptaUtil
 {
     /// <summary>
     /// The MySQL layer: queries and statements of the library go through here. An empty or null
-    /// connection string means BeterSysUtil.Program.ConnectString. Errors are traced and, when
-    /// asked, stored in BS{vv}Foutmeldingen; a failed query gives null, a failed statement false.
+    /// connection string means BeterSysUtil.Program.ConnectString. Errors are traced and stored in
+    /// BS{vv}Foutmeldingen; a failed query gives null, a failed statement false.
     /// </summary>
     public static class ScriptaMySql
     {
@@ -30,8 +31,8 @@ namespace ScriptaUtil
         /// Runs a query and returns its rows, or null on an error.
         /// </summary>
         /// <param name="NaamTabel">TableName of the result.</param>
-        /// <param name="LogFout">Store an error in BS{vv}Foutmeldingen (it is always traced).</param>
-        public static DataTable dtAlgemeen(string sql, string ConnectString = "", string NaamTabel = "", bool LogFout = true)
+        /// <param name="ToonFoutmelding">Also show an error to the user (when a window is open).</param>
+        public static DataTable dtAlgemeen(string sql, string ConnectString = "", string NaamTabel = "", bool ToonFoutmelding = true)
         {
             try
             {
@@ -52,12 +53,12 @@ namespace ScriptaUtil
             }
             catch (Exception ex)
             {
-                Fout(ex, "ScriptaMySql.dtAlgemeen", sql, LogFout);
+                Fout(ex, "ScriptaMySql.dtAlgemeen", sql, ToonFoutmelding);
                 return null;
             }
         }
 
-        public static async Task<DataTable> dtAlgemeenAsync(string sql, string ConnectString = "", string NaamTabel = "Terug", bool LogFout = false)
+        public static async Task<DataTable> dtAlgemeenAsync(string sql, string ConnectString = "", string NaamTabel = "Terug", bool ToonFoutmelding = false)
         {
             try
             {
@@ -78,7 +79,7 @@ namespace ScriptaUtil
             }
             catch (Exception ex)
             {
-                Fout(ex, "ScriptaMySql.dtAlgemeenAsync", sql, LogFout);
+                Fout(ex, "ScriptaMySql.dtAlgemeenAsync", sql, ToonFoutmelding);
                 return null;
             }
         }
@@ -86,7 +87,7 @@ namespace ScriptaUtil
         /// <summary>
         /// Runs a statement; false on an error.
         /// </summary>
-        public static bool RunSQL(string sql, string ConnectString = "", bool LogFout = true)
+        public static bool RunSQL(string sql, string ConnectString = "", bool ToonFoutmelding = true)
         {
             try
             {
@@ -102,14 +103,14 @@ namespace ScriptaUtil
             }
             catch (Exception ex)
             {
-                Fout(ex, "ScriptaMySql.RunSQL", sql, LogFout);
+                Fout(ex, "ScriptaMySql.RunSQL", sql, ToonFoutmelding);
                 return false;
             }
         }
 
         /// <param name="LogSQLInstructie">Put the statement itself in the stored error.</param>
         /// <param name="AanroependeFunctie">Caller, named in the stored error.</param>
-        public static async Task<bool> RunSQLAsync(string sql, string ConnectString = "", bool LogFout = true, bool LogSQLInstructie = true, string AanroependeFunctie = "")
+        public static async Task<bool> RunSQLAsync(string sql, string ConnectString = "", bool ToonFoutmelding = true, bool LogSQLInstructie = true, string AanroependeFunctie = "")
         {
             try
             {
@@ -126,7 +127,7 @@ namespace ScriptaUtil
             catch (Exception ex)
             {
                 string plaats = "ScriptaMySql.RunSQLAsync" + (string.IsNullOrEmpty(AanroependeFunctie) ? "" : " " + AanroependeFunctie);
-                Fout(ex, plaats, LogSQLInstructie ? sql : "", LogFout);
+                Fout(ex, plaats, LogSQLInstructie ? sql : "", ToonFoutmelding);
                 return false;
             }
         }
@@ -201,13 +202,19 @@ namespace ScriptaUtil
         }
 
         /// <summary>
-        /// Traces an error and, when LogFout is set, stores it in BS{vv}Foutmeldingen under the
-        /// next number of counter 800 (the one Formulieren.BewaarFoutmelding uses).
+        /// Traces an error and stores it in BS{vv}Foutmeldingen under the next number of counter 800
+        /// (the one Formulieren.BewaarFoutmelding uses). With ToonFoutmelding the user sees it too,
+        /// when the program has a window open and this runs on its thread.
         /// </summary>
-        internal static void Fout(Exception ex, string Plaats, string sql, bool LogFout)
+        internal static void Fout(Exception ex, string Plaats, string sql, bool ToonFoutmelding)
         {
-            Trace.WriteLine(Plaats + ": " + ex.Message + (string.IsNullOrEmpty(sql) ? "" : "\r\nSQL: " + sql));
-            if (!LogFout || prvBezigMetLoggen)
+            string tekst = Plaats + ": " + ex.Message + (string.IsNullOrEmpty(sql) ? "" : "\r\nSQL: " + sql);
+            Trace.WriteLine(tekst);
+            if (ToonFoutmelding && Application.OpenForms.Count > 0 && !Application.OpenForms[0].InvokeRequired)
+            {
+                ScriptaMessageBoxNew.Show(tekst);
+            }
+            if (prvBezigMetLoggen)
             {
                 return;
             }

@@ -1,11 +1,19 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
-using System.Windows.Forms;
+using ZendatixUtil;
 
 namespace ScriptaUtil
 {
-    public class ScriptaTextBox : TextBox
+    /// <summary>
+    /// The same text box as ZendatixTextBox under its older names; the Scripta properties are the
+    /// Zendatix ones.
+    /// </summary>
+    public class ScriptaTextBox : ZendatixTextBox
     {
+        public bool ScriptaVeld { get { return ZendatixVeld; } set { ZendatixVeld = value; } }
+        public string ScriptaTextDUT { get { return ZendatixTextDUT; } set { ZendatixTextDUT = value; } }
+        public string ScriptaTextENG { get { return ZendatixTextENG; } set { ZendatixTextENG = value; } }
+        public string ScriptaDbType { get { return ZendatixDbType; } set { ZendatixDbType = value; } }
+        public bool ScriptaDoubleVeld { get { return ZendatixDoubleVeld; } set { ZendatixDoubleVeld = value; } }
+        public int ScriptaHelpNummer { get { return ZendatixHelpNummer; } set { ZendatixHelpNummer = value; } }
     }
 }

@@ -1,10 +1,11 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace ScriptaUtil
 {
+    /// <summary>
+    /// The tool tip of the screens (ttScripta).
+    /// </summary>
     public class ScriptaToolTip : ToolTip
     {
     }

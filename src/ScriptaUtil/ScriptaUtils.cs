@@ -1,11 +1,42 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
-using System.Windows.Forms;
+using System.Diagnostics;
+using MySqlConnector;
 
 namespace ScriptaUtil
 {
     public static class ScriptaUtils
     {
+        /// <summary>
+        /// Stores an error in TabelNaam (BS{vv}Foutmeldingen): Foutmeldingnummer, Datum, Module
+        /// (form and place of the error), Message (the exception with its stack) and Gebruiker (user
+        /// and computer). Writing goes over ConnectString (empty: Program.ConnectString); the read
+        /// connection ConnectStringRead is not needed for it. A failure here is only traced.
+        /// </summary>
+        public static void BewaarFoutmelding(string ConnectString, string TabelNaam, string GebruikerComputer, string FormulierNaam, int Foutmeldingnummer, Exception e, string PlaatsVanDeFout, string ConnectStringRead)
+        {
+            string module = (FormulierNaam + " " + PlaatsVanDeFout).Trim();
+            string melding = e == null ? "" : e.ToString();
+            try
+            {
+                using (MySqlConnection con = new MySqlConnection(ScriptaMySql.Verbinding(ConnectString)))
+                {
+                    con.Open();
+                    using (MySqlCommand cmd = new MySqlCommand("insert into " + TabelNaam + " (Foutmeldingnummer, Datum, Module, Message, Gebruiker)"
+                        + " values (@nummer, @datum, @module, @message, @gebruiker)", con))
+                    {
+                        cmd.Parameters.AddWithValue("@nummer", Foutmeldingnummer);
+                        cmd.Parameters.AddWithValue("@datum", DateTime.Now);
+                        cmd.Parameters.AddWithValue("@module", module.Length > 255 ? module.Substring(0, 255) : module);
+                        cmd.Parameters.AddWithValue("@message", melding);
+                        cmd.Parameters.AddWithValue("@gebruiker", GebruikerComputer ?? "");
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine("Foutmelding niet bewaard in " + TabelNaam + ": " + ex.Message + "\r\n" + module + ": " + melding);
+            }
+        }
     }
 }

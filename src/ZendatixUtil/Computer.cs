@@ -1,11 +1,15 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
-using System.Windows.Forms;
 
 namespace ZendatixUtil
 {
+    /// <summary>
+    /// Twin of ScriptaUtil.Computer: hands on to it.
+    /// </summary>
     public static class Computer
     {
+        public static string VersieNummer()
+        {
+            return ScriptaUtil.Computer.VersieNummer();
+        }
     }
 }

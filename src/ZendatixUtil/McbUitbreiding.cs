@@ -51,10 +51,13 @@ namespace ZendatixUtil
             }
         }
 
-        public static Task MaakMcbAsync(this Form Formulier, TextBox Voorbeeld, DataTable dt, string NaamMcb, string[,] Kolommen, string ValueMember, string DisplayMember, ToolTip HelpTekst)
+        /// <summary>
+        /// As MaakMcb; true when the drop-down has rows to choose from.
+        /// </summary>
+        public static Task<bool> MaakMcbAsync(this Form Formulier, TextBox Voorbeeld, DataTable dt, string NaamMcb, string[,] Kolommen, string ValueMember, string DisplayMember, ToolTip HelpTekst)
         {
             MaakMcb(Formulier, Voorbeeld, dt, NaamMcb, Kolommen, ValueMember, DisplayMember, HelpTekst);
-            return Task.CompletedTask;
+            return Task.FromResult(dt != null && dt.Rows.Count > 0);
         }
     }
 }

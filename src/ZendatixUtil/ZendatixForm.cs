@@ -1,10 +1,11 @@
 using System;
-using System.Data;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace ZendatixUtil
 {
+    /// <summary>
+    /// Base form of the screens; ScriptaUtil.ScriptaForm derives from it.
+    /// </summary>
     public class ZendatixForm : Form
     {
     }

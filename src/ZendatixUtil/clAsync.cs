@@ -1,11 +1,16 @@
 using System;
-using System.Data;
 using System.Threading.Tasks;
-using System.Windows.Forms;
 
 namespace ZendatixUtil
 {
+    /// <summary>
+    /// Twin of ScriptaUtil.clAsync: hands on to it.
+    /// </summary>
     public static class clAsync
     {
+        public static void FireAndForget(Task taak)
+        {
+            ScriptaUtil.clAsync.FireAndForget(taak);
+        }
     }
 }

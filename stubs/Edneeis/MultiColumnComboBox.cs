@@ -30,16 +30,57 @@ namespace Edneeis.Controls
 
         public class ColumnCollection : Collection<Column>
         {
+            internal Action Gewijzigd;
+
+            protected override void InsertItem(int index, Column item)
+            {
+                base.InsertItem(index, item);
+                Gewijzigd?.Invoke();
+            }
+
+            protected override void RemoveItem(int index)
+            {
+                base.RemoveItem(index);
+                Gewijzigd?.Invoke();
+            }
+
+            protected override void ClearItems()
+            {
+                base.ClearItems();
+                Gewijzigd?.Invoke();
+            }
         }
+
+        private bool showColumns = true;
+        private bool showColumnHeader;
 
         public MultiColumnComboBox()
         {
             DrawMode = DrawMode.OwnerDrawVariable;
+            IntegralHeight = false;
+            Columns.Gewijzigd = PasMaatAan;
         }
 
         public ColumnCollection Columns { get; } = new ColumnCollection();
-        public bool ShowColumns { get; set; } = true;
-        public bool ShowColumnHeader { get; set; }
+
+        public bool ShowColumns
+        {
+            get { return showColumns; }
+            set { showColumns = value; PasMaatAan(); }
+        }
+
+        public bool ShowColumnHeader
+        {
+            get { return showColumnHeader; }
+            set
+            {
+                showColumnHeader = value;
+                // The item heights are measured again, as the first item holds the header row.
+                DrawMode = DrawMode.OwnerDrawFixed;
+                DrawMode = DrawMode.OwnerDrawVariable;
+                PasMaatAan();
+            }
+        }
 
         private bool KolommenTonen => ShowColumns && Columns.Count > 0;
         private bool KopTonen => ShowColumnHeader && KolommenTonen;
@@ -52,7 +93,8 @@ namespace Edneeis.Controls
             base.OnMeasureItem(e);
         }
 
-        protected override void OnDropDown(EventArgs e)
+        /// <summary>Widens the list to hold all columns and makes it high enough for the header row as well.</summary>
+        private void PasMaatAan()
         {
             if (KolommenTonen)
             {
@@ -62,6 +104,19 @@ namespace Edneeis.Controls
                 if (breedte > DropDownWidth)
                     DropDownWidth = breedte;
             }
+            int regels = Math.Max(1, Math.Min(Items.Count, MaxDropDownItems)) + (KopTonen ? 1 : 0);
+            DropDownHeight = regels * RegelHoogte + 2;
+        }
+
+        protected override void OnDataSourceChanged(EventArgs e)
+        {
+            base.OnDataSourceChanged(e);
+            PasMaatAan();
+        }
+
+        protected override void OnDropDown(EventArgs e)
+        {
+            PasMaatAan();
             base.OnDropDown(e);
         }
 

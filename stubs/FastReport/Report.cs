@@ -36,6 +36,8 @@ namespace FastReport
                         BandBase band = null;
                         if (xBand.Name.LocalName == "PageHeaderBand")
                             band = page.PageHeader = new PageHeaderBand();
+                        else if (xBand.Name.LocalName == "ReportTitleBand")
+                            band = page.ReportTitle = new ReportTitleBand();
                         else if (xBand.Name.LocalName == "PageFooterBand")
                             band = page.PageFooter = new PageFooterBand();
                         if (band == null)
@@ -78,7 +80,7 @@ namespace FastReport
             {
                 if (page.Name == name)
                     return page;
-                foreach (BandBase band in new BandBase[] { page.PageHeader, page.PageFooter })
+                foreach (BandBase band in new BandBase[] { page.PageHeader, page.ReportTitle, page.PageFooter })
                 {
                     if (band == null)
                         continue;

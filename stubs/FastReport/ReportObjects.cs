@@ -13,6 +13,7 @@ namespace FastReport
     public class ReportPage : Base
     {
         public PageHeaderBand PageHeader { get; set; }
+        public ReportTitleBand ReportTitle { get; set; }
         public PageFooterBand PageFooter { get; set; }
     }
 
@@ -54,6 +55,10 @@ namespace FastReport
     }
 
     public class PageHeaderBand : BandBase
+    {
+    }
+
+    public class ReportTitleBand : BandBase
     {
     }
 
