@@ -554,7 +554,7 @@ namespace BeterSysUtil
 				strMeldinginhoud += "\r\nHoogachtend,\r\nBeterSys";
 				strMeldinginhoud += "\r\nProces: BeterSysUtil.clCOV2014.COVBatchControle";
 
-				EMailObject EMO = new EMailObject();
+				ZendatixUtil.EMailObject EMO = new ZendatixUtil.EMailObject();
 
 				EMO.pubAfzender = ZendatixUtil.Program.pubAfzenderApplicatieEmails;
 				if(Program.dtVestiging.Rows[0]["EmailCOV"].ToString() != "")

@@ -38,6 +38,7 @@ namespace ScriptaUtil
 
         /// <summary>
         /// Grootte in bytes van het bestand op de server; -1 als het er niet is of de server niet antwoordt.
+        /// Weigert de server SIZE (sommige servers in ASCII-modus), dan wordt het bestand gelezen en geteld.
         /// </summary>
         public static long FTPFileSize(string uri, string Gebruiker, string Wachtwoord)
         {
@@ -47,6 +48,22 @@ namespace ScriptaUtil
                 using (FtpWebResponse antwoord = (FtpWebResponse)verzoek.GetResponse())
                 {
                     return antwoord.ContentLength;
+                }
+            }
+            catch (WebException)
+            {
+            }
+            try
+            {
+                FtpWebRequest verzoek = MaakVerzoek(uri, Gebruiker, Wachtwoord, WebRequestMethods.Ftp.DownloadFile);
+                using (FtpWebResponse antwoord = (FtpWebResponse)verzoek.GetResponse())
+                using (System.IO.Stream bron = antwoord.GetResponseStream())
+                {
+                    byte[] buffer = new byte[65536];
+                    long lengte = 0;
+                    int gelezen;
+                    while ((gelezen = bron.Read(buffer, 0, buffer.Length)) > 0) lengte += gelezen;
+                    return lengte;
                 }
             }
             catch (WebException)
