@@ -1,5 +1,7 @@
 -- MariaDB schema of database admin_betersys: the shared BScc* tables and the tables of vestiging 1 (BS01*),
 -- with the columns the library reads and writes, and the rows needed to start. Re-runnable: drops the database first.
+-- The code writes '' into number and date columns and text into flags, as a lax server accepts.
+SET GLOBAL sql_mode = 'NO_ENGINE_SUBSTITUTION';
 DROP DATABASE IF EXISTS admin_betersys;
 CREATE DATABASE IF NOT EXISTS admin_betersys CHARACTER SET utf8mb4;
 USE admin_betersys;
@@ -116,12 +118,15 @@ CREATE TABLE IF NOT EXISTS `BSccBevoegdhedenConversie` (
 CREATE TABLE IF NOT EXISTS `BSccBevoegdheidCategorieVestiging` (
   `BevoegdheidVestigingNummer` INT DEFAULT NULL,
   `BevoegdheidCategorieVestigingGranted` TINYINT(1) NOT NULL DEFAULT 0,
-  `BevoegdheidCategorieNummer` INT DEFAULT NULL
+  `BevoegdheidCategorieNummer` INT DEFAULT NULL,
+  `BevoegdheidCategorieVestigingNummer` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccBevoegdheidCategorieen` (
   `CategorieNummer` INT NOT NULL,
   `CategorieActief` TINYINT(1) NOT NULL DEFAULT 0,
   `CategorieCode` VARCHAR(255) DEFAULT NULL,
+  `CategorieVestiging` TINYINT(1) NOT NULL DEFAULT 0,
+  `CategorieOmschrijving` TEXT DEFAULT NULL,
   PRIMARY KEY (`CategorieNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BSccBriefVelden` (
@@ -227,7 +232,7 @@ CREATE TABLE IF NOT EXISTS `BSccGebruikerBevoegdheden` (
 CREATE TABLE IF NOT EXISTS `BSccGebruikers` (
   `Gebruikersnaam` VARCHAR(255) NOT NULL,
   `AuthPatientDossier` TINYINT(1) NOT NULL DEFAULT 0,
-  `LaasteMededeling` TEXT DEFAULT NULL,
+  `LaasteMededeling` INT NOT NULL DEFAULT 0,
   `GebruikerOndertekenaar` VARCHAR(255) DEFAULT NULL,
   `PatientDossierFormulier` VARCHAR(255) DEFAULT NULL,
   `WijzigEersteHoofdletter` TINYINT(1) NOT NULL DEFAULT 0,
@@ -282,7 +287,7 @@ CREATE TABLE IF NOT EXISTS `BSccLogboek` (
   `Gebruiker` VARCHAR(255) DEFAULT NULL,
   `Actief` TINYINT(1) NOT NULL DEFAULT 0,
   `AfsprBehandeld` TINYINT(1) NOT NULL DEFAULT 0,
-  `Omschrijving` TEXT DEFAULT NULL,
+  `Omschrijving` VARCHAR(255) DEFAULT NULL,
   `OnderwerpOmmschrijving` VARCHAR(255) DEFAULT NULL,
   `Computer` VARCHAR(255) DEFAULT NULL,
   `Datum` DATETIME DEFAULT NULL,
@@ -322,7 +327,7 @@ CREATE TABLE IF NOT EXISTS `BSccPositiesStandaard` (
   `PositieOmschrijving` TEXT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccQuestionTypes` (
-  `QuestionType` VARCHAR(255) NOT NULL,
+  `QuestionType` INT NOT NULL,
   `QuestionTypeActive` TINYINT(1) NOT NULL DEFAULT 0,
   `QuestionTypeDescription` TEXT DEFAULT NULL,
   `QuestionTypeAnswers` TINYINT(1) NOT NULL DEFAULT 0,
@@ -353,7 +358,7 @@ CREATE TABLE IF NOT EXISTS `BSccRapportVelden` (
 );
 CREATE TABLE IF NOT EXISTS `BSccSpecialisme` (
   `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
-  `SpecialismeZorgVraagVerplicht` VARCHAR(255) DEFAULT NULL
+  `SpecialismeZorgVraagVerplicht` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BSccStdDgvColumns` (
   `Tabel` VARCHAR(255) DEFAULT NULL
@@ -747,7 +752,7 @@ CREATE TABLE IF NOT EXISTS `BS01CRMUserGroups` (
 );
 CREATE TABLE IF NOT EXISTS `BS01ComputerInstellingen` (
   `ComputerInstellingNummer` INT NOT NULL AUTO_INCREMENT,
-  `Omschrijving` TEXT DEFAULT NULL,
+  `Omschrijving` VARCHAR(255) DEFAULT NULL,
   `Gebruiker` VARCHAR(255) DEFAULT NULL,
   `Computer` VARCHAR(255) DEFAULT NULL,
   `Datum` DATETIME DEFAULT NULL,
@@ -879,7 +884,7 @@ CREATE TABLE IF NOT EXISTS `BS01Locaties` (
   `LocatieNummer` INT NOT NULL,
   `LocatieActief` TINYINT(1) NOT NULL DEFAULT 0,
   `LocatieCode` VARCHAR(255) DEFAULT NULL,
-  `LocatieOmschrijving` TEXT DEFAULT NULL,
+  `LocatieOmschrijving` VARCHAR(255) DEFAULT NULL,
   `LocatieDefault` TINYINT(1) NOT NULL DEFAULT 0,
   `LocatieNaam` VARCHAR(255) DEFAULT NULL,
   `Locatie` INT DEFAULT NULL,
@@ -891,7 +896,7 @@ CREATE TABLE IF NOT EXISTS `BS01Medicine` (
 );
 CREATE TABLE IF NOT EXISTS `BS01Ondernemingen` (
   `Onderneming` VARCHAR(255) DEFAULT NULL,
-  `Omschrijving` TEXT DEFAULT NULL,
+  `Omschrijving` VARCHAR(255) DEFAULT NULL,
   `OndernemingGebruiker` VARCHAR(255) DEFAULT NULL,
   `OndernemingDatum` DATE DEFAULT NULL,
   `OndernemingComputer` VARCHAR(255) DEFAULT NULL
@@ -1197,12 +1202,16 @@ CREATE TABLE IF NOT EXISTS `BS01PatientSMS` (
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientVragen` (
   `VraagNummer` INT DEFAULT NULL,
-  `PatientNummer` INT DEFAULT NULL,
-  `VraagVolgorde` INT DEFAULT NULL
+  `VraagActief` TINYINT(1) NOT NULL DEFAULT 0,
+  `VraagVerplicht` TINYINT(1) NOT NULL DEFAULT 0,
+  `Vraag` VARCHAR(255) DEFAULT NULL,
+  `VraagGeldigheid` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientVragenSpecialisme` (
   `VraagSpecialismeNummer` INT DEFAULT NULL,
-  `vraagnummer` INT DEFAULT NULL
+  `vraagnummer` INT DEFAULT NULL,
+  `VraagVolgorde` INT DEFAULT NULL,
+  `SpecialismeNummer` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientZKV` (
   `PatZKVNummer` INT NOT NULL,
@@ -1320,7 +1329,7 @@ CREATE TABLE IF NOT EXISTS `BS01QuestionListsSentAnswers` (
   `QuestionListSentOrder` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01QuestionNonResponseTypes` (
-  `QuestionNonResponseType` VARCHAR(255) NOT NULL,
+  `QuestionNonResponseType` INT NOT NULL,
   `QuestionNonResponseTypeActive` TINYINT(1) NOT NULL DEFAULT 0,
   `QuestionNonResponseTypeCode` VARCHAR(255) DEFAULT NULL,
   `QuestionNonResponseTypeDescription` TEXT DEFAULT NULL,
@@ -1392,14 +1401,14 @@ CREATE TABLE IF NOT EXISTS `BS01SchoonheidsSalon` (
 );
 CREATE TABLE IF NOT EXISTS `BS01Specialismen` (
   `SpecialismeCode` VARCHAR(255) NOT NULL,
-  `SpecialismeOmschrijving` TEXT DEFAULT NULL,
+  `SpecialismeOmschrijving` VARCHAR(255) DEFAULT NULL,
   `DuurInitieleAfspraak` VARCHAR(255) DEFAULT NULL,
   `SpecialismeActief` TINYINT(1) NOT NULL DEFAULT 0,
   PRIMARY KEY (`SpecialismeCode`)
 );
 CREATE TABLE IF NOT EXISTS `BS01SysteemTabel` (
   `Volgnummer` INT NOT NULL,
-  `Omschrijving` TEXT DEFAULT NULL,
+  `Omschrijving` VARCHAR(255) DEFAULT NULL,
   `nWaarde` INT DEFAULT NULL,
   `sWaarde` VARCHAR(255) DEFAULT NULL,
   PRIMARY KEY (`Volgnummer`)
@@ -1407,7 +1416,7 @@ CREATE TABLE IF NOT EXISTS `BS01SysteemTabel` (
 CREATE TABLE IF NOT EXISTS `BS01Taalcodes` (
   `Taalcode` VARCHAR(255) NOT NULL,
   `Actief` TINYINT(1) NOT NULL DEFAULT 0,
-  `Omschrijving` TEXT DEFAULT NULL,
+  `Omschrijving` VARCHAR(255) DEFAULT NULL,
   PRIMARY KEY (`Taalcode`)
 );
 CREATE TABLE IF NOT EXISTS `BS01TemplateTypes` (
@@ -1430,7 +1439,7 @@ CREATE TABLE IF NOT EXISTS `BS01VestigingNummer1Patient` (
 CREATE TABLE IF NOT EXISTS `BS01WebTeksten` (
   `Volgnummer` INT DEFAULT NULL,
   `HTMLTekst` TEXT DEFAULT NULL,
-  `Omschrijving` TEXT DEFAULT NULL
+  `Omschrijving` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01WeekStandaard` (
   `Jaar` INT DEFAULT NULL,
@@ -1581,4 +1590,114 @@ CREATE TABLE IF NOT EXISTS `BS02CRMTrajectStatus` (
   `StatusSorteerCode` VARCHAR(255) DEFAULT NULL
 );
 
+-- Start rows: vestiging 1 and its settings (mail to a local SMTP server, files to a local FTP/SFTP server)
+INSERT INTO BSccVestigingen (VestigingNummer, VestigingNaam, VestAdres, VestPostcode, VestPlaats, VestTelefoon, VestTelefax, VestEmail, Domeinnaam,
+  VestOpeningstijden, VestAfmeldenAfspraken, MinimaleVersie, ReminderCost, BetalingsTermijn, VestNAWOpFactuur, VestigingZorgverlenerscode,
+  SMSAfzender, SMSMethode, iDealPSP, EmailSMTPServer, EmailSMTPPort, EmailSMTPUser, EmailSMTPPassword, EmailCOV, PostcodeKlantNummer, PostcodeWachtwoord,
+  PDFDOTFactuurTemplate, COVCertificaat, DISGebruikersNaam, KvKNummer, KvKVestiging, VragenlijstURL, ReviewVerzekerdeZorgGMail, ReviewNietVerzekerdeZorgGMail,
+  FTPServer, FTPUser, FTPPassword, SFTPServer, SFTPUser, SFTPPassword)
+VALUES (1, 'Kliniek Centrum', 'Stationsplein 1', '1012AB', 'Amsterdam', '020-1234567', '020-1234568', 'info@kliniek-centrum.test', 'kliniek-centrum.test',
+  'ma-vr 8:00-17:00', 'Afmelden kan tot 24 uur van tevoren', '0.0.0', 15.00, '30', 1, '12345678',
+  'Kliniek', 'EMAIL', 1, '127.0.0.1', 2525, '', '', 'cov@kliniek-centrum.test', '', '',
+  '', '', 'dis', '12345678', '000012345678', 'http://127.0.0.1/vragenlijst', 'review@kliniek-centrum.test', 'review@kliniek-centrum.test',
+  '127.0.0.1', 'betersys', 'betersys', '127.0.0.1', 'betersys', 'betersys');
 
+-- A user
+INSERT INTO BSccGebruikers (Gebruikersnaam, GebruikerOndertekenaar, PatientDossierFormulier, WijzigEersteHoofdletter, GebruikerInnerJoin, LaasteMededeling, Actief, Vestiging, AuthPatientDossier)
+VALUES ('beheer', '1', 'FrmBSPatientBehandelingen', 1, '', 0, 1, 1, 1);
+
+-- Counters and values of vestiging 1 (a counter gives nWaarde + 1; missing counters are added by the code)
+INSERT INTO BS01SysteemTabel (Volgnummer, Omschrijving, nWaarde, sWaarde) VALUES
+  (104, 'AfspraakBNummer', 0, ''), (110, 'DagenVolgnummer', 0, ''), (122, 'PatientNummer', 4, ''), (176, 'PAdrNummer', 4, ''),
+  (180, 'ZorgActiviteitNummer', 0, ''), (330, 'PatZKVNummer', 4, ''), (341, 'Annuleringsmarge uren', 24, ''),
+  (360, 'PatientFactuurVolgnummer', 0, ''), (361, 'Factuurnummer', 0, ''), (362, 'Factuurnummer voorvoegsel', 0, ''), (363, 'Factuurnummer achtervoegsel', 0, ''),
+  (364, 'PatientFactuurRegelVolgnummer', 0, ''), (365, 'RunNummer', 0, ''), (366, 'FoutmeldingNummer', 0, ''), (367, 'DISAanleverNummer', 0, ''),
+  (503, 'EMailNummer', 0, ''), (530, 'PatientContactNummer', 0, ''), (720, 'SMSNummer', 0, ''), (800, 'AfspraakNummer', 0, ''),
+  (900, 'NoShow prijs in centen', 2500, ''), (901, 'NoShow tekst', 0, 'Niet verschenen op afspraak'), (902, 'NoShow aantekening', 0, 'No-show'),
+  (1230, 'Fontgrootte voettekst', 8, ''), (1240, 'Betalingstekst', 0, 'Gelieve binnen 30 dagen te betalen.'),
+  (2001, 'LogboekNummer', 0, ''), (2002, 'Foutmeldingnummer', 0, ''), (2003, 'HuisArts volgnummer', 3, ''), (2004, 'COVResultaatNummer', 0, ''),
+  (2005, 'BevoegdheidConversieNummer', 0, ''), (2006, 'DiagnoseCombinatieNummer', 0, ''), (2007, 'DiagnoseCombinatieInleesNummer', 0, ''),
+  (2008, 'QuestionNonResponseType', 2, ''), (2009, 'KoppelNummer', 0, ''), (2010, 'PatientFactuurGeprintNummer', 0, ''),
+  (2011, 'PatientFactuurVolgnummer', 0, ''), (2012, 'ControleNummer', 0, ''), (2013, 'ControleRegelNummer', 0, ''), (2014, 'InteractieNummer', 0, ''),
+  (2015, 'EMailCCNummer', 0, ''), (2016, 'QuestionListSentNumber', 0, ''), (2017, 'QuestionListSentAnswerNumber', 0, ''),
+  (2018, 'QuestionListReminderNumber', 0, ''), (2019, 'QLSNotSentID', 0, ''), (2020, 'RunNummer', 0, ''), (2021, 'FactuurZorgSubTrajectNummer', 0, ''),
+  (2022, 'GrouperReferentieNummer', 0, ''), (2023, 'FactuurReferentie', 0, '');
+
+-- Patients (two named Jansen) with their current addresses
+INSERT INTO BS01Patient (PatientNummer, PatientNaam, PatientAchternaam, PatientVoorletters, PatientVoornaam, PatientVoorvoegsel, PatientMaatschappelijkeNaam,
+  PatientCodeNaamGebruik, PatientGeslacht, PatientGeboorteDatum, PatientEmail, PatientSofi, PAdrNummer, PHuisNummer, PatZKVNummer, PatientGegevensCompleet, TestPatient)
+VALUES
+  (1, 'Jansen, J.', 'Jansen', 'J.', 'Jan', '', 'jansen, j.', 'E', 'M', '1970-03-12', 'jan.jansen@example.test', '111222333', 1, 1, 1, 1, 0),
+  (2, 'Jansen, M.', 'Jansen', 'M.', 'Marie', '', 'jansen, m.', 'E', 'V', '1975-08-01', 'marie.jansen@example.test', '222333444', 2, 1, 2, 1, 0),
+  (3, 'Bakker, P. de', 'Bakker', 'P.', 'Piet', 'de', 'bakker, p. de', 'E', 'M', '1982-11-23', 'piet@example.test', '333444555', 3, 2, 3, 1, 0),
+  (4, 'Visser, A.', 'Visser', 'A.', 'Anna', '', 'visser, a.', 'E', 'V', '1975-08-01', 'anna.visser@example.test', '444555666', 4, 3, 4, 1, 0);
+INSERT INTO BS01PatientAdres (PAdrNummer, PatientNummer, PAdrDatumIngang, PAdrStraat, PAdrHuisNummer, PAdrHuisnummerToevoeging, PAdrPostcode, PAdrPlaats, PAdrLand, PAdrTelefoon1) VALUES
+  (1, 1, '2010-01-01', 'Dorpsstraat', '1', '', '1234AB', 'Utrecht', 'NL', '0612345678'),
+  (2, 2, '2010-01-01', 'Dorpsstraat', '1', '', '1234AB', 'Utrecht', 'NL', '0623456789'),
+  (3, 3, '2012-05-01', 'Kerkweg', '12', 'a', '2345BC', 'Haarlem', 'NL', '0634567890'),
+  (4, 4, '2015-09-01', 'Molenlaan', '7', '', '3456CD', 'Leiden', 'NL', '0645678901');
+
+-- General practitioners and the AGB list
+INSERT INTO BSccHuisArtsen (HuisArtsNummer, HuisArtsRoepNaam, HuisArtsNaam, HuisArtsAdres, HuisArtsHuisNummer, HuisArtsPostCode, HuisArtsPlaats, HuisArtsTelefoon, HuisArtsEmail, HuisArtsAGB, HuisArtsActief) VALUES
+  (1, 'De Vries', 'Huisartsenpraktijk De Vries', 'Lindelaan', '3', '1234AC', 'Utrecht', '030-1111111', 'devries@huisarts.test', '01012345', 1),
+  (2, 'Smit', 'Huisartsenpraktijk Smit', 'Beukenweg', '8', '2345BD', 'Haarlem', '023-2222222', 'smit@huisarts.test', '01023456', 1),
+  (3, 'Mulder', 'Huisartsenpraktijk Mulder', 'Eikenlaan', '15', '3456CE', 'Leiden', '071-3333333', 'mulder@huisarts.test', '01034567', 1);
+INSERT INTO BSccAGBHuisartsen (AGB, Name, City, ZipCode) VALUES
+  ('01012345', 'De Vries, H.', 'Utrecht', '1234AC'), ('01023456', 'Smit, K.', 'Haarlem', '2345BD'), ('01034567', 'Mulder, L.', 'Leiden', '3456CE');
+
+-- Insurers and the patients' insurance
+INSERT INTO BSccZiektekostenVerzekeraars (ZKVNummer, ZKVRoepnaam, ZKVNaam, ZKVAdres, ZKVPostcode, ZKVPlaatsnaam, ZKVUzovi, ZKVDatumVanaf, ZKVActief, ZKVEI) VALUES
+  (1, 'Zorgverzekeraar Noord', 'Zorgverzekeraar Noord N.V.', 'Postbus 1', '9700AA', 'Groningen', '3311', '2000-01-01', 1, 1),
+  (2, 'Zorgverzekeraar Zuid', 'Zorgverzekeraar Zuid N.V.', 'Postbus 2', '5600AA', 'Eindhoven', '3322', '2000-01-01', 1, 1);
+INSERT INTO BSccZKVUzovi (ZKVNummer, ZKVUzovi, ZKVUzoviDatumVanaf) VALUES (1, '3311', '2000-01-01'), (2, '3322', '2000-01-01');
+INSERT INTO BS01PatientZKV (PatZKVNummer, PatientNummer, ZKVNummer, PatZKVDatumIngang, PatZKVInschrijfnummer) VALUES
+  (1, 1, 1, '2015-01-01', '100000001'), (2, 2, 1, '2015-01-01', '100000002'), (3, 3, 2, '2016-01-01', '200000003'), (4, 4, 2, '2016-01-01', '200000004');
+
+-- Doctors, specialisms, locations, signers
+INSERT INTO BS01Artsen (ArtsNummer, ArtsRoepnaam, ArtsNaam, BehandelaarNaam, ArtsBIGNummer, ArtsActief, ArtsIsArts, ArtsVolgorde) VALUES
+  (1, 'Dr. Peters', 'P. Peters', 'dr. P. Peters', '19012345601', 1, 1, 1), (2, 'Dr. Willems', 'W. Willems', 'dr. W. Willems', '19023456701', 1, 1, 2);
+INSERT INTO BS01Specialismen (SpecialismeCode, SpecialismeOmschrijving, SpecialismeActief, DuurInitieleAfspraak) VALUES ('0310', 'Dermatologie', 1, '15'), ('0303', 'Chirurgie', 1, '20');
+INSERT INTO BS01ArtsSpecialismen (ArtsNummer, SpecialismeCode, ArtsSpecialismeActief) VALUES (1, '0310', 1), (2, '0303', 1);
+INSERT INTO BS01Locaties (LocatieNummer, LocatieOmschrijving, LocatieNaam, LocatieCode, LocatieActief, LocatieDefault) VALUES (1, 'Hoofdlocatie', 'Kliniek Centrum', 'HL', 1, 1);
+INSERT INTO BS01Ondertekenaars (OndertekenaarNummer, OndertekenaarNaam, OndertekenaarFunctie, OndertekenaarActief, Roepnaam) VALUES (1, 'P. Peters', 'Dermatoloog', 1, 'Peters');
+INSERT INTO BS01Taalcodes (Taalcode, Omschrijving, Actief) VALUES ('NL', 'Nederlands', 1);
+
+-- System notice
+INSERT INTO BSccMededelingen (MededelingNummer, Mededeling) VALUES (1, 'Welkom in de nieuwe versie. Controleer uw instellingen.');
+
+-- Question types, non-response types, payment service providers
+INSERT INTO BSccQuestionTypes (QuestionType, QuestionTypeDescription, QuestionTypeActive, QuestionTypeAnswers) VALUES
+  (1, 'Open vraag', 1, 0), (2, 'Ja/nee vraag', 1, 1), (3, 'Score 1 tot 10', 1, 1);
+INSERT INTO BS01QuestionNonResponseTypes (QuestionNonResponseType, QuestionNonResponseTypeCode, QuestionNonResponseTypeDescription, QuestionNonResponseTypeNote, QuestionNonResponseTypeActive) VALUES
+  (1, 'GEENEMAIL', 'Geen e-mailadres bekend', '', 1), (2, 'WEIGERT', 'Patient wil geen vragenlijsten', '', 1);
+INSERT INTO BSccPaymentServiceProviders (PSPNummer, PSPNaam, PSPURL, PSPWebhook, PSPActief, PSPTransactieKosten) VALUES
+  (1, 'Betaalprovider', 'http://127.0.0.1:8089/v2/payments', 'http://127.0.0.1:8089/webhook', 1, 0.29);
+
+-- Screen fields for the generic load/save and the patient search (FrmBSPatientNieuw)
+INSERT INTO BSccFormulierVelden (FormVeldFormulier, FormVeldTabel, FormVeldTabelVeld, FormKeyVeld, FormDatumVeld, FormVeldNaam) VALUES
+  ('FrmBSPatientNieuw', 'Patient', 'PatientNummer', 1, 0, ''),
+  ('FrmBSPatientNieuw', 'Patient', 'PatientNaam', 0, 0, ''),
+  ('FrmBSPatientNieuw', 'Patient', 'PatientVoornaam', 0, 0, ''),
+  ('FrmBSPatientNieuw', 'Patient', 'PatientGeboorteDatum', 0, 1, ''),
+  ('FrmBSPatientNieuw', 'Patient', 'PatientGegevensCompleet', 0, 0, ''),
+  ('FrmBSPatientNieuw', 'Patient', 'TestPatient', 0, 0, ''),
+  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionType', 1, 0, ''),
+  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionTypeDescription', 0, 0, 'tbQuestionTypeDescription'),
+  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionTypeActive', 0, 0, 'cbQuestionTypeActive'),
+  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionTypeAnswers', 0, 0, 'cbQuestionTypeAnswers'),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseType', 1, 0, ''),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeCode', 0, 0, 'tbQuestionNonResponseTypeCode'),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeDescription', 0, 0, 'tbQuestionNonResponseTypeDescription'),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeNote', 0, 0, 'tbQuestionNonResponseTypeNote'),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeActive', 0, 0, 'cbQuestionNonResponseActive'),
+  ('FrmBSBiDealPSPMaint', 'BSccPaymentServiceProviders', 'PSPNummer', 1, 0, 'tbPSPNummer'),
+  ('FrmBSBiDealPSPMaint', 'BSccPaymentServiceProviders', 'PSPNaam', 0, 0, 'tbPSPNaam'),
+  ('FrmBSBiDealPSPMaint', 'BSccPaymentServiceProviders', 'PSPURL', 0, 0, 'tbPSPURL'),
+  ('FrmBSBiDealPSPMaint', 'BSccPaymentServiceProviders', 'PSPWebhook', 0, 0, 'tbPSPWebhook'),
+  ('FrmBSBiDealPSPMaint', 'BSccPaymentServiceProviders', 'PSPTransactieKosten', 0, 0, 'tbPSPTransactieKosten'),
+  ('FrmBSBiDealPSPMaint', 'BSccPaymentServiceProviders', 'PSPDatum', 0, 1, 'tbPSPDatum'),
+  ('FrmBSBiDealPSPMaint', 'BSccPaymentServiceProviders', 'PSPComputer', 0, 0, 'tbPSPComputer'),
+  ('FrmBSBiDealPSPMaint', 'BSccPaymentServiceProviders', 'PSPGebruiker', 0, 0, 'tbPSPGebruiker'),
+  ('FrmBSBevoegdhedenConversieMaint', 'BSccBevoegdhedenConversie', 'BevoegdheidConversieNummer', 1, 0, 'tbBevoegdheidConversieNummer'),
+  ('FrmBSBevoegdhedenConversieMaint', 'BSccBevoegdhedenConversie', 'BevoegdheidNummer', 0, 0, 'tbBevoegdheidNummer'),
+  ('FrmBSBevoegdhedenConversieMaint', 'BSccBevoegdhedenConversie', 'BevoegdheidGebruikerVeld', 0, 0, 'tbBevoegdheidGebruikerVeld');
