@@ -15,7 +15,7 @@ namespace BeterSys
         public static void Main(string[] args)
         {
             Application.EnableVisualStyles();
-            Login();
+            Login(ConfigurationManager.AppSettings["ConnectString"]);
             FrmBSContainer container = new FrmBSContainer();
             if (args.Length > 0)
             {
@@ -27,9 +27,9 @@ namespace BeterSys
         /// <summary>
         /// Sets BeterSysUtil.Program as a login does: connection, vestiging, user, and the rows of both.
         /// </summary>
-        public static void Login()
+        public static void Login(string ConnectString)
         {
-            BeterSysUtil.Program.ConnectString = ConfigurationManager.AppSettings["ConnectString"];
+            BeterSysUtil.Program.ConnectString = ConnectString;
             BeterSysUtil.Program.ConnectStringRead = BeterSysUtil.Program.ConnectString;
             BeterSysUtil.Program.Vestiging = Convert.ToInt32(ConfigurationManager.AppSettings["Vestiging"]);
             BeterSysUtil.Program.VestigingString = BeterSysUtil.Program.Vestiging.ToString("00");

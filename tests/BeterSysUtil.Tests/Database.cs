@@ -10,7 +10,16 @@ namespace BeterSysUtil.Tests
     {
         public Database()
         {
-            BeterSys.Program.Login();
+            Login();
+        }
+
+        /// <summary>
+        /// The start's login; BETERSYS_CONNECT, where set, points the tests at another server.
+        /// </summary>
+        public static void Login()
+        {
+            string connect = System.Environment.GetEnvironmentVariable("BETERSYS_CONNECT");
+            BeterSys.Program.Login(string.IsNullOrEmpty(connect) ? System.Configuration.ConfigurationManager.AppSettings["ConnectString"] : connect);
         }
 
         public static DataTable Lees(string sql)

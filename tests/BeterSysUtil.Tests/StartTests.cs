@@ -9,7 +9,7 @@ namespace BeterSysUtil.Tests
         [Fact]
         public void LoginFillsVestigingAndUserFromTheDatabase()
         {
-            BeterSys.Program.Login();
+            Database.Login();
             Assert.Equal(1, Program.dtVestiging.Rows.Count);
             Assert.Equal(Database.Lees("select VestigingNaam from BSccVestigingen where VestigingNummer = 1").Rows[0][0], Program.dtVestiging.Rows[0]["VestigingNaam"]);
             Assert.Equal(1, Program.dtGebruikers.Rows.Count);
