@@ -26,6 +26,11 @@ namespace BeterSysUtil.Tests
         {
             return ScriptaUtil.ScriptaMySql.dtAlgemeen(sql);
         }
+
+        public static void Voer(string sql)
+        {
+            Assert.True(ScriptaUtil.ScriptaMySql.RunSQL(sql), sql);
+        }
     }
 
     [CollectionDefinition("db")]
