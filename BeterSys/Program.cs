@@ -25,10 +25,12 @@ namespace BeterSys
         }
 
         /// <summary>
-        /// Sets BeterSysUtil.Program as a login does: connection, vestiging, user, and the rows of both.
+        /// Sets BeterSysUtil.Program as a login does: Dutch culture, connection, vestiging, user, and the rows of both.
         /// </summary>
         public static void Login(string ConnectString)
         {
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = BeterSysUtil.Program.cultureNL;
+            System.Threading.Thread.CurrentThread.CurrentCulture = BeterSysUtil.Program.cultureNL;
             BeterSysUtil.Program.ConnectString = ConnectString;
             BeterSysUtil.Program.ConnectStringRead = BeterSysUtil.Program.ConnectString;
             BeterSysUtil.Program.Vestiging = Convert.ToInt32(ConfigurationManager.AppSettings["Vestiging"]);

@@ -57,7 +57,16 @@ CREATE TABLE IF NOT EXISTS `BSccAfleidingBehandelas` (
   `Vrt_8` VARCHAR(255) DEFAULT NULL,
   `Vrt_9` VARCHAR(255) DEFAULT NULL,
   `Vrt_10` VARCHAR(255) DEFAULT NULL,
-  `Vrt_n_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_1_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_2_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_3_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_4_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_5_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_6_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_7_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_8_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_9_aant` VARCHAR(255) DEFAULT NULL,
+  `Vrt_10_aant` VARCHAR(255) DEFAULT NULL,
   `Diagnose` VARCHAR(255) DEFAULT NULL,
   `Zorgtype` VARCHAR(255) DEFAULT NULL,
   `AfgeleideBehandelas` VARCHAR(255) DEFAULT NULL
@@ -324,7 +333,10 @@ CREATE TABLE IF NOT EXISTS `BSccPaymentServiceProviders` (
 );
 CREATE TABLE IF NOT EXISTS `BSccPositiesStandaard` (
   `PositieNummer` INT DEFAULT NULL,
-  `PositieOmschrijving` TEXT DEFAULT NULL
+  `PositieOmschrijving` TEXT DEFAULT NULL,
+  `X` INT DEFAULT NULL,
+  `Y` INT DEFAULT NULL,
+  `BreedteMaximaal` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccQuestionTypes` (
   `QuestionType` INT NOT NULL,
@@ -375,7 +387,7 @@ CREATE TABLE IF NOT EXISTS `BSccVestigingen` (
   `VestigingNummer` INT NOT NULL,
   `ReminderCost` DECIMAL(12,2) DEFAULT NULL,
   `VestEmail` VARCHAR(255) DEFAULT NULL,
-  `SMSMethode` VARCHAR(255) DEFAULT NULL,
+  `SMSMethode` INT NOT NULL DEFAULT 0,
   `BetalingsTermijn` VARCHAR(255) DEFAULT NULL,
   `SMSAfzender` VARCHAR(255) DEFAULT NULL,
   `MinimaleVersie` VARCHAR(255) DEFAULT NULL,
@@ -403,8 +415,8 @@ CREATE TABLE IF NOT EXISTS `BSccVestigingen` (
   `DISGebruikersNaam` VARCHAR(255) DEFAULT NULL,
   `KvKNummer` VARCHAR(255) DEFAULT NULL,
   `KvKVestiging` VARCHAR(255) DEFAULT NULL,
-  `ReviewVerzekerdeZorgGMail` VARCHAR(255) DEFAULT NULL,
-  `ReviewNietVerzekerdeZorgGMail` VARCHAR(255) DEFAULT NULL,
+  `ReviewVerzekerdeZorgGMail` INT NOT NULL DEFAULT 0,
+  `ReviewNietVerzekerdeZorgGMail` INT NOT NULL DEFAULT 0,
   `VragenlijstURL` VARCHAR(255) DEFAULT NULL,
   `FTPServer` VARCHAR(255) DEFAULT NULL,
   `FTPUser` VARCHAR(255) DEFAULT NULL,
@@ -415,7 +427,9 @@ CREATE TABLE IF NOT EXISTS `BSccVestigingen` (
   PRIMARY KEY (`VestigingNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BSccWebTekstenStandaard` (
-  `Volgnummer` INT DEFAULT NULL
+  `Volgnummer` INT DEFAULT NULL,
+  `HTMLTekst` TEXT DEFAULT NULL,
+  `Omschrijving` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccWebTextsLanguages` (
   `WebTextLanguageCode` VARCHAR(255) DEFAULT NULL,
@@ -459,10 +473,16 @@ CREATE TABLE IF NOT EXISTS `BSccZorgactiviteiten` (
   `IngangsDatum` DATE DEFAULT NULL,
   `EindDatum` DATE DEFAULT NULL,
   `ZorgactiviteitNummer` INT DEFAULT NULL,
-  `Spmenr_1` VARCHAR(255) DEFAULT NULL
+  `Spmenr_1` VARCHAR(255) DEFAULT NULL,
+  `Spmenr_03` VARCHAR(255) DEFAULT NULL,
+  `Spmenr_10` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccZorgactiviteiten2015` (
-  `EindDatum` DATE DEFAULT NULL
+  `Zorgactiviteit_Code` VARCHAR(255) DEFAULT NULL,
+  `Zorgactiviteit_Omschrijving` TEXT DEFAULT NULL,
+  `IngangsDatum` DATE DEFAULT NULL,
+  `EindDatum` DATE DEFAULT NULL,
+  `ZorgactiviteitNummer` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccZorgmailAdresboek` (
   `Deleted` TINYINT(1) NOT NULL DEFAULT 0,
@@ -516,14 +536,22 @@ CREATE TABLE IF NOT EXISTS `BS01Afbeeldingen` (
   `AfbeeldingDatum` DATE DEFAULT NULL,
   `AfbeeldingNummer` INT DEFAULT NULL
 );
+-- flags read back as "1"/"0" text, so not TINYINT(1) (which reads as a boolean)
 CREATE TABLE IF NOT EXISTS `BS01AfdrukFonts` (
   `FontOmschrijving` TEXT DEFAULT NULL,
-  `FontBold` TINYINT(1) NOT NULL DEFAULT 0,
-  `FontItalic` TINYINT(1) NOT NULL DEFAULT 0,
+  `FontBold` TINYINT(4) NOT NULL DEFAULT 0,
+  `FontItalic` TINYINT(4) NOT NULL DEFAULT 0,
   `FontName` VARCHAR(255) DEFAULT NULL,
   `FontSize` INT DEFAULT NULL,
-  `FontStrikeout` TINYINT(1) NOT NULL DEFAULT 0,
-  `FontUnderline` TINYINT(1) NOT NULL DEFAULT 0
+  `FontStrikeout` TINYINT(4) NOT NULL DEFAULT 0,
+  `FontUnderline` TINYINT(4) NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS `BS01AfspraakAfgezegdStatussen` (
+  `StatusID` INT NOT NULL,
+  `StatusOmschrijving` VARCHAR(255) DEFAULT NULL,
+  `StatusDefault` TINYINT(1) NOT NULL DEFAULT 0,
+  `StatusActief` TINYINT(1) NOT NULL DEFAULT 1,
+  PRIMARY KEY (`StatusID`)
 );
 CREATE TABLE IF NOT EXISTS `BS01AfspraakBeschikbaar` (
   `AfspraakBLocatie` INT DEFAULT NULL,
@@ -541,7 +569,7 @@ CREATE TABLE IF NOT EXISTS `BS01Afspraken` (
   `AfsprBevestigd` TINYINT(1) NOT NULL DEFAULT 0,
   `AfsprBehandeld` TINYINT(1) NOT NULL DEFAULT 0,
   `AfsprSpecialisme` INT DEFAULT NULL,
-  `AfsprGeannuleerd` TINYINT(1) NOT NULL DEFAULT 0,
+  `AfsprGeannuleerd` INT NOT NULL DEFAULT 0,
   `ArtsNummer` INT DEFAULT NULL,
   `AfsprLocatie` INT DEFAULT NULL,
   `AfsprDuur` INT DEFAULT NULL,
@@ -552,7 +580,7 @@ CREATE TABLE IF NOT EXISTS `BS01Afspraken` (
   `AfsprOpmerking` TEXT DEFAULT NULL,
   `AfsprGeannuleerdDatum` DATE DEFAULT NULL,
   `AfsprNieuw` TINYINT(1) NOT NULL DEFAULT 0,
-  `AfsprAfgezegdStatus` VARCHAR(255) DEFAULT NULL,
+  `AfsprAfgezegdStatus` INT NOT NULL DEFAULT 0,
   `AfsprNoShow` TINYINT(1) NOT NULL DEFAULT 0,
   `AfsprWachtkamer` TINYINT(1) NOT NULL DEFAULT 0,
   `AfsprFacility` VARCHAR(255) DEFAULT NULL,
@@ -595,21 +623,22 @@ CREATE TABLE IF NOT EXISTS `BS01ArtsBeschikbaar` (
   `ArtsBDatum` DATE DEFAULT NULL,
   `TijdGeblokkeerd` TINYINT(1) NOT NULL DEFAULT 0,
   `ToonWeb` TINYINT(1) NOT NULL DEFAULT 0,
-  `MaxTijdBeschikbaar` VARCHAR(255) DEFAULT NULL,
+  `MaxTijdBeschikbaar` INT DEFAULT NULL,
   `ArtsBTijdVan` TIME DEFAULT NULL,
   `ArtsBIGNummer` VARCHAR(255) DEFAULT NULL,
   `ArtsBTijdTot` TIME DEFAULT NULL,
   `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
+  `LocatieNummer` INT NOT NULL DEFAULT 0,
   PRIMARY KEY (`ArtsBNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01ArtsBeschikbaarBlokken` (
   `ArtsBlokDatum` DATE DEFAULT NULL,
   `ArtsBlokArtsNummer` INT DEFAULT NULL,
   `ArtsBlokArtsDatum` DATE DEFAULT NULL,
-  `ArtsBlokUpdated` VARCHAR(255) DEFAULT NULL,
+  `ArtsBlokUpdated` TINYINT(1) NOT NULL DEFAULT 0,
   `ArtsBlokTijdVan` TIME DEFAULT NULL,
   `ArtsBlokTijdTot` TIME DEFAULT NULL,
-  `ArtsBlokMinuten` VARCHAR(255) DEFAULT NULL
+  `ArtsBlokMinuten` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01ArtsBeschikbaarDefault` (
   `ArtsNummer` INT DEFAULT NULL,
@@ -651,11 +680,14 @@ CREATE TABLE IF NOT EXISTS `BS01Behandelingen` (
   `DBCNummer` INT DEFAULT NULL,
   `ZorgactiviteitCode` VARCHAR(255) DEFAULT NULL,
   `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
-  `BehandelingDISAanleverNummer` INT DEFAULT NULL,
+  `BehandelingDISAanleverNummer` INT DEFAULT 0,
   `GrouperReferentieNummer` VARCHAR(255) DEFAULT NULL,
+  `BehandelingOpmerking` TEXT DEFAULT NULL,
+  `VerzekerdeZorg` TINYINT(1) NOT NULL DEFAULT 1,
   PRIMARY KEY (`BehandelingNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01Betalingswijzen` (
+  `BetalingswijzeOmschrijving` VARCHAR(255) DEFAULT NULL,
   `BetalingswijzeNummer` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01Buitenlanden` (
@@ -762,11 +794,19 @@ CREATE TABLE IF NOT EXISTS `BS01ComputerInstellingen` (
   PRIMARY KEY (`ComputerInstellingNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01Dagen` (
-  `Datum` DATETIME DEFAULT NULL,
-  `SpecialismeCode` VARCHAR(255) DEFAULT NULL
+  `DagenVolgnummer` INT NOT NULL,
+  `Datum` DATE DEFAULT NULL,
+  `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
+  `Status` INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (`DagenVolgnummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01DisAanleverProblemen` (
-  `DisAanleverNummer` INT DEFAULT NULL
+  `DisAanleverNummer` INT DEFAULT NULL,
+  `AanleverMaand` INT DEFAULT NULL,
+  `Datum` DATE DEFAULT NULL,
+  `PatientNummer` INT DEFAULT NULL,
+  `PatientNaam` VARCHAR(255) DEFAULT NULL,
+  `ProbleemOmschrijving` TEXT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01DisAanlevering` (
   `DISAanlevernummer` INT DEFAULT NULL,
@@ -805,7 +845,9 @@ CREATE TABLE IF NOT EXISTS `BS01EMailOnderwerpen` (
   `EmailType` VARCHAR(255) DEFAULT NULL,
   `IsHTML` TINYINT(1) NOT NULL DEFAULT 0,
   `Onderwerp` VARCHAR(255) DEFAULT NULL,
-  `SorteerVolgorde` INT DEFAULT NULL
+  `SorteerVolgorde` INT DEFAULT NULL,
+  `HTMLTekst` TEXT DEFAULT NULL,
+  `EmailTemplateNummer` INT NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01EmailTemplates` (
   `EmailTemplateCode` VARCHAR(255) DEFAULT NULL,
@@ -838,6 +880,11 @@ CREATE TABLE IF NOT EXISTS `BS01FacturenFoutmeldingen` (
   `FoutmeldingNummer` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01FactuurBetalingen` (
+  `BetalingsBedragIncl` DECIMAL(12,2) DEFAULT NULL,
+  `BetalingOmschrijving` VARCHAR(255) DEFAULT NULL,
+  `FactuurBetalingVolgnummer` INT DEFAULT NULL,
+  `BetalingBoeken` TINYINT(1) NOT NULL DEFAULT 0,
+  `BetalingGeboekt` TINYINT(1) NOT NULL DEFAULT 0,
   `FactuurVolgnummer` INT DEFAULT NULL,
   `BetalingswijzeNummer` INT DEFAULT NULL,
   `BetalingDatum` DATE DEFAULT NULL
@@ -909,6 +956,8 @@ CREATE TABLE IF NOT EXISTS `BS01Ondertekenaars` (
   `OndertekenaarNaam` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01PassantenTarieven` (
+  `BedragKosten` DECIMAL(12,2) DEFAULT NULL,
+  `BedragHonorarium` DECIMAL(12,2) DEFAULT NULL,
   `DeclaratieCode` VARCHAR(255) DEFAULT NULL,
   `DatumVanaf` DATE DEFAULT NULL,
   `DatumEinde` DATE DEFAULT NULL
@@ -918,13 +967,18 @@ CREATE TABLE IF NOT EXISTS `BS01Patient` (
   `pHuisNummer` VARCHAR(255) DEFAULT NULL,
   `PatientGeboorteDatum` DATE DEFAULT NULL,
   `PatientMaatschappelijkeNaam` VARCHAR(255) DEFAULT NULL,
-  `PatientGegevensCompleet` TINYINT(1) NOT NULL DEFAULT 0,
-  `PatientEnquetes` VARCHAR(255) DEFAULT NULL,
+  `PatientGegevensCompleet` INT NOT NULL DEFAULT 0,
+  `PatientEnquetes` TINYINT(1) NOT NULL DEFAULT 1,
+  `PatientReviewVerzoekVZGmail` DATE DEFAULT NULL,
+  `PatientReviewVerzoekNVZGmail` DATE DEFAULT NULL,
+  `PatientReviewVerzoekVZNotGmail` DATE DEFAULT NULL,
+  `PatientReviewVerzoekNVZNotGmail` DATE DEFAULT NULL,
+  `ReviewVerzoekVZGmail` TINYINT(1) NOT NULL DEFAULT 0,
   `PatientEmail` VARCHAR(255) DEFAULT NULL,
   `PAdrNummer` INT DEFAULT NULL,
   `PApotNummer` INT DEFAULT NULL,
   `EmailIncorrect` TINYINT(1) NOT NULL DEFAULT 0,
-  `TestPatient` TINYINT(1) NOT NULL DEFAULT 0,
+  `TestPatient` TINYINT(4) NOT NULL DEFAULT 0,
   `PatientNaam` VARCHAR(255) DEFAULT NULL,
   `PatientKoppelNummer` INT DEFAULT NULL,
   `COVPeildatum` DATE DEFAULT NULL,
@@ -986,7 +1040,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientApotheek` (
 CREATE TABLE IF NOT EXISTS `BS01PatientBladwijzerDefinitie` (
   `BladwijzerDefinitieActief` TINYINT(1) NOT NULL DEFAULT 0,
   `BladwijzerDefinitieNummer` INT DEFAULT NULL,
-  `BladwijzerDefinitieDatumVeld` DATE DEFAULT NULL,
+  `BladwijzerDefinitieDatumVeld` TINYINT(1) NOT NULL DEFAULT 0,
   `BladwijzerDefinitieNaam` VARCHAR(255) DEFAULT NULL,
   `BladwijzerDefinitieType` VARCHAR(255) DEFAULT NULL
 );
@@ -1028,9 +1082,21 @@ CREATE TABLE IF NOT EXISTS `BS01PatientContact` (
   PRIMARY KEY (`PatientContactNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientDBC` (
+  `Debiteur` VARCHAR(255) DEFAULT NULL,
+  `Uzovi` VARCHAR(255) DEFAULT NULL,
+  `DBCCode` VARCHAR(255) DEFAULT NULL,
+  `DeclaratieCode` VARCHAR(255) DEFAULT NULL,
+  `BedragHonorarium` DECIMAL(12,2) DEFAULT NULL,
+  `BedragKosten` DECIMAL(12,2) DEFAULT NULL,
+  `BedragHonorariumNZA` DECIMAL(12,2) DEFAULT NULL,
+  `BedragKostenNZA` DECIMAL(12,2) DEFAULT NULL,
+  `PercentageHonorarium` DECIMAL(12,2) DEFAULT NULL,
+  `PercentageKosten` DECIMAL(12,2) DEFAULT NULL,
+  `BehandelasGefactureerd` VARCHAR(255) DEFAULT NULL,
+  `Machtiging` TINYINT(1) NOT NULL DEFAULT 0,
   `DBCNummer` INT NOT NULL,
   `BeginDatum` DATE DEFAULT NULL,
-  `GefactureerdOpPeildatum` DATE DEFAULT NULL,
+  `GefactureerdOpPeildatum` TINYINT(1) NOT NULL DEFAULT 0,
   `PatientNummer` INT DEFAULT NULL,
   `HoofdDiagnoseCode` VARCHAR(255) DEFAULT NULL,
   `DatumLaatsteBehandeling` DATE DEFAULT NULL,
@@ -1039,7 +1105,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientDBC` (
   `Einddatum` DATE DEFAULT NULL,
   `DBCNietFactureren` TINYINT(1) NOT NULL DEFAULT 0,
   `ZorgTypeCode` VARCHAR(255) DEFAULT NULL,
-  `SpecialismeNummer` INT DEFAULT NULL,
+  `SpecialismeNummer` VARCHAR(255) DEFAULT NULL,
   `Behandelas` VARCHAR(255) DEFAULT NULL,
   `ZKVNummer` INT DEFAULT NULL,
   `FactuurNummer` VARCHAR(255) DEFAULT NULL,
@@ -1049,6 +1115,11 @@ CREATE TABLE IF NOT EXISTS `BS01PatientDBC` (
   PRIMARY KEY (`DBCNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientDBCFactuur` (
+  `PatientDBCFactuurVolgnummerVorig` INT DEFAULT NULL,
+  `BedragHonorariumNZA` DECIMAL(12,2) DEFAULT NULL,
+  `BedragKostenNZA` DECIMAL(12,2) DEFAULT NULL,
+  `BehandelasGevalideerd` VARCHAR(255) DEFAULT NULL,
+  `BehandelasGefactureerd` VARCHAR(255) DEFAULT NULL,
   `PatientDBCFactuurVolgnummer` INT NOT NULL,
   `DBCNummer` INT DEFAULT NULL,
   `Uzovi` VARCHAR(255) DEFAULT NULL,
@@ -1109,13 +1180,14 @@ CREATE TABLE IF NOT EXISTS `BS01PatientEMailCC` (
   `EMailAdres` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientFacturen` (
+  `PatientFactuurDisclaimer` TEXT DEFAULT NULL,
   `PatientFactuurVolgnummer` INT NOT NULL,
   `PatientNummer` INT DEFAULT NULL,
   `PatientFactuurBedrag` DECIMAL(12,2) DEFAULT NULL,
   `PatientFactuurNummer` VARCHAR(255) DEFAULT NULL,
   `PatientFactuurDatum` DATE DEFAULT NULL,
   `PatientFactuurRegelEenOmschrijving` TEXT DEFAULT NULL,
-  `PatientFactuurGeprint` VARCHAR(255) DEFAULT NULL,
+  `PatientFactuurGeprint` TINYINT(1) NOT NULL DEFAULT 0,
   `PatientVerzekerdeZorg` TINYINT(1) NOT NULL DEFAULT 0,
   `PatientFactuurComputer` VARCHAR(255) DEFAULT NULL,
   `Debiteur` VARCHAR(255) DEFAULT NULL,
@@ -1243,7 +1315,8 @@ CREATE TABLE IF NOT EXISTS `BS01Posities` (
   `PositieNummer` INT DEFAULT NULL,
   `X` INT DEFAULT NULL,
   `Y` INT DEFAULT NULL,
-  `BreedteMaximaal` INT DEFAULT NULL
+  `BreedteMaximaal` INT DEFAULT NULL,
+  `PositieOmschrijving` TEXT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01QeustionListsSent` (
   `QuestionListSentNumber` INT DEFAULT NULL,
@@ -1341,6 +1414,7 @@ CREATE TABLE IF NOT EXISTS `BS01QuestionNonResponseTypes` (
   PRIMARY KEY (`QuestionNonResponseType`)
 );
 CREATE TABLE IF NOT EXISTS `BS01Questions` (
+  `QuestionNumber` INT DEFAULT NULL,
   `QuestionListNumber` INT DEFAULT NULL,
   `QuestionActive` TINYINT(1) NOT NULL DEFAULT 0,
   `QuestionOrder` INT DEFAULT NULL
@@ -1386,7 +1460,14 @@ CREATE TABLE IF NOT EXISTS `BS01ReceptToediening` (
   `ReceptToedieningToelichting` TEXT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01ReviewVerzoeken` (
-  `ReviewVerzoekPatientNummer` INT DEFAULT NULL
+  `ReviewVerzoekNummer` INT NOT NULL AUTO_INCREMENT,
+  `ReviewVerzoekPatientNummer` INT DEFAULT NULL,
+  `ReviewVerzoekBron` VARCHAR(255) DEFAULT NULL,
+  `ReviewVerzoekEmailNummer` INT DEFAULT NULL,
+  `ReviewVerzoekVerzonden` TINYINT(1) NOT NULL DEFAULT 0,
+  `ReviewVerzoekLogDatum` DATE DEFAULT NULL,
+  `ReviewVerzoekGebruiker` VARCHAR(255) DEFAULT NULL,
+  PRIMARY KEY (`ReviewVerzoekNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01Scans` (
   `ScanBestand` VARCHAR(255) DEFAULT NULL,
@@ -1446,6 +1527,9 @@ CREATE TABLE IF NOT EXISTS `BS01WeekStandaard` (
   `Week` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01ZKVContract` (
+  `ZKVContractGroepNummer` INT DEFAULT 0,
+  `PercentageKosten` DECIMAL(12,2) DEFAULT NULL,
+  `PercentageHonorarium` DECIMAL(12,2) DEFAULT NULL,
   `ZKVNummer` INT DEFAULT NULL,
   `DatumVanaf` DATE DEFAULT NULL,
   `DatumEinde` DATE DEFAULT NULL,
@@ -1453,10 +1537,13 @@ CREATE TABLE IF NOT EXISTS `BS01ZKVContract` (
   `ZKVcontractNummer` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01ZKVContractGroepPrijsAfspraak` (
+  `BedragKosten` DECIMAL(12,2) DEFAULT NULL,
+  `BedragHonorarium` DECIMAL(12,2) DEFAULT NULL,
   `ZKVContractGroepNummer` INT DEFAULT NULL,
   `DeclaratieCode` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01ZKVContractGroepen` (
+  `ZKVContractGroepNummer` INT DEFAULT NULL,
   `DatumVan` DATE DEFAULT NULL,
   `DatumTot` DATE DEFAULT NULL,
   `DefaultPrijs` DECIMAL(12,2) DEFAULT NULL,
@@ -1512,6 +1599,8 @@ CREATE TABLE IF NOT EXISTS `BS01ZorgActiviteiten` (
 );
 CREATE TABLE IF NOT EXISTS `BS01ZorgSubTrajecten` (
   `ZorgSubTrajectNummer` INT NOT NULL,
+  `ZorgSubTrajectIntegraal` DECIMAL(12,2) DEFAULT NULL,
+  `DeclaratieVergoedBedrag` DECIMAL(12,2) DEFAULT 0,
   `ZorgSubTrajectZorgProductCode` VARCHAR(255) DEFAULT NULL,
   `ZorgSubTrajectDiagnoseCode` VARCHAR(255) DEFAULT NULL,
   `ZorgSubTrajectZKV` VARCHAR(255) DEFAULT NULL,
@@ -1552,6 +1641,14 @@ CREATE TABLE IF NOT EXISTS `BS01ZorgSubTrajecten` (
   `ZorgSubTrajectDeclaratieDataSet` VARCHAR(255) DEFAULT NULL,
   `ZorgSubTrajectHashDIS` VARCHAR(255) DEFAULT NULL,
   `ZorgSubTrajectLeeftijd` INT DEFAULT NULL,
+  `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
+  `ICD10` VARCHAR(255) DEFAULT NULL,
+  `Obsolete` TINYINT(1) NOT NULL DEFAULT 0,
+  `ZorgSubTrajectDISAanleveren` TINYINT(1) NOT NULL DEFAULT 0,
+  `ZorgSubTrajectDISAangeleverd` TINYINT(1) NOT NULL DEFAULT 0,
+  `ZorgSubTrajectDISNietAanleveren` TINYINT(1) NOT NULL DEFAULT 0,
+  `ZorgSubTrajectNietFactureren` TINYINT(1) NOT NULL DEFAULT 0,
+  `ZorgSubTrajectDISAanleverNummer` INT DEFAULT 0,
   PRIMARY KEY (`ZorgSubTrajectNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01ZorgSubTrajectenOHW` (
@@ -1564,6 +1661,9 @@ CREATE TABLE IF NOT EXISTS `BS01Zorgtrajecten` (
   `DiagnoseOmschrijving` TEXT DEFAULT NULL,
   `ZorgTrajectEindDatum` DATE DEFAULT NULL,
   `ZorgTrajectStartDatum` DATE DEFAULT NULL,
+  `PatientNummer` INT DEFAULT NULL,
+  `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
+  `Diagnose` VARCHAR(255) DEFAULT NULL,
   PRIMARY KEY (`ZorgtrajectNummer`)
 );
 
@@ -1590,7 +1690,8 @@ CREATE TABLE IF NOT EXISTS `BS02CRMTrajectStatus` (
   `StatusSorteerCode` VARCHAR(255) DEFAULT NULL
 );
 
--- Start rows: vestiging 1 and its settings (mail to a local SMTP server, files to a local FTP/SFTP server)
+-- Start rows: vestiging 1 and its settings (mail to a local SMTP server, files to a local FTP/SFTP server,
+-- COVCertificaat: serial of the COV client certificate that stubs/VecozoCov/certificaat.sh makes)
 INSERT INTO BSccVestigingen (VestigingNummer, VestigingNaam, VestAdres, VestPostcode, VestPlaats, VestTelefoon, VestTelefax, VestEmail, Domeinnaam,
   VestOpeningstijden, VestAfmeldenAfspraken, MinimaleVersie, ReminderCost, BetalingsTermijn, VestNAWOpFactuur, VestigingZorgverlenerscode,
   SMSAfzender, SMSMethode, iDealPSP, EmailSMTPServer, EmailSMTPPort, EmailSMTPUser, EmailSMTPPassword, EmailCOV, PostcodeKlantNummer, PostcodeWachtwoord,
@@ -1598,8 +1699,8 @@ INSERT INTO BSccVestigingen (VestigingNummer, VestigingNaam, VestAdres, VestPost
   FTPServer, FTPUser, FTPPassword, SFTPServer, SFTPUser, SFTPPassword)
 VALUES (1, 'Kliniek Centrum', 'Stationsplein 1', '1012AB', 'Amsterdam', '020-1234567', '020-1234568', 'info@kliniek-centrum.test', 'kliniek-centrum.test',
   'ma-vr 8:00-17:00', 'Afmelden kan tot 24 uur van tevoren', '0.0.0', 15.00, '30', 1, '12345678',
-  'Kliniek', 'EMAIL', 1, '127.0.0.1', 2525, '', '', 'cov@kliniek-centrum.test', '', '',
-  '', '', 'dis', '12345678', '000012345678', 'http://127.0.0.1/vragenlijst', 'review@kliniek-centrum.test', 'review@kliniek-centrum.test',
+  'Kliniek', 1, 1, '127.0.0.1', 2525, '', '', 'cov@kliniek-centrum.test', '', '',
+  '', '5801802001', 'dis', '12345678', '000012345678', 'http://127.0.0.1/vragenlijst', 1, 1,
   '127.0.0.1', 'betersys', 'betersys', '127.0.0.1', 'betersys', 'betersys');
 
 -- A user
@@ -1653,6 +1754,10 @@ INSERT INTO BSccZKVUzovi (ZKVNummer, ZKVUzovi, ZKVUzoviDatumVanaf) VALUES (1, '3
 INSERT INTO BS01PatientZKV (PatZKVNummer, PatientNummer, ZKVNummer, PatZKVDatumIngang, PatZKVInschrijfnummer) VALUES
   (1, 1, 1, '2015-01-01', '100000001'), (2, 2, 1, '2015-01-01', '100000002'), (3, 3, 2, '2016-01-01', '200000003'), (4, 4, 2, '2016-01-01', '200000004');
 
+-- Statuses of a cancelled appointment (AfsprakenUtil.AnnuleerAfspraak stores the default one)
+INSERT INTO BS01AfspraakAfgezegdStatussen (StatusID, StatusOmschrijving, StatusDefault, StatusActief) VALUES
+  (1, 'Afgezegd door patient', 1, 1), (2, 'Afgezegd door kliniek', 0, 1), (3, 'Niet verschenen', 0, 1);
+
 -- Doctors, specialisms, locations, signers
 INSERT INTO BS01Artsen (ArtsNummer, ArtsRoepnaam, ArtsNaam, BehandelaarNaam, ArtsBIGNummer, ArtsActief, ArtsIsArts, ArtsVolgorde) VALUES
   (1, 'Dr. Peters', 'P. Peters', 'dr. P. Peters', '19012345601', 1, 1, 1), (2, 'Dr. Willems', 'W. Willems', 'dr. W. Willems', '19023456701', 1, 1, 2);
@@ -1701,3 +1806,56 @@ INSERT INTO BSccFormulierVelden (FormVeldFormulier, FormVeldTabel, FormVeldTabel
   ('FrmBSBevoegdhedenConversieMaint', 'BSccBevoegdhedenConversie', 'BevoegdheidConversieNummer', 1, 0, 'tbBevoegdheidConversieNummer'),
   ('FrmBSBevoegdhedenConversieMaint', 'BSccBevoegdhedenConversie', 'BevoegdheidNummer', 0, 0, 'tbBevoegdheidNummer'),
   ('FrmBSBevoegdhedenConversieMaint', 'BSccBevoegdhedenConversie', 'BevoegdheidGebruikerVeld', 0, 0, 'tbBevoegdheidGebruikerVeld');
+
+-- invoice layout positions (FactuurClass.AfdrukFactuur), the defaults of the code
+INSERT INTO BSccPositiesStandaard (PositieNummer, PositieOmschrijving, X, Y, BreedteMaximaal) VALUES
+  (900, 'Factuur adres', 400, 150, 300),
+  (901, 'Factuur rekening', 100, 300, 300),
+  (902, 'Factuur aanhef', 350, 250, 300),
+  (903, 'Factuur kolomkoppen', 100, 400, 300),
+  (905, 'Factuur patientnummer', 100, 350, 300),
+  (910, 'Factuur artikelen', 100, 450, 300),
+  (920, 'Kolom aantal', 400, 0, 300),
+  (921, 'Kolom prijs', 500, 0, 300),
+  (922, 'Kolom bedrag', 600, 0, 300),
+  (923, 'Kolom BTW', 650, 0, 300),
+  (930, 'BTW-samenvatting', 100, 1000, 300),
+  (931, 'Disclaimer', 100, 800, 300),
+  (932, 'Totaal betaald', 350, 700, 300),
+  (933, 'Totaalbedrag', 350, 650, 300),
+  (934, 'Restantbedrag', 350, 750, 300),
+  (935, 'Overzicht', 100, 730, 300),
+  (936, 'Kolom overzicht', 630, 0, 300),
+  (937, 'Kolom betaald', 660, 0, 300),
+  (938, 'BTW-tabelkoppen', 100, 1100, 300),
+  (939, 'Kolom code', 450, 0, 300),
+  (940, 'Kolom bedrag ex', 450, 0, 300),
+  (941, 'Kolom BTW-vatting', 450, 0, 300),
+  (942, 'Kolom bedrag incl', 450, 0, 300);
+INSERT INTO BS01Posities (PositieNummer, PositieOmschrijving, X, Y, BreedteMaximaal) SELECT PositieNummer, PositieOmschrijving, X, Y, BreedteMaximaal FROM BSccPositiesStandaard WHERE PositieNummer BETWEEN 900 AND 942;
+
+-- placeholders of the older letter/e-mail texts (EmailTekst.EmailTekstCreate), per group
+INSERT INTO BSccBriefVelden (TableName, Veldnaam) VALUES
+  ('Patient', '%patientachternaam%'), ('Patient', '%patientgeslacht%'), ('Patient', '%patientgeslachtU%'),
+  ('Patient', '%patientgeboortenaam%'), ('Patient', '%patientvoorletters%'), ('Patient', '%patientnummer%'),
+  ('Patient', '%patientaanhefnaam%'), ('Patient', '%patientbriefaanhef%'), ('Patient', '%patientgeboortedatum%'),
+  ('Patient', '%patientaanhef%'), ('Patient', '%patientnaamaanhef%'), ('Patient', '%patientaanhefU%'),
+  ('Patient', '%patientnaam%'), ('Patient', '%patientbsn%'),
+  ('Arts', '%artsroepnaam%'), ('Arts', '%artsnaam%'), ('Arts', '%artsbignummer%'), ('Arts', '%behandelaarnaam%'),
+  ('Afspraak', '%afspraakdatuminvoer%'), ('Afspraak', '%afspraakdatum%'), ('Afspraak', '%afspraakdatumlang%'),
+  ('Afspraak', '%afspraakdatumkort%'), ('Afspraak', '%afspraaktijd%'), ('Afspraak', '%afspraaktijdkort%'),
+  ('Afspraak', '%afspraakopmerkingbevestigd%'), ('Afspraak', '%afspraakduur%'), ('Afspraak', '%afspraakgeannuleerddatum%'),
+  ('Afspraak', '%afspraakbevestigddatum%'), ('Afspraak', '%afspraakgeannuleerdreden%'), ('Afspraak', '%LocatieOmschrijving%'),
+  ('Afspraak', '%LocatieNaam%'), ('Afspraak', '%LocatieCode%'),
+  ('Algemeen', '%datumvandaaglang%'), ('Algemeen', '%datumvandaagmaand%'), ('Algemeen', '%gebruiker%'),
+  ('Algemeen', '%gebruikerondertekenaar%'), ('Algemeen', '%datumvandaagkort%'), ('Algemeen', '%datumvandaag%'),
+  ('Algemeen', '%volgendeweek%');
+
+-- standard mail 1: the review request the branch sends (BSccVestigingen.ReviewVerzekerdeZorgGMail / ReviewNietVerzekerdeZorgGMail)
+INSERT INTO BS01EMailOnderwerpen (Actief, OnderwerpOmmschrijving, OnderwerpNummer, EmailType, IsHTML, Onderwerp, SorteerVolgorde, HTMLTekst, EmailTemplateNummer) VALUES
+  (1, 'Reviewverzoek', 1, 'Review', 1, 'Hoe was uw bezoek?',  1,
+   '<p>Beste %PatientGeslachtU% %PatientNaam%,</p><p>Wilt u een review over uw bezoek aan onze kliniek schrijven?</p>', 0);
+-- standard fonts of the invoice print (FactuurClass.HaalFont)
+INSERT INTO BSccAfdrukFontsStandaard (FontOmschrijving, FontName, FontSize, FontBold, FontItalic, FontStrikeout, FontUnderline) VALUES
+  ('TekstFont', 'DejaVu Sans', 11, 0, 0, 0, 0),
+  ('FontOnderstreept', 'DejaVu Sans', 11, 0, 0, 0, 1);

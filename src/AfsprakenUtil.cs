@@ -178,7 +178,7 @@ namespace BeterSysUtil
             string e = "BS" + ScriptaUtil.Program.VestigingString + "PatientFacturen";
             // The header is saved under FactVolgNummer, and the line below refers to it through
             // PatientFactuurVolgnummer, so the header is written first.
-            await ScriptaUtil.Formulieren.BewaarGegevens(e, "PatientFactuurNummer", FactVolgNummer, "", velden, waardes, false);
+            await ScriptaUtil.Formulieren.BewaarGegevens(e, "PatientFactuurVolgnummer", FactVolgNummer, "", velden, waardes, false);
             await DataTabellen.HaalSysteemTabelInt(Vestiging, 364);
 
             int prijsInt = await DataTabellen.HaalSysteemTabelInt(Vestiging, 900, 0);

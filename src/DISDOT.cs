@@ -355,9 +355,9 @@ namespace BeterSysUtil
             }
             try
             {
-                // pubBestandenPad already ends in a backslash, so the path gets a double
-                // separator, which Windows accepts. The text is written with code page 1250.
-                StreamWriter stw = new StreamWriter(pubBestandenPad + "\\" + BestandNaam, false, Encoding.GetEncoding(1250));
+                // pubBestandenPad already ends in a backslash; the zip step reads the files under the
+                // same names. The text is written with code page 1250.
+                StreamWriter stw = new StreamWriter(pubBestandenPad + BestandNaam, false, Encoding.GetEncoding(1250));
                 stw.Write(Inhoud);
                 stw.Close();
             }

@@ -2596,7 +2596,7 @@ namespace BeterSysUtil
                     if (ZKVWiskundig)
                     {
                         TariefStruct.ZKVKostenBedrag = System.Convert.ToInt32(System.Math.Round(System.Convert.ToDouble(System.Convert.ToInt32(TariefStruct.NZAKostenBedrag) * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageKosten"])) / 100.0, 0));
-                        TariefStruct.ZKVHonorariumBedrag = System.Convert.ToInt32(System.Math.Round(System.Convert.ToDouble(System.Convert.ToInt32(TariefStruct.NZAHonorariumBedrag) * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageHonorarium"]) / 100), 0));
+                        TariefStruct.ZKVHonorariumBedrag = System.Convert.ToInt32(System.Math.Round(System.Convert.ToDouble(System.Convert.ToInt32(TariefStruct.NZAHonorariumBedrag) * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageHonorarium"]) / 100.0), 0));
                     
                     }
                     else

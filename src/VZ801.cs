@@ -214,9 +214,7 @@ namespace BeterSysUtil
                             vz801EindDatumPrivate = vVerzekering.Einddatum.Value;
                     }
                     vz801ZKVNummer = ZoekZKVNummer(vVerzekering);
-                    // Called without await, so Verstuur can return before the result row and the
-                    // checks below are written, and errors from it are not seen here.
-                    UpdateCOVOpvraag(vVerzekering);
+                    await UpdateCOVOpvraag(vVerzekering);
                 }
             }
             if (!Basisverzekering)
@@ -230,11 +228,7 @@ namespace BeterSysUtil
             return true;
         }
 
-        /// <summary>
-        /// async void: callers cannot wait for it, and messages it adds to vz801Foutmeldingen
-        /// arrive later.
-        /// </summary>
-        private async void UpdateCOVOpvraag(Verzekering COVVerzekering)
+        private async Task UpdateCOVOpvraag(Verzekering COVVerzekering)
         {
             var COVUzovi = COVVerzekering.Verzekerdenummer;
 

@@ -13,9 +13,10 @@ namespace BeterSysDataLayer.Afspraken
     {
         /// <summary>
         /// Bouwt BS{vv}ArtsBeschikbaarBlokken opnieuw op voor één arts (of met -1 alle artsen) op
-        /// één datum: de niet-geblokkeerde beschikbaarheid (ArtsBeschikbaar) min blokkeringen en
-        /// niet-geannuleerde afspraken (AfsprTijd + AfsprDuur). Elk aaneengesloten vrij stuk
-        /// wordt één blok; oude blokken van die arts en dag worden vervangen.
+        /// één datum: de niet-geblokkeerde beschikbaarheid die op het web getoond wordt
+        /// (ArtsBeschikbaar met ToonWeb) min blokkeringen en niet-geannuleerde afspraken
+        /// (AfsprTijd + AfsprDuur). Elk aaneengesloten vrij stuk wordt één blok; oude blokken van
+        /// die arts en dag worden vervangen.
         /// </summary>
         public static async Task CreateArtsBeschikbaarBlokken(string VestigingString, DateTime Datum, int ArtsNummer)
         {
@@ -26,10 +27,18 @@ namespace BeterSysDataLayer.Afspraken
             DataTable dtAfspraken = await DataLaagSql.dtAlgemeenAsync("Select * from " + vv + "Afspraken where AfsprDatum = @d and AfsprGeannuleerd = false" + filterArts,
                 DataLaagSql.Par("@d", Datum.Date), DataLaagSql.Par("@arts", ArtsNummer));
 
-            // Artsen van deze dag; met één gegeven arts ook zonder beschikbaarheid, zodat zijn oude blokken verdwijnen.
+            // Artsen van deze dag, ook die met alleen oude blokken (of de gegeven arts zonder
+            // beschikbaarheid), zodat hun oude blokken verdwijnen.
+            DataTable dtOudeBlokken = await DataLaagSql.dtAlgemeenAsync("Select distinct ArtsBlokArtsNummer as ArtsNummer from " + vv + "ArtsBeschikbaarBlokken where ArtsBlokArtsDatum = @d" + filterArts.Replace("ArtsNummer", "ArtsBlokArtsNummer"),
+                DataLaagSql.Par("@d", Datum.Date), DataLaagSql.Par("@arts", ArtsNummer));
             List<int> artsen = new List<int>();
             if (ArtsNummer > -1) artsen.Add(ArtsNummer);
             foreach (DataRow dr in dtBeschikbaar.Rows)
+            {
+                int a = Convert.ToInt32(dr["ArtsNummer"]);
+                if (!artsen.Contains(a)) artsen.Add(a);
+            }
+            foreach (DataRow dr in dtOudeBlokken.Rows)
             {
                 int a = Convert.ToInt32(dr["ArtsNummer"]);
                 if (!artsen.Contains(a)) artsen.Add(a);
@@ -38,7 +47,7 @@ namespace BeterSysDataLayer.Afspraken
             foreach (int arts in artsen)
             {
                 bool[] vrij = new bool[24 * 60];
-                foreach (DataRow dr in dtBeschikbaar.Select("ArtsNummer = " + arts.ToString() + " and TijdGeblokkeerd = false"))
+                foreach (DataRow dr in dtBeschikbaar.Select("ArtsNummer = " + arts.ToString() + " and TijdGeblokkeerd = false and ToonWeb = true"))
                 {
                     Markeer(vrij, Minuut(dr["ArtsBTijdVan"]), Minuut(dr["ArtsBTijdTot"]), true);
                 }

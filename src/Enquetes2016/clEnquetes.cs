@@ -33,7 +33,7 @@ namespace BeterSysUtil.Enquetes2016
         public static async Task<bool> PatientGeenEnquetesMeer(int PatientNummer)
         {
             ZendatixUtil.ZendatixMessageBoxNew.Show("Procedure PatientEnquetes op Non Response zetten nog schrijven");
-            await Formulieren.RunSQLAsync("Update BS" + ZendatixUtil.Program.VestigingString + "Patient set PatientEnquetes = false");
+            await Formulieren.RunSQLAsync("Update BS" + ZendatixUtil.Program.VestigingString + "Patient set PatientEnquetes = false where PatientNummer = " + PatientNummer.ToString());
             return true;
         }
 
@@ -59,7 +59,7 @@ namespace BeterSysUtil.Enquetes2016
             {
                 return false;
             }
-            await VersturenEnquete(System.Convert.ToInt32(dtTemp.Rows[0]["PatientNummer"]), dtTemp.Rows[0]["QuestionListNumber"].ToString(), drEmailVersturen);
+            await VersturenEnquete(System.Convert.ToInt32(dtTemp.Rows[0]["PatientNummer"]), QuestionListSentNumber.ToString(), drEmailVersturen);
 
             int QuestionListReminderNumber =  await DataTabellen.HaalSysteemTabelIntOpNaam("QuestionListReminderNumber");
             string SQL = "Insert into BS" + ZendatixUtil.Program.VestigingString + "QuestionListReminders ( " + "QuestionListReminderNumber," + 

@@ -757,33 +757,35 @@ namespace ScriptaUtil
             return "`" + naam.Replace("`", "") + "`";
         }
 
-        private static async Task<DataTable> Lees(string ConnectString, string sql, params MySqlParameter[] pars)
+        // Lees and VoerUit finish on the calling thread, as ScriptaMySql's Async forms do, so a save
+        // awaited in an async void helper is done when the helper returns.
+        private static Task<DataTable> Lees(string ConnectString, string sql, params MySqlParameter[] pars)
         {
             using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
             {
-                await con.OpenAsync();
+                con.Open();
                 using (MySqlCommand cmd = new MySqlCommand(sql, con))
                 {
                     cmd.Parameters.AddRange(pars);
-                    using (MySqlDataReader rd = await cmd.ExecuteReaderAsync())
+                    using (MySqlDataReader rd = cmd.ExecuteReader())
                     {
                         DataTable dt = new DataTable();
                         dt.Load(rd);
-                        return dt;
+                        return Task.FromResult(dt);
                     }
                 }
             }
         }
 
-        private static async Task<int> VoerUit(string ConnectString, string sql, params MySqlParameter[] pars)
+        private static Task<int> VoerUit(string ConnectString, string sql, params MySqlParameter[] pars)
         {
             using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
             {
-                await con.OpenAsync();
+                con.Open();
                 using (MySqlCommand cmd = new MySqlCommand(sql, con))
                 {
                     cmd.Parameters.AddRange(pars);
-                    return await cmd.ExecuteNonQueryAsync();
+                    return Task.FromResult(cmd.ExecuteNonQuery());
                 }
             }
         }
@@ -898,6 +900,11 @@ namespace ScriptaUtil
             }
             if (type.IsPrimitive || type == typeof(decimal))
             {
+                // bool.ToString() pasted into SQL stands for 1/0 in a number column
+                if (s.ToLower() == "true" || s.ToLower() == "false")
+                {
+                    return Convert.ChangeType(s.ToLower() == "true" ? 1 : 0, type, CultureInfo.InvariantCulture);
+                }
                 if (decimal.TryParse(s, NumberStyles.Number, CultureInfo.CurrentCulture, out decimal getal)
                     || decimal.TryParse(s, NumberStyles.Number, CultureInfo.InvariantCulture, out getal))
                 {

@@ -58,29 +58,34 @@ namespace ScriptaUtil
             }
         }
 
-        public static async Task<DataTable> dtAlgemeenAsync(string sql, string ConnectString = "", string NaamTabel = "Terug", bool ToonFoutmelding = false)
+        /// <summary>
+        /// The Async forms do their work on the calling thread and hand back a finished task, as the
+        /// MySQL connector the library was written for did: callers rely on it (an async void helper
+        /// whose result is read right after the call, a completion event raised when the call returns).
+        /// </summary>
+        public static Task<DataTable> dtAlgemeenAsync(string sql, string ConnectString = "", string NaamTabel = "Terug", bool ToonFoutmelding = false)
         {
             try
             {
                 using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
                 {
-                    await con.OpenAsync();
+                    con.Open();
                     using (MySqlCommand cmd = new MySqlCommand(sql, con))
-                    using (MySqlDataReader rd = await cmd.ExecuteReaderAsync())
+                    using (MySqlDataReader rd = cmd.ExecuteReader())
                     {
                         DataTable dt = MaakTabel(rd, NaamTabel);
-                        while (await rd.ReadAsync())
+                        while (rd.Read())
                         {
                             VoegRijToe(rd, dt);
                         }
-                        return dt;
+                        return Task.FromResult(dt);
                     }
                 }
             }
             catch (Exception ex)
             {
                 Fout(ex, "ScriptaMySql.dtAlgemeenAsync", sql, ToonFoutmelding);
-                return null;
+                return Task.FromResult<DataTable>(null);
             }
         }
 
@@ -110,25 +115,25 @@ namespace ScriptaUtil
 
         /// <param name="LogSQLInstructie">Put the statement itself in the stored error.</param>
         /// <param name="AanroependeFunctie">Caller, named in the stored error.</param>
-        public static async Task<bool> RunSQLAsync(string sql, string ConnectString = "", bool ToonFoutmelding = true, bool LogSQLInstructie = true, string AanroependeFunctie = "")
+        public static Task<bool> RunSQLAsync(string sql, string ConnectString = "", bool ToonFoutmelding = true, bool LogSQLInstructie = true, string AanroependeFunctie = "")
         {
             try
             {
                 using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
                 {
-                    await con.OpenAsync();
+                    con.Open();
                     using (MySqlCommand cmd = new MySqlCommand(sql, con))
                     {
-                        await cmd.ExecuteNonQueryAsync();
+                        cmd.ExecuteNonQuery();
                     }
                 }
-                return true;
+                return Task.FromResult(true);
             }
             catch (Exception ex)
             {
                 string plaats = "ScriptaMySql.RunSQLAsync" + (string.IsNullOrEmpty(AanroependeFunctie) ? "" : " " + AanroependeFunctie);
                 Fout(ex, plaats, LogSQLInstructie ? sql : "", ToonFoutmelding);
-                return false;
+                return Task.FromResult(false);
             }
         }
 
@@ -180,7 +185,9 @@ namespace ScriptaUtil
         /// </summary>
         private static DataTable MaakTabel(DbDataReader rd, string NaamTabel)
         {
-            DataTable dt = new DataTable(NaamTabel ?? "");
+            // Without a name the table is called "Table", as a DataAdapter names the table it fills,
+            // so the result can be written as XML.
+            DataTable dt = new DataTable(string.IsNullOrEmpty(NaamTabel) ? "Table" : NaamTabel);
             for (int i = 0; i < rd.FieldCount; i++)
             {
                 string naam = rd.GetName(i);

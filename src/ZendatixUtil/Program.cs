@@ -48,9 +48,10 @@ namespace ZendatixUtil
         /// </summary>
         public static bool m_FormsApplication = false;
         /// <summary>
-        /// True when running under Mono.
+        /// True in the unattended server program (user "BeterSysMono"), which skips the patient
+        /// checks of the windowed program; the windowed program leaves it false, whatever runtime it runs on.
         /// </summary>
-        public static bool pubMonoApplicatie = Type.GetType("Mono.Runtime") != null;
+        public static bool pubMonoApplicatie = false;
         /// <summary>
         /// Sender address of mails sent on behalf of the vestiging.
         /// </summary>
