@@ -984,14 +984,14 @@ CREATE TABLE IF NOT EXISTS `BS01Patient` (
   `COVPeildatum` DATE DEFAULT NULL,
   `PatZKVDatumControle` DATE DEFAULT NULL,
   `PatZKVNummer` INT DEFAULT NULL,
-  `PatientCodeNaamGebruik` VARCHAR(255) DEFAULT NULL,
+  `PatientCodeNaamGebruik` INT NOT NULL DEFAULT 1,
   `PatientSofi` VARCHAR(255) DEFAULT NULL,
   `PatientApotheekPlaatsText` VARCHAR(255) DEFAULT NULL,
   `PatientApotheekText` VARCHAR(255) DEFAULT NULL,
   `PatientHuisartsPlaatsText` VARCHAR(255) DEFAULT NULL,
   `PatientHuisartsText` VARCHAR(255) DEFAULT NULL,
   `BetaaltContant` TINYINT(1) NOT NULL DEFAULT 0,
-  `ContactAccounts` VARCHAR(255) DEFAULT NULL,
+  `ContactAccounts` TINYINT(1) NOT NULL DEFAULT 0,
   `PatientAchternaam` VARCHAR(255) DEFAULT NULL,
   `PatientAdresOnjuist` TINYINT(1) NOT NULL DEFAULT 0,
   `PatientEchtgenoot` VARCHAR(255) DEFAULT NULL,
@@ -1728,10 +1728,10 @@ INSERT INTO BS01SysteemTabel (Volgnummer, Omschrijving, nWaarde, sWaarde) VALUES
 INSERT INTO BS01Patient (PatientNummer, PatientNaam, PatientAchternaam, PatientVoorletters, PatientVoornaam, PatientVoorvoegsel, PatientMaatschappelijkeNaam,
   PatientCodeNaamGebruik, PatientGeslacht, PatientGeboorteDatum, PatientEmail, PatientSofi, PAdrNummer, PHuisNummer, PatZKVNummer, PatientGegevensCompleet, TestPatient)
 VALUES
-  (1, 'Jansen, J.', 'Jansen', 'J.', 'Jan', '', 'jansen, j.', 'E', 'M', '1970-03-12', 'jan.jansen@example.test', '111222333', 1, 1, 1, 1, 0),
-  (2, 'Jansen, M.', 'Jansen', 'M.', 'Marie', '', 'jansen, m.', 'E', 'V', '1975-08-01', 'marie.jansen@example.test', '222333444', 2, 1, 2, 1, 0),
-  (3, 'Bakker, P. de', 'Bakker', 'P.', 'Piet', 'de', 'bakker, p. de', 'E', 'M', '1982-11-23', 'piet@example.test', '333444555', 3, 2, 3, 1, 0),
-  (4, 'Visser, A.', 'Visser', 'A.', 'Anna', '', 'visser, a.', 'E', 'V', '1975-08-01', 'anna.visser@example.test', '444555666', 4, 3, 4, 1, 0);
+  (1, 'Jansen, J.', 'Jansen', 'J.', 'Jan', '', 'jansen, j.', 1, 'M', '1970-03-12', 'jan.jansen@example.test', '111222333', 1, 1, 1, 1, 0),
+  (2, 'Jansen, M.', 'Jansen', 'M.', 'Marie', '', 'jansen, m.', 1, 'V', '1975-08-01', 'marie.jansen@example.test', '222333444', 2, 1, 2, 1, 0),
+  (3, 'Bakker, P. de', 'Bakker', 'P.', 'Piet', 'de', 'bakker, p. de', 1, 'M', '1982-11-23', 'piet@example.test', '333444555', 3, 2, 3, 1, 0),
+  (4, 'Visser, A.', 'Visser', 'A.', 'Anna', '', 'visser, a.', 1, 'V', '1975-08-01', 'anna.visser@example.test', '444555666', 4, 3, 4, 1, 0);
 INSERT INTO BS01PatientAdres (PAdrNummer, PatientNummer, PAdrDatumIngang, PAdrStraat, PAdrHuisNummer, PAdrHuisnummerToevoeging, PAdrPostcode, PAdrPlaats, PAdrLand, PAdrTelefoon1) VALUES
   (1, 1, '2010-01-01', 'Dorpsstraat', '1', '', '1234AB', 'Utrecht', 'NL', '0612345678'),
   (2, 2, '2010-01-01', 'Dorpsstraat', '1', '', '1234AB', 'Utrecht', 'NL', '0623456789'),

@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -49,6 +51,91 @@ namespace BeterSysUtil.Tests
             Assert.Equal(-1, Formulieren.PatientZoek(1, "niemandheetzo", true));
             Dialogen.BeantwoordMelding(DialogResult.Yes);
             Assert.Equal(-2, Formulieren.PatientZoek(1, "niemandheetzo", false));
+        }
+    
+        private static object Klik(Form scherm, string handler, params object[] argumenten)
+        {
+            return scherm.GetType().GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(scherm, argumenten);
+        }
+
+        [Fact]
+        public void AgbCodeOfAUniqueGpOrTheOnePickedFromTheList()
+        {
+            Database.Voer("delete from BSccAGBHuisartsen where ZipCode = '4000ZZ'");
+            Database.Voer("insert into BSccAGBHuisartsen (AGB, Name, City, ZipCode) values ('01040001', 'Arts, A.', 'Ede', '4000ZZ'), ('01040002', 'Dokter, B.', 'Ede', '4000ZZ')");
+            Assert.Equal("01012345", Formulieren.AGBHuisartsAsync("", "", "1234 AC", 1, "Jansen", "Utrecht").Result);
+
+            Dialogen.Beantwoord<FrmBSHuisartsAGBSelect>(keuze =>
+            {
+                DataGridView grid = (DataGridView)keuze.Controls.Find("dgvSelect", true)[0];
+                int rij = grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["AGB"].Value?.ToString() == "01040002").Index;
+                Klik(keuze, "dgvSelect_CellClick", grid, new DataGridViewCellEventArgs(0, rij));
+            }, keuze => ((DataGridView)keuze.Controls.Find("dgvSelect", true)[0]).Rows.Count >= 2);
+            Assert.Equal("01040002", Formulieren.AGBHuisartsAsync("Onbekend", "", "4000ZZ", 1, "Jansen", "Utrecht").Result);
+        }
+
+        private static TabControl Container()
+        {
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+            {
+                open.Close();
+            }
+            new BeterSys.FrmBSContainer().Show();
+            return (TabControl)Application.OpenForms[0].Controls["tabControl1"];
+        }
+
+        [Fact]
+        public void ANewNoticeShowsOnceAndIsMarkedRead()
+        {
+            Database.Voer("insert into BSccMededelingen (Mededeling) values ('Nieuwe versie 40')");
+            int nummer = Convert.ToInt32(Database.Lees("select max(MededelingNummer) from BSccMededelingen").Rows[0][0]);
+            Database.Voer("update BSccGebruikers set LaasteMededeling = 0 where GebruikersNaam = 'beheer'");
+            Database.Login();
+            Container();
+            string getoond = null;
+            Dialogen.Beantwoord<FrmBSMededelingen>(melding =>
+            {
+                getoond = melding.Controls["tbMededelning"].Text;
+                Klik(melding, "knSluiten_Click", melding, EventArgs.Empty);
+            });
+            Formulieren.OpenPatientDossier(40001);
+            Assert.Equal("Nieuwe versie 40", getoond);
+            Assert.Equal(nummer, Convert.ToInt32(Database.Lees("select LaasteMededeling from BSccGebruikers where GebruikersNaam = 'beheer'").Rows[0][0]));
+        }
+
+        [Fact]
+        public void PatientDossierOpensOnItsTabWithTheSummary()
+        {
+            Database.Voer("update BSccGebruikers set LaasteMededeling = 999999 where GebruikersNaam = 'beheer'");
+            Database.Login();
+            TabControl tabs = Container();
+            Formulieren.OpenPatientDossier(40001);
+            TabPage tab = tabs.TabPages.Cast<TabPage>().Single();
+            Assert.StartsWith("40001", tab.Text);
+            FrmBSPatientStandaard dossier = tab.Controls.OfType<FrmBSPatientStandaard>().Single();
+            Assert.Equal("FrmBSPatientBehandelingen", dossier.GetType().Name);
+            RichTextBox samenvatting = (RichTextBox)dossier.Controls.Find("RtbPatient", true)[0];
+            for (int i = 0; i < 100 && samenvatting.Text == ""; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.Contains("1961", samenvatting.Text);
+        }
+
+        [Fact]
+        public void LookupListsFillFromTheirTables()
+        {
+            Form scherm = new Form();
+            ZendatixUtil.ZendatixTextBox voorbeeld = new ZendatixUtil.ZendatixTextBox();
+            scherm.Controls.Add(voorbeeld);
+            McbClass.mcbCRMResultCreate(scherm, voorbeeld, new ToolTip());
+            McbClass.mcbZKVGroepCreate(scherm, voorbeeld, new ToolTip());
+            Assert.Equal(Database.Lees("select count(*) from BS01CRMResultTypes").Rows[0][0].ToString(),
+                ((DataTable)((ComboBox)scherm.Controls["mcbCRMResults"]).DataSource).Rows.Count.ToString());
+            Assert.Equal(Database.Lees("select count(*) from BS01ZKVContractGroepen").Rows[0][0].ToString(),
+                ((DataTable)((ComboBox)scherm.Controls["mcbZKVGroep"]).DataSource).Rows.Count.ToString());
+            Assert.False(voorbeeld.Visible);
         }
     }
 }
