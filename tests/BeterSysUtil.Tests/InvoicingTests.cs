@@ -194,8 +194,11 @@ namespace BeterSysUtil.Tests
             foreach (int p in new[] { 71001, 71002, 71003 })
                 Database.Voer("insert into BS01PatientDBC (DBCNummer, PatientNummer, BeginDatum, SpecialismeNummer, BehandelasGevalideerd) values (" + p + ", " + p + ", '2024-02-01', '0310', '7102')");
             Database.Voer("insert into BS01PatientZKV (PatZKVNummer, PatientNummer, ZKVNummer, PatZKVDatumIngang, PatZKVInschrijfnummer) values (71001, 71001, 71010, '2020-01-01', '123456789'), (71003, 71003, 71012, '2020-01-01', '987654321')");
-            Dialogen.BeantwoordMelding(DialogResult.OK); // "Controle klaar"
+            bool klaar = false;
+            Dialogen.Beantwoord<Form>(f => { klaar = f.Controls.Count > 0; f.DialogResult = DialogResult.OK; }); // "Controle klaar"
             FactuurClass.CheckGeldigheidZKV(1, 1, "inv");
+            for (int i = 0; i < 200 && !klaar; i++) { Application.DoEvents(); Thread.Sleep(50); }
+            Assert.True(klaar);
             DataTable nieuw = Wacht("select ZKVNummer, PatZKVDatumIngang, PatZKVInschrijfnummer from BS01PatientZKV where PatientNummer = 71001 and ZKVNummer = 71011", 1);
             Assert.Equal(new DateTime(2024, 1, 1), nieuw.Rows[0][1]);
             Assert.Equal("123456789", nieuw.Rows[0][2]);
