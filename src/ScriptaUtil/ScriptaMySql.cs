@@ -34,6 +34,21 @@ namespace ScriptaUtil
         /// <param name="ToonFoutmelding">Also show an error to the user (when a window is open).</param>
         public static DataTable dtAlgemeen(string sql, string ConnectString = "", string NaamTabel = "", bool ToonFoutmelding = true)
         {
+            return Lees(sql, ConnectString, NaamTabel, ToonFoutmelding, "ScriptaMySql.dtAlgemeen");
+        }
+
+        /// <summary>
+        /// The Async forms do their work on the calling thread and hand back a finished task, as the
+        /// MySQL connector the library was written for did: callers rely on it (an async void helper
+        /// whose result is read right after the call, a completion event raised when the call returns).
+        /// </summary>
+        public static Task<DataTable> dtAlgemeenAsync(string sql, string ConnectString = "", string NaamTabel = "Terug", bool ToonFoutmelding = false)
+        {
+            return Task.FromResult(Lees(sql, ConnectString, NaamTabel, ToonFoutmelding, "ScriptaMySql.dtAlgemeenAsync"));
+        }
+
+        private static DataTable Lees(string sql, string ConnectString, string NaamTabel, bool ToonFoutmelding, string Plaats)
+        {
             try
             {
                 using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
@@ -53,39 +68,8 @@ namespace ScriptaUtil
             }
             catch (Exception ex)
             {
-                Fout(ex, "ScriptaMySql.dtAlgemeen", sql, ToonFoutmelding);
+                Fout(ex, Plaats, sql, ToonFoutmelding);
                 return null;
-            }
-        }
-
-        /// <summary>
-        /// The Async forms do their work on the calling thread and hand back a finished task, as the
-        /// MySQL connector the library was written for did: callers rely on it (an async void helper
-        /// whose result is read right after the call, a completion event raised when the call returns).
-        /// </summary>
-        public static Task<DataTable> dtAlgemeenAsync(string sql, string ConnectString = "", string NaamTabel = "Terug", bool ToonFoutmelding = false)
-        {
-            try
-            {
-                using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
-                {
-                    con.Open();
-                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
-                    using (MySqlDataReader rd = cmd.ExecuteReader())
-                    {
-                        DataTable dt = MaakTabel(rd, NaamTabel);
-                        while (rd.Read())
-                        {
-                            VoegRijToe(rd, dt);
-                        }
-                        return Task.FromResult(dt);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                Fout(ex, "ScriptaMySql.dtAlgemeenAsync", sql, ToonFoutmelding);
-                return Task.FromResult<DataTable>(null);
             }
         }
 
@@ -93,6 +77,19 @@ namespace ScriptaUtil
         /// Runs a statement; false on an error.
         /// </summary>
         public static bool RunSQL(string sql, string ConnectString = "", bool ToonFoutmelding = true)
+        {
+            return Voer(sql, ConnectString, ToonFoutmelding, "ScriptaMySql.RunSQL", sql);
+        }
+
+        /// <param name="LogSQLInstructie">Put the statement itself in the stored error.</param>
+        /// <param name="AanroependeFunctie">Caller, named in the stored error.</param>
+        public static Task<bool> RunSQLAsync(string sql, string ConnectString = "", bool ToonFoutmelding = true, bool LogSQLInstructie = true, string AanroependeFunctie = "")
+        {
+            string plaats = "ScriptaMySql.RunSQLAsync" + (string.IsNullOrEmpty(AanroependeFunctie) ? "" : " " + AanroependeFunctie);
+            return Task.FromResult(Voer(sql, ConnectString, ToonFoutmelding, plaats, LogSQLInstructie ? sql : ""));
+        }
+
+        private static bool Voer(string sql, string ConnectString, bool ToonFoutmelding, string Plaats, string TeLoggenSql)
         {
             try
             {
@@ -108,32 +105,8 @@ namespace ScriptaUtil
             }
             catch (Exception ex)
             {
-                Fout(ex, "ScriptaMySql.RunSQL", sql, ToonFoutmelding);
+                Fout(ex, Plaats, TeLoggenSql, ToonFoutmelding);
                 return false;
-            }
-        }
-
-        /// <param name="LogSQLInstructie">Put the statement itself in the stored error.</param>
-        /// <param name="AanroependeFunctie">Caller, named in the stored error.</param>
-        public static Task<bool> RunSQLAsync(string sql, string ConnectString = "", bool ToonFoutmelding = true, bool LogSQLInstructie = true, string AanroependeFunctie = "")
-        {
-            try
-            {
-                using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
-                {
-                    con.Open();
-                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
-                    {
-                        cmd.ExecuteNonQuery();
-                    }
-                }
-                return Task.FromResult(true);
-            }
-            catch (Exception ex)
-            {
-                string plaats = "ScriptaMySql.RunSQLAsync" + (string.IsNullOrEmpty(AanroependeFunctie) ? "" : " " + AanroependeFunctie);
-                Fout(ex, plaats, LogSQLInstructie ? sql : "", ToonFoutmelding);
-                return Task.FromResult(false);
             }
         }
 
