@@ -38,16 +38,54 @@ namespace BeterSys
             BeterSysUtil.Program.Gebruiker = ConfigurationManager.AppSettings["Gebruiker"];
             BeterSysUtil.Program.dtVestiging = DataTabellen.dtAlgemeen("Select * from BSccVestigingen where VestigingNummer = " + BeterSysUtil.Program.Vestiging);
             BeterSysUtil.Program.dtGebruikers = DataTabellen.dtAlgemeen("Select * from BSccGebruikers where GebruikersNaam = '" + Formulieren.EscapeQuotes(BeterSysUtil.Program.Gebruiker) + "'");
+            Bestandsservers(BeterSysUtil.Program.dtVestiging);
         }
 
         /// <summary>
-        /// Opens a screen of the library by its name on a tab of the container window.
+        /// The vestiging's file servers as the transfers' settings: FTPServer (host[:port]) with FTPUser/FTPPassword,
+        /// SFTPServer with SFTPUser/SFTPPassword.
+        /// </summary>
+        private static void Bestandsservers(System.Data.DataTable dtVestiging)
+        {
+            if (dtVestiging == null || dtVestiging.Rows.Count == 0) return;
+            System.Data.DataRow rij = dtVestiging.Rows[0];
+            BeterSysUtil.Program.ftpUserID = rij["FTPUser"].ToString();
+            BeterSysUtil.Program.ftpPassword = rij["FTPPassword"].ToString();
+            if (rij["FTPServer"].ToString() != "")
+            {
+                ScriptaUtil.Program.FTPServer = "ftp://" + rij["FTPServer"];
+                ZendatixUtil.Program.FTPServer = ScriptaUtil.Program.FTPServer + "/";
+            }
+            if (rij["SFTPServer"].ToString() != "") ScriptaUtil.ScriptaSFTP2019.SFTPServer = rij["SFTPServer"].ToString();
+            ScriptaUtil.ScriptaSFTP2019.SFTPGebruiker = rij["SFTPUser"].ToString();
+            ScriptaUtil.ScriptaSFTP2019.SFTPWachtwoord = rij["SFTPPassword"].ToString();
+        }
+
+        /// <summary>
+        /// Opens a screen of the library by its name on a tab of the container window, with the fields its caller sets.
         /// </summary>
         public static Form OpenScherm(string naam)
         {
+            // a plain Form (no ScriptaForm) is not taken by FomulierInstantieer: it gets its tab here
+            Type soort = Type.GetType("BeterSysUtil." + naam + ",BeterSysUtil");
+            if (soort != null && typeof(Form).IsAssignableFrom(soort) && !typeof(ScriptaUtil.ScriptaForm).IsAssignableFrom(soort))
+            {
+                Form gewoon = (Form)Activator.CreateInstance(soort);
+                if (!Aanroepers.VulVelden(gewoon))
+                {
+                    gewoon.Dispose();
+                    return null;
+                }
+                return Aanroepers.OpTabblad(gewoon, naam);
+            }
             ScriptaUtil.ScriptaForm scherm = Formulieren.FomulierInstantieer(naam, "BeterSysUtil");
             if (scherm == null)
             {
+                return null;
+            }
+            if (!Aanroepers.VulVelden(scherm))
+            {
+                scherm.Dispose();
                 return null;
             }
             return Formulieren.FormulierOpTabblad(scherm, naam, "");

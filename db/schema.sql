@@ -122,6 +122,7 @@ CREATE TABLE IF NOT EXISTS `BSccBevoegdhedenConversie` (
   `AuthVeldNietInCode` VARCHAR(255) DEFAULT NULL,
   `BevoegdheidNummer` INT DEFAULT NULL,
   `BevoegdheidGebruikerVeld` VARCHAR(255) DEFAULT NULL,
+  `AuthVeldVerwijderd` TINYINT(1) NOT NULL DEFAULT 0,
   PRIMARY KEY (`BevoegdheidConversieNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BSccBevoegdheidCategorieVestiging` (
@@ -189,7 +190,7 @@ CREATE TABLE IF NOT EXISTS `BSccDiagnoseCombinatieTabelInlees` (
   `DiagnoseCombinatieInleesDatum` DATE DEFAULT NULL,
   `DiagnoseCombinatieInleesGebruiker` VARCHAR(255) DEFAULT NULL,
   `DiagnoseCombinatieInleesRegels` INT DEFAULT NULL,
-  `DiagnoseCombinatieInleesRegelsNieuw` TINYINT(1) NOT NULL DEFAULT 0
+  `DiagnoseCombinatieInleesRegelsNieuw` INT NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BSccDoorverwijzerTypes` (
   `VerwijzerCode` VARCHAR(255) DEFAULT NULL,
@@ -227,7 +228,7 @@ CREATE TABLE IF NOT EXISTS `BSccFormulierVelden` (
 );
 CREATE TABLE IF NOT EXISTS `BSccFormulieren` (
   `Applicatie` VARCHAR(255) DEFAULT NULL,
-  `Bevoegdheid` INT DEFAULT NULL,
+  `Bevoegdheid` VARCHAR(255) DEFAULT NULL,
   `FormName` VARCHAR(255) DEFAULT NULL,
   `FormulierGebruikersNaam` VARCHAR(255) DEFAULT NULL,
   `FormulierToelichting` TEXT DEFAULT NULL
@@ -320,7 +321,7 @@ CREATE TABLE IF NOT EXISTS `BSccNaamGebruik` (
   `OmschrijvingNaamGebruik` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccPaymentServiceProviders` (
-  `PSPNummer` INT NOT NULL,
+  `PSPNummer` INT NOT NULL AUTO_INCREMENT,
   `PSPActief` TINYINT(1) NOT NULL DEFAULT 0,
   `PSPNaam` VARCHAR(255) DEFAULT NULL,
   `PSPURL` VARCHAR(255) DEFAULT NULL,
@@ -490,10 +491,10 @@ CREATE TABLE IF NOT EXISTS `BSccZorgmailAdresboek` (
   `ID` INT DEFAULT NULL,
   `Locality` VARCHAR(255) DEFAULT NULL,
   `MailAddress` VARCHAR(255) DEFAULT NULL,
-  `HouseNumber` INT DEFAULT NULL,
+  `HouseNumber` VARCHAR(255) DEFAULT NULL,
   `PostalCode` VARCHAR(255) DEFAULT NULL,
   `Street` VARCHAR(255) DEFAULT NULL,
-  `TelephoneNumber` INT DEFAULT NULL
+  `TelephoneNumber` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccZorgproducten` (
   `Zorgproductcode` VARCHAR(255) DEFAULT NULL,
@@ -562,6 +563,7 @@ CREATE TABLE IF NOT EXISTS `BS01AfspraakBeschikbaar` (
   `AfspraakBTijdTot` TIME DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01Afspraken` (
+  `SchoonheidsSalonNummer` INT DEFAULT NULL,
   `AfspraakNummer` INT NOT NULL,
   `PatientNummer` INT DEFAULT NULL,
   `AfsprDatum` DATE DEFAULT NULL,
@@ -610,6 +612,7 @@ CREATE TABLE IF NOT EXISTS `BS01ArtikelGroepCategorie` (
   `OmzetCategorieOmschrijving` TEXT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01Artikelen` (
+  `ArtikelNonActief` TINYINT(1) NOT NULL DEFAULT 0,
   `ArtikelGroep` VARCHAR(255) DEFAULT NULL,
   `ArtikelVolgNummer` INT DEFAULT NULL,
   `ArtikelGroepVolgnummer` INT DEFAULT NULL,
@@ -1082,6 +1085,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientContact` (
   PRIMARY KEY (`PatientContactNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientDBC` (
+  `SchrijfHuisartsBrief` TINYINT(1) NOT NULL DEFAULT 0,
   `Debiteur` VARCHAR(255) DEFAULT NULL,
   `Uzovi` VARCHAR(255) DEFAULT NULL,
   `DBCCode` VARCHAR(255) DEFAULT NULL,
@@ -1471,7 +1475,7 @@ CREATE TABLE IF NOT EXISTS `BS01ReviewVerzoeken` (
 );
 CREATE TABLE IF NOT EXISTS `BS01Scans` (
   `ScanBestand` VARCHAR(255) DEFAULT NULL,
-  `ScanUploadChecked` TINYINT(1) NOT NULL DEFAULT 0,
+  `ScanUploadChecked` TINYINT NOT NULL DEFAULT 0,  -- a number, not a bool: clScans compares it with "0"
   `ScanComputer` VARCHAR(255) DEFAULT NULL,
   `ScanUploadDatum` DATE DEFAULT NULL,
   `PatientNummer` INT DEFAULT NULL
@@ -1481,6 +1485,7 @@ CREATE TABLE IF NOT EXISTS `BS01SchoonheidsSalon` (
   `SchoonheidsSalonNaam` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01Specialismen` (
+  `SpecialismeWebsite` TINYINT(1) NOT NULL DEFAULT 0,
   `SpecialismeCode` VARCHAR(255) NOT NULL,
   `SpecialismeOmschrijving` VARCHAR(255) DEFAULT NULL,
   `DuurInitieleAfspraak` VARCHAR(255) DEFAULT NULL,
@@ -1527,6 +1532,7 @@ CREATE TABLE IF NOT EXISTS `BS01WeekStandaard` (
   `Week` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01ZKVContract` (
+  `InvoiceToPatient` TINYINT(1) NOT NULL DEFAULT 0,
   `ZKVContractGroepNummer` INT DEFAULT 0,
   `PercentageKosten` DECIMAL(12,2) DEFAULT NULL,
   `PercentageHonorarium` DECIMAL(12,2) DEFAULT NULL,
@@ -1626,6 +1632,7 @@ CREATE TABLE IF NOT EXISTS `BS01ZorgSubTrajecten` (
   `GrouperCertificaat` VARCHAR(255) DEFAULT NULL,
   `GrouperNummer` INT DEFAULT NULL,
   `GrouperTabelsetVersie` VARCHAR(255) DEFAULT NULL,
+  `MachtigingVereist` TINYINT(1) NOT NULL DEFAULT 0,
   `MachtigingNummer` VARCHAR(255) DEFAULT NULL,
   `OranjeZA` TINYINT(1) NOT NULL DEFAULT 0,
   `SoftwareName` VARCHAR(255) DEFAULT NULL,
@@ -1690,7 +1697,8 @@ CREATE TABLE IF NOT EXISTS `BS02CRMTrajectStatus` (
   `StatusSorteerCode` VARCHAR(255) DEFAULT NULL
 );
 
--- Start rows: vestiging 1 and its settings (mail to a local SMTP server, files to a local FTP/SFTP server,
+-- Start rows: vestiging 1 and its settings (mail to a local SMTP server, files to a local FTP/SFTP server
+-- (.ci/bestandsservers), the account of the postcode service (stubs/Postcode),
 -- COVCertificaat: serial of the COV client certificate that stubs/VecozoCov/certificaat.sh makes)
 INSERT INTO BSccVestigingen (VestigingNummer, VestigingNaam, VestAdres, VestPostcode, VestPlaats, VestTelefoon, VestTelefax, VestEmail, Domeinnaam,
   VestOpeningstijden, VestAfmeldenAfspraken, MinimaleVersie, ReminderCost, BetalingsTermijn, VestNAWOpFactuur, VestigingZorgverlenerscode,
@@ -1699,9 +1707,9 @@ INSERT INTO BSccVestigingen (VestigingNummer, VestigingNaam, VestAdres, VestPost
   FTPServer, FTPUser, FTPPassword, SFTPServer, SFTPUser, SFTPPassword)
 VALUES (1, 'Kliniek Centrum', 'Stationsplein 1', '1012AB', 'Amsterdam', '020-1234567', '020-1234568', 'info@kliniek-centrum.test', 'kliniek-centrum.test',
   'ma-vr 8:00-17:00', 'Afmelden kan tot 24 uur van tevoren', '0.0.0', 15.00, '30', 1, '12345678',
-  'Kliniek', 1, 1, '127.0.0.1', 2525, '', '', 'cov@kliniek-centrum.test', '', '',
+  'Kliniek', 1, 1, '127.0.0.1', 2525, '', '', 'cov@kliniek-centrum.test', '1001', 'postcode',
   '', '5801802001', 'dis', '12345678', '000012345678', 'http://127.0.0.1/vragenlijst', 1, 1,
-  '127.0.0.1', 'betersys', 'betersys', '127.0.0.1', 'betersys', 'betersys');
+  '127.0.0.1:2121', 'betersys', 'betersys', '127.0.0.1', 'betersys', 'betersys');
 
 -- A user
 INSERT INTO BSccGebruikers (Gebruikersnaam, GebruikerOndertekenaar, PatientDossierFormulier, WijzigEersteHoofdletter, GebruikerInnerJoin, LaasteMededeling, Actief, Vestiging, AuthPatientDossier)
@@ -1717,7 +1725,7 @@ INSERT INTO BS01SysteemTabel (Volgnummer, Omschrijving, nWaarde, sWaarde) VALUES
   (900, 'NoShow prijs in centen', 2500, ''), (901, 'NoShow tekst', 0, 'Niet verschenen op afspraak'), (902, 'NoShow aantekening', 0, 'No-show'),
   (1230, 'Fontgrootte voettekst', 8, ''), (1240, 'Betalingstekst', 0, 'Gelieve binnen 30 dagen te betalen.'),
   (2001, 'LogboekNummer', 0, ''), (2002, 'Foutmeldingnummer', 0, ''), (2003, 'HuisArts volgnummer', 3, ''), (2004, 'COVResultaatNummer', 0, ''),
-  (2005, 'BevoegdheidConversieNummer', 0, ''), (2006, 'DiagnoseCombinatieNummer', 0, ''), (2007, 'DiagnoseCombinatieInleesNummer', 0, ''),
+  (2005, 'BevoegdheidConversieNummer', 1, ''), (2006, 'DiagnoseCombinatieNummer', 0, ''), (2007, 'DiagnoseCombinatieInleesNummer', 0, ''),
   (2008, 'QuestionNonResponseType', 2, ''), (2009, 'KoppelNummer', 0, ''), (2010, 'PatientFactuurGeprintNummer', 0, ''),
   (2011, 'PatientFactuurVolgnummer', 0, ''), (2012, 'ControleNummer', 0, ''), (2013, 'ControleRegelNummer', 0, ''), (2014, 'InteractieNummer', 0, ''),
   (2015, 'EMailCCNummer', 0, ''), (2016, 'QuestionListSentNumber', 0, ''), (2017, 'QuestionListSentAnswerNumber', 0, ''),
@@ -1775,6 +1783,11 @@ INSERT INTO BSccQuestionTypes (QuestionType, QuestionTypeDescription, QuestionTy
   (1, 'Open vraag', 1, 0), (2, 'Ja/nee vraag', 1, 1), (3, 'Score 1 tot 10', 1, 1);
 INSERT INTO BS01QuestionNonResponseTypes (QuestionNonResponseType, QuestionNonResponseTypeCode, QuestionNonResponseTypeDescription, QuestionNonResponseTypeNote, QuestionNonResponseTypeActive) VALUES
   (1, 'GEENEMAIL', 'Geen e-mailadres bekend', '', 1), (2, 'WEIGERT', 'Patient wil geen vragenlijsten', '', 1);
+INSERT INTO BSccBevoegdheidCategorieen (CategorieNummer, CategorieActief) VALUES (1, 1), (2, 1);
+INSERT INTO BSccBevoegdheden (BevoegdheidNummer, CategorieNummer, BevoegdheidCode, BevoegdheidText) VALUES
+  (1, 1, 'PATDOSSIER', 'Patientdossier openen'), (2, 2, 'FACTUREN', 'Facturen maken'), (3, 2, 'BEHEER', 'Stamgegevens beheren');
+INSERT INTO BSccBevoegdhedenConversie (BevoegdheidConversieNummer, BevoegdheidNummer, BevoegdheidGebruikerVeld, AuthVeldNietInCode, AuthVeldVerwijderd) VALUES
+  (1, 1, 'AuthPatientDossier', NULL, 0);
 INSERT INTO BSccPaymentServiceProviders (PSPNummer, PSPNaam, PSPURL, PSPWebhook, PSPActief, PSPTransactieKosten) VALUES
   (1, 'Betaalprovider', 'http://127.0.0.1:8089/v2/payments', 'http://127.0.0.1:8089/webhook', 1, 0.29);
 
@@ -1786,11 +1799,19 @@ INSERT INTO BSccFormulierVelden (FormVeldFormulier, FormVeldTabel, FormVeldTabel
   ('FrmBSPatientNieuw', 'Patient', 'PatientGeboorteDatum', 0, 1, ''),
   ('FrmBSPatientNieuw', 'Patient', 'PatientGegevensCompleet', 0, 0, ''),
   ('FrmBSPatientNieuw', 'Patient', 'TestPatient', 0, 0, ''),
-  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionType', 1, 0, ''),
+  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionType', 1, 0, 'tbScriptaKeyValue'),
+  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionTypeUser', 0, 0, 'tbScriptaGebruiker'),
+  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionTypeComputer', 0, 0, 'tbScriptaComputer'),
+  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionTypeDate', 0, 1, 'tbScriptaDatum'),
+  ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'LogAantekening', 0, 0, 'tbScriptaLogAantekening'),
   ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionTypeDescription', 0, 0, 'tbQuestionTypeDescription'),
   ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionTypeActive', 0, 0, 'cbQuestionTypeActive'),
   ('FrmBSQuestionTypeMaint', 'BSccQuestionTypes', 'QuestionTypeAnswers', 0, 0, 'cbQuestionTypeAnswers'),
-  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseType', 1, 0, ''),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseType', 1, 0, 'tbScriptaKeyValue'),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeUser', 0, 0, 'tbScriptaGebruiker'),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeComputer', 0, 0, 'tbScriptaComputer'),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeDate', 0, 1, 'tbScriptaDatum'),
+  ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'LogAantekening', 0, 0, 'tbScriptaLogAantekening'),
   ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeCode', 0, 0, 'tbQuestionNonResponseTypeCode'),
   ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeDescription', 0, 0, 'tbQuestionNonResponseTypeDescription'),
   ('FrmBSQuestionNonResponseMaint', 'QuestionNonResponseTypes', 'QuestionNonResponseTypeNote', 0, 0, 'tbQuestionNonResponseTypeNote'),
@@ -1859,3 +1880,19 @@ INSERT INTO BS01EMailOnderwerpen (Actief, OnderwerpOmmschrijving, OnderwerpNumme
 INSERT INTO BSccAfdrukFontsStandaard (FontOmschrijving, FontName, FontSize, FontBold, FontItalic, FontStrikeout, FontUnderline) VALUES
   ('TekstFont', 'DejaVu Sans', 11, 0, 0, 0, 0),
   ('FontOnderstreept', 'DejaVu Sans', 11, 0, 0, 0, 1);
+
+-- ZorgMail address book (one entry not yet linked to a GP), CRM trajects (FrmBSCRMTrajectResult0 reads BS02; these have their result),
+-- their result types, and the insurers' contract groups (FrmBSZorgProductie)
+INSERT INTO BSccZorgmailAdresboek (ID, DisplayName, Street, HouseNumber, PostalCode, Locality, TelephoneNumber, MailAddress, Deleted) VALUES
+  (1, 'Huisartsenpraktijk De Vries', 'Lindelaan', '3', '1234AC', 'Utrecht', '030-1111111', 'devries@zorgmail.test', 0),
+  (2, 'Gezondheidscentrum Noord', 'Noorderweg', '21', '1234AD', 'Utrecht', '030-4444444', 'noord@zorgmail.test', 0),
+  (3, 'Praktijk Oud', 'Oude Gracht', '1', '1234AE', 'Utrecht', '030-5555555', 'oud@zorgmail.test', 1);
+UPDATE BSccHuisArtsen SET HuisArtsZorgmailID = 1, HuisArtsZorgmailAdres = 'devries@zorgmail.test' WHERE HuisArtsNummer = 1;
+INSERT INTO BS02CRMTrajectSoort (CRMTrajectSoort, TrajectOmschrijving, TrajectSoortCode, CRMTrajectActief) VALUES
+  ('1', 'Intake ooglidcorrectie', 'OOG', 1), ('2', 'Informatieavond', 'INFO', 1);
+INSERT INTO BS02CRMTraject (CRMTraject, CRMTrajectSoort, RelatieNummer, TrajectStartDatum, CRMTrajectResult, TrajectGebruikerEigenaar, TrajectAantekening) VALUES
+  ('1', '1', 1, '2024-01-08', '51', 'beheer', 'Afspraak gemaakt'), ('2', '2', 2, '2024-01-09', '52', 'beheer', 'Afgerond');
+INSERT INTO BS01CRMResultTypes (ResultTypeNumber, ResultTypeDescription, ResultTypeActief, ResultTypeOrder, ResultTypeSuccess, ResultCloseTraject) VALUES
+  (51, 'Afspraak gemaakt', 1, 1, 1, 0), (52, 'Geen interesse', 1, 2, 0, 1), (54, 'Terugbellen', 1, 3, 0, 0);
+INSERT INTO BS01ZKVContractGroepen (ZKVContractGroepNummer, ZKVContractGroepOmschrijving, DatumVan, DatumTot, DefaultPrijs) VALUES
+  (1, 'Basispakket 2024', '2024-01-01', '2024-12-31', 100.00), (2, 'Aanvullend 2024', '2024-01-01', '2024-12-31', 75.00);

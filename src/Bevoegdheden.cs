@@ -20,7 +20,7 @@ namespace BeterSysUtil
             DataTable dtGebruiker = DataTabellen.dtAlgemeen("SELECT * from BSccGebruikers where (((BSccGebruikers.GebruikersNaam) = '" + (Gebruiker ?? "").Replace("\\", "\\\\").Replace("'", "''") + "'));");
             if (dtGebruiker.Rows.Count == 0) return false;
             if (MenuOptie == "Artsen")
-                return await clBevoegdheden.BevoegdheidGebruiker("STAMARTS", Program.Gebruiker);
+                return await clBevoegdheden.BevoegdheidGebruiker("STAMARTS", Gebruiker);
             return false;
 
         }

@@ -1446,7 +1446,8 @@ namespace BeterSysUtil
                         pd.PrinterSettings.PrinterName = dt1x.Rows[0]["sWaarde"].ToString();
                         try
                         {
-                            pd.PrinterSettings.PrinterName = ScriptaUtil.Encryptie.Decrypt(dt1x.Rows[0]["sWaardeEncrypted"].ToString(), true, Program.ScriptaCode);
+                            if (dt1x.Rows[0]["sWaardeEncrypted"].ToString() != "")
+                                pd.PrinterSettings.PrinterName = ScriptaUtil.Encryptie.Decrypt(dt1x.Rows[0]["sWaardeEncrypted"].ToString(), true, Program.ScriptaCode);
                         }
                         catch { };
                     }

@@ -1434,7 +1434,7 @@ namespace BeterSysUtil
                 RemoteFileName = LocalFileName.Substring(LocalFileName.LastIndexOf("\\") + 1);
             }
 
-            bool UploadRetour = ScriptaUtil.ScriptaSFTP2019.sFTPUpload(LocalFileName, BaseDirectory + vestiging.ToString().PadLeft(2, '0') + "/scans/" + RemoteFileName);
+            bool UploadRetour = ScriptaUtil.ScriptaSFTP2019.sFTPUpload(LocalFileName, BaseDirectory + vestiging.ToString().PadLeft(2, '0') + "/scans/" + ScriptaUtil.Formulieren.GeschoondeScanNaam(RemoteFileName));
             ScriptaUtil.ScriptaSFTP2019.sFTPClose();
             return UploadRetour;
         }

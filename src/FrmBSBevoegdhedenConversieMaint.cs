@@ -60,7 +60,7 @@ namespace BeterSysUtil
             {
                 // A new conversion gets its number from the system table entry
                 // "BevoegdheidConversieNummer" before the record is saved.
-                tbBevoegdheidConversieNummer.Text = DataTabellen.HaalSysteemTabelIntOpNaam("BevoegdheidConversieNummer").ToString();
+                tbBevoegdheidConversieNummer.Text = (await DataTabellen.HaalSysteemTabelIntOpNaam("BevoegdheidConversieNummer")).ToString();
             }
 
             Vestiging = -1;

@@ -14,7 +14,7 @@ namespace BeterSysUtil
             InitializeComponent();
             this.Vestiging = Program.Vestiging;
         }
-        protected override void SaveAndClose()
+        protected async override void SaveAndClose()
         {
             // Checks run in order: code, then description. Each failure returns and keeps the form
             // open.
@@ -33,7 +33,7 @@ namespace BeterSysUtil
             {
                 // Only a new record, with an empty key, draws a key from the system table. An
                 // existing key is kept.
-                tbScriptaKeyValue.Text = DataTabellen.HaalSysteemTabelIntOpNaam("QuestionNonResponseType").ToString();
+                tbScriptaKeyValue.Text = (await DataTabellen.HaalSysteemTabelIntOpNaam("QuestionNonResponseType")).ToString();
             }
             tbScriptaGebruiker.Text = ScriptaUtil.Program.Gebruiker;
             tbScriptaComputer.Text = System.Environment.MachineName.ToString();

@@ -158,6 +158,9 @@ namespace BeterSysUtil
                 pubPatZKVNummer = System.Convert.ToInt32(PatZKVNummer);
             }
 
+            // The number goes on the form's key field, so the save below stores the record under it.
+            Control[] tbPatZKVNummer = Formulier.Controls.Find("tbPatZKVNummer", true);
+            if (tbPatZKVNummer.Length > 0) tbPatZKVNummer[0].Text = pubPatZKVNummer.ToString();
             List<DateTime> MeetMomenten = new List<DateTime>();
             MeetMomenten.Add(DateTime.Now);
             // Saves the form first and then starts an unawaited save; the timings in MeetMomenten

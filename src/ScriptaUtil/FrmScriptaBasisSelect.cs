@@ -95,12 +95,14 @@ namespace ScriptaUtil
             rbActief.Name = "rbActief";
             rbActief.Text = "Actief";
             rbActief.Checked = true;
-            rbActief.AutoSize = true;
+            // Fixed sizes: an AutoSize radio button keeps its default width of 104 under Mono and
+            // would cover "Alle".
+            rbActief.Size = new Size(65, 20);
             rbActief.Location = new Point(8, 18);
             rbActief.CheckedChanged += new EventHandler(rbActief_CheckedChanged);
             rbAlle.Name = "rbAlle";
             rbAlle.Text = "Alle";
-            rbAlle.AutoSize = true;
+            rbAlle.Size = new Size(60, 20);
             rbAlle.Location = new Point(78, 18);
             gbActief.Name = "gbActief";
             gbActief.Text = "Tonen";

@@ -60,6 +60,6 @@ namespace ScriptaUtil
         /// <summary>
         /// FTP server prefix without a trailing slash; callers add "/path".
         /// </summary>
-        public static string FTPServer = "ftp://127.0.0.1";
+        public static string FTPServer = "ftp://127.0.0.1:2121";
     }
 }

@@ -21,9 +21,13 @@ namespace ScriptaUtil
             return (string.IsNullOrEmpty(Prefix) ? "BS" : Prefix) + vestiging + "SysteemTabel";
         }
 
-        public static async Task<int> HaalSysteemTabelInt(int Vestiging, int Volgnummer, string Prefix = "BS", int Ophogen = 1)
+        /// <summary>
+        /// The Async forms do their work on the calling thread and hand back a finished task, as ScriptaMySql's do:
+        /// callers fire async void helpers one after another that share static fields.
+        /// </summary>
+        public static Task<int> HaalSysteemTabelInt(int Vestiging, int Volgnummer, string Prefix = "BS", int Ophogen = 1)
         {
-            return await Task.Run(() => VeiligeTeller(() => Teller(TabelNaam(Vestiging, Prefix), Volgnummer, Ophogen, ""), "HaalSysteemTabelInt " + Volgnummer.ToString()));
+            return Task.FromResult(VeiligeTeller(() => Teller(TabelNaam(Vestiging, Prefix), Volgnummer, Ophogen, ""), "HaalSysteemTabelInt " + Volgnummer.ToString()));
         }
 
         public static async Task<int> HaalSysteemTabelIntOpNaam(int Vestiging, string NaamSysteemWaarde, int Ophogen = 1)
@@ -31,35 +35,35 @@ namespace ScriptaUtil
             return await HaalSysteemTabelIntOpNaamAsync(Vestiging, NaamSysteemWaarde, Ophogen, "");
         }
 
-        public static async Task<int> HaalSysteemTabelIntOpNaamAsync(int Vestiging, string NaamSysteemWaarde, int Ophogen = 1, string ConnectString = "")
+        public static Task<int> HaalSysteemTabelIntOpNaamAsync(int Vestiging, string NaamSysteemWaarde, int Ophogen = 1, string ConnectString = "")
         {
-            return await Task.Run(() => VeiligeTeller(() => TellerOpNaam(TabelNaam(Vestiging, "BS"), NaamSysteemWaarde, Ophogen, ConnectString), "HaalSysteemTabelIntOpNaam " + NaamSysteemWaarde));
+            return Task.FromResult(VeiligeTeller(() => TellerOpNaam(TabelNaam(Vestiging, "BS"), NaamSysteemWaarde, Ophogen, ConnectString), "HaalSysteemTabelIntOpNaam " + NaamSysteemWaarde));
         }
 
         /// <summary>
         /// The text value (sWaarde) of row Volgnummer; "" when there is none. Reading does not step
         /// the counter, so the last argument (as callers pass it) does not change the result.
         /// </summary>
-        public static async Task<string> HaalSysteemTabelString(int Vestiging, int Volgnummer, string Prefix = "BS", int Ophogen = 0)
+        public static Task<string> HaalSysteemTabelString(int Vestiging, int Volgnummer, string Prefix = "BS", int Ophogen = 0)
         {
             string sql = "select sWaarde from " + TabelNaam(Vestiging, Prefix) + " where Volgnummer = @volgnummer";
             try
             {
                 using (MySqlConnection con = new MySqlConnection(ScriptaMySql.Verbinding("")))
                 {
-                    await con.OpenAsync();
+                    con.Open();
                     using (MySqlCommand cmd = new MySqlCommand(sql, con))
                     {
                         cmd.Parameters.AddWithValue("@volgnummer", Volgnummer);
-                        object waarde = await cmd.ExecuteScalarAsync();
-                        return waarde == null || waarde == DBNull.Value ? "" : waarde.ToString();
+                        object waarde = cmd.ExecuteScalar();
+                        return Task.FromResult(waarde == null || waarde == DBNull.Value ? "" : waarde.ToString());
                     }
                 }
             }
             catch (Exception ex)
             {
                 ScriptaMySql.Fout(ex, "SysteemTabel.HaalSysteemTabelString " + Volgnummer.ToString(), sql, false);
-                return "";
+                return Task.FromResult("");
             }
         }
 

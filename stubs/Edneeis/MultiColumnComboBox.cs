@@ -108,6 +108,22 @@ namespace Edneeis.Controls
             DropDownHeight = regels * RegelHoogte + 2;
         }
 
+        /// <summary>
+        /// -1 clears the choice; a bound list may move back to its first row the first time, so it is set again.
+        /// </summary>
+        public override int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set
+            {
+                base.SelectedIndex = value;
+                if (value == -1 && base.SelectedIndex != -1)
+                {
+                    base.SelectedIndex = -1;
+                }
+            }
+        }
+
         protected override void OnDataSourceChanged(EventArgs e)
         {
             base.OnDataSourceChanged(e);

@@ -20,6 +20,7 @@ namespace BeterSysUtil.Tests
     {
         Process dienst;
         string winkel = Path.Combine(Path.GetTempPath(), "cov-certs-" + Process.GetCurrentProcess().Id);
+        string xdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
         public CovOmgeving()
         {
@@ -56,6 +57,7 @@ namespace BeterSysUtil.Tests
         {
             if (dienst != null && !dienst.HasExited) dienst.Kill();
             Directory.Delete(winkel, true);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", xdg);
         }
     }
 
