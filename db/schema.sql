@@ -686,6 +686,7 @@ CREATE TABLE IF NOT EXISTS `BS01Behandelingen` (
   `BehandelingDISAanleverNummer` INT DEFAULT 0,
   `GrouperReferentieNummer` VARCHAR(255) DEFAULT NULL,
   `BehandelingOpmerking` TEXT DEFAULT NULL,
+  `GrouperSubTraject` INT DEFAULT NULL,
   `VerzekerdeZorg` TINYINT(1) NOT NULL DEFAULT 1,
   PRIMARY KEY (`BehandelingNummer`)
 );
