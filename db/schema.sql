@@ -1853,8 +1853,14 @@ INSERT INTO BSccPositiesStandaard (PositieNummer, PositieOmschrijving, X, Y, Bre
   (939, 'Kolom code', 450, 0, 300),
   (940, 'Kolom bedrag ex', 450, 0, 300),
   (941, 'Kolom BTW-vatting', 450, 0, 300),
-  (942, 'Kolom bedrag incl', 450, 0, 300);
-INSERT INTO BS01Posities (PositieNummer, PositieOmschrijving, X, Y, BreedteMaximaal) SELECT PositieNummer, PositieOmschrijving, X, Y, BreedteMaximaal FROM BSccPositiesStandaard WHERE PositieNummer BETWEEN 900 AND 942;
+  (942, 'Kolom bedrag incl', 450, 0, 300),
+-- the PDF invoice of a care sub-trajectory (FactuurClass.CreateDOTPatientInvoice): points from the bottom of an A4 page
+  (1200, 'PDF factuur adres', 80, 730, 300),
+  (1201, 'PDF factuurdatum', 380, 640, 200),
+  (1202, 'PDF factuurnummer', 380, 625, 200),
+  (1203, 'PDF kolomkoppen', 80, 580, 480),
+  (1204, 'PDF totalen', 560, 500, 160);
+INSERT INTO BS01Posities (PositieNummer, PositieOmschrijving, X, Y, BreedteMaximaal) SELECT PositieNummer, PositieOmschrijving, X, Y, BreedteMaximaal FROM BSccPositiesStandaard WHERE PositieNummer BETWEEN 900 AND 942 OR PositieNummer BETWEEN 1200 AND 1204;
 
 -- placeholders of the older letter/e-mail texts (EmailTekst.EmailTekstCreate), per group
 INSERT INTO BSccBriefVelden (TableName, Veldnaam) VALUES

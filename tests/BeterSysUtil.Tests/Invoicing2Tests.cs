@@ -115,11 +115,11 @@ namespace BeterSysUtil.Tests
             Assert.Equal(DBNull.Value, f.Rows[2][0]);
         }
 
-        private static void ZorgSubTraject(int nummer, int patient, string honorarium)
+        private static void ZorgSubTraject(int nummer, int patient, string bedragen)
         {
             Database.Voer("insert into BS01ZorgSubTrajecten (ZorgSubTrajectNummer, PatientNummer, ZorgTrajectNummer, ZorgSubTrajectZKV, ZorgSubTrajectZorgProductCode, ZorgSubTrajectGrouperDeclaratieCode, ZorgSubTrajectDiagnoseCode, "
                 + "ZorgSubTrajectHonorarium, ZorgSubTrajectKosten, ZorgSubTrajectStartDatum, ZorgSubTrajectEindDatum, ZorgSubTrajectAfsluitReden, ZorgSubTrajectHashZPZV, SpecialismeCode) values ("
-                + nummer + ", " + patient + ", " + nummer + ", 72001, '72990012', '150000072', '72', " + honorarium + ", 2500, '2024-01-10', '2024-03-10', '01', 'HASH" + nummer + "', '0310')");
+                + nummer + ", " + patient + ", " + nummer + ", 72001, '72990012', '150000072', '72', " + bedragen + ", '2024-01-10', '2024-03-10', '01', 'HASH" + nummer + "', '0310')");
             Database.Voer("insert into BS01Zorgtrajecten (ZorgtrajectNummer, ICD10, PatientNummer) values (" + nummer + ", 'L40.0', " + patient + ")");
         }
 
@@ -132,15 +132,22 @@ namespace BeterSysUtil.Tests
             Database.Voer("delete from BS01PatientFacturenGeprint where PatientNummer between 72000 and 72999");
             Database.Voer("delete from BSccZorgproducten where Zorgproductcode = '072990012'");
             Database.Voer("insert into BSccZorgproducten (Zorgproductcode, ZorgproductConsumentenomschrijving) values ('072990012', 'Behandeling van psoriasis')");
-            ZorgSubTraject(72001, 72001, "10000");
-            ZorgSubTraject(72002, 72002, "0"); // honorarium 0: not yet through the grouper
-            string[] pdf = Afdrukken("Behandeling van psoriasis", 1, () => Assert.True(FactuurClass.CreateDOTPatientInvoice(false, "", false, 72001, false).Result));
-            Assert.Contains("Jansen, A.", pdf[0]);
-            Assert.Contains("125,00", pdf[0]);
-            DataTable zst = Database.Lees("select ZorgSubTrajectFactuurNummer from BS01ZorgSubTrajecten where ZorgSubTrajectNummer = 72001");
-            string nummer = zst.Rows[0][0].ToString();
-            Assert.Contains(nummer, pdf[0]);
-            Assert.True(File.Exists("c:\\myfiles\\betersys\\01\\" + nummer + ".pdf"));
+            ZorgSubTraject(72001, 72001, "10000, 2500");
+            ZorgSubTraject(72002, 72002, "0, 0"); // honorarium 0: not yet through the grouper
+            Database.Voer("delete from BS01Behandelingen where BehandelingNummer between 72000 and 72999");
+            Database.Voer("insert into BS01Behandelingen (BehandelingNummer, PatientNummer, BehandelingDatum, ZorgactiviteitCode, GrouperSubTraject) values (72001, 72001, '2024-01-10', '190013', 72001)");
+            // The upload of the PDF (a c:\ path is one literal file name here, unmapped) is refused by the FTP server: answer its notice.
+            bool upload = false;
+            Dialogen.Beantwoord<Form>(f => { upload = true; f.DialogResult = DialogResult.OK; }, f => f.Text == "Upload Error");
+            Assert.True(FactuurClass.CreateDOTPatientInvoice(false, "", false, 72001, false).Result);
+            Wacht(() => upload);
+            string nummer = Database.Lees("select ZorgSubTrajectFactuurNummer from BS01ZorgSubTrajecten where ZorgSubTrajectNummer = 72001").Rows[0][0].ToString();
+            string pdf = Uitvoer("pdftotext", "\"c:\\myfiles\\betersys\\01\\" + nummer + ".pdf\" -");
+            foreach (string tekst in new[] { "Behandeling van psoriasis", "Jansen, A.", "125,00", "ICD10: L40.0", "190013", "HASH72001", nummer })
+                Assert.Contains(tekst, pdf);
+            string map = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF"); // the copy printed on the default printer (lp)
+            Wacht(() => Directory.GetFiles(map, "*__" + nummer + ".pdf*").Length > 0);
+            Assert.NotEmpty(Directory.GetFiles(map, "*__" + nummer + ".pdf*"));
             Assert.Equal(125m, Database.Lees("select PatientFactuurBedrag from BS01PatientFacturen where PatientFactuurNummer = '" + nummer + "'").Rows[0][0]);
             Assert.Equal(12500m, Convert.ToDecimal(Database.Lees("select BedragHonorarium + BedragKosten from BS01PatientDBCFactuur where DBCNummer = 72001").Rows[0][0]));
             Assert.Equal(1, Database.Lees("select * from BS01PatientFacturenGeprint where FactuurNummer = '" + nummer + "'").Rows.Count);
