@@ -114,10 +114,20 @@ namespace BeterSysUtil.Tests
             timer.Start();
         }
 
-        /// <summary>The print button of the preview, then closing it.</summary>
+        /// <summary>
+        /// The print button of the preview, then closing it. The button prints the document on its printer; Mono's
+        /// button does nothing and its preview, once drawn, leaves its own preview controller on the document (then
+        /// Print() only redraws the preview), so the printer's controller is put back first, as .NET's preview does.
+        /// </summary>
         private static void PrintVanuitVoorbeeld()
         {
-            Antwoord("PrintPreviewDialog", f => { ((PrintPreviewDialog)f).Document.Print(); f.Close(); });
+            Antwoord("PrintPreviewDialog", f =>
+            {
+                PrintDocument document = ((PrintPreviewDialog)f).Document;
+                document.PrintController = new StandardPrintController();
+                document.Print();
+                f.Close();
+            });
         }
 
         private static void PrinterKiezen()
