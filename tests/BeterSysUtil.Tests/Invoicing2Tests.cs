@@ -86,10 +86,11 @@ namespace BeterSysUtil.Tests
             for (int i = 0; i < 300 && !klaar(); i++) { Application.DoEvents(); Thread.Sleep(50); }
         }
 
-        /// <summary>Answers the next print preview with its print button, as a user would.</summary>
+        /// <summary>Answers the next new print preview with its print button, as a user would.</summary>
         private static void PrintVanuitVoorbeeld()
         {
-            Dialogen.Beantwoord<PrintPreviewDialog>(p => { p.Document.Print(); p.Close(); });
+            Form[] oud = Application.OpenForms.Cast<Form>().ToArray();
+            Dialogen.Beantwoord<PrintPreviewDialog>(p => { p.Document.Print(); p.Close(); }, p => !oud.Contains(p));
         }
 
         private static void SysteemWaarde(int nummer, int n)
