@@ -86,11 +86,19 @@ namespace BeterSysUtil.Tests
             for (int i = 0; i < 300 && !klaar(); i++) { Application.DoEvents(); Thread.Sleep(50); }
         }
 
-        /// <summary>Answers the next new print preview with its print button, as a user would.</summary>
+        /// <summary>
+        /// Answers the next new print preview with its print button, as a user would. Mono's preview, once drawn, leaves
+        /// its preview controller on the document: the printer's is put back first, as .NET's preview does.
+        /// </summary>
         private static void PrintVanuitVoorbeeld()
         {
             Form[] oud = Application.OpenForms.Cast<Form>().ToArray();
-            Dialogen.Beantwoord<PrintPreviewDialog>(p => { p.Document.Print(); p.Close(); }, p => !oud.Contains(p));
+            Dialogen.Beantwoord<PrintPreviewDialog>(p =>
+            {
+                p.Document.PrintController = new System.Drawing.Printing.StandardPrintController();
+                p.Document.Print();
+                p.Close();
+            }, p => !oud.Contains(p));
         }
 
         private static void SysteemWaarde(int nummer, int n)
