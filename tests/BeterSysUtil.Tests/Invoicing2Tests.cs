@@ -27,7 +27,7 @@ namespace BeterSysUtil.Tests
             Patient(72002, "Pietersen");
         }
 
-        private static void Patient(int nummer, string naam)
+        internal static void Patient(int nummer, string naam)
         {
             Database.Voer("insert into BS01Patient (PatientNummer, PatientNaam, PatientAchternaam, PatientMaatschappelijkeNaam, PatientSofi, PatientGeslacht, PatientGeboorteDatum, TestPatient) values ("
                 + nummer + ", '" + naam + ", A.', '" + naam + "', '" + naam + "', '12345678" + (nummer - 72000) + "', 'M', '1970-05-06', 0)");
@@ -51,7 +51,7 @@ namespace BeterSysUtil.Tests
 
         // ---- the printer: the default CUPS queue, whose cups-pdf output is read back as text ----
 
-        private static string Uitvoer(string programma, string argumenten)
+        internal static string Uitvoer(string programma, string argumenten)
         {
             Process p = Process.Start(new ProcessStartInfo(programma, argumenten) { UseShellExecute = false, RedirectStandardOutput = true });
             string tekst = p.StandardOutput.ReadToEnd();
@@ -60,7 +60,7 @@ namespace BeterSysUtil.Tests
         }
 
         /// <summary>Runs a job; returns the text of each new printed PDF holding the marker, with "Pages:n" in front.</summary>
-        private static string[] Afdrukken(string merkteken, int aantal, Action job)
+        internal static string[] Afdrukken(string merkteken, int aantal, Action job)
         {
             string map = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             Directory.CreateDirectory(map);
@@ -81,7 +81,7 @@ namespace BeterSysUtil.Tests
             return gevonden.OrderBy(g => g.Key).Select(g => g.Value).ToArray();
         }
 
-        private static void Wacht(Func<bool> klaar)
+        internal static void Wacht(Func<bool> klaar)
         {
             for (int i = 0; i < 300 && !klaar(); i++) { Application.DoEvents(); Thread.Sleep(50); }
         }
@@ -90,7 +90,7 @@ namespace BeterSysUtil.Tests
         /// Answers the next new print preview with its print button, as a user would. Mono's preview, once drawn, leaves
         /// its preview controller on the document: the printer's is put back first, as .NET's preview does.
         /// </summary>
-        private static void PrintVanuitVoorbeeld()
+        internal static void PrintVanuitVoorbeeld()
         {
             Form[] oud = Application.OpenForms.Cast<Form>().ToArray();
             Dialogen.Beantwoord<PrintPreviewDialog>(p =>
@@ -101,7 +101,7 @@ namespace BeterSysUtil.Tests
             }, p => !oud.Contains(p));
         }
 
-        private static void SysteemWaarde(int nummer, int n)
+        internal static void SysteemWaarde(int nummer, int n)
         {
             Database.Voer("update BS01SysteemTabel set nWaarde = " + n + " where Volgnummer = " + nummer);
         }

@@ -46,12 +46,12 @@ namespace BeterSysUtil.Tests
             }
         }
 
-        private static void SysteemWaarde(int nummer, int n, string s)
+        internal static void SysteemWaarde(int nummer, int n, string s)
         {
             Database.Voer("update BS01SysteemTabel set nWaarde = " + n + ", sWaarde = '" + s + "' where Volgnummer = " + nummer);
         }
 
-        private static DataTable Wacht(string sql, int aantal)
+        internal static DataTable Wacht(string sql, int aantal)
         {
             DataTable dt = Database.Lees(sql);
             for (int i = 0; i < 100 && dt.Rows.Count < aantal; i++)
@@ -97,7 +97,7 @@ namespace BeterSysUtil.Tests
             Assert.Equal(0.0, FactuurClass.BerekenBetalingenTotaalBedrag(71003));
         }
 
-        private static void Tarieven()
+        internal static void Tarieven()
         {
             Database.Voer("delete from BSccEindklasseTabel where ZorgtypeCode = '71'");
             Database.Voer("delete from BSccDBCTarieven where DeclaratieCode = '71710'");
