@@ -371,7 +371,7 @@ CREATE TABLE IF NOT EXISTS `BSccRapportVelden` (
 );
 CREATE TABLE IF NOT EXISTS `BSccSpecialisme` (
   `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
-  `SpecialismeZorgVraagVerplicht` TINYINT(1) NOT NULL DEFAULT 0
+  `SpecialismeZorgVraagVerplicht` TINYINT(4) NOT NULL DEFAULT 0  -- read as "1" (Factuur309Class.Record04)
 );
 CREATE TABLE IF NOT EXISTS `BSccStdDgvColumns` (
   `Tabel` VARCHAR(255) DEFAULT NULL
@@ -453,7 +453,7 @@ CREATE TABLE IF NOT EXISTS `BSccZKVUzovi` (
 CREATE TABLE IF NOT EXISTS `BSccZiektekostenVerzekeraars` (
   `ZKVNummer` INT NOT NULL,
   `ZKVUzovi` VARCHAR(255) DEFAULT NULL,
-  `ZKVRubriek618` VARCHAR(255) DEFAULT NULL,
+  `ZKVRubriek618` TINYINT(1) NOT NULL DEFAULT 0,
   `ZKVRoepnaam` VARCHAR(255) DEFAULT NULL,
   `ZKVEI` TINYINT(1) NOT NULL DEFAULT 0,
   `ZKVDatumVanaf` DATE DEFAULT NULL,
@@ -1028,7 +1028,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientAdres` (
   `PAdrPostcode` VARCHAR(255) DEFAULT NULL,
   `PAdrStraat` VARCHAR(255) DEFAULT NULL,
   `PAdrTelefoonOpm` VARCHAR(255) DEFAULT NULL,
-  `AdresBuitenland` VARCHAR(255) DEFAULT NULL,
+  `AdresBuitenland` TINYINT(4) NOT NULL DEFAULT 0,  -- read as "1" and as a flag (Factuur309Class)
   `PAdrPostcodeBuitenland` VARCHAR(255) DEFAULT NULL,
   `PAdrLand` VARCHAR(255) DEFAULT NULL,
   `PAdrTelefoonExtra` VARCHAR(255) DEFAULT NULL,
@@ -1098,7 +1098,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientDBC` (
   `PercentageHonorarium` DECIMAL(12,2) DEFAULT NULL,
   `PercentageKosten` DECIMAL(12,2) DEFAULT NULL,
   `BehandelasGefactureerd` VARCHAR(255) DEFAULT NULL,
-  `Machtiging` TINYINT(1) NOT NULL DEFAULT 0,
+  `Machtiging` VARCHAR(255) DEFAULT NULL,
   `DBCNummer` INT NOT NULL,
   `BeginDatum` DATE DEFAULT NULL,
   `GefactureerdOpPeildatum` TINYINT(1) NOT NULL DEFAULT 0,
@@ -1140,7 +1140,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientDBCFactuur` (
   `Begindatum` DATE DEFAULT NULL,
   `DeclaratieCode` VARCHAR(255) DEFAULT NULL,
   `DBCFactureerbaar` TINYINT(1) NOT NULL DEFAULT 0,
-  `FactuurEI` TINYINT(1) NOT NULL DEFAULT 0,
+  `FactuurEI` MEDIUMTEXT DEFAULT NULL,  -- the insurer-file records of the invoice (Factuur309Class)
   `SpecialismeCodeAGB` VARCHAR(255) DEFAULT NULL,
   `Gebruiker` VARCHAR(255) DEFAULT NULL,
   `Computer` VARCHAR(255) DEFAULT NULL,
@@ -1154,7 +1154,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientDBCFactuur` (
   `FactuurKostenBedrag` DECIMAL(12,2) DEFAULT NULL,
   `FactuurKostenNZA` DECIMAL(12,2) DEFAULT NULL,
   `FactuurUzovi` VARCHAR(255) DEFAULT NULL,
-  `Machtiging` TINYINT(1) NOT NULL DEFAULT 0,
+  `Machtiging` VARCHAR(255) DEFAULT NULL,
   `PercentageHonorarium` DECIMAL(12,2) DEFAULT NULL,
   `PercentageKosten` DECIMAL(12,2) DEFAULT NULL,
   PRIMARY KEY (`PatientDBCFactuurVolgnummer`)
@@ -1565,7 +1565,7 @@ CREATE TABLE IF NOT EXISTS `BS01ZKVDebiteuren` (
 CREATE TABLE IF NOT EXISTS `BS01ZKVFacturen` (
   `FactuurNummer` VARCHAR(255) DEFAULT NULL,
   `ZKVNummer` INT DEFAULT NULL,
-  `ZKVEIFactuur` VARCHAR(255) DEFAULT NULL,
+  `ZKVEIFactuur` MEDIUMTEXT DEFAULT NULL,  -- the whole insurer file
   `ZKVFactuurFactoring` VARCHAR(255) DEFAULT NULL,
   `DatumVanaf` DATE DEFAULT NULL,
   `DatumTM` DATE DEFAULT NULL,
@@ -1613,9 +1613,10 @@ CREATE TABLE IF NOT EXISTS `BS01ZorgSubTrajecten` (
   `ZorgSubTrajectZKV` VARCHAR(255) DEFAULT NULL,
   `ZorgTrajectNummer` INT DEFAULT NULL,
   `PatientNummer` INT DEFAULT NULL,
-  `ControleerPatient` TINYINT(1) NOT NULL DEFAULT 0,
-  `FactuurEI` TINYINT(1) NOT NULL DEFAULT 0,
-  `ZorgSubTrajectPrestatieVolgnummer` INT DEFAULT NULL,
+  `ControleerPatient` TINYINT(4) NOT NULL DEFAULT 0,  -- flags read back as "1" (Factuur309Class)
+  `FactuurEI` MEDIUMTEXT DEFAULT NULL,
+  `ZorgSubTrajectPrestatieVolgnummer` INT NOT NULL DEFAULT 0,
+  `ZorgSubTrajectFacturabel` TINYINT(1) NOT NULL DEFAULT 0,
   `FactuurReferentieHuidig` VARCHAR(255) DEFAULT NULL,
   `ZorgSubTrajectFactuurNummer` VARCHAR(255) DEFAULT NULL,
   `InvoiceToPatient` TINYINT(1) NOT NULL DEFAULT 0,
@@ -1627,7 +1628,7 @@ CREATE TABLE IF NOT EXISTS `BS01ZorgSubTrajecten` (
   `ZorgSubTrajectHonorarium` DECIMAL(12,2) NOT NULL DEFAULT 0,  -- amounts: the invoices and mail fields convert them without a null check
   `ZorgSubTrajectKosten` DECIMAL(12,2) NOT NULL DEFAULT 0,
   `ZorgSubTrajectStartDatum` DATE DEFAULT NULL,
-  `ZorgSubTrajectCreditNote` TINYINT(1) NOT NULL DEFAULT 0,
+  `ZorgSubTrajectCreditNote` TINYINT(4) NOT NULL DEFAULT 0,
   `ZorgSubTrajectTeBetalen` DECIMAL(12,2) NOT NULL DEFAULT 0,
   `FactuurReferentieVorig` VARCHAR(255) DEFAULT NULL,
   `GrouperCertificaat` VARCHAR(255) DEFAULT NULL,
@@ -1638,7 +1639,7 @@ CREATE TABLE IF NOT EXISTS `BS01ZorgSubTrajecten` (
   `OranjeZA` TINYINT(1) NOT NULL DEFAULT 0,
   `SoftwareName` VARCHAR(255) DEFAULT NULL,
   `VerwijzerGeenAGB` TINYINT(1) NOT NULL DEFAULT 0,
-  `ZorgSubTrajectAanspraakZVW` VARCHAR(255) DEFAULT NULL,
+  `ZorgSubTrajectAanspraakZVW` TINYINT(4) NOT NULL DEFAULT 0,
   `ZorgSubTrajectAfsluitReden` VARCHAR(255) DEFAULT NULL,
   `ZorgSubTrajectHashZPZV` VARCHAR(255) DEFAULT NULL,
   `ZorgSubTrajectVerwijzer` VARCHAR(255) DEFAULT NULL,
@@ -1772,6 +1773,7 @@ INSERT INTO BS01Artsen (ArtsNummer, ArtsRoepnaam, ArtsNaam, BehandelaarNaam, Art
   (1, 'Dr. Peters', 'P. Peters', 'dr. P. Peters', '19012345601', 1, 1, 1), (2, 'Dr. Willems', 'W. Willems', 'dr. W. Willems', '19023456701', 1, 1, 2);
 INSERT INTO BS01Specialismen (SpecialismeCode, SpecialismeOmschrijving, SpecialismeActief, DuurInitieleAfspraak) VALUES ('0310', 'Dermatologie', 1, '15'), ('0303', 'Chirurgie', 1, '20');
 INSERT INTO BS01ArtsSpecialismen (ArtsNummer, SpecialismeCode, ArtsSpecialismeActief) VALUES (1, '0310', 1), (2, '0303', 1);
+INSERT INTO BSccSpecialisme (SpecialismeCode, SpecialismeZorgVraagVerplicht) VALUES ('0310', 0), ('0303', 0);
 INSERT INTO BS01Locaties (LocatieNummer, LocatieOmschrijving, LocatieNaam, LocatieCode, LocatieActief, LocatieDefault) VALUES (1, 'Hoofdlocatie', 'Kliniek Centrum', 'HL', 1, 1);
 INSERT INTO BS01Ondertekenaars (OndertekenaarNummer, OndertekenaarNaam, OndertekenaarFunctie, OndertekenaarActief, Roepnaam) VALUES (1, 'P. Peters', 'Dermatoloog', 1, 'Peters');
 INSERT INTO BS01Taalcodes (Taalcode, Omschrijving, Actief) VALUES ('NL', 'Nederlands', 1);

@@ -255,14 +255,14 @@ Hierna kan de factuur geschreven worden
             Int32 BedragHonorarium = Convert.ToInt32(dtZorgSubTraject.Rows[0]["ZorgSubTrajectHonorarium"]) * -1;
             Int32 BedragKosten = Convert.ToInt32(dtZorgSubTraject.Rows[0]["ZorgSubTrajectKosten"]) * -1;
 
-            await InsertPatientFactuur(Uzovi, BedragHonorarium, BedragKosten, intPatientNummer.ToString());
+            await InsertPatientFactuur(dtZorgSubTraject.Rows[0]["ZorgSubTrajectZKV"].ToString(), BedragHonorarium, BedragKosten, intPatientNummer.ToString());
 
             string ZSTZorgproductCode = dtZorgSubTraject.Rows[0]["ZorgSubTrajectZorgproductCode"].ToString();
             string GrouperDeclaratieCode = dtZorgSubTraject.Rows[0]["ZorgSubTrajectGrouperDeclaratieCode"].ToString();
 
             DateTime ZorgSubTrajectEindDatum = Convert.ToDateTime(dtZorgSubTraject.Rows[0]["ZorgSubTrajectEindDatum"]);
 
-            InsertPatientDBCFactuur(dtZorgSubTraject.Rows[0]["ZorgSubTrajectNummer"].ToString(), Uzovi, BedragHonorarium, BedragKosten, ZSTZorgproductCode,
+            InsertPatientDBCFactuur(dtZorgSubTraject.Rows[0]["ZorgSubTrajectNummer"].ToString(), dtZorgSubTraject.Rows[0]["ZorgSubTrajectZKV"].ToString(), BedragHonorarium, BedragKosten, ZSTZorgproductCode,
           GrouperDeclaratieCode, ZorgSubTrajectStartDatum, ZorgSubTrajectEindDatum, intPatientNummer.ToString(), dtZorgSubTraject.Rows[0]["SpecialismeCode"].ToString(), PatientFactuurEI, Convert.ToInt32(DebiteurDebetNota));
             return true;
         }

@@ -2338,7 +2338,7 @@ namespace BeterSysUtil
                 waardesFactuur[1] = ScriptaMySql.MaakMySqlDatum(System.DateTime.Today);
                 waardesFactuur[2] = ScriptaMySql.MaakMySqlDatum(System.DateTime.Today);
                 waardesFactuur[3] = AantalPrestatieRecords.ToString();
-                waardesFactuur[4] = (TotaalDeclaratieBedrag / 100).ToString();
+                waardesFactuur[4] = ((double)TotaalDeclaratieBedrag / 100).ToString("n2");
                 waardesFactuur[5] = ScriptaMySql.MaakMySqlDatum(System.DateTime.Today);
                 waardesFactuur[6] = ProductieBestand.ToString();
                 waardesFactuur[7] = "'" + sFactuurNummer + "'";

@@ -1458,16 +1458,16 @@ namespace BeterSysUtil
                 //Create the uri
                 if (wordflag == true)
                 {
-                    uri += "/word/" + fInfo.Name;
+                    uri += "/word/" + ScriptaUtil.Formulieren.GeschoondeScanNaam(fInfo.Name);
                 }
                 else if (FactuurFlag == true)
                 {
-                    uri += "/factuur/" + fInfo.Name;
+                    uri += "/factuur/" + ScriptaUtil.Formulieren.GeschoondeScanNaam(fInfo.Name);
                 }
 
                 else
                 {
-                    uri += "/scans/" + fInfo.Name;
+                    uri += "/scans/" + ScriptaUtil.Formulieren.GeschoondeScanNaam(fInfo.Name);
                 }
                 DebugMededelingen.Add("Uri is nu: " + uri);
 

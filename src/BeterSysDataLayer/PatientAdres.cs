@@ -34,12 +34,12 @@ namespace BeterSysDataLayer.PatientAdres
             if (pubdtPatientAdres.Rows.Count == 0) return;
             DataRow dr = pubdtPatientAdres.Rows[0];
             pubPatientNummer = DataLaagSql.Getal(dr, "PatientNummer", -1);
-            pubAdresBuitenland = DataLaagSql.Vink(dr, "PAdrBuitenland");
+            pubAdresBuitenland = DataLaagSql.Vink(dr, "AdresBuitenland");
             pubPAdrPostcode = DataLaagSql.Tekst(dr, "PAdrPostcode");
             pubPAdrHuisNummer = DataLaagSql.Tekst(dr, "PAdrHuisNummer");
             pubPAdrHuisnummerToevoeging = DataLaagSql.Tekst(dr, "PAdrHuisNummerToevoeging");
             pubPAdrPostcodeBuitenland = DataLaagSql.Tekst(dr, "PAdrPostcodeBuitenland");
-            pubLandBuitenland = DataLaagSql.Tekst(dr, "PAdrLand");
+            pubLandBuitenland = DataLaagSql.Tekst(dr, "LandBuitenland");  // nummer in BS{vv}Buitenlanden
         }
 
         /// <summary>

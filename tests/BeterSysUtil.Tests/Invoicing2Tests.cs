@@ -145,13 +145,14 @@ namespace BeterSysUtil.Tests
             ZorgSubTraject(72002, 72002, "0, 0"); // honorarium 0: not yet through the grouper
             Database.Voer("delete from BS01Behandelingen where BehandelingNummer between 72000 and 72999");
             Database.Voer("insert into BS01Behandelingen (BehandelingNummer, PatientNummer, BehandelingDatum, ZorgactiviteitCode, GrouperSubTraject) values (72001, 72001, '2024-01-10', '190013', 72001)");
-            // The upload of the PDF (a c:\ path is one literal file name here, unmapped) is refused by the FTP server: answer its notice.
-            bool upload = false;
-            Dialogen.Beantwoord<Form>(f => { upload = true; f.DialogResult = DialogResult.OK; }, f => f.Text == "Upload Error");
             Assert.True(FactuurClass.CreateDOTPatientInvoice(false, "", false, 72001, false).Result);
-            Wacht(() => upload);
             string nummer = Database.Lees("select ZorgSubTrajectFactuurNummer from BS01ZorgSubTrajecten where ZorgSubTrajectNummer = 72001").Rows[0][0].ToString();
-            string pdf = Uitvoer("pdftotext", "\"c:\\myfiles\\betersys\\01\\" + nummer + ".pdf\" -");
+            string lokaal = "c:\\myfiles\\betersys\\01\\" + nummer + ".pdf", terug = Path.GetTempFileName();
+            string pdf = Uitvoer("pdftotext", "\"" + lokaal + "\" -");
+            // the upload (UploadT, on a thread) lands on the FTP server
+            Wacht(() => ScriptaUtil.ScriptaFTPDownload.FTPDownload(ScriptaUtil.Program.FTPServer + "/01/scans/" + nummer + ".pdf", terug, Program.ftpUserID, Program.ftpPassword)
+                && File.ReadAllBytes(terug).SequenceEqual(File.ReadAllBytes(lokaal)));
+            Assert.Equal(File.ReadAllBytes(lokaal), File.ReadAllBytes(terug));
             foreach (string tekst in new[] { "Behandeling van psoriasis", "Jansen, A.", "125,00", "ICD10: L40.0", "190013", "HASH72001", nummer })
                 Assert.Contains(tekst, pdf);
             string map = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF"); // the copy printed on the default printer (lp)
