@@ -17,23 +17,21 @@ namespace BeterSysUtil
 
         /// <summary>
         /// Geeft het ZKVNummer van de verzekering van de patiënt die op Datum loopt (-1 als er
-        /// geen is) en zet pubPolisNummer. Het werk gebeurt op de aanroepende thread (een afgeronde
-        /// taak), zoals bij ScriptaMySql: ohw.VulFactuurRegel (async void) wordt zonder wachten
-        /// aangeroepen en de factuurrun leest zijn uitkomst direct daarna.
+        /// geen is) en zet pubPolisNummer.
         /// </summary>
-        public static Task<int> ZoekActueleZKV(int Vestiging, int PatientNummer, DateTime Datum)
+        public static async Task<int> ZoekActueleZKV(int Vestiging, int PatientNummer, DateTime Datum)
         {
-            DataTable dt = BeterSysDataLayer.DataLaagSql.dtAlgemeen("Select ZKVNummer, PatZKVInschrijfnummer from BS" + Vestiging.ToString("00") + "PatientZKV" +
+            DataTable dt = await BeterSysDataLayer.DataLaagSql.dtAlgemeenAsync("Select ZKVNummer, PatZKVInschrijfnummer from BS" + Vestiging.ToString("00") + "PatientZKV" +
                 " where PatientNummer = @nr and PatZKVDatumIngang <= @d and (PatZKVDatumEinde is null or PatZKVDatumEinde >= @d)" +
                 " order by PatZKVNummer DESC limit 1",
                 BeterSysDataLayer.DataLaagSql.Par("@nr", PatientNummer), BeterSysDataLayer.DataLaagSql.Par("@d", Datum.Date));
             if (dt.Rows.Count == 0)
             {
                 pubPolisNummer = "";
-                return Task.FromResult(-1);
+                return -1;
             }
             pubPolisNummer = dt.Rows[0]["PatZKVInschrijfnummer"].ToString();
-            return Task.FromResult(Convert.ToInt32(dt.Rows[0]["ZKVNummer"]));
+            return Convert.ToInt32(dt.Rows[0]["ZKVNummer"]);
         }
 
         /// <summary>

@@ -26,63 +26,24 @@ namespace BeterSysDataLayer
 
         public static DataTable dtAlgemeen(string sql, params MySqlParameter[] Parameters)
         {
-            using (MySqlConnection conn = new MySqlConnection(BeterSysUtil.Program.ConnectString))
-            using (MySqlCommand cmd = new MySqlCommand(sql, conn))
-            {
-                cmd.Parameters.AddRange(Parameters);
-                conn.Open();
-                DataTable dt = new DataTable();
-                using (MySqlDataReader reader = cmd.ExecuteReader())
-                {
-                    dt.Load(reader);
-                }
-                return dt;
-            }
+            return ScriptaUtil.ScriptaMySql.LeesMetParameters("", sql, Parameters);
         }
 
-        public static async Task<DataTable> dtAlgemeenAsync(string sql, params MySqlParameter[] Parameters)
+        /// <summary>
+        /// Finishes on the calling thread, as ScriptaMySql's Async forms do: callers read the result right
+        /// after an un-awaited call (ohw.VulFactuurRegel through ZoekGegevens.ZoekActueleZKV).
+        /// </summary>
+        public static Task<DataTable> dtAlgemeenAsync(string sql, params MySqlParameter[] Parameters)
         {
-            using (MySqlConnection conn = new MySqlConnection(BeterSysUtil.Program.ConnectString))
-            using (MySqlCommand cmd = new MySqlCommand(sql, conn))
-            {
-                cmd.Parameters.AddRange(Parameters);
-                await conn.OpenAsync();
-                DataTable dt = new DataTable();
-                using (MySqlDataReader reader = await cmd.ExecuteReaderAsync())
-                {
-                    dt.Load(reader);
-                }
-                return dt;
-            }
+            return Task.FromResult(dtAlgemeen(sql, Parameters));
         }
 
         /// <summary>
         /// Voert een opdracht uit en geeft het aantal geraakte rijen terug.
         /// </summary>
-        public static async Task<int> RunSQLAsync(string sql, params MySqlParameter[] Parameters)
+        public static Task<int> RunSQLAsync(string sql, params MySqlParameter[] Parameters)
         {
-            using (MySqlConnection conn = new MySqlConnection(BeterSysUtil.Program.ConnectString))
-            using (MySqlCommand cmd = new MySqlCommand(sql, conn))
-            {
-                cmd.Parameters.AddRange(Parameters);
-                await conn.OpenAsync();
-                return await cmd.ExecuteNonQueryAsync();
-            }
-        }
-
-        /// <summary>
-        /// Voegt een rij toe en geeft het nieuwe AUTO_INCREMENT-nummer terug.
-        /// </summary>
-        public static async Task<long> InsertAsync(string sql, params MySqlParameter[] Parameters)
-        {
-            using (MySqlConnection conn = new MySqlConnection(BeterSysUtil.Program.ConnectString))
-            using (MySqlCommand cmd = new MySqlCommand(sql, conn))
-            {
-                cmd.Parameters.AddRange(Parameters);
-                await conn.OpenAsync();
-                await cmd.ExecuteNonQueryAsync();
-                return cmd.LastInsertedId;
-            }
+            return Task.FromResult(ScriptaUtil.ScriptaMySql.VoerUitMetParameters("", sql, Parameters));
         }
 
         public static string Tekst(DataRow dr, string Kolom)

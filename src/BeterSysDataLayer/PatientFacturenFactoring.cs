@@ -51,7 +51,7 @@ namespace BeterSysDataLayer.Patient
             }
             else
             {
-                await DataLaagSql.InsertAsync("Insert into " + DataLaagSql.Tabel("PatientFacturenFactoring") +
+                await DataLaagSql.RunSQLAsync("Insert into " + DataLaagSql.Tabel("PatientFacturenFactoring") +
                     " (PatientFactuurVolgnummer, PatientFactuurFactuurNummer, PatientFactuurTeBetalenBedrag, PatientFactuurFactuurBedrag, PatientFactuurPatientNummer," +
                     " PatientFactuurDeclaratieCode, PatientFactuurZKVGroep, PatientFactuurZorgSubTrajectNummer, PatientFactuurGebruiker, PatientFactuurDatumTijd)" +
                     " values (@vnr, @fnr, @tebetalen, @bedrag, @pat, @decl, @groep, @zst, @gebr, @tijd)", p);

@@ -20,7 +20,7 @@ namespace BeterSysDataLayer.ReviewVerzoeken
         /// </summary>
         public async Task<bool> SaveData()
         {
-            await DataLaagSql.InsertAsync("Insert into " + DataLaagSql.Tabel("ReviewVerzoeken") +
+            await DataLaagSql.RunSQLAsync("Insert into " + DataLaagSql.Tabel("ReviewVerzoeken") +
                 " (ReviewVerzoekPatientNummer, ReviewVerzoekBron, ReviewVerzoekEmailNummer, ReviewVerzoekVerzonden, ReviewVerzoekLogDatum, ReviewVerzoekGebruiker)" +
                 " values (@pat, @bron, @mail, @verz, @datum, @gebr)",
                 DataLaagSql.Par("@pat", pubReviewVerzoekPatientNummer),

@@ -317,7 +317,7 @@ namespace ScriptaUtil
             object sleutel = string.IsNullOrEmpty(SleutelString) ? (object)SleutelInt : SleutelString;
             try
             {
-                await BewaarRegel("", TabelNaam, SleutelVeldNaam, sleutel, TabelVelden, TabelWaarden.Cast<object>().ToArray(), AlleenToevoegen);
+                BewaarRegel("", TabelNaam, SleutelVeldNaam, sleutel, TabelVelden, TabelWaarden.Cast<object>().ToArray(), AlleenToevoegen);
                 return true;
             }
             catch (Exception ex)
@@ -340,13 +340,13 @@ namespace ScriptaUtil
                     if (dr.RowState == DataRowState.Deleted)
                     {
                         object oud = dr[SleutelVeldNaam, DataRowVersion.Original];
-                        await VoerUit(ConnectString, "DELETE FROM " + Naam(TabelNaam) + " WHERE " + Naam(SleutelVeldNaam) + " = @sleutel",
+                        ScriptaMySql.VoerUitMetParameters(ConnectString, "DELETE FROM " + Naam(TabelNaam) + " WHERE " + Naam(SleutelVeldNaam) + " = @sleutel",
                             new MySqlParameter("@sleutel", oud));
                         continue;
                     }
                     object sleutel = dt.Columns.Contains(SleutelVeldNaam) ? dr[SleutelVeldNaam] : DBNull.Value;
                     object[] waarden = Velden.Select(v => dr[v]).ToArray();
-                    await BewaarRegel(ConnectString, TabelNaam, SleutelVeldNaam, sleutel, Velden, waarden, AlleenToevoegen);
+                    BewaarRegel(ConnectString, TabelNaam, SleutelVeldNaam, sleutel, Velden, waarden, AlleenToevoegen);
                 }
                 dt.AcceptChanges();
                 return true;
@@ -379,7 +379,7 @@ namespace ScriptaUtil
                         voorwaarden.Add(Naam(Velden[i]) + " = @v" + i.ToString());
                         pars.Add(new MySqlParameter("@v" + i.ToString(), Ontquote(Waardes[i])));
                     }
-                    await VoerUit(ConnectString, "DELETE FROM " + tabel + " WHERE " + string.Join(" AND ", voorwaarden), pars.ToArray());
+                    ScriptaMySql.VoerUitMetParameters(ConnectString, "DELETE FROM " + tabel + " WHERE " + string.Join(" AND ", voorwaarden), pars.ToArray());
                 }
                 System.Collections.IEnumerable items = AlleenGeselecteerd ? (System.Collections.IEnumerable)lstBox.SelectedItems : lstBox.Items;
                 foreach (object item in items)
@@ -401,7 +401,7 @@ namespace ScriptaUtil
                     {
                         sleutel = await SysteemTabel.HaalSysteemTabelInt(Vestiging < 0 ? BeterSysUtil.Program.Vestiging : Vestiging, SysteemTabelwaarde);
                     }
-                    await BewaarRegel(ConnectString, tabel, SleutelVeldNaam, sleutel, velden.ToArray(), waarden.ToArray(), true);
+                    BewaarRegel(ConnectString, tabel, SleutelVeldNaam, sleutel, velden.ToArray(), waarden.ToArray(), true);
                 }
                 return true;
             }
@@ -547,9 +547,9 @@ namespace ScriptaUtil
         /// De velden van het scherm uit BSccFormulierVelden. Het control is het control met de naam uit
         /// FormVeldNaam, of anders het control waarvan de naam zonder voorvoegsel (tb, cb, ckb, ...) de kolom is.
         /// </summary>
-        private static async Task<List<FormulierVeld>> FormulierVelden(Form frm, string FormName)
+        private static List<FormulierVeld> FormulierVelden(Form frm, string FormName)
         {
-            DataTable dt = await Lees("", "SELECT * FROM BSccFormulierVelden WHERE FormVeldFormulier = @formulier ORDER BY FormKeyVeld DESC",
+            DataTable dt = ScriptaMySql.LeesMetParameters("", "SELECT * FROM BSccFormulierVelden WHERE FormVeldFormulier = @formulier ORDER BY FormKeyVeld DESC",
                 new MySqlParameter("@formulier", FormName));
             List<Control> controls = AlleControls(frm).Where(IsInvoerVeld).ToList();
             List<FormulierVeld> velden = new List<FormulierVeld>();
@@ -580,7 +580,7 @@ namespace ScriptaUtil
         {
             try
             {
-                List<FormulierVeld> velden = await FormulierVelden(frm, FormName);
+                List<FormulierVeld> velden = FormulierVelden(frm, FormName);
                 if (velden.Count == 0)
                 {
                     ScriptaMessageBoxNew.Show("Geen formuliervelden gevonden voor " + FormName + " in BSccFormulierVelden");
@@ -595,7 +595,7 @@ namespace ScriptaUtil
                         continue;
                     }
                     string tabel = VolledigeTabelNaam(groep.Key, Voorvoegsel);
-                    DataTable dt = await Lees("", "SELECT * FROM " + tabel + " WHERE " + Naam(sleutelVeld.Kolom) + " = @sleutel LIMIT 1", new MySqlParameter("@sleutel", Sleutel));
+                    DataTable dt = ScriptaMySql.LeesMetParameters("", "SELECT * FROM " + tabel + " WHERE " + Naam(sleutelVeld.Kolom) + " = @sleutel LIMIT 1", new MySqlParameter("@sleutel", Sleutel));
                     sleutels[groep.Key] = Sleutel;
                     foreach (FormulierVeld veld in groep.Where(v => v.Control != null))
                     {
@@ -617,7 +617,7 @@ namespace ScriptaUtil
         {
             try
             {
-                List<FormulierVeld> velden = await FormulierVelden(frm, FormName);
+                List<FormulierVeld> velden = FormulierVelden(frm, FormName);
                 if (velden.Count == 0)
                 {
                     ScriptaMessageBoxNew.Show("Geen formuliervelden gevonden voor " + FormName + " in BSccFormulierVelden");
@@ -638,7 +638,7 @@ namespace ScriptaUtil
                     }
                     List<FormulierVeld> gewoon = groep.Where(v => !v.Sleutel && v.Control != null).ToList();
                     string tabel = VolledigeTabelNaam(string.IsNullOrEmpty(Tabel) ? groep.Key : Tabel, Voorvoegsel);
-                    await BewaarRegel(ConnectString, tabel, sleutelVeld != null ? sleutelVeld.Kolom : "", sleutel,
+                    BewaarRegel(ConnectString, tabel, sleutelVeld != null ? sleutelVeld.Kolom : "", sleutel,
                         gewoon.Select(v => v.Kolom).ToArray(), gewoon.Select(v => LeesWaarde(v.Control)).ToArray(), AlleenToevoegen);
                 }
                 return true;
@@ -746,61 +746,23 @@ namespace ScriptaUtil
 
         #region "Database"
 
-        private static string Verbinding(string ConnectString)
-        {
-            return string.IsNullOrEmpty(ConnectString) ? BeterSysUtil.Program.ConnectString : ConnectString;
-        }
-
         /// <summary>Een tabel- of kolomnaam tussen backticks.</summary>
         private static string Naam(string naam)
         {
             return "`" + naam.Replace("`", "") + "`";
         }
 
-        // Lees and VoerUit finish on the calling thread, as ScriptaMySql's Async forms do, so a save
-        // awaited in an async void helper is done when the helper returns.
-        private static Task<DataTable> Lees(string ConnectString, string sql, params MySqlParameter[] pars)
-        {
-            using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
-            {
-                con.Open();
-                using (MySqlCommand cmd = new MySqlCommand(sql, con))
-                {
-                    cmd.Parameters.AddRange(pars);
-                    using (MySqlDataReader rd = cmd.ExecuteReader())
-                    {
-                        DataTable dt = new DataTable();
-                        dt.Load(rd);
-                        return Task.FromResult(dt);
-                    }
-                }
-            }
-        }
-
-        private static Task<int> VoerUit(string ConnectString, string sql, params MySqlParameter[] pars)
-        {
-            using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
-            {
-                con.Open();
-                using (MySqlCommand cmd = new MySqlCommand(sql, con))
-                {
-                    cmd.Parameters.AddRange(pars);
-                    return Task.FromResult(cmd.ExecuteNonQuery());
-                }
-            }
-        }
-
         /// <summary>
         /// Voegt een regel toe of werkt de regel met deze sleutel bij. Zonder sleutel (leeg) of met
         /// AlleenToevoegen wordt altijd toegevoegd. Waarden worden naar het type van de kolom omgezet.
         /// </summary>
-        private static async Task BewaarRegel(string ConnectString, string Tabel, string SleutelVeld, object Sleutel, string[] Velden, object[] Waarden, bool AlleenToevoegen)
+        private static void BewaarRegel(string ConnectString, string Tabel, string SleutelVeld, object Sleutel, string[] Velden, object[] Waarden, bool AlleenToevoegen)
         {
             string tabel = Tabel.StartsWith("`") ? Tabel : Naam(Tabel);
             bool heeftSleutel = !string.IsNullOrEmpty(SleutelVeld) && Sleutel != null && Sleutel != DBNull.Value && Sleutel.ToString() != "";
             DataTable schema = heeftSleutel
-                ? await Lees(ConnectString, "SELECT * FROM " + tabel + " WHERE " + Naam(SleutelVeld) + " = @sleutel LIMIT 1", new MySqlParameter("@sleutel", Sleutel))
-                : await Lees(ConnectString, "SELECT * FROM " + tabel + " LIMIT 0");
+                ? ScriptaMySql.LeesMetParameters(ConnectString, "SELECT * FROM " + tabel + " WHERE " + Naam(SleutelVeld) + " = @sleutel LIMIT 1", new MySqlParameter("@sleutel", Sleutel))
+                : ScriptaMySql.LeesMetParameters(ConnectString, "SELECT * FROM " + tabel + " LIMIT 0");
 
             List<string> velden = new List<string>();
             List<MySqlParameter> pars = new List<MySqlParameter>();
@@ -823,7 +785,7 @@ namespace ScriptaUtil
                 }
                 string zet = string.Join(", ", velden.Select((v, i) => Naam(v) + " = " + pars[i].ParameterName));
                 pars.Add(new MySqlParameter("@sleutel", Sleutel));
-                await VoerUit(ConnectString, "UPDATE " + tabel + " SET " + zet + " WHERE " + Naam(SleutelVeld) + " = @sleutel", pars.ToArray());
+                ScriptaMySql.VoerUitMetParameters(ConnectString, "UPDATE " + tabel + " SET " + zet + " WHERE " + Naam(SleutelVeld) + " = @sleutel", pars.ToArray());
                 return;
             }
             List<string> namen = velden.Select(Naam).ToList();
@@ -834,7 +796,7 @@ namespace ScriptaUtil
                 waarden.Insert(0, "@sleutel");
                 pars.Add(new MySqlParameter("@sleutel", Sleutel));
             }
-            await VoerUit(ConnectString, "INSERT INTO " + tabel + " (" + string.Join(", ", namen) + ") VALUES (" + string.Join(", ", waarden) + ")", pars.ToArray());
+            ScriptaMySql.VoerUitMetParameters(ConnectString, "INSERT INTO " + tabel + " (" + string.Join(", ", namen) + ") VALUES (" + string.Join(", ", waarden) + ")", pars.ToArray());
         }
 
         /// <summary>'tekst' of "tekst" -> tekst; null of "null" -> DBNull.</summary>

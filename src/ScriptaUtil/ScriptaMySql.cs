@@ -111,6 +111,43 @@ namespace ScriptaUtil
         }
 
         /// <summary>
+        /// The library's own parameterised SQL: values go as parameters, an error goes to the caller.
+        /// </summary>
+        internal static DataTable LeesMetParameters(string ConnectString, string sql, params MySqlParameter[] Parameters)
+        {
+            using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
+            {
+                con.Open();
+                using (MySqlCommand cmd = new MySqlCommand(sql, con))
+                {
+                    cmd.Parameters.AddRange(Parameters);
+                    using (MySqlDataReader rd = cmd.ExecuteReader())
+                    {
+                        DataTable dt = new DataTable();
+                        dt.Load(rd);
+                        return dt;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Runs a parameterised statement; the number of rows it touched.
+        /// </summary>
+        internal static int VoerUitMetParameters(string ConnectString, string sql, params MySqlParameter[] Parameters)
+        {
+            using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
+            {
+                con.Open();
+                using (MySqlCommand cmd = new MySqlCommand(sql, con))
+                {
+                    cmd.Parameters.AddRange(Parameters);
+                    return cmd.ExecuteNonQuery();
+                }
+            }
+        }
+
+        /// <summary>
         /// Date as an SQL literal: '2024-03-01', or 2024-03-01 without quotes when MetQuotes is false.
         /// </summary>
         public static string MaakMySqlDatum(DateTime Datum, bool MetQuotes = true)
