@@ -18,20 +18,11 @@ namespace ScriptaUtil
             string melding = e == null ? "" : e.ToString();
             try
             {
-                using (MySqlConnection con = new MySqlConnection(ScriptaMySql.Verbinding(ConnectString)))
-                {
-                    con.Open();
-                    using (MySqlCommand cmd = new MySqlCommand("insert into " + TabelNaam + " (Foutmeldingnummer, Datum, Module, Message, Gebruiker)"
-                        + " values (@nummer, @datum, @module, @message, @gebruiker)", con))
-                    {
-                        cmd.Parameters.AddWithValue("@nummer", Foutmeldingnummer);
-                        cmd.Parameters.AddWithValue("@datum", DateTime.Now);
-                        cmd.Parameters.AddWithValue("@module", module.Length > 255 ? module.Substring(0, 255) : module);
-                        cmd.Parameters.AddWithValue("@message", melding);
-                        cmd.Parameters.AddWithValue("@gebruiker", GebruikerComputer ?? "");
-                        cmd.ExecuteNonQuery();
-                    }
-                }
+                ScriptaMySql.VoerUitMetParameters(ConnectString, "insert into " + TabelNaam + " (Foutmeldingnummer, Datum, Module, Message, Gebruiker)"
+                    + " values (@nummer, @datum, @module, @message, @gebruiker)",
+                    new MySqlParameter("@nummer", Foutmeldingnummer), new MySqlParameter("@datum", DateTime.Now),
+                    new MySqlParameter("@module", module.Length > 255 ? module.Substring(0, 255) : module),
+                    new MySqlParameter("@message", melding), new MySqlParameter("@gebruiker", GebruikerComputer ?? ""));
             }
             catch (Exception ex)
             {

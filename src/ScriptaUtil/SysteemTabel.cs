@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Threading.Tasks;
 using MySqlConnector;
 
@@ -49,16 +50,8 @@ namespace ScriptaUtil
             string sql = "select sWaarde from " + TabelNaam(Vestiging, Prefix) + " where Volgnummer = @volgnummer";
             try
             {
-                using (MySqlConnection con = new MySqlConnection(ScriptaMySql.Verbinding("")))
-                {
-                    con.Open();
-                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
-                    {
-                        cmd.Parameters.AddWithValue("@volgnummer", Volgnummer);
-                        object waarde = cmd.ExecuteScalar();
-                        return Task.FromResult(waarde == null || waarde == DBNull.Value ? "" : waarde.ToString());
-                    }
-                }
+                DataTable dt = ScriptaMySql.LeesMetParameters("", sql, new MySqlParameter("@volgnummer", Volgnummer));
+                return Task.FromResult(dt.Rows.Count == 0 ? "" : dt.Rows[0][0].ToString());
             }
             catch (Exception ex)
             {
@@ -76,17 +69,8 @@ namespace ScriptaUtil
                 + " on duplicate key update sWaarde = @swaarde, nWaarde = @nwaarde";
             try
             {
-                using (MySqlConnection con = new MySqlConnection(ScriptaMySql.Verbinding(ConnectString)))
-                {
-                    con.Open();
-                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
-                    {
-                        cmd.Parameters.AddWithValue("@volgnummer", Volgnummer);
-                        cmd.Parameters.AddWithValue("@swaarde", sWaarde ?? "");
-                        cmd.Parameters.AddWithValue("@nwaarde", nWaarde);
-                        cmd.ExecuteNonQuery();
-                    }
-                }
+                ScriptaMySql.VoerUitMetParameters(ConnectString, sql, new MySqlParameter("@volgnummer", Volgnummer),
+                    new MySqlParameter("@swaarde", sWaarde ?? ""), new MySqlParameter("@nwaarde", nWaarde));
                 return true;
             }
             catch (Exception ex)
