@@ -54,7 +54,6 @@ namespace BeterSys
             if (rij["FTPServer"].ToString() != "")
             {
                 ScriptaUtil.Program.FTPServer = "ftp://" + rij["FTPServer"];
-                ZendatixUtil.Program.FTPServer = ScriptaUtil.Program.FTPServer + "/";
             }
             if (rij["SFTPServer"].ToString() != "") ScriptaUtil.ScriptaSFTP2019.SFTPServer = rij["SFTPServer"].ToString();
             ScriptaUtil.ScriptaSFTP2019.SFTPGebruiker = rij["SFTPUser"].ToString();

@@ -485,7 +485,7 @@ namespace BeterSysUtil
             pd.Print();
         }
 
-        private static void pdAfspraak_PrintPage(object sender, PrintPageEventArgs e)
+        private static async void pdAfspraak_PrintPage(object sender, PrintPageEventArgs e)
         {
             // Despite its name, intRegelHoogte is the right edge x (750) of the card.
             // PraktijkDeelX (380) separates the patient and practice part on the left from the
@@ -541,7 +541,7 @@ namespace BeterSysUtil
             e.Graphics.DrawString("Bijzonderheden", VerdanaBody, Brushes.Black, intRegelHoogte - 5, BovensteLijnY + 5, strF);
 
             DataTable dtPatient = DataTabellen.dtAlgemeen("Select * from BS" + ScriptaUtil.Program.VestigingString + "Patient where PatientNummer = " + patient.ToString() + ";");
-            DataTable dtAdres = Task.Run(() => DataTabellen.dtAdresActueel(DateTime.Today, patient)).Result;
+            DataTable dtAdres = await DataTabellen.dtAdresActueel(DateTime.Today, patient);
 
             if (dtPatient.Rows.Count > 0)
             {

@@ -60,7 +60,10 @@ namespace BeterSysUtil
             return dr["InvoiceToPatient"] != DBNull.Value && Convert.ToBoolean(dr["InvoiceToPatient"]);
         }
 
-        private static DataRow ZoekContract(int ZKVNummer, DateTime Datum)
+        /// <summary>
+        /// Het contract met de verzekeraar dat op Datum loopt; null zonder contract.
+        /// </summary>
+        internal static DataRow ZoekContract(int ZKVNummer, DateTime Datum)
         {
             DataTable dt = BeterSysDataLayer.DataLaagSql.dtAlgemeen("Select * from BS" + Program.VestigingString + "ZKVContract" +
                 " where ZKVNummer = @zkv and DatumVanaf <= @d and (DatumEinde is null or DatumEinde >= @d) order by DatumVanaf DESC limit 1",

@@ -49,7 +49,6 @@ namespace BeterSysDataLayer.PatientAdres
         /// </summary>
         public async Task<bool> pubTestPostcodeBinnenland()
         {
-            await Task.Yield();
             pubTestPostcodeBinnenlandResultaat = new List<string>();
             string postcode = pubPAdrPostcode.Trim().ToUpper();
             if (Regex.IsMatch(postcode, "^[1-9][0-9]{3} ?[A-Z]{2}$"))

@@ -27,12 +27,10 @@ namespace BeterSysDataLayer.ZorgSubTrajecten
             zst.pubPatientNummer = DataLaagSql.Getal(dr, "PatientNummer", -1);
             int zkv = DataLaagSql.Getal(dr, "ZorgSubTrajectZKV", -1);
             DateTime start = DataLaagSql.Datum(dr, "ZorgSubTrajectStartDatum");
-            DataTable dtContract = await DataLaagSql.dtAlgemeenAsync("Select ZKVContractGroepNummer from " + DataLaagSql.Tabel("ZKVContract") +
-                " where ZKVNummer = @zkv and DatumVanaf <= @d and (DatumEinde is null or DatumEinde >= @d) order by DatumVanaf DESC limit 1",
-                DataLaagSql.Par("@zkv", zkv), DataLaagSql.Par("@d", start.Date));
-            if (dtContract.Rows.Count > 0)
+            DataRow contract = BeterSysUtil.ZoekGegevens.ZoekContract(zkv, start);
+            if (contract != null)
             {
-                zst.pubZKVContractGroep = DataLaagSql.Getal(dtContract.Rows[0], "ZKVContractGroepNummer", -1);
+                zst.pubZKVContractGroep = DataLaagSql.Getal(contract, "ZKVContractGroepNummer", -1);
             }
             return zst;
         }

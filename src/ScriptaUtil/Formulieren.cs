@@ -273,29 +273,27 @@ namespace ScriptaUtil
         /// <summary>
         /// Legt een foutmelding vast in BS{vv}Foutmeldingen.
         /// </summary>
-        public static async Task ScriptaFoutmelding(string Melding, string Plaats, string Extra)
+        public static Task ScriptaFoutmelding(string Melding, string Plaats, string Extra)
         {
-            await ScriptaFoutmeldingAsync(Melding, Plaats, Extra);
+            return ScriptaFoutmeldingAsync(Melding, Plaats, Extra);
         }
 
-        public static async Task ScriptaFoutmeldingAsync(string Melding, string Plaats, string Extra)
+        public static Task ScriptaFoutmeldingAsync(string Melding, string Plaats, string Extra)
         {
             try
             {
-                string TabelNaam = "BS" + BeterSysUtil.Program.VestigingString + "Foutmeldingen";
-                int Foutmeldingnummer = await SysteemTabel.HaalSysteemTabelInt(BeterSysUtil.Program.Vestiging, 800);
                 string tekst = Melding ?? "";
                 if (!string.IsNullOrEmpty(Extra))
                 {
                     tekst += "\r\n" + Extra;
                 }
-                ScriptaUtils.BewaarFoutmelding(BeterSysUtil.Program.ConnectString, TabelNaam, BeterSysUtil.Program.Gebruiker + " " + Environment.MachineName,
-                    Plaats, Foutmeldingnummer, new Exception(tekst), Plaats, BeterSysUtil.Program.ConnectStringRead);
+                ScriptaUtils.BewaarFoutmelding("", new Exception(tekst), Plaats);
             }
             catch (Exception ex)
             {
                 System.Diagnostics.Trace.WriteLine("Foutmelding niet vastgelegd: " + ex.Message + " (" + Melding + ")");
             }
+            return Task.CompletedTask;
         }
 
         #endregion

@@ -51,20 +51,12 @@ namespace ScriptaUtil
         {
             try
             {
-                using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
+                DataTable dt = LeesMetParameters(ConnectString, sql);
+                if (!string.IsNullOrEmpty(NaamTabel))
                 {
-                    con.Open();
-                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
-                    using (MySqlDataReader rd = cmd.ExecuteReader())
-                    {
-                        DataTable dt = MaakTabel(rd, NaamTabel);
-                        while (rd.Read())
-                        {
-                            VoegRijToe(rd, dt);
-                        }
-                        return dt;
-                    }
+                    dt.TableName = NaamTabel;
                 }
+                return dt;
             }
             catch (Exception ex)
             {
@@ -93,14 +85,7 @@ namespace ScriptaUtil
         {
             try
             {
-                using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
-                {
-                    con.Open();
-                    using (MySqlCommand cmd = new MySqlCommand(sql, con))
-                    {
-                        cmd.ExecuteNonQuery();
-                    }
-                }
+                VoerUitMetParameters(ConnectString, sql);
                 return true;
             }
             catch (Exception ex)
@@ -123,8 +108,11 @@ namespace ScriptaUtil
                     cmd.Parameters.AddRange(Parameters);
                     using (MySqlDataReader rd = cmd.ExecuteReader())
                     {
-                        DataTable dt = new DataTable();
-                        dt.Load(rd);
+                        DataTable dt = MaakTabel(rd);
+                        while (rd.Read())
+                        {
+                            VoegRijToe(rd, dt);
+                        }
                         return dt;
                     }
                 }
@@ -193,11 +181,11 @@ namespace ScriptaUtil
         /// <summary>
         /// Columns of the result; a repeated name (from a join) gets a number, as a data adapter does.
         /// </summary>
-        private static DataTable MaakTabel(DbDataReader rd, string NaamTabel)
+        private static DataTable MaakTabel(DbDataReader rd)
         {
-            // Without a name the table is called "Table", as a DataAdapter names the table it fills,
-            // so the result can be written as XML.
-            DataTable dt = new DataTable(string.IsNullOrEmpty(NaamTabel) ? "Table" : NaamTabel);
+            // The table is called "Table", as a DataAdapter names the table it fills, so the result
+            // can be written as XML.
+            DataTable dt = new DataTable("Table");
             for (int i = 0; i < rd.FieldCount; i++)
             {
                 string naam = rd.GetName(i);
@@ -238,10 +226,8 @@ namespace ScriptaUtil
             prvBezigMetLoggen = true;
             try
             {
-                int nummer = SysteemTabel.Teller(SysteemTabel.TabelNaam(BeterSysUtil.Program.Vestiging, "BS"), 800, 1, "");
                 Exception melding = string.IsNullOrEmpty(sql) ? ex : new Exception(ex.Message + "\r\nSQL: " + sql, ex);
-                ScriptaUtils.BewaarFoutmelding("", "BS" + BeterSysUtil.Program.VestigingString + "Foutmeldingen",
-                    BeterSysUtil.Program.Gebruiker + " " + Environment.MachineName, "ScriptaMySql", nummer, melding, Plaats, "");
+                ScriptaUtils.BewaarFoutmelding("ScriptaMySql", melding, Plaats);
             }
             catch (Exception ex2)
             {

@@ -29,5 +29,15 @@ namespace ScriptaUtil
                 Trace.WriteLine("Foutmelding niet bewaard in " + TabelNaam + ": " + ex.Message + "\r\n" + module + ": " + melding);
             }
         }
+
+        /// <summary>
+        /// Stores an error of the logged-in user in BS{vv}Foutmeldingen under the next number of counter 800.
+        /// </summary>
+        internal static void BewaarFoutmelding(string FormulierNaam, Exception e, string PlaatsVanDeFout)
+        {
+            int nummer = SysteemTabel.Teller(SysteemTabel.TabelNaam(BeterSysUtil.Program.Vestiging, "BS"), 800, 1, "");
+            BewaarFoutmelding("", "BS" + BeterSysUtil.Program.VestigingString + "Foutmeldingen",
+                BeterSysUtil.Program.Gebruiker + " " + Environment.MachineName, FormulierNaam, nummer, e, PlaatsVanDeFout, "");
+        }
     }
 }

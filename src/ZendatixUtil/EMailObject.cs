@@ -137,14 +137,6 @@ namespace ZendatixUtil
             }
             else
             {
-                if (Program.pubEmailSMTPServer == null || Program.pubEmailSMTPServer.Length == 0)
-                {
-                    // Nog niet ingesteld: de instellingen van de vestiging uit de geladen vestigingtabel
-                    if (BeterSysUtil.Program.dtVestiging.Columns.Contains("EmailSMTPServer"))
-                    {
-                        BeterSysUtil.Email.EmailInstellingen(BeterSysUtil.Program.dtVestiging, BeterSysUtil.Program.Vestiging);
-                    }
-                }
                 string server = TekstVan(Program.pubEmailSMTPServer);
                 if (server == "")
                 {

@@ -42,7 +42,10 @@ namespace ZendatixUtil
         /// <summary>
         /// FTP server prefix with a trailing slash; callers add "path/...".
         /// </summary>
-        public static string FTPServer = "ftp://127.0.0.1:2121/";
+        public static string FTPServer
+        {
+            get { return ScriptaUtil.Program.FTPServer + "/"; }
+        }
         /// <summary>
         /// Set by a windowed host program; only then are messages shown in a message box.
         /// </summary>
