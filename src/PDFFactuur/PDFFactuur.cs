@@ -165,10 +165,7 @@ namespace PDFFactuur
                         TekenToelichting(gfx, hoogte, meldingen);
                         TekenTotalen(gfx, hoogte, standaard);
                     }
-                    string map = Path.GetDirectoryName(PDFSaveLocation);
-                    if (!string.IsNullOrEmpty(map))
-                        Directory.CreateDirectory(map);
-                    document.Save(PDFSaveLocation);
+                    PDFHulp.Bewaar(document, PDFSaveLocation);
                 }
             }
             catch (Exception ex)
@@ -195,8 +192,7 @@ namespace PDFFactuur
                 {
                     PdfPage achtergrond = document.AddPage();
                     using (XGraphics gfx = XGraphics.FromPdfPage(achtergrond))
-                    using (XImage plaatje = XImage.FromFile(PDFTemplate))
-                        gfx.DrawImage(plaatje, 0, 0, achtergrond.Width.Point, achtergrond.Height.Point);
+                        PDFHulp.Achtergrond(gfx, achtergrond, PDFTemplate);
                     return achtergrond;
                 }
             }
@@ -206,11 +202,7 @@ namespace PDFFactuur
         /// <summary>Draws text with its baseline at (x, y) measured from the bottom of the page.</summary>
         private static void Tekst(XGraphics gfx, string tekst, XFont font, double x, double y, double paginaHoogte, bool rechts = false, double breedte = 0)
         {
-            if (string.IsNullOrEmpty(tekst))
-                return;
-            if (rechts)
-                x = x + breedte - gfx.MeasureString(tekst, font).Width;
-            gfx.DrawString(tekst, font, XBrushes.Black, x, paginaHoogte - y, XStringFormats.BaseLineLeft);
+            PDFHulp.Tekst(gfx, tekst, font, x, paginaHoogte - y, rechts, breedte);
         }
 
         private static XFont ZonderOnderstreping(XFont font)

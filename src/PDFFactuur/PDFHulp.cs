@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using PdfSharp.Drawing;
 using PdfSharp.Fonts;
+using PdfSharp.Pdf;
 
 namespace PDFFactuur
 {
@@ -22,6 +23,32 @@ namespace PDFFactuur
                 if (GlobalFontSettings.FontResolver == null)
                     GlobalFontSettings.FontResolver = new PDFLettertypeResolver();
             }
+        }
+
+        /// <summary>Draws text with its baseline at (x, y) in points from the top left, or ending at x + breedte when rechts.</summary>
+        public static void Tekst(XGraphics gfx, string tekst, XFont font, double x, double y, bool rechts = false, double breedte = 0)
+        {
+            if (string.IsNullOrEmpty(tekst))
+                return;
+            if (rechts)
+                x = x + breedte - gfx.MeasureString(tekst, font).Width;
+            gfx.DrawString(tekst, font, XBrushes.Black, x, y, XStringFormats.BaseLineLeft);
+        }
+
+        /// <summary>Draws the image over the whole page, as its background.</summary>
+        public static void Achtergrond(XGraphics gfx, PdfPage pagina, string plaatje)
+        {
+            using (XImage beeld = XImage.FromFile(plaatje))
+                gfx.DrawImage(beeld, 0, 0, pagina.Width.Point, pagina.Height.Point);
+        }
+
+        /// <summary>Saves the document, making its folder first.</summary>
+        public static void Bewaar(PdfDocument document, string bestand)
+        {
+            string map = Path.GetDirectoryName(bestand);
+            if (!string.IsNullOrEmpty(map))
+                Directory.CreateDirectory(map);
+            document.Save(bestand);
         }
 
         /// <summary>Splits the text into lines that fit the width, on its own line breaks and between words.</summary>

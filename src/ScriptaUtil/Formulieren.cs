@@ -202,33 +202,7 @@ namespace ScriptaUtil
         /// </summary>
         public static string VervangSpecialeTekens(string Tekst)
         {
-            if (Tekst == null)
-            {
-                return "";
-            }
-            StringBuilder sb = new StringBuilder();
-            foreach (char c in Tekst)
-            {
-                if (c == '"')
-                {
-                    sb.Append('\'');
-                    continue;
-                }
-                if (c == '\\')
-                {
-                    sb.Append('/');
-                    continue;
-                }
-                if (c < 128)
-                {
-                    sb.Append(c);
-                    continue;
-                }
-                string basis = c.ToString().Normalize(NormalizationForm.FormD);
-                char letter = basis[0];
-                sb.Append(letter < 128 ? letter : ' ');
-            }
-            return sb.ToString();
+            return Computer.VervangBijzondereLetters(Tekst ?? "").Replace('"', '\'').Replace('\\', '/');
         }
 
         /// <summary>

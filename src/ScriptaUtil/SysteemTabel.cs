@@ -102,25 +102,8 @@ namespace ScriptaUtil
         /// </summary>
         internal static int Teller(string Tabel, int Volgnummer, int Ophogen, string ConnectString)
         {
-            using (MySqlConnection con = new MySqlConnection(ScriptaMySql.Verbinding(ConnectString)))
-            {
-                con.Open();
-                using (MySqlTransaction tr = con.BeginTransaction())
-                {
-                    int? huidig = LeesVoorUpdate(con, tr, "select nWaarde from " + Tabel + " where Volgnummer = @sleutel for update", Volgnummer);
-                    int waarde = (huidig ?? 0) + Ophogen;
-                    if (huidig == null && Ophogen != 0)
-                    {
-                        Voer(con, tr, "insert into " + Tabel + " (Volgnummer, nWaarde, sWaarde) values (@sleutel, @waarde, '')", Volgnummer, waarde);
-                    }
-                    else if (huidig != null && Ophogen != 0)
-                    {
-                        Voer(con, tr, "update " + Tabel + " set nWaarde = @waarde where Volgnummer = @sleutel", Volgnummer, waarde);
-                    }
-                    tr.Commit();
-                    return waarde;
-                }
-            }
+            return Stap(Tabel, "Volgnummer = @sleutel", Volgnummer,
+                "insert into " + Tabel + " (Volgnummer, nWaarde, sWaarde) values (@sleutel, @waarde, '')", Ophogen, ConnectString);
         }
 
         /// <summary>
@@ -129,20 +112,29 @@ namespace ScriptaUtil
         /// </summary>
         private static int TellerOpNaam(string Tabel, string Naam, int Ophogen, string ConnectString)
         {
+            return Stap(Tabel, "Omschrijving = @sleutel", Naam,
+                "insert into " + Tabel + " (Volgnummer, Omschrijving, nWaarde, sWaarde) select ifnull(max(Volgnummer), 0) + 1, @sleutel, @waarde, '' from " + Tabel, Ophogen, ConnectString);
+        }
+
+        /// <summary>
+        /// Steps the counter row that Voorwaarde finds, in one transaction; Toevoegen adds a missing one.
+        /// </summary>
+        private static int Stap(string Tabel, string Voorwaarde, object Sleutel, string Toevoegen, int Ophogen, string ConnectString)
+        {
             using (MySqlConnection con = new MySqlConnection(ScriptaMySql.Verbinding(ConnectString)))
             {
                 con.Open();
                 using (MySqlTransaction tr = con.BeginTransaction())
                 {
-                    int? huidig = LeesVoorUpdate(con, tr, "select nWaarde from " + Tabel + " where Omschrijving = @sleutel order by Volgnummer limit 1 for update", Naam);
+                    int? huidig = LeesVoorUpdate(con, tr, "select nWaarde from " + Tabel + " where " + Voorwaarde + " order by Volgnummer limit 1 for update", Sleutel);
                     int waarde = (huidig ?? 0) + Ophogen;
                     if (huidig == null && Ophogen != 0)
                     {
-                        Voer(con, tr, "insert into " + Tabel + " (Volgnummer, Omschrijving, nWaarde, sWaarde) select ifnull(max(Volgnummer), 0) + 1, @sleutel, @waarde, '' from " + Tabel, Naam, waarde);
+                        Voer(con, tr, Toevoegen, Sleutel, waarde);
                     }
                     else if (huidig != null && Ophogen != 0)
                     {
-                        Voer(con, tr, "update " + Tabel + " set nWaarde = @waarde where Omschrijving = @sleutel", Naam, waarde);
+                        Voer(con, tr, "update " + Tabel + " set nWaarde = @waarde where " + Voorwaarde, Sleutel, waarde);
                     }
                     tr.Commit();
                     return waarde;

@@ -161,10 +161,7 @@ namespace ZendatixUtil
                 }
                 gfx.Dispose();
 
-                string map = Path.GetDirectoryName(bestand);
-                if (!string.IsNullOrEmpty(map))
-                    Directory.CreateDirectory(map);
-                document.Save(bestand);
+                PDFHulp.Bewaar(document, bestand);
             }
         }
 
@@ -175,10 +172,7 @@ namespace ZendatixUtil
             pagina.Size = PdfSharp.PageSize.A4;
             XGraphics gfx = XGraphics.FromPdfPage(pagina);
             if (!string.IsNullOrEmpty(pubNaamTemplate) && File.Exists(pubNaamTemplate))
-            {
-                using (XImage template = XImage.FromFile(pubNaamTemplate))
-                    gfx.DrawImage(template, 0, 0, pagina.Width.Point, pagina.Height.Point);
-            }
+                PDFHulp.Achtergrond(gfx, pagina, pubNaamTemplate);
             return gfx;
         }
 
@@ -199,12 +193,7 @@ namespace ZendatixUtil
         /// <summary>Text with its baseline at y mm from the top, starting at x mm, or ending at x + breedte when rechts.</summary>
         private static void Tekst(XGraphics gfx, string tekst, XFont font, double x, double y, bool rechts = false, double breedte = 0)
         {
-            if (string.IsNullOrEmpty(tekst))
-                return;
-            double px = Punt(x);
-            if (rechts)
-                px = Punt(x + breedte) - gfx.MeasureString(tekst, font).Width;
-            gfx.DrawString(tekst, font, XBrushes.Black, px, Punt(y), XStringFormats.BaseLineLeft);
+            PDFHulp.Tekst(gfx, tekst, font, Punt(x), Punt(y), rechts, Punt(breedte));
         }
 
         private static string Waarde(object waarde, bool euro)
