@@ -36,8 +36,10 @@ namespace BeterSys
             BeterSysUtil.Program.Vestiging = Convert.ToInt32(ConfigurationManager.AppSettings["Vestiging"]);
             BeterSysUtil.Program.VestigingString = BeterSysUtil.Program.Vestiging.ToString("00");
             BeterSysUtil.Program.Gebruiker = ConfigurationManager.AppSettings["Gebruiker"];
-            BeterSysUtil.Program.dtVestiging = DataTabellen.dtAlgemeen("Select * from BSccVestigingen where VestigingNummer = " + BeterSysUtil.Program.Vestiging);
-            BeterSysUtil.Program.dtGebruikers = DataTabellen.dtAlgemeen("Select * from BSccGebruikers where GebruikersNaam = '" + Formulieren.EscapeQuotes(BeterSysUtil.Program.Gebruiker) + "'");
+            BeterSysUtil.Program.dtVestiging = ScriptaUtil.ScriptaMySql.LeesMetParameters("", "Select * from BSccVestigingen where VestigingNummer = @nr",
+                new MySqlConnector.MySqlParameter("@nr", BeterSysUtil.Program.Vestiging));
+            BeterSysUtil.Program.dtGebruikers = ScriptaUtil.ScriptaMySql.LeesMetParameters("", "Select * from BSccGebruikers where GebruikersNaam = @naam",
+                new MySqlConnector.MySqlParameter("@naam", BeterSysUtil.Program.Gebruiker));
             Bestandsservers(BeterSysUtil.Program.dtVestiging);
         }
 

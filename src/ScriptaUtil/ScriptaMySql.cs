@@ -98,7 +98,7 @@ namespace ScriptaUtil
         /// <summary>
         /// The library's own parameterised SQL: values go as parameters, an error goes to the caller.
         /// </summary>
-        internal static DataTable LeesMetParameters(string ConnectString, string sql, params MySqlParameter[] Parameters)
+        public static DataTable LeesMetParameters(string ConnectString, string sql, params MySqlParameter[] Parameters)
         {
             using (MySqlConnection con = new MySqlConnection(Verbinding(ConnectString)))
             {
