@@ -46,6 +46,21 @@ namespace BeterSys
         }
 
         /// <summary>
+        /// The tab the menu opens a screen on: a select screen goes on the tab its own code opens its maintenance
+        /// screen on, where that screen finds the list again on Bewaar; any other screen on a tab of its own name.
+        /// </summary>
+        public static string Tabblad(string naam)
+        {
+            switch (naam)
+            {
+                case "FrmBSQuestionTypeSelect": return "QuestionType";
+                case "FrmBSQuestionNonResponseSelect": return "Non-Response";
+                case "FrmBSBevoegdhedenConversieSelect": return "BEV CONV";
+            }
+            return naam;
+        }
+
+        /// <summary>
         /// The ZorgMail import: each address-book entry that no GP is linked to yet is put to the user, one at a
         /// time, until the user ends the series (pubEindeInvoeren).
         /// </summary>

@@ -6,8 +6,8 @@ using BeterSysUtil;
 namespace BeterSys
 {
     /// <summary>
-    /// The start: logs in with the settings of BeterSys.exe.config, shows the container window and opens the
-    /// library screen named on the command line on a tab.
+    /// The start: logs in with the settings of BeterSys.exe.config (with the vestiging's mail settings), shows the
+    /// container window and opens the library screen named on the command line on a tab.
     /// </summary>
     public static class Program
     {
@@ -15,6 +15,7 @@ namespace BeterSys
         public static void Main(string[] args)
         {
             Application.EnableVisualStyles();
+            ZendatixUtil.Program.m_FormsApplication = true;
             Login(ConfigurationManager.AppSettings["ConnectString"]);
             FrmBSContainer container = new FrmBSContainer();
             if (args.Length > 0)
@@ -41,6 +42,7 @@ namespace BeterSys
             BeterSysUtil.Program.dtGebruikers = ScriptaUtil.ScriptaMySql.LeesMetParameters("", "Select * from BSccGebruikers where GebruikersNaam = @naam",
                 new MySqlConnector.MySqlParameter("@naam", BeterSysUtil.Program.Gebruiker));
             Bestandsservers(BeterSysUtil.Program.dtVestiging);
+            Email.EmailInstellingen(BeterSysUtil.Program.dtVestiging, BeterSysUtil.Program.Vestiging);
         }
 
         /// <summary>
@@ -89,7 +91,7 @@ namespace BeterSys
                 scherm.Dispose();
                 return null;
             }
-            return Formulieren.FormulierOpTabblad(scherm, naam, "");
+            return Formulieren.FormulierOpTabblad(scherm, Aanroepers.Tabblad(naam), "");
         }
     }
 }

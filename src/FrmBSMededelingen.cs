@@ -22,6 +22,7 @@ namespace BeterSysUtil
             if (int.TryParse(tbMededelingNummer.Text, out int intMededelingNummer))
             {
                 ScriptaMySql.RunSQL("Update admin_betersys.BSccGebruikers Set LaasteMededeling = " + intMededelingNummer.ToString() + " Where BSccGebruikers.Gebruikersnaam = '" + tbGebruiker.Text.Replace("\\", "\\\\").Replace("'", "''") + "'", "", true);
+                Program.dtGebruikers.Rows[0]["LaasteMededeling"] = intMededelingNummer;
             }
             Close();
         }

@@ -569,10 +569,10 @@ namespace ScriptaUtil
                     string tabel = VolledigeTabelNaam(groep.Key, Voorvoegsel);
                     DataTable dt = ScriptaMySql.LeesMetParameters("", "SELECT * FROM " + tabel + " WHERE " + Naam(sleutelVeld.Kolom) + " = @sleutel LIMIT 1", new MySqlParameter("@sleutel", Sleutel));
                     sleutels[groep.Key] = Sleutel;
-                    foreach (FormulierVeld veld in groep.Where(v => v.Control != null))
+                    // geen regel voor de sleutel (nieuw record): alleen het sleutelveld, de andere velden houden de waarden van het scherm
+                    foreach (FormulierVeld veld in groep.Where(v => v.Control != null && (v.Sleutel || dt.Rows.Count > 0)))
                     {
-                        object waarde = veld.Sleutel ? Sleutel : (dt.Rows.Count > 0 ? dt.Rows[0][veld.Kolom] : DBNull.Value);
-                        ZetWaarde(veld.Control, waarde, veld.Datum);
+                        ZetWaarde(veld.Control, veld.Sleutel ? Sleutel : dt.Rows[0][veld.Kolom], veld.Datum);
                     }
                 }
                 return true;

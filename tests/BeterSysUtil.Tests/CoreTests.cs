@@ -101,6 +101,12 @@ namespace BeterSysUtil.Tests
             Formulieren.OpenPatientDossier(40001);
             Assert.Equal("Nieuwe versie 40", getoond);
             Assert.Equal(nummer, Convert.ToInt32(Database.Lees("select LaasteMededeling from BSccGebruikers where GebruikersNaam = 'beheer'").Rows[0][0]));
+            // read once: the next screen of the session doesn't show it again
+            getoond = null;
+            Dialogen.Beantwoord<FrmBSMededelingen>(melding => { getoond = "opnieuw"; melding.Close(); });
+            Formulieren.OpenPatientDossier(40002);
+            Application.DoEvents();
+            Assert.Null(getoond);
         }
 
         [Fact]

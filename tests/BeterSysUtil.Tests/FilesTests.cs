@@ -147,9 +147,12 @@ namespace BeterSysUtil.Tests
 
             Database.Voer("delete from BSccVestigingen where VestigingNummer = 13000");
             Database.Voer("insert into BSccVestigingen (VestigingNummer, VestigingNaam, iDealPSP) values (13000, 'Zonder PSP', 0)");
+            foreach (string oud in Directory.GetFiles(Path.Combine(Post.Map, "new")).Where(f => File.ReadAllText(f).Contains("Vestiging 13000 geen PSP"))) File.Delete(oud);
             try
             {
                 Assert.StartsWith("Geen Payment Service Provider gedefinieerd", cliDeal.MollyBetaalLink(13000, 13043));
+                // the helpdesk notice goes to the SMTP server of BSccVestigingen that the login set
+                Assert.Contains("Geen Payment Service Provider", Post.Zoek("Vestiging 13000 geen PSP"));
             }
             finally
             {

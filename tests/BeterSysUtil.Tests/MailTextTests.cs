@@ -18,7 +18,6 @@ namespace BeterSysUtil.Tests
         public static void Start()
         {
             Database.Login();
-            Email.EmailInstellingen(Program.dtVestiging, Program.Vestiging); // as the login does
             if (Open(2525)) return;
             foreach (string d in new[] { "tmp", "new", "cur" }) Directory.CreateDirectory(Path.Combine(Map, d));
             Process.Start("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox " + Map);

@@ -92,9 +92,8 @@ namespace BeterSysUtil.Tests
         {
             Database.Voer("delete from BSccQuestionTypes where QuestionType between 500 and 549");
             Database.Voer("insert into BSccQuestionTypes (QuestionType, QuestionTypeDescription, QuestionTypeActive, LogAantekening) values (502, 'scr1 oud', 1, 'eerder')");
-            Container();
-            FrmBSQuestionTypeSelect select = new FrmBSQuestionTypeSelect();
-            Formulieren.FormulierOpTabblad(select, "QuestionType", "msAlgemeen");
+            TabControl tabs = Container();
+            FrmBSQuestionTypeSelect select = (FrmBSQuestionTypeSelect)BeterSys.Program.OpenScherm("FrmBSQuestionTypeSelect");
             Assert.True(Wacht(() => InGrid(select, "QuestionType", 502)));
             Dialogen.BeantwoordMelding(DialogResult.OK);
             KlikRij(select, "knBewerk", "QuestionType", 502);
@@ -111,8 +110,9 @@ namespace BeterSysUtil.Tests
             Assert.Equal(DateTime.Today, Convert.ToDateTime(rij["QuestionTypeDate"]).Date);
             Assert.Contains("beheer, False, scr1 nieuw", rij["LogAantekening"].ToString());
             Assert.EndsWith("eerder", rij["LogAantekening"].ToString());
-            // Closed, the list is back and reloaded: the type is now inactive and drops out of it.
+            // Closed, the list is back on the selected tab and reloaded: the type is now inactive and drops out of it.
             Assert.True(Wacht(() => maint.IsDisposed && select.Visible && !InGrid(select, "QuestionType", 502)));
+            Assert.Same(select, tabs.SelectedTab.Controls["FrmBSQuestionTypeSelect"]);
         }
 
         [Fact]
@@ -140,6 +140,10 @@ namespace BeterSysUtil.Tests
             }, maint => Veld<TextBox>(maint, "tbScriptaKeyValue").Text == "504");
             Klik(select, "knScriptaNieuw_Click", select, EventArgs.Empty);
             Assert.Equal("scr1 nieuw type", Waarde("select QuestionTypeDescription from BSccQuestionTypes where QuestionType = 504"));
+            // the new type keeps the screen's default Actief and shows in the list of active types
+            Assert.Equal("1", Waarde("select QuestionTypeActive + 0 from BSccQuestionTypes where QuestionType = 504"));
+            Klik(select, "knScriptaVervers_Click", select, EventArgs.Empty);
+            Assert.True(Wacht(() => InGrid(select, "QuestionType", 504)));
             select.Close();
         }
 
