@@ -18,7 +18,7 @@ CREATE TABLE IF NOT EXISTS `BSccAfdrukFontsStandaard` (
   `FontBold` TINYINT(1) NOT NULL DEFAULT 0,
   `FontItalic` TINYINT(1) NOT NULL DEFAULT 0,
   `FontName` VARCHAR(255) DEFAULT NULL,
-  `FontSize` INT DEFAULT NULL,
+  `FontSize` DECIMAL(12,2) DEFAULT NULL,
   `FontStrikeout` TINYINT(1) NOT NULL DEFAULT 0,
   `FontUnderline` TINYINT(1) NOT NULL DEFAULT 0
 );
@@ -164,12 +164,8 @@ CREATE TABLE IF NOT EXISTS `BSccDiagnose` (
   `DiagnoseDatumTM` DATE DEFAULT NULL,
   `DiagnoseCode` VARCHAR(255) DEFAULT NULL,
   `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
-  `HuisArtsActief` TINYINT(1) NOT NULL DEFAULT 0,
-  `HuisArtsNummer` INT DEFAULT NULL,
   `DiagnoseNummer` INT DEFAULT NULL,
-  `PatientNummer` INT DEFAULT NULL,
   `DiagnoseOmschrijving` TEXT DEFAULT NULL,
-  `ZKVNummer` INT DEFAULT NULL,
   `DiagnoseActief` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BSccDiagnoseCombinatieTabel` (
@@ -322,7 +318,7 @@ CREATE TABLE IF NOT EXISTS `BSccNaamGebruik` (
 );
 CREATE TABLE IF NOT EXISTS `BSccPaymentServiceProviders` (
   `PSPNummer` INT NOT NULL AUTO_INCREMENT,
-  `PSPActief` TINYINT(1) NOT NULL DEFAULT 0,
+  `PSPActief` TINYINT(1) NOT NULL DEFAULT 1,
   `PSPNaam` VARCHAR(255) DEFAULT NULL,
   `PSPURL` VARCHAR(255) DEFAULT NULL,
   `PSPWebhook` VARCHAR(255) DEFAULT NULL,
@@ -392,7 +388,7 @@ CREATE TABLE IF NOT EXISTS `BSccVestigingen` (
   `BetalingsTermijn` VARCHAR(255) DEFAULT NULL,
   `SMSAfzender` VARCHAR(255) DEFAULT NULL,
   `MinimaleVersie` VARCHAR(255) DEFAULT NULL,
-  `PostcodeKlantNummer` VARCHAR(255) DEFAULT NULL,
+  `PostcodeKlantNummer` INT NOT NULL DEFAULT 0,
   `PostcodeWachtwoord` VARCHAR(255) DEFAULT NULL,
   `VestAdres` VARCHAR(255) DEFAULT NULL,
   `VestNAWOpFactuur` TINYINT(1) NOT NULL DEFAULT 0,
@@ -543,7 +539,7 @@ CREATE TABLE IF NOT EXISTS `BS01AfdrukFonts` (
   `FontBold` TINYINT(4) NOT NULL DEFAULT 0,
   `FontItalic` TINYINT(4) NOT NULL DEFAULT 0,
   `FontName` VARCHAR(255) DEFAULT NULL,
-  `FontSize` INT DEFAULT NULL,
+  `FontSize` DECIMAL(12,2) DEFAULT NULL,
   `FontStrikeout` TINYINT(4) NOT NULL DEFAULT 0,
   `FontUnderline` TINYINT(4) NOT NULL DEFAULT 0
 );
@@ -570,7 +566,7 @@ CREATE TABLE IF NOT EXISTS `BS01Afspraken` (
   `AfsprTijd` TIME DEFAULT NULL,
   `AfsprBevestigd` TINYINT(1) NOT NULL DEFAULT 0,
   `AfsprBehandeld` TINYINT(1) NOT NULL DEFAULT 0,
-  `AfsprSpecialisme` INT DEFAULT NULL,
+  `AfsprSpecialisme` VARCHAR(255) DEFAULT NULL,
   `AfsprGeannuleerd` INT NOT NULL DEFAULT 0,
   `ArtsNummer` INT DEFAULT NULL,
   `AfsprLocatie` INT DEFAULT NULL,
@@ -1054,6 +1050,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientBladwijzerInhoud` (
   `BladwijzerInhoud` TEXT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientBladwijzerKeuzes` (
+  `BladwijzerKeuzeNummer` INT DEFAULT NULL,
   `BladwijzerKeuzeNaam` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientCOVResultaten` (
@@ -1117,6 +1114,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientDBC` (
   `DBCFactureerbaar` TINYINT(1) NOT NULL DEFAULT 0,
   `DisVolgnummer` INT DEFAULT NULL,
   `DisNietVerzend` TINYINT(1) NOT NULL DEFAULT 0,
+  `DBCOpmerking` TEXT DEFAULT NULL,
   PRIMARY KEY (`DBCNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientDBCFactuur` (
@@ -1224,7 +1222,7 @@ CREATE TABLE IF NOT EXISTS `BS01PatientFactuurRegels` (
   `ArtikelVolgnummer` INT DEFAULT NULL,
   `ArtikelToelichting` TEXT DEFAULT NULL,
   `BTWCode` VARCHAR(255) DEFAULT NULL,
-  `FactuurToelichting` TEXT DEFAULT NULL,
+  `FactuurToelichting` TINYINT(1) NOT NULL DEFAULT 0,
   `Onderstreept` TINYINT(1) NOT NULL DEFAULT 0,
   `FontGrootte` INT DEFAULT NULL,
   `TweedePagina` TINYINT(1) NOT NULL DEFAULT 0,
@@ -1256,8 +1254,12 @@ CREATE TABLE IF NOT EXISTS `BS01PatientInteracties` (
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientOpenstaandeFacturen` (
   `OpenFactuurNummer` VARCHAR(255) DEFAULT NULL,
+  `FactuurNummer` VARCHAR(255) DEFAULT NULL,
+  `FactuurDatum` DATE DEFAULT NULL,
+  `FactuurBedrag` DECIMAL(12,2) DEFAULT NULL,
   `BedragOpenstaand` DECIMAL(12,2) DEFAULT NULL,
-  `StatusOpenFactuur` VARCHAR(255) DEFAULT NULL
+  `StatusOpenFactuur` VARCHAR(255) DEFAULT NULL,
+  `FactuurAantekeningen` TEXT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientPrescriptions` (
   `MedicineNumber` INT DEFAULT NULL,
