@@ -108,7 +108,8 @@ CREATE TABLE IF NOT EXISTS `BSccBehandelcode` (
   `BehandelcodeDatumVan` DATE DEFAULT NULL,
   `BehandelcodeDatumTot` DATE DEFAULT NULL,
   `Behandelcode` VARCHAR(255) DEFAULT NULL,
-  `BehandelcodeOmschrijving` TEXT DEFAULT NULL
+  `BehandelcodeOmschrijving` TEXT DEFAULT NULL,
+  `ICD10Verplicht` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BSccBevoegdheden` (
   `BevoegdheidNummer` INT NOT NULL,
@@ -166,7 +167,9 @@ CREATE TABLE IF NOT EXISTS `BSccDiagnose` (
   `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
   `DiagnoseNummer` INT DEFAULT NULL,
   `DiagnoseOmschrijving` TEXT DEFAULT NULL,
-  `DiagnoseActief` TINYINT(1) NOT NULL DEFAULT 0
+  `DiagnoseActief` TINYINT(1) NOT NULL DEFAULT 0,
+  `DiagnoseDatumVanaf` DATE DEFAULT NULL,
+  `ICD10Verplicht` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BSccDiagnoseCombinatieTabel` (
   `DiagnoseCombinatieNummer` INT NOT NULL,
@@ -277,7 +280,8 @@ CREATE TABLE IF NOT EXISTS `BSccICD10Diagnose` (
   `ICD10Code` VARCHAR(255) DEFAULT NULL,
   `DBCDiagnose` VARCHAR(255) DEFAULT NULL,
   `ICD10Omschrijving` TEXT DEFAULT NULL,
-  `ICD10Nummer` INT DEFAULT NULL
+  `ICD10Nummer` INT DEFAULT NULL,
+  `ICD10Specialisme` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccInkoopGroepen` (
   `InkoopGroepActief` TINYINT(1) NOT NULL DEFAULT 0,
@@ -431,7 +435,8 @@ CREATE TABLE IF NOT EXISTS `BSccWebTekstenStandaard` (
 CREATE TABLE IF NOT EXISTS `BSccWebTextsLanguages` (
   `WebTextLanguageCode` VARCHAR(255) DEFAULT NULL,
   `WebTextLanguageField` VARCHAR(255) DEFAULT NULL,
-  `WebTextLanguageName` VARCHAR(255) DEFAULT NULL
+  `WebTextLanguageName` VARCHAR(255) DEFAULT NULL,
+  `WebTextLanguageDescription` TEXT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BSccZKVPakketNaam` (
   `PakketNaam` VARCHAR(255) DEFAULT NULL,
@@ -520,6 +525,12 @@ CREATE TABLE IF NOT EXISTS `BS01001PatientZKV` (
   `PatZKVDatumEinde` DATE DEFAULT NULL,
   `PatZKVNummer` INT DEFAULT NULL
 );
+CREATE TABLE IF NOT EXISTS `BS01AVGCategorieen` (
+  `AVGCategorieID` INT DEFAULT NULL,
+  `AVGCategorieCode` VARCHAR(255) DEFAULT NULL,
+  `AVGCategorieNaam` VARCHAR(255) DEFAULT NULL,
+  `AVGCategorieActief` TINYINT(1) NOT NULL DEFAULT 0
+);
 CREATE TABLE IF NOT EXISTS `BS01Administraties` (
   `AdministratieCode` VARCHAR(255) DEFAULT NULL,
   `AdministratieCurrent` VARCHAR(255) DEFAULT NULL,
@@ -599,7 +610,8 @@ CREATE TABLE IF NOT EXISTS `BS01Application` (
 CREATE TABLE IF NOT EXISTS `BS01ArtikelGroep` (
   `ArtikelGroepActief` TINYINT(1) NOT NULL DEFAULT 0,
   `ArtikelGroep` VARCHAR(255) DEFAULT NULL,
-  `ArtikelGroepVolgnummer` INT DEFAULT NULL
+  `ArtikelGroepVolgnummer` INT DEFAULT NULL,
+  `ArtikelGroepKliniekNummer` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01ArtikelGroepCategorie` (
   `OmzetCategorieActief` TINYINT(1) NOT NULL DEFAULT 0,
@@ -614,7 +626,10 @@ CREATE TABLE IF NOT EXISTS `BS01Artikelen` (
   `ArtikelGroepVolgnummer` INT DEFAULT NULL,
   `BTWCodeNummer` VARCHAR(255) DEFAULT NULL,
   `ArtikelKostprijs` DECIMAL(12,2) DEFAULT NULL,
-  `ArtikelNummer` INT DEFAULT NULL
+  `ArtikelNummer` INT DEFAULT NULL,
+  `ArtikelOmschrijving` TEXT DEFAULT NULL,
+  `ArtikelPrijs` DECIMAL(12,2) DEFAULT NULL,
+  `ArtsArtikel` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01ArtsBeschikbaar` (
   `ArtsBNummer` INT NOT NULL,
@@ -684,11 +699,18 @@ CREATE TABLE IF NOT EXISTS `BS01Behandelingen` (
   `BehandelingOpmerking` TEXT DEFAULT NULL,
   `GrouperSubTraject` INT DEFAULT NULL,
   `VerzekerdeZorg` TINYINT(1) NOT NULL DEFAULT 1,
+  `ArtsNummer` INT DEFAULT NULL,
   PRIMARY KEY (`BehandelingNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BS01Betalingswijzen` (
   `BetalingswijzeOmschrijving` VARCHAR(255) DEFAULT NULL,
-  `BetalingswijzeNummer` INT DEFAULT NULL
+  `BetalingswijzeNummer` INT DEFAULT NULL,
+  `BetalingswijzeCode` VARCHAR(255) DEFAULT NULL,
+  `BetalingswijzeActief` TINYINT(1) NOT NULL DEFAULT 0,
+  `BetalingswijzeOmschrijvingVerplicht` TINYINT(1) NOT NULL DEFAULT 0,
+  `BetalingswijzeIdeal` TINYINT(1) NOT NULL DEFAULT 0,
+  `BetalingswijzeDefault` TINYINT(1) NOT NULL DEFAULT 0,
+  `BetalingswijzeGrootboek` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01Buitenlanden` (
   `LandToelichting` TEXT DEFAULT NULL,
@@ -705,7 +727,9 @@ CREATE TABLE IF NOT EXISTS `BS01CRMBehandelCategorie` (
 );
 CREATE TABLE IF NOT EXISTS `BS01CRMCampaigns` (
   `CampaignDescription` TEXT DEFAULT NULL,
-  `CampaignNumber` INT DEFAULT NULL
+  `CampaignNumber` INT DEFAULT NULL,
+  `CampaignActive` TINYINT(1) NOT NULL DEFAULT 0,
+  `CampaignIntake` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01CRMContactTypes` (
   `ContactTypeDescription` TEXT DEFAULT NULL,
@@ -727,6 +751,12 @@ CREATE TABLE IF NOT EXISTS `BS01CRMCustomers` (
   `CustomerStraat` VARCHAR(255) DEFAULT NULL,
   `CustomerVoorvoegsel` VARCHAR(255) DEFAULT NULL,
   `TestCustomer` VARCHAR(255) DEFAULT NULL
+);
+CREATE TABLE IF NOT EXISTS `BS01CRMDefaultNotes` (
+  `CRMDefaultNotesNumber` INT DEFAULT NULL,
+  `CRMDefaultNotesCode` VARCHAR(255) DEFAULT NULL,
+  `CRMDefaultNotesContent` TEXT DEFAULT NULL,
+  `CRMDefaultNotesActive` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01CRMIntakeStatussen` (
   `CRMIntakeStatusOmschrijving` TEXT DEFAULT NULL,
@@ -762,7 +792,9 @@ CREATE TABLE IF NOT EXISTS `BS01CRMTraject` (
   `CRMTraject` VARCHAR(255) DEFAULT NULL,
   `CRMTrajectResult` VARCHAR(255) DEFAULT NULL,
   `TrajectGebruikerEigenaar` VARCHAR(255) DEFAULT NULL,
-  `TrajectAantekening` TEXT DEFAULT NULL
+  `TrajectAantekening` TEXT DEFAULT NULL,
+  `Omschrijving` TEXT DEFAULT NULL,
+  `CRMTrajectLopend` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01CRMTrajectSoort` (
   `CRMTrajectActief` TINYINT(1) NOT NULL DEFAULT 0,
@@ -771,12 +803,14 @@ CREATE TABLE IF NOT EXISTS `BS01CRMTrajectSoort` (
   `CRMTrajectSoort` VARCHAR(255) DEFAULT NULL,
   `CRMKliniek` VARCHAR(255) DEFAULT NULL,
   `CRMTrajectStatus` VARCHAR(255) DEFAULT NULL,
-  `TrajectOpbrengst` DECIMAL(12,2) DEFAULT NULL
+  `TrajectOpbrengst` DECIMAL(12,2) DEFAULT NULL,
+  `SpecialismeCode` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01CRMTrajectStatus` (
   `StatusSorteerCode` VARCHAR(255) DEFAULT NULL,
   `CRMTrajectStatus` VARCHAR(255) DEFAULT NULL,
-  `StatusOmschrijving` TEXT DEFAULT NULL
+  `StatusOmschrijving` TEXT DEFAULT NULL,
+  `SpecialismeCode` VARCHAR(255) DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01CRMUserGroups` (
   `UserGroupName` VARCHAR(255) DEFAULT NULL,
@@ -917,6 +951,12 @@ CREATE TABLE IF NOT EXISTS `BS01InteractieVerslagTypes` (
   `InteractieVerslagType` TEXT DEFAULT NULL,
   `InteractieVerslagTypeNaam` TEXT DEFAULT NULL
 );
+CREATE TABLE IF NOT EXISTS `BS01KasTellingGrootboek` (
+  `KasTellingGrootboekID` INT DEFAULT NULL,
+  `KasTellingGrootboekCode` VARCHAR(255) DEFAULT NULL,
+  `KasTellingGrootboekOmschrijving` TEXT DEFAULT NULL,
+  `KasTellingGrootboekActief` TINYINT(1) NOT NULL DEFAULT 0
+);
 CREATE TABLE IF NOT EXISTS `BS01Klinieken` (
   `KliniekOmschrijving` TEXT DEFAULT NULL,
   `KliniekActief` TINYINT(1) NOT NULL DEFAULT 0,
@@ -936,6 +976,12 @@ CREATE TABLE IF NOT EXISTS `BS01Locaties` (
   `LocatieNaam` VARCHAR(255) DEFAULT NULL,
   `Locatie` INT DEFAULT NULL,
   PRIMARY KEY (`LocatieNummer`)
+);
+CREATE TABLE IF NOT EXISTS `BS01Markering` (
+  `MarkeringID` INT DEFAULT NULL,
+  `MarkeringCode` VARCHAR(255) DEFAULT NULL,
+  `MarkeringOmschrijving` TEXT DEFAULT NULL,
+  `MarkeringActief` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01Medicine` (
   `MedicineName` VARCHAR(255) DEFAULT NULL,
@@ -1201,6 +1247,20 @@ CREATE TABLE IF NOT EXISTS `BS01PatientFacturen` (
   `PatientFactuurNaarAV` TINYINT(1) NOT NULL DEFAULT 0,
   PRIMARY KEY (`PatientFactuurVolgnummer`)
 );
+CREATE TABLE IF NOT EXISTS `BS01PatientFacturenFactoring` (
+  `PatientFactuurFactoringNummer` INT NOT NULL AUTO_INCREMENT,
+  `PatientFactuurVolgnummer` INT DEFAULT NULL,
+  `PatientFactuurFactuurNummer` VARCHAR(255) DEFAULT NULL,
+  `PatientFactuurTeBetalenBedrag` INT DEFAULT NULL,
+  `PatientFactuurFactuurBedrag` INT DEFAULT NULL,
+  `PatientFactuurPatientNummer` INT DEFAULT NULL,
+  `PatientFactuurDeclaratieCode` VARCHAR(255) DEFAULT NULL,
+  `PatientFactuurZKVGroep` INT DEFAULT NULL,
+  `PatientFactuurZorgSubTrajectNummer` INT DEFAULT NULL,
+  `PatientFactuurGebruiker` VARCHAR(255) DEFAULT NULL,
+  `PatientFactuurDatumTijd` DATETIME DEFAULT NULL,
+  PRIMARY KEY (`PatientFactuurFactoringNummer`)
+);
 CREATE TABLE IF NOT EXISTS `BS01PatientFacturenGeprint` (
   `PatientFactuurGeprintNummer` INT DEFAULT NULL,
   `FactuurNummer` VARCHAR(255) DEFAULT NULL,
@@ -1238,7 +1298,8 @@ CREATE TABLE IF NOT EXISTS `BS01PatientHuisarts` (
 CREATE TABLE IF NOT EXISTS `BS01PatientIdentificatieType` (
   `PatientIdentificatieTypeCode` VARCHAR(255) DEFAULT NULL,
   `PatientIdentificatieTypeNummer` INT DEFAULT NULL,
-  `PatientIdentificatieTypeOmschrijving` TEXT DEFAULT NULL
+  `PatientIdentificatieTypeOmschrijving` TEXT DEFAULT NULL,
+  `PatientIdentificatieTypeActief` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01PatientInteracties` (
   `InteractieNummer` INT DEFAULT NULL,
@@ -1336,7 +1397,9 @@ CREATE TABLE IF NOT EXISTS `BS01QeustionListsSent` (
 );
 CREATE TABLE IF NOT EXISTS `BS01QuestionListDiagnoses` (
   `DiagnoseCode` VARCHAR(255) DEFAULT NULL,
-  `SpecialismeCode` VARCHAR(255) DEFAULT NULL
+  `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
+  `QuestionListNumber` INT DEFAULT NULL,
+  `QuestionListBijDiagnose` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01QuestionListPatientData` (
   `PatientNummer` INT NOT NULL,
@@ -1358,7 +1421,8 @@ CREATE TABLE IF NOT EXISTS `BS01QuestionListReminders` (
 CREATE TABLE IF NOT EXISTS `BS01QuestionListTherapy` (
   `QuestionListTherapyActive` TINYINT(1) NOT NULL DEFAULT 0,
   `QuestionListTherapyNummer` INT DEFAULT NULL,
-  `TherapyDescription` TEXT DEFAULT NULL
+  `TherapyDescription` TEXT DEFAULT NULL,
+  `QuestionListNumber` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01QuestionListTypes` (
   `QuestionListTypeCode` VARCHAR(255) DEFAULT NULL,
@@ -1440,11 +1504,19 @@ CREATE TABLE IF NOT EXISTS `BS01ReceptMedicijn` (
   `ReceptMedicijnNaam` VARCHAR(255) DEFAULT NULL,
   `ReceptMedicijnNummer` INT DEFAULT NULL,
   `ReceptMedicijnOmschrijving` TEXT DEFAULT NULL,
-  `ReceptMedicijnToelichting` TEXT DEFAULT NULL
+  `ReceptMedicijnToelichting` TEXT DEFAULT NULL,
+  `ReceptStofnaamNummer` INT DEFAULT NULL
+);
+CREATE TABLE IF NOT EXISTS `BS01ReceptStandaard` (
+  `ReceptStandaardNummer` INT DEFAULT NULL,
+  `ReceptStandaardNaam` VARCHAR(255) DEFAULT NULL,
+  `ReceptStandaardArtsNummer` INT DEFAULT NULL,
+  `ReceptStandaardActief` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01ReceptStofnaam` (
   `ReceptStofnaamActief` TINYINT(1) NOT NULL DEFAULT 0,
-  `ReceptStofnaam` VARCHAR(255) DEFAULT NULL
+  `ReceptStofnaam` VARCHAR(255) DEFAULT NULL,
+  `ReceptStofnaamNummer` INT DEFAULT NULL
 );
 CREATE TABLE IF NOT EXISTS `BS01ReceptStofnaamSterkte` (
   `ReceptStofnaamNummer` INT DEFAULT NULL,
@@ -1486,6 +1558,11 @@ CREATE TABLE IF NOT EXISTS `BS01Scans` (
 CREATE TABLE IF NOT EXISTS `BS01SchoonheidsSalon` (
   `SchoonheidsSalonNummer` INT DEFAULT NULL,
   `SchoonheidsSalonNaam` VARCHAR(255) DEFAULT NULL
+);
+CREATE TABLE IF NOT EXISTS `BS01SpecialismeCategorie` (
+  `SpecialismeCategorieNummer` INT DEFAULT NULL,
+  `SpecialismeCategorieNaam` VARCHAR(255) DEFAULT NULL,
+  `SpecialismeCategorieActief` TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS `BS01Specialismen` (
   `SpecialismeWebsite` TINYINT(1) NOT NULL DEFAULT 0,
@@ -1666,6 +1743,28 @@ CREATE TABLE IF NOT EXISTS `BS01ZorgSubTrajectenOHW` (
   `ZKVRoepnaam` VARCHAR(255) DEFAULT NULL,
   `ZorgSubTrajectNummer` INT DEFAULT NULL
 );
+CREATE TABLE IF NOT EXISTS `BS01ZorgmailAfzender` (
+  `ZorgmailAfzenderNummer` INT DEFAULT NULL,
+  `ZorgmailAfzenderID` VARCHAR(255) DEFAULT NULL,
+  `ZorgmailAfzenderNaam` VARCHAR(255) DEFAULT NULL,
+  `ZorgmailAfzenderPlaats` VARCHAR(255) DEFAULT NULL,
+  `ZorgmailAfzenderDefault` TINYINT(1) NOT NULL DEFAULT 0,
+  `ZorgmailAfzenderActief` TINYINT(1) NOT NULL DEFAULT 0,
+  `ZorgmailAfzenderBackup` TINYINT(1) NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS `BS01ZorgmailtjesStandaard` (
+  `ZorgmailStandaardNummer` INT DEFAULT NULL,
+  `ZorgmailStandaardNaam` VARCHAR(255) DEFAULT NULL,
+  `ZorgmailStandaardOnderwerp` VARCHAR(255) DEFAULT NULL,
+  `ZorgmailStandaardInhoud` TEXT DEFAULT NULL,
+  `ZorgmailStandaardActief` TINYINT(1) NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS `BS01ZorgmailtjesStandaardTypes` (
+  `ZorgmailStandaardTypeNummer` INT DEFAULT NULL,
+  `ZorgmailStandaardTypeCode` VARCHAR(255) DEFAULT NULL,
+  `ZorgmailStandaardTypeOmschrijving` TEXT DEFAULT NULL,
+  `ZorgmailStandaardTypeActief` TINYINT(1) NOT NULL DEFAULT 0
+);
 CREATE TABLE IF NOT EXISTS `BS01Zorgtrajecten` (
   `ZorgtrajectNummer` INT NOT NULL,
   `ICD10` VARCHAR(255) DEFAULT NULL,
@@ -1675,6 +1774,8 @@ CREATE TABLE IF NOT EXISTS `BS01Zorgtrajecten` (
   `PatientNummer` INT DEFAULT NULL,
   `SpecialismeCode` VARCHAR(255) DEFAULT NULL,
   `Diagnose` VARCHAR(255) DEFAULT NULL,
+  `ZorgtrajectActief` TINYINT(1) NOT NULL DEFAULT 0,
+  `HoofdDiagnoseCode` VARCHAR(255) DEFAULT NULL,
   PRIMARY KEY (`ZorgtrajectNummer`)
 );
 

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -136,6 +139,50 @@ namespace BeterSysUtil.Tests
             Assert.Equal(Database.Lees("select count(*) from BS01ZKVContractGroepen").Rows[0][0].ToString(),
                 ((DataTable)((ComboBox)scherm.Controls["mcbZKVGroep"]).DataSource).Rows.Count.ToString());
             Assert.False(voorbeeld.Visible);
+        }
+
+        [Fact]
+        public void EveryLookupListReadsItsTablesWithoutSqlError()
+        {
+            // Notices of a list (e.g. on an empty table) are answered while the lists run.
+            bool bezig = true;
+            Action beantwoord = null;
+            beantwoord = () => Dialogen.Beantwoord<Form>(f => { f.DialogResult = DialogResult.OK; beantwoord(); }, f => bezig && f.GetType().Name == "MessageBoxForm");
+            beantwoord();
+            string laatste = Database.Lees("select ifnull(max(Foutmeldingnummer), 0) from BS01Foutmeldingen").Rows[0][0].ToString();
+            List<string> fouten = new List<string>();
+            foreach (MethodInfo lijst in typeof(McbClass).GetMethods(BindingFlags.Public | BindingFlags.Static).Where(m => m.Name.StartsWith("mcb")))
+            {
+                Form scherm = new ZendatixUtil.ZendatixForm();
+                ZendatixUtil.ZendatixTextBox voorbeeld = new ZendatixUtil.ZendatixTextBox();
+                scherm.Controls.Add(voorbeeld);
+                object[] argumenten = lijst.GetParameters().Select(p => p.ParameterType.IsInstanceOfType(scherm) ? scherm : p.ParameterType.IsInstanceOfType(voorbeeld) ? voorbeeld
+                    : p.ParameterType == typeof(ToolTip) ? new ToolTip() : p.ParameterType == typeof(DataTable) ? new DataTable() : p.HasDefaultValue ? p.DefaultValue
+                    : p.ParameterType == typeof(string) ? (p.Name == "VestigingString" ? Program.VestigingString : "1")
+                    : p.ParameterType == typeof(DateTime) ? DateTime.Today : p.ParameterType == typeof(bool) ? (object)true : 1).ToArray();
+                try
+                {
+                    Task taak = lijst.Invoke(null, argumenten) as Task;
+                    while (taak != null && !taak.IsCompleted)
+                    {
+                        Application.DoEvents();
+                    }
+                    taak?.GetAwaiter().GetResult();
+                }
+                catch (Exception fout)
+                {
+                    // An unknown table or column: from the data layer, or in a filter on what a list read
+                    Exception oorzaak = fout is TargetInvocationException ? fout.InnerException : fout;
+                    if (oorzaak is MySqlConnector.MySqlException || oorzaak is EvaluateException)
+                    {
+                        fouten.Add(lijst.Name + ": " + oorzaak.Message);
+                    }
+                }
+            }
+            bezig = false;
+            // and the errors the MySQL layer stored
+            fouten.AddRange(Database.Lees("select Message from BS01Foutmeldingen where Module like 'ScriptaMySql%' and Foutmeldingnummer > " + laatste).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+            Assert.True(fouten.Count == 0, string.Join("\r\n", fouten));
         }
     }
 }
