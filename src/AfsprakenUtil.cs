@@ -182,7 +182,7 @@ namespace BeterSysUtil
             await DataTabellen.HaalSysteemTabelInt(Vestiging, 364);
 
             int prijsInt = await DataTabellen.HaalSysteemTabelInt(Vestiging, 900, 0);
-            decimal Prijs = (decimal)(prijsInt / 100);
+            decimal Prijs = prijsInt / 100m;
             string ArtikelOmschrijving = await DataTabellen.HaalSysteemTabelString(Vestiging, 901);
             string ArtikelToelichting = await DataTabellen.HaalSysteemTabelString(Vestiging, 902);
 

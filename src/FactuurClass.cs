@@ -594,7 +594,7 @@ namespace BeterSysUtil
                                 await Formulieren.RunSQLAsync("Update BS" + VestigingString + "PatientZKV set PatZKVDatumEinde = " + ScriptaMySql.MaakMySqlDatum(EindDatum, true) + " where PatZKVNummer = " + dtPatientZKV.Rows[0]["PatZKVNummer"].ToString() + ";", true);
                                 DateTime StartDatum = EindDatum + new TimeSpan(1, 0, 0, 0);
                                 int PatZKVNummer = await DataTabellen.HaalSysteemTabelInt(Vestiging, 330);
-                                await Formulieren.RunSQLAsync("Insert into BS" + VestigingString + "PatientZKV (PatZKVNummer, PatientNummer, ZKVNummer, PatZKVDatumIngang, PatZKVInschrijfnummer, PatZKVOpmerking) values (" + PatZKVNummer.ToString() + ", " + PatientNummer.ToString() + ", " + dtZKV.Rows[0]["ZKVOpvolgend"].ToString() + ", " + ScriptaMySql.MaakMySqlDatum(StartDatum, true) + ", " + dtPatientZKV.Rows[0]["PatZKVInschrijfnummer"].ToString() + ", 'Automatisch aangemaakte opvolgende ZKV')", true);
+                                await Formulieren.RunSQLAsync("Insert into BS" + VestigingString + "PatientZKV (PatZKVNummer, PatientNummer, ZKVNummer, PatZKVDatumIngang, PatZKVInschrijfnummer, PatZKVOpmerking) values (" + PatZKVNummer.ToString() + ", " + PatientNummer.ToString() + ", " + dtZKV.Rows[0]["ZKVOpvolgend"].ToString() + ", " + ScriptaMySql.MaakMySqlDatum(StartDatum, true) + ", '" + EscapeSql(dtPatientZKV.Rows[0]["PatZKVInschrijfnummer"].ToString()) + "', 'Automatisch aangemaakte opvolgende ZKV')", true);
                             }
                         }
                     }
@@ -1150,6 +1150,7 @@ namespace BeterSysUtil
         public static async void AfdrukPatientFactuurDBC(int PatientDBCFactuurVolgnummer, bool EerstNaarScherm = false)
         {
             pbEerstNaarScherm = EerstNaarScherm;
+            BijBetalingVermelden = "Bij betaling vermelden:\r\n";
             FactuurVerzekerdeZorg = true;
             int Hoogte;
             PuntAdres = AfsprakenUtil.LeesPositie(900, out Hoogte);
@@ -1709,7 +1710,7 @@ namespace BeterSysUtil
         }
         private static async void SchrijfFacturenFoutmeldingen(int PatientNummer, int DBCNummer, string Foutmelding, bool ProductieBestand, int RunNummer)
         {
-            await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "FacturenFoutmeldingen (PatientNummer, DBCNummer, Foutmelding, Productie, Runnummer) values (" + PatientNummer.ToString() + ", " + DBCNummer.ToString() + ", '" + EscapeSql(Foutmelding.Replace('"', '\'')) + "', " + ProductieBestand.ToString() + ", " + runnummer.ToString() + ") ", true);
+            await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "FacturenFoutmeldingen (PatientNummer, DBCNummer, Foutmelding, Productie, Runnummer) values (" + PatientNummer.ToString() + ", " + DBCNummer.ToString() + ", '" + EscapeSql(Foutmelding.Replace('"', '\'')) + "', " + ProductieBestand.ToString() + ", " + RunNummer.ToString() + ") ", true);
         }
         private static async System.Threading.Tasks.Task<bool> BewaarFoutmeldingFacturering(int PatientNummer, string FoutMeldingPatient, int ZorgSubTraject = 0, bool Productie = true, int Runnummer = 0)
         {

@@ -3,6 +3,7 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -118,6 +119,7 @@ namespace BeterSysUtil.Tests
             Assert.Equal(2, pdf.Length);
             Assert.Contains("072710001", pdf[0] + pdf[1]);
             Assert.Contains("70,00", pdf[0] + pdf[1]);
+            Assert.All(pdf, t => Assert.Single(Regex.Matches(t, "Factuurnummer:"))); // each its own number only
             DataTable f = Database.Lees("select d.FactuurNummer, f.PatientFactuurBedrag from BS01PatientDBC d left join BS01PatientFacturen f on f.PatientFactuurVolgnummer = d.DBCNummer where d.DBCNummer between 72001 and 72003 order by d.DBCNummer");
             Assert.Equal(170.50m, f.Rows[0][1]);
             Assert.NotEqual(f.Rows[0][0], f.Rows[1][0]);

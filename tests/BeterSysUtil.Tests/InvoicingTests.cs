@@ -137,8 +137,9 @@ namespace BeterSysUtil.Tests
             DateTime d = new DateTime(2024, 3, 1);
             Assert.Equal("0", FactuurClass.BerekenTarieven(d, "0310", "71", "7101", "", 71001, 71000, 71001, 71011).DeclaratieCode);
             Assert.Equal("0", FactuurClass.BerekenTarieven(d, "0310", "71", "7109", "7102", 71001, 71000, 71002, 71012).DeclaratieCode);
-            DataTable dt = Wacht("select DBCNummer, Foutmelding from BS01FacturenFoutmeldingen where PatientNummer between 71000 and 71999 order by DBCNummer", 2);
+            DataTable dt = Wacht("select DBCNummer, Foutmelding, Runnummer from BS01FacturenFoutmeldingen where PatientNummer between 71000 and 71999 order by DBCNummer", 2);
             Assert.Equal(2, dt.Rows.Count);
+            Assert.Equal(71000, dt.Rows[0][2]);
             Assert.Equal("Behandelas is leeg", dt.Rows[0][1]);
             Assert.Contains("onbestaanbare DBC", dt.Rows[1][1].ToString());
         }
@@ -175,13 +176,13 @@ namespace BeterSysUtil.Tests
         [Fact]
         public void NoShowRekeningWritesAnInvoiceWithTheNoShowLine()
         {
-            SysteemWaarde(900, 2500, "");
+            SysteemWaarde(900, 1995, "");
             SysteemWaarde(901, 0, "Niet verschenen");
             Assert.True(AfsprakenUtil.NoShowRekening(1, 0, 71001, "").Result);
             Assert.True(AfsprakenUtil.NoShowRekening(1, 0, 71002, "").Result);
             DataTable dt = Database.Lees("select f.PatientNummer, f.PatientFactuurNummer, r.ArtikelPrijs, r.ArtikelOmschrijving from BS01PatientFacturen f join BS01PatientFactuurRegels r on r.PatientFactuurVolgnummer = f.PatientFactuurVolgnummer where f.PatientNummer between 71001 and 71002 order by f.PatientNummer");
             Assert.Equal(2, dt.Rows.Count);
-            Assert.Equal(25m, dt.Rows[1]["ArtikelPrijs"]);
+            Assert.Equal(19.95m, dt.Rows[1]["ArtikelPrijs"]);
             Assert.Equal("Niet verschenen", dt.Rows[1]["ArtikelOmschrijving"]);
             Assert.NotEqual(dt.Rows[0]["PatientFactuurNummer"], dt.Rows[1]["PatientFactuurNummer"]);
         }
@@ -193,7 +194,7 @@ namespace BeterSysUtil.Tests
             Patient(71003, "Klaassen");
             foreach (int p in new[] { 71001, 71002, 71003 })
                 Database.Voer("insert into BS01PatientDBC (DBCNummer, PatientNummer, BeginDatum, SpecialismeNummer, BehandelasGevalideerd) values (" + p + ", " + p + ", '2024-02-01', '0310', '7102')");
-            Database.Voer("insert into BS01PatientZKV (PatZKVNummer, PatientNummer, ZKVNummer, PatZKVDatumIngang, PatZKVInschrijfnummer) values (71001, 71001, 71010, '2020-01-01', '123456789'), (71003, 71003, 71012, '2020-01-01', '987654321')");
+            Database.Voer("insert into BS01PatientZKV (PatZKVNummer, PatientNummer, ZKVNummer, PatZKVDatumIngang, PatZKVInschrijfnummer) values (71001, 71001, 71010, '2020-01-01', '012345678'), (71003, 71003, 71012, '2020-01-01', '987654321')");
             bool klaar = false;
             Dialogen.Beantwoord<Form>(f => { klaar = f.Controls.Count > 0; f.DialogResult = DialogResult.OK; }); // "Controle klaar"
             FactuurClass.CheckGeldigheidZKV(1, 1, "inv");
@@ -201,7 +202,7 @@ namespace BeterSysUtil.Tests
             Assert.True(klaar);
             DataTable nieuw = Wacht("select ZKVNummer, PatZKVDatumIngang, PatZKVInschrijfnummer from BS01PatientZKV where PatientNummer = 71001 and ZKVNummer = 71011", 1);
             Assert.Equal(new DateTime(2024, 1, 1), nieuw.Rows[0][1]);
-            Assert.Equal("123456789", nieuw.Rows[0][2]);
+            Assert.Equal("012345678", nieuw.Rows[0][2]);
             Assert.Equal(new DateTime(2023, 12, 31), Database.Lees("select PatZKVDatumEinde from BS01PatientZKV where PatZKVNummer = 71001").Rows[0][0]);
             DataTable regels = Wacht("select PatientNummer, ControleOpmerking from BS01PatientZKVControle where PatientNummer between 71000 and 71999 order by PatientNummer", 2);
             Assert.Equal("Geen ZKV vastgelegd bij patient", regels.Rows[0][1]);
