@@ -1221,7 +1221,7 @@ namespace BeterSysUtil
 
         private static void pd_PrintPage(object sender, PrintPageEventArgs e)
         {
-            PrintHeader("Algemeen", e);
+            PrintHeader(kopRapport, e);
 
             e.Graphics.DrawString(inhoudRapport, VerdanaBody, Brushes.Black, 20, 80, strN);
         }

@@ -197,8 +197,8 @@ namespace BeterSysUtil.Tests
         [Fact]
         public void VrijeTekst()
         {
-            string pdf = Afdruk("Eerste regel vrije tekst", () => Afdrukken.PrintAlgemeen("Kop", 1, "", "Eerste regel vrije tekst\r\nTweede regel", Program.Gebruiker, "naam"));
-            Assert.Contains("Algemeen", pdf);
+            string pdf = Afdruk("Eerste regel vrije tekst", () => Afdrukken.PrintAlgemeen("Kop van de vrije tekst", 1, "", "Eerste regel vrije tekst\r\nTweede regel", Program.Gebruiker, "naam"));
+            Assert.Contains("Kop van de vrije tekst", pdf);
             Assert.Contains("Eerste regel vrije tekst", pdf);
             Assert.Contains("Tweede regel", pdf);
         }
