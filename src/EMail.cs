@@ -66,7 +66,7 @@ namespace BeterSysUtil
                 emailverzenden.VerzendAsHTML = Convert.ToBoolean(tbrMailteksten[0]["IsHTML"]);
                 emailverzenden.pubInhoud = HTMLTekst;
                 emailverzenden.pubOnderwerp = Onderwerp;
-                if (vervangVelden.patientemail.ToString() == "")
+                if (vervangVelden.patientemail.VeldInhoud == "")
                 {
                     ZendatixMessageBoxNew.Show("Patient " + PatientNummerVul.ToString() + " heeft geen email adres, toelichting niet verzonden");
                 }

@@ -368,13 +368,11 @@ namespace BeterSysUtil
                 }
                 if (veld == "%datumvandaagkort%")
                 {
-                    // This and %datumvandaag% both give today's date followed by the midnight
-                    // time, in the current culture's general format.
-                    velden[1, i] = DateTime.Today.ToString(); continue;
+                    velden[1, i] = DateTime.Today.ToShortDateString(); continue;
                 }
                 if (veld == "%datumvandaag%")
                 {
-                    velden[1, i] = DateTime.Today.ToString(); continue;
+                    velden[1, i] = DateTime.Today.ToShortDateString(); continue;
                 }
                 if (veld == "%volgendeweek%")
                 {
@@ -466,10 +464,8 @@ namespace BeterSysUtil
                 }
                 if (veld == "%patientaanhef%")
                 {
-                    // The voorletters are appended with no space after "heer" or "mevrouw", so
-                    // J.A. becomes "heerJ.A. Jansen".
                     string aanhef = dtPatient.Rows[0]["PatientGeslacht"].ToString().ToUpper() == "M" ? "heer" : "mevrouw"; 
-                    aanhef += MaakVoorletters(dtPatient);
+                    aanhef += " " + MaakVoorletters(dtPatient);
                     aanhef = aanhef + " " + MaakAchternaam(dtPatient);
                     velden[1, i] = aanhef;
                     continue;
@@ -477,7 +473,7 @@ namespace BeterSysUtil
                 if (veld == "%patientnaamaanhef%")
                 {
                     string aanhef = dtPatient.Rows[0]["PatientGeslacht"].ToString().ToUpper() == "M" ? "heer" : "mevrouw";
-                    aanhef += MaakVoorletters(dtPatient);
+                    aanhef += " " + MaakVoorletters(dtPatient);
                     aanhef = aanhef + " " + MaakAchternaam(dtPatient);
                     velden[1, i] = aanhef;
                     continue;
@@ -485,7 +481,7 @@ namespace BeterSysUtil
                 if (veld == "%patientaanhefU%")
                 {
                     string aanhef = dtPatient.Rows[0]["PatientGeslacht"].ToString().ToUpper() == "M" ? "Heer" : "Mevrouw";
-                    aanhef += MaakVoorletters(dtPatient);
+                    aanhef += " " + MaakVoorletters(dtPatient);
                     aanhef = aanhef + " " + MaakAchternaam(dtPatient);
                     velden[1, i] = aanhef;
                     continue;

@@ -869,9 +869,7 @@ namespace BeterSysUtil
                 var zstRet = AfspraakTabel;
                 zstRet.Toelichting = "De tijd van de afspraak in korte notatie";
                 zstRet.VeldNaam = "afspraaktijdkort";
-                // Shows the stored value as text without formatting, so its form depends on the
-                // column type.
-                zstRet.VeldInhoud = dtAfspraak.Rows[0]["AfsprTijd"].ToString();
+                zstRet.VeldInhoud = Convert.ToDateTime(dtAfspraak.Rows[0]["AfsprTijd"].ToString()).ToShortTimeString();
                 return zstRet;
             }
             set

@@ -132,8 +132,7 @@ namespace BeterSysUtil
                 pubdtBladwijzers.Rows.Add(new Object[] { "PatientEmailAdres", dtPatient.Rows[0]["PatientEmail"].ToString() });
                 pubdtBladwijzers.Rows.Add(new Object[] { "PatientVoorvoegsel", sVoorvoegsel });
                 pubdtBladwijzers.Rows.Add(new Object[] { "PatientEchtgenoot", dtPatient.Rows[0]["PatientEchtgenoot"].ToString() });
-                // The value comes from PatientEchtgenoot, the same source as the row above.
-                pubdtBladwijzers.Rows.Add(new Object[] { "PatientVoorletters", dtPatient.Rows[0]["PatientEchtgenoot"].ToString() });
+                pubdtBladwijzers.Rows.Add(new Object[] { "PatientVoorletters", dtPatient.Rows[0]["PatientVoorletters"].ToString() });
                 pubdtBladwijzers.Rows.Add(new Object[] { "PatientBSN", dtPatient.Rows[0]["PatientSofi"].ToString() });
                 pubdtBladwijzers.Rows.Add(new Object[] { "PatientGeslacht", sGeslacht });
                 pubdtBladwijzers.Rows.Add(new Object[] { "PatientCodeNaamGebruik", dtPatient.Rows[0]["PatientCodeNaamGebruik"].ToString() });

@@ -78,7 +78,7 @@ namespace BeterSysUtil.Tests
         [Fact]
         public void VervangVeldenFillsPatientDoctorAppointmentCustomerAndUser()
         {
-            string tekst = "%PatientGeslachtU% %PatientNaam%|%patientnaam%|%PatientEmailAdres%|%artsnaam%|%afspraakdatum%|%CRMCustomerNaam%|%gebruikerondertekenaar%|%DeclaratieBedrag%";
+            string tekst = "%PatientGeslachtU% %PatientNaam%|%patientnaam%|%PatientEmailAdres%|%artsnaam%|%afspraakdatum%|%CRMCustomerNaam%|%gebruikerondertekenaar%|%DeclaratieBedrag%|%afspraaktijdkort%";
             var velden = new clVervangVelden { PatientNummer = 11001, ArtsNummer = 11001, AfspraakNummer = 11001, CRMCustomer = 11001, pubZorgSubTrajectNummer = 11001 };
             string[] uit = velden.VervangVelden(tekst).Split('|');
             Assert.Equal("Mevrouw van Dam", uit[0]);
@@ -89,6 +89,7 @@ namespace BeterSysUtil.Tests
             Assert.Equal("De Klant", uit[5]);
             Assert.Equal(Program.dtGebruikers.Rows[0]["GebruikerOndertekenaar"].ToString(), uit[6]);
             Assert.Equal("E " + 155.5.ToString("n2"), uit[7]);
+            Assert.Equal(new DateTime(2030, 4, 5, 9, 30, 0).ToShortTimeString(), uit[8]);
             // a man without an e-mail address
             uit = new clVervangVelden { PatientNummer = 11002, ArtsNummer = 11001, AfspraakNummer = 11001, CRMCustomer = 11001 }.VervangVelden(tekst).Split('|');
             Assert.Equal("Heer Kok", uit[0]);
@@ -114,8 +115,9 @@ namespace BeterSysUtil.Tests
             Database.Voer("delete from BS01ExtraInhoud where ExtraNummer = 11001");
             Database.Voer("insert into BS01ExtraVelden (ExtraNummer, ExtraNaam, ExtraTabel) values (11001, 'Kamer', 'Afspraken')");
             Database.Voer("insert into BS01ExtraInhoud (ExtraNummer, ExtraKeyVeld, ExtraInhoud) values (11001, '11001', 'kamer 3')");
-            var tekst = new EmailTekst("%patientaanhefU%, %patientnummer%, %artsnaam%, %afspraaktijdkort%, %Kamer%, %gebruiker%", 1) { PatientNummer = 11001, AfspraakNummer = 11001, Gebruiker = "beheer" };
-            Assert.Equal("MevrouwA.B. van Dam, 11001, dr. T. Test, 9:30, kamer 3, beheer", tekst.EmailTekstCreate());
+            var tekst = new EmailTekst("%patientaanhefU%, %patientnummer%, %artsnaam%, %afspraaktijdkort%, %Kamer%, %gebruiker%, %datumvandaagkort%, %datumvandaag%", 1) { PatientNummer = 11001, AfspraakNummer = 11001, Gebruiker = "beheer" };
+            string vandaag = DateTime.Today.ToShortDateString();
+            Assert.Equal("Mevrouw A.B. van Dam, 11001, dr. T. Test, 9:30, kamer 3, beheer, " + vandaag + ", " + vandaag, tekst.EmailTekstCreate());
         }
 
         [Fact]
@@ -126,6 +128,7 @@ namespace BeterSysUtil.Tests
             Func<string, string> w = n => Enumerable.Range(0, paren.GetLength(0)).Where(i => paren[i, 0] == n).Select(i => paren[i, 1]).First();
             Assert.Equal("11001", w("PatientNummer"));
             Assert.Equal("mevrouw Van Dam", w("Salutation"));
+            Assert.Equal("AB", w("PatientVoorletters"));
             Assert.Equal("dr. T. Test", w("ArtsNaam"));
             Assert.Equal("1234 AB", w("Postcode"));
             Assert.Equal("Kade 7 ", w("Address"));
@@ -209,6 +212,13 @@ namespace BeterSysUtil.Tests
             Database.Voer("insert into BS01ZKVContractGroepen (ZKVContractGroepNummer, ZKVContractGroepEmail) values (11001, '11002')");
             Assert.Equal(11002, Email.VerstuurMailToelichtingZST(11001).Result);
             Assert.Contains("KOP Declaratie 15A123 VOET", Post.Zoek(onderwerp));
+            // a patient without an address: the user is told, nothing is sent
+            Database.Voer("update BS01ZorgSubTrajecten set PatientNummer = 11002 where ZorgSubTrajectNummer = 11001");
+            string melding = null;
+            Dialogen.Beantwoord<System.Windows.Forms.Form>(f => { melding = (string)f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f); f.DialogResult = System.Windows.Forms.DialogResult.OK; },
+                f => f.GetType().Name == "MessageBoxForm");
+            Assert.Equal(11002, Email.VerstuurMailToelichtingZST(11001).Result);
+            Assert.Equal("Patient 11002 heeft geen email adres, toelichting niet verzonden", melding);
         }
 
         [Fact]
