@@ -1323,15 +1323,6 @@ CREATE TABLE IF NOT EXISTS `BS01Posities` (
   `BreedteMaximaal` INT DEFAULT NULL,
   `PositieOmschrijving` TEXT DEFAULT NULL
 );
-CREATE TABLE IF NOT EXISTS `BS01QeustionListsSent` (
-  `QuestionListSentNumber` INT DEFAULT NULL,
-  `PatientNummer` INT DEFAULT NULL,
-  `QuestionListNumber` INT DEFAULT NULL,
-  `QuestionPatientSelectionNumber` INT DEFAULT NULL,
-  `QuestionListSentDate` DATETIME DEFAULT NULL,
-  `QuestionListSentComputer` VARCHAR(255) DEFAULT NULL,
-  `QuestionListSentUser` VARCHAR(255) DEFAULT NULL
-);
 CREATE TABLE IF NOT EXISTS `BS01QuestionListDiagnoses` (
   `DiagnoseCode` VARCHAR(255) DEFAULT NULL,
   `SpecialismeCode` VARCHAR(255) DEFAULT NULL

@@ -96,7 +96,7 @@ namespace BeterSysUtil.Enquetes2016
                     Email = System.Convert.ToInt32(dtQuestionList.Rows[0]["QuestionListEmail"]);
                     break;
                 case EnqueteType.EnqueteHerinnering:
-                    if (dtQuestionList.Rows[0]["QuestionListReminder"].ToString() == "")
+                    if (dtQuestionList.Rows[0]["QuestionListEmailReminder"].ToString() == "")
                     {
                         ZendatixUtil.ZendatixMessageBoxNew.Show("Aan de vragenlijst is nog geen herinnerings email gekoppeld, bewerking afgebroken");
                         return -1;

@@ -71,6 +71,9 @@ namespace BeterSysUtil.Tests
             Dialogen.BeantwoordMelding(DialogResult.OK); // "nog programmeren"
             Assert.False(Wacht(clEnquetes.VerstuurEnqueteHerinnering(nr, 1, "test")));
             Assert.Contains("Herinnering: http://127.0.0.1/vragenlijst/index.php?cl=01&pt=11105&ql=11101&qls=" + nr, Post.Zoek(onderwerp));
+            onderwerp = Mail(11102, "Herinnering: %vragenlijstlink%");
+            Assert.Equal(nr, clEnquetes.VerstuurEnquete(11105, "11101", nr, clEnquetes.EnqueteType.EnqueteHerinnering).Result);
+            Assert.Contains("Herinnering: http://127.0.0.1/vragenlijst/index.php?cl=01&pt=11105&ql=11101&qls=" + nr, Post.Zoek(onderwerp));
         }
 
         [Fact]
@@ -118,7 +121,7 @@ namespace BeterSysUtil.Tests
         public void CreateQuestionListSentWritesARow()
         {
             int nr = clQuestionLists.CreateQuestionListSent(11105, 11101, 7).Result;
-            Assert.Equal(11105, Database.Lees("select PatientNummer from BS01QeustionListsSent where QuestionListSentNumber = " + nr).Rows[0][0]);
+            Assert.Equal(11105, Database.Lees("select PatientNummer from BS01QuestionListsSent where QuestionListSentNumber = " + nr).Rows[0][0]);
         }
 
         [Fact]
