@@ -228,9 +228,7 @@ namespace BeterSysUtil
                     if (Convert.ToInt32(dtPatientAdres2.Rows[0]["PHuisNummer"]) != Convert.ToInt32(drPatient["PHuisNummer"]))
                     {
                         Rapport = Rapport + "Voor patientnummer " + drPatient["PatientNummer"]?.ToString()
-                            + " een foutieve actuele Huisarts aangetroffen, dit is niet gecorrigeerd. " + "\r";
-                        // Despite the report text saying it was not corrected, the GP number is
-                        // saved through BewaarGegevens.
+                            + " een foutieve actuele Huisarts aangetroffen, dit is gecorrigeerd. " + "\r";
                         await Formulieren.BewaarGegevens("Patient", Program.Vestiging, "", Convert.ToInt32(drPatient["PatientNummer"]),
                             "PatientNummer", new[] { "PHuisNummer" }, new[] { dtPatientAdres2.Rows[0]["PHuisNummer"].ToString() }, false);
 

@@ -141,7 +141,7 @@ namespace BeterSysUtil
                 }
                 // In this model a rule applies only when its Zorgtype is null or "11" after
                 // trimming.
-                if ((dtValidatieRecords.Rows[NumValRec]["Zorgtype"] == null || !(dtValidatieRecords.Rows[NumValRec]["Zorgtype"].ToString().Trim() != "11")))
+                if ((dtValidatieRecords.Rows[NumValRec]["Zorgtype"] == DBNull.Value || !(dtValidatieRecords.Rows[NumValRec]["Zorgtype"].ToString().Trim() != "11")))
                 {
                     {
                         return Convert.ToInt32(dtValidatieRecords.Rows[NumValRec]["AfgeleideBehandelas"]);

@@ -264,6 +264,7 @@ namespace BeterSysUtil.Tests
                     Assert.True(BestandsIntegriteit.BestandsIntegriteitControle().Result);
                     Wacht(() => m.Alles.Contains("10051"));
                     Assert.Contains("Voor patientnummer 10051 een foutief actueel adres aangetroffen, dit is gecorrigeerd.", m.Alles);
+                    Assert.Contains("Voor patientnummer 10051 een foutieve actuele Huisarts aangetroffen, dit is gecorrigeerd.", m.Alles);
                     Assert.Contains("Voor patientnummer 10051 een foutieve actuele ZKV aangetroffen, dit is niet gecorrigeerd.", m.Alles);
                     Assert.Contains("Voor patientnummer 10051 geen actuele apotheek aangetroffen", m.Alles);
                 }
@@ -383,6 +384,8 @@ namespace BeterSysUtil.Tests
             Assert.Equal(34, ValidatieModule.BehandelAs(10091, new DateTime(2025, 6, 1)));
             Traject("2025-01-10 V10001");
             Assert.Equal(31, ValidatieModule.BehandelAs(10091, new DateTime(2025, 6, 1)));
+            Regels("VK_1, AfgeleideBehandelas='1', '35'"); // a rule without a care type
+            Assert.Equal(35, ValidatieModule.BehandelAsZorgtraject(1, 10091, new DateTime(2025, 6, 1)));
         }
 
         [Fact]
