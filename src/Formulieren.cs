@@ -1478,7 +1478,7 @@ namespace BeterSysUtil
                 if (wordflag == true)
                 {
                     //add new ftp subfolder
-                    string directory = "ftp://203.0.113.11/portal.example/public_html/" + ScriptaUtil.Program.VestigingString + "/word/";
+                    string directory = ScriptaUtil.Program.FTPServer + "/portal.example/public_html/" + ScriptaUtil.Program.VestigingString + "/word/";
 
                     if (!FtpDirectoryExists(directory, Program.ftpUserID, Program.ftpPassword))
                     {

@@ -102,6 +102,25 @@ namespace BeterSysUtil.Tests
         }
 
         [Fact]
+        public void UploadTPutsWordFilesAndInvoicesInTheirFolders()
+        {
+            string word = Maak(Path.Combine(Map, "Word13025.doc")), factuur = Maak(Path.Combine(Map, "13026.pdf"));
+            Weg("Word13025.doc", "word");
+            Weg("13026.pdf", "factuur");
+            Formulieren.UploadT(word, 1, true);
+            for (int i = 0; i < 100 && OpServer("Word13025.doc", "word") != new FileInfo(word).Length; i++) Thread.Sleep(100);
+            Formulieren.FactuurFlag = true;
+            try
+            {
+                Formulieren.UploadT(factuur, 1);
+                for (int i = 0; i < 100 && OpServer("13026.pdf", "factuur") != new FileInfo(factuur).Length; i++) Thread.Sleep(100);
+            }
+            finally { Formulieren.FactuurFlag = false; }
+            Assert.Equal(new FileInfo(word).Length, OpServer("Word13025.doc", "word"));
+            Assert.Equal(new FileInfo(factuur).Length, OpServer("13026.pdf", "factuur"));
+        }
+
+        [Fact]
         public void OfficeDocumentsAreFetchedAndRegistered()
         {
             string word = @"c:\myfiles\betersys\01\Word\Word13031.doc", excel = @"c:\myfiles\betersys\01\Excel\Excel13033.xls";
@@ -163,21 +182,21 @@ namespace BeterSysUtil.Tests
             return pad;
         }
 
-        private static string Ftp(string naam)
+        private static string Ftp(string naam, string map = "scans")
         {
-            return ScriptaUtil.Program.FTPServer + "/01/scans/" + naam;
+            return ScriptaUtil.Program.FTPServer + "/01/" + map + "/" + naam;
         }
 
-        private static long OpServer(string naam)
+        private static long OpServer(string naam, string map = "scans")
         {
-            return ScriptaUtil.ScriptaFTP.FTPFileSize(Ftp(naam), Program.ftpUserID, Program.ftpPassword);
+            return ScriptaUtil.ScriptaFTP.FTPFileSize(Ftp(naam, map), Program.ftpUserID, Program.ftpPassword);
         }
 
-        private static void Weg(string naam)
+        private static void Weg(string naam, string map = "scans")
         {
             try
             {
-                ScriptaUtil.ScriptaFTP.MaakVerzoek(Ftp(naam), Program.ftpUserID, Program.ftpPassword, WebRequestMethods.Ftp.DeleteFile).GetResponse().Close();
+                ScriptaUtil.ScriptaFTP.MaakVerzoek(Ftp(naam, map), Program.ftpUserID, Program.ftpPassword, WebRequestMethods.Ftp.DeleteFile).GetResponse().Close();
             }
             catch (WebException)
             {
