@@ -223,8 +223,8 @@ namespace BeterSysUtil
                 }
                 else
                 {
-                    // A null PHuisNummer in either row makes Convert.ToInt32 return 0. Any other
-                    // value that cannot be converted throws and ends the whole check.
+                    // A patient without a GP link holds 0 (the column's default), so it differs and is
+                    // corrected. A null or other value that cannot be converted throws and ends the whole check.
                     if (Convert.ToInt32(dtPatientAdres2.Rows[0]["PHuisNummer"]) != Convert.ToInt32(drPatient["PHuisNummer"]))
                     {
                         Rapport = Rapport + "Voor patientnummer " + drPatient["PatientNummer"]?.ToString()

@@ -245,12 +245,12 @@ namespace BeterSysUtil.Tests
         }
 
         [Fact]
-        public void BestandsIntegriteitControleMendsPatientLinksAndZeroDates()
+        public void BestandsIntegriteitControleMendsTheLinksOfAPatientEnteredByNumberOnlyAndZeroDates()
         {
             Database.Login();
             foreach (string t in new[] { "Patient", "PatientAdres", "PatientHuisarts", "PatientZKV", "PatientApotheek" })
                 Database.Voer("delete from BS01" + t + " where PatientNummer between 10000 and 10999");
-            Database.Voer("insert into BS01Patient (PatientNummer, PAdrNummer, PHuisNummer, PApotNummer, PatZKVNummer) values (10051, 1, '1', 0, 10051)");
+            Database.Voer("insert into BS01Patient (PatientNummer, PatientNaam) values (10051, 'Zonder, K.')");
             Database.Voer("insert into BS01PatientAdres (PAdrNummer, PatientNummer, PAdrDatumIngang) values (10051, 10051, '2020-01-01')");
             Database.Voer("insert into BS01PatientHuisarts (PHuisNummer, PatientNummer, HuisArtsNummer) values ('10051', 10051, 2)");
             Database.Voer("insert into BS01PatientZKV (PatZKVNummer, PatientNummer, ZKVNummer) values (10052, 10051, 1)");
@@ -269,7 +269,7 @@ namespace BeterSysUtil.Tests
                     Assert.Contains("Voor patientnummer 10051 geen actuele apotheek aangetroffen", m.Alles);
                 }
                 DataRow r = Database.Lees("select PAdrNummer, PHuisNummer, PatZKVNummer, COVPeildatum from BS01Patient where PatientNummer = 10051").Rows[0];
-                Assert.Equal(new object[] { 10051, "10051", 10051, DBNull.Value }, r.ItemArray);
+                Assert.Equal(new object[] { 10051, 10051, 0, DBNull.Value }, r.ItemArray);
             }
             finally { Database.Voer("delete from BSccTabelVelden where TabelNaam = 'Patient' and TabelVeldNaam = 'COVPeildatum'"); }
         }

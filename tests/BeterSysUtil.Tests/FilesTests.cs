@@ -91,6 +91,7 @@ namespace BeterSysUtil.Tests
             string pdf = Maak(Path.Combine(Map, "13021.pdf"));
             string lokaal = @"c:\myfiles\betersys\01\13021.pdf";
             File.Delete(lokaal);
+            Weg("13021.pdf"); // an earlier run's copy has the same length
             Formulieren.FactuurFlag = false;
             Formulieren.UploadT(pdf, 1);
             for (int i = 0; i < 100 && OpServer("13021.pdf") != new FileInfo(pdf).Length; i++) Thread.Sleep(100);
@@ -144,17 +145,20 @@ namespace BeterSysUtil.Tests
         }
 
         [Fact]
-        public async Task LeesPostcodeFillsStreetAndPlace()
+        public void LeesPostcodeFillsStreetAndPlace()
         {
-            Assert.True(await Postcode.LeesPostcode("1011AB"));
+            Assert.True(Postcode.LeesPostcode("1011AB").Result);
             Assert.Equal("Voorbeeldstraat", Postcode.pubStraatNaam);
             Assert.Equal("Amsterdam", Postcode.pubPlaatsNaam);
-            Assert.True(await Postcode.LeesPostcode("3511 ef"));
+            Assert.True(Postcode.LeesPostcode("3511 ef").Result);
             Assert.Equal("Testlaan", Postcode.pubStraatNaam);
             Assert.Equal("Utrecht", Postcode.pubPlaatsNaam);
 
             Dialogen.BeantwoordMelding(DialogResult.OK); // "Postcode 9999ZZ niet gevonden"
-            Assert.False(await Postcode.LeesPostcode("9999ZZ"));
+            // the notice shows after the lookup's await; the answering timer runs on this thread, so it keeps pumping
+            Task<bool> onbekend = Postcode.LeesPostcode("9999ZZ");
+            while (!onbekend.IsCompleted) { Application.DoEvents(); Thread.Sleep(10); }
+            Assert.False(onbekend.Result);
             Assert.Equal("", Postcode.pubStraatNaam + Postcode.pubPlaatsNaam);
         }
 
