@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace BeterSysUtil.Tests
@@ -21,6 +22,16 @@ namespace BeterSysUtil.Tests
         public static void BeantwoordMelding(DialogResult knop)
         {
             Beantwoord(f => f.GetType().Name == "MessageBoxForm", f => f.DialogResult = knop);
+        }
+
+        /// <summary>
+        /// Waits for a job while this thread keeps pumping, so that a notice the job shows after its first await (on
+        /// another thread) is still answered by this thread's timer.
+        /// </summary>
+        public static T Wacht<T>(Task<T> taak)
+        {
+            while (!taak.IsCompleted) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+            return taak.Result;
         }
 
         private static void Beantwoord(Func<Form, bool> soort, Action<Form> antwoord)

@@ -155,10 +155,7 @@ namespace BeterSysUtil.Tests
             Assert.Equal("Utrecht", Postcode.pubPlaatsNaam);
 
             Dialogen.BeantwoordMelding(DialogResult.OK); // "Postcode 9999ZZ niet gevonden"
-            // the notice shows after the lookup's await; the answering timer runs on this thread, so it keeps pumping
-            Task<bool> onbekend = Postcode.LeesPostcode("9999ZZ");
-            while (!onbekend.IsCompleted) { Application.DoEvents(); Thread.Sleep(10); }
-            Assert.False(onbekend.Result);
+            Assert.False(Dialogen.Wacht(Postcode.LeesPostcode("9999ZZ")));
             Assert.Equal("", Postcode.pubStraatNaam + Postcode.pubPlaatsNaam);
         }
 

@@ -36,13 +36,6 @@ namespace BeterSysUtil.Tests
             return onderwerp;
         }
 
-        // lets the test thread answer a notice that a job shows after its first await
-        private static T Wacht<T>(Task<T> taak)
-        {
-            while (!taak.IsCompleted) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
-            return taak.Result;
-        }
-
         [Fact]
         public void SentListHoldsTheActiveQuestions()
         {
@@ -69,7 +62,7 @@ namespace BeterSysUtil.Tests
             string onderwerp = Mail(11102, "Herinnering: %vragenlijstlink%");
             int nr = clEnquetes.SaveQuestionListSent(11105, 11101).Result;
             Dialogen.BeantwoordMelding(DialogResult.OK); // "nog programmeren"
-            Assert.False(Wacht(clEnquetes.VerstuurEnqueteHerinnering(nr, 1, "test")));
+            Assert.False(Dialogen.Wacht(clEnquetes.VerstuurEnqueteHerinnering(nr, 1, "test")));
             Assert.Contains("Herinnering: http://127.0.0.1/vragenlijst/index.php?cl=01&pt=11105&ql=11101&qls=" + nr, Post.Zoek(onderwerp));
             onderwerp = Mail(11102, "Herinnering: %vragenlijstlink%");
             Assert.Equal(nr, clEnquetes.VerstuurEnquete(11105, "11101", nr, clEnquetes.EnqueteType.EnqueteHerinnering).Result);
@@ -92,7 +85,7 @@ namespace BeterSysUtil.Tests
         public void NoMoreSurveysBlocksOnlyThatPatient()
         {
             Dialogen.BeantwoordMelding(DialogResult.OK);
-            Assert.True(Wacht(clEnquetes.PatientGeenEnquetesMeer(11101)));
+            Assert.True(Dialogen.Wacht(clEnquetes.PatientGeenEnquetesMeer(11101)));
             Assert.False(clEnquetes.ControleerPatientEnquete(11101).Result);
             Assert.True(clEnquetes.ControleerPatientEnquete(11105).Result);
         }
