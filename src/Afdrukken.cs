@@ -360,11 +360,12 @@ namespace BeterSysUtil
                     X += widthMedicineName + 25;
                     drMedicineNote = new Rectangle(X, y, widthMedicineMote + 15, heightMedicineNote);
                     X = 20;
-                    y += heightApplicationText;
+                    y += Math.Max(heightMedicineName, heightMedicineNote);
                     drApplicationText = new Rectangle(X, y, widthApplicationErxt + 15, heightApplicationText);
                     X += widthApplicationErxt + 25;
                     drApplicationNote = new Rectangle(X, y, widthApplicationNote + 15, heightApplicationNote);
                     X = 20;
+                    y += Math.Max(heightApplicationText, heightApplicationNote);
                 }
                 else
                 {
@@ -467,6 +468,7 @@ namespace BeterSysUtil
         }
 
         static int AfsprNummer = 0;
+        static DataTable dtAdresAfspraak;
         public static async Task AfsprakenKaart(int Vestiging, int PatientNummer, int AfspraakNummer)
         {
 
@@ -481,11 +483,12 @@ namespace BeterSysUtil
             patient = PatientNummer;
             AfsprNummer = AfspraakNummer;
             vestiging = Vestiging;
+            dtAdresAfspraak = await DataTabellen.dtAdresActueel(DateTime.Today, PatientNummer);
 
             pd.Print();
         }
 
-        private static async void pdAfspraak_PrintPage(object sender, PrintPageEventArgs e)
+        private static void pdAfspraak_PrintPage(object sender, PrintPageEventArgs e)
         {
             // Despite its name, intRegelHoogte is the right edge x (750) of the card.
             // PraktijkDeelX (380) separates the patient and practice part on the left from the
@@ -541,7 +544,7 @@ namespace BeterSysUtil
             e.Graphics.DrawString("Bijzonderheden", VerdanaBody, Brushes.Black, intRegelHoogte - 5, BovensteLijnY + 5, strF);
 
             DataTable dtPatient = DataTabellen.dtAlgemeen("Select * from BS" + ScriptaUtil.Program.VestigingString + "Patient where PatientNummer = " + patient.ToString() + ";");
-            DataTable dtAdres = await DataTabellen.dtAdresActueel(DateTime.Today, patient);
+            DataTable dtAdres = dtAdresAfspraak;
 
             if (dtPatient.Rows.Count > 0)
             {
@@ -1114,7 +1117,7 @@ namespace BeterSysUtil
                 }
 
             }
-            if (splitsOmzetSpecialisme)
+            if (splitsOmzetSpecialisme && dtOmzet.Rows.Count > 0)
             {
                 e.Graphics.DrawString(dtOmzet.Rows[dtOmzet.Rows.Count - 1]["ArtikelGroep"].ToString(), VerdanaBody, Brushes.Black, 60, regelPositie);
                 e.Graphics.DrawString(dtOmzet.Rows[dtOmzet.Rows.Count - 1]["ArtikelGroep1"].ToString(), VerdanaBody, Brushes.Black, 100, regelPositie);
