@@ -31,6 +31,16 @@ namespace BeterSysUtil
         /// </summary>
         public static async void ZoekMaximaleVrijeRuimte(int ArtsNummer, DateTime Datum)
         {
+            await ZoekMaximaleVrijeRuimteKern(ArtsNummer, Datum);
+        }
+
+        private static void ZoekMaximaleVrijeRuimteSynchroon(int ArtsNummer, DateTime Datum)
+        {
+            ZoekMaximaleVrijeRuimteKern(ArtsNummer, Datum).GetAwaiter().GetResult();
+        }
+
+        private static async Task ZoekMaximaleVrijeRuimteKern(int ArtsNummer, DateTime Datum)
+        {
             System.Data.DataTable dtArtsBeschikbaarheid = DataTabellen.dtAlgemeen("Select * from BS" + ScriptaUtil.Program.VestigingString + "ArtsBeschikbaar where ArtsNummer = " + ArtsNummer.ToString() + " and ArtsBDatum = " + ScriptaUtil.ScriptaMySql.MaakMySqlDatum(Datum, true) + " and TijdGeblokkeerd = false; ");
             if (dtArtsBeschikbaarheid.Rows.Count == 0) { return; }
             bool[] MinutenArray = new bool[1440];
@@ -102,7 +112,7 @@ namespace BeterSysUtil
         /// </summary>
         public void ZoekMaximaleVrijeRuimteAsynchroon(int ArtsNummer, DateTime Datum)
         {
-            ZoekMaximaleVrijeRuimteDelegate worker = new ZoekMaximaleVrijeRuimteDelegate(ZoekMaximaleVrijeRuimte);
+            ZoekMaximaleVrijeRuimteDelegate worker = new ZoekMaximaleVrijeRuimteDelegate(ZoekMaximaleVrijeRuimteSynchroon);
             AsyncCallback completedCallback = new AsyncCallback(MyTaskCompletedCallback);
             lock (_sync)
             {
@@ -129,7 +139,9 @@ namespace BeterSysUtil
             AsyncOperation async = (AsyncOperation)ar.AsyncState;
 
             // завершение асинхронного метода MyTask
-            worker.EndInvoke(ar);
+            Exception fout = null;
+            try { worker.EndInvoke(ar); }
+            catch (Exception ex) { fout = ex; }
 
             // Сброс статуса компонента до состояния «Готов (не занят)»
             lock (_sync)
@@ -138,9 +150,9 @@ namespace BeterSysUtil
             }
 
             // Создание объекта AsyncCompeletedEventArgs, предназначенного для передачи обработчику
-            // MyTaskCompleted. Для данной реализации передача объекта AsyncCompletedEventArgs обработчику событий
-            // не выполняется, поскольку свойства Error, Cancelled и UserState не задаются.
-            AsyncCompletedEventArgs e = new AsyncCompletedEventArgs(null, false, null);
+            // MyTaskCompleted. Свойство Error содержит исключение рабочего метода,
+            // свойства Cancelled и UserState не задаются.
+            AsyncCompletedEventArgs e = new AsyncCompletedEventArgs(fout, false, null);
 
             // Вызов метода PostOperationCompleted объекта AsyncOperation для вызова обработчика
             // событий MyTaskCompleted (или метода OnMyTaskCompleted)
@@ -197,7 +209,7 @@ namespace BeterSysUtil
             System.Data.DataTable dt = DataTabellen.dtAlgemeen("Select * from BS" + ScriptaUtil.Program.VestigingString + "Posities" + " where PositieNummer = " + PositieNummer.ToString() + ";");
             // When the position has no row, one is copied in from the standard table and the
             // lookup is made again.
-            if (dt.Rows.Count == 0) { LeesPositieStandaard(PositieNummer); return LeesPositie(PositieNummer, out Breedte); }
+            if (dt.Rows.Count == 0) { Task.Run(() => LeesPositieStandaard(PositieNummer)).GetAwaiter().GetResult(); return LeesPositie(PositieNummer, out Breedte); }
             Breedte = Convert.ToInt32(dt.Rows[0]["BreedteMaximaal"]);
             return new Point(Convert.ToInt32(dt.Rows[0]["X"]), Convert.ToInt32(dt.Rows[0]["Y"]));
         }
@@ -220,7 +232,7 @@ namespace BeterSysUtil
             return true;
         }
 
-        private static async void LeesPositieStandaard(int PositieNummer)
+        private static async Task LeesPositieStandaard(int PositieNummer)
         {
             // The standard table name has no VestigingString, so every location reads the same
             // defaults.
