@@ -171,7 +171,7 @@ namespace BeterSysUtil
                 {
                     // When a patient has more than one open address, row 0 is whichever the
                     // database returns first, since the query has no order.
-                    if (Convert.ToInt32(dtPatientAdres.Rows[0]["PAdrNummer"]) != Convert.ToInt32(drPatient["PAdrNummer"]))
+                    if (drPatient["PAdrNummer"] is DBNull || Convert.ToInt32(dtPatientAdres.Rows[0]["PAdrNummer"]) != Convert.ToInt32(drPatient["PAdrNummer"]))
                     {
                         Rapport = Rapport + "Voor patientnummer " + drPatient["PatientNummer"]?.ToString()
                             + " een foutief actueel adres aangetroffen, dit is gecorrigeerd. " + "\r";
@@ -247,7 +247,7 @@ namespace BeterSysUtil
                 else
                 {
                     // An insurer mismatch is only reported; nothing is updated.
-                    if (Convert.ToInt32(dtPatientZKV.Rows[0]["PatZKVNummer"]) != Convert.ToInt32(drPatient["PatZKVNummer"]))
+                    if (drPatient["PatZKVNummer"] is DBNull || Convert.ToInt32(dtPatientZKV.Rows[0]["PatZKVNummer"]) != Convert.ToInt32(drPatient["PatZKVNummer"]))
                     {
                         Rapport = Rapport + "Voor patientnummer " + drPatient["PatientNummer"]?.ToString()
                             + " een foutieve actuele ZKV aangetroffen, dit is niet gecorrigeerd. " + "\r";
