@@ -12,7 +12,7 @@ namespace BeterSysUtil
         public async static void UpdateZorgActiviteiten2015(string VestigingNummer, string ConnectString, string Specialisme)
   {
    string VestigingString = VestigingNummer.PadLeft(2, '0');
-            DataTable dtZorgactiviteitenNZA = DataTabellen.dtAlgemeen("Select * from BSccZorgactiviteiten2015 where isnull(EindDatum)", 1);
+            DataTable dtZorgactiviteitenNZA = DataTabellen.dtAlgemeen("Select * from BSccZorgactiviteiten2015", 1);
             for (int Teller = 0; Teller < dtZorgactiviteitenNZA.Rows.Count; Teller++)
             {
                 DataTable dtZorgactiviteiten = DataTabellen.dtAlgemeen("Select * from BS" + VestigingString + "ZorgActiviteiten where ZorgactiviteitCode = '" + Formulieren.EscapeQuotes(dtZorgactiviteitenNZA.Rows[Teller]["Zorgactiviteit_Code"].ToString()) + "' and IngangsDatum = " + ZendatixMySql.MaakMySqlDatum(Convert.ToDateTime(dtZorgactiviteitenNZA.Rows[Teller]["IngangsDatum"])) + " and SpecialismeCode = '" + Formulieren.EscapeQuotes(Specialisme) + "';");

@@ -322,9 +322,9 @@ namespace BeterSysUtil.Tests
             Database.Voer("insert into BSccZorgactiviteiten2015 (Zorgactiviteit_Code, Zorgactiviteit_Omschrijving, IngangsDatum, EindDatum) values ('T10084', 'Consult 2015', '2015-01-01', null), ('T10085', 'Beeindigd', '2015-01-01', '2016-01-01')");
             ClassZorgActiviteiten.UpdateZorgActiviteiten("1", "");
             ClassZorgActiviteiten.UpdateZorgActiviteiten2015("1", "", "0303");
-            Wacht(() => Database.Lees("select * from BS01ZorgActiviteiten where ZorgactiviteitCode in ('T10081', 'T10084') or EindDatum is not null and ZorgactiviteitCode = 'T10082'").Rows.Count == 3);
+            Wacht(() => Database.Lees("select * from BS01ZorgActiviteiten where ZorgactiviteitCode in ('T10081', 'T10084', 'T10085') or EindDatum is not null and ZorgactiviteitCode = 'T10082'").Rows.Count == 4);
             DataTable dt = Database.Lees("select ZorgactiviteitCode, SpecialismeCode, ValidatieKlasse, EindDatum, ZorgactiviteitActief, NZAOmschrijving from BS01ZorgActiviteiten where ZorgactiviteitCode like 'T100%' order by ZorgactiviteitCode");
-            Assert.Equal(new[] { "T10081|0310|3||True|Consult", "T10082|0310||31-12-2023|False|", "T10084|0303|0||True|Consult 2015" },
+            Assert.Equal(new[] { "T10081|0310|3||True|Consult", "T10082|0310||31-12-2023|False|", "T10084|0303|0||True|Consult 2015", "T10085|0303|0|01-01-2016|False|Beeindigd" },
                 dt.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Select(v => v is DateTime d ? d.ToString("dd-MM-yyyy") : v.ToString()))));
             Assert.NotEqual(DBNull.Value, Waarde("select ZorgActiviteitNummer from BS01ZorgActiviteiten where ZorgactiviteitCode = 'T10081'"));
         }
