@@ -64,6 +64,7 @@ namespace BeterSysUtil
 
          int SpaceY1 = 60;
          int lineheight = 20;
+         if (dtDisAanleverProblemen.Rows.Count == 0) { return; }
          // The header is taken from the first row, so all rows are expected to share one delivery
          // run.
          string header = "DisAanleverproblemen maand " + dtDisAanleverProblemen.Rows[0]["AanleverMaand"].ToString() + ", datum " + dtDisAanleverProblemen.Rows[0]["Datum"].ToString()
