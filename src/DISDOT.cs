@@ -347,6 +347,7 @@ namespace BeterSysUtil
                     catch
                     {
                         ZendatixMessageBoxNew.Show("Directory " + pubBestandenPad + " is noodzakelijk voor het aanleveren van DIS gegevens. Het is niet gelukt deze directory aan te maken, neem contact op met uw systeembeheerder. \r\n Procedure afgebroken");
+                        FatalError = true;
                         // Only this call is abandoned. Later calls find pubBestandenPad already
                         // filled and try to write into the folder anyway.
                         return;
@@ -364,6 +365,7 @@ namespace BeterSysUtil
             catch (Exception e)
             {
                 ZendatixMessageBoxNew.Show("Invalid Operation : \n" + e.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                FatalError = true;
             }
         }
 
@@ -680,7 +682,7 @@ namespace BeterSysUtil
                 FatalError = true;
                 Patient = "00000000";
             }
-            Patient += "00";
+            Patient = Patient.PadLeft(8, '0') + "00";
             string KoppelNummer = dtPatient.Rows[0]["PatientKoppelNummer"].ToString();
             // A patient without a link number gets a new number from the system table, and it is
             // saved at once. The saved number stays even if the delivery is stopped.
