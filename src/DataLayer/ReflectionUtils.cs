@@ -28,10 +28,10 @@ namespace BeterSysUtil.DataLayer
 
                 if (typeof(IList).IsAssignableFrom(field.FieldType))
                 {
-                    foreach (var item in (value as IList))
+                    foreach (var item in (value as IList) ?? new object[0])
                     {
                         // decision based on item's type
-                        var itemType = item.GetType();
+                        var itemType = item?.GetType();
                     }
                 }
                 else
