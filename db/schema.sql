@@ -425,6 +425,7 @@ CREATE TABLE IF NOT EXISTS `BSccVestigingen` (
   `SFTPServer` VARCHAR(255) DEFAULT NULL,
   `SFTPUser` VARCHAR(255) DEFAULT NULL,
   `SFTPPassword` VARCHAR(255) DEFAULT NULL,
+  `HoofdVestiging` INT NOT NULL DEFAULT 0,
   PRIMARY KEY (`VestigingNummer`)
 );
 CREATE TABLE IF NOT EXISTS `BSccWebTekstenStandaard` (
@@ -1800,12 +1801,12 @@ INSERT INTO BSccVestigingen (VestigingNummer, VestigingNaam, VestAdres, VestPost
   VestOpeningstijden, VestAfmeldenAfspraken, MinimaleVersie, ReminderCost, BetalingsTermijn, VestNAWOpFactuur, VestigingZorgverlenerscode,
   SMSAfzender, SMSMethode, iDealPSP, EmailSMTPServer, EmailSMTPPort, EmailSMTPUser, EmailSMTPPassword, EmailCOV, PostcodeKlantNummer, PostcodeWachtwoord,
   PDFDOTFactuurTemplate, COVCertificaat, DISGebruikersNaam, KvKNummer, KvKVestiging, VragenlijstURL, ReviewVerzekerdeZorgGMail, ReviewNietVerzekerdeZorgGMail,
-  FTPServer, FTPUser, FTPPassword, SFTPServer, SFTPUser, SFTPPassword)
+  FTPServer, FTPUser, FTPPassword, SFTPServer, SFTPUser, SFTPPassword, HoofdVestiging)
 VALUES (1, 'Kliniek Centrum', 'Stationsplein 1', '1012AB', 'Amsterdam', '020-1234567', '020-1234568', 'info@kliniek-centrum.test', 'kliniek-centrum.test',
   'ma-vr 8:00-17:00', 'Afmelden kan tot 24 uur van tevoren', '0.0.0', 15.00, '30', 1, '12345678',
   'Kliniek', 1, 1, '127.0.0.1', 2525, '', '', 'cov@kliniek-centrum.test', '1001', 'postcode',
   '', '5801802001', 'dis', '12345678', '000012345678', 'http://127.0.0.1/vragenlijst', 1, 1,
-  '127.0.0.1:2121', 'betersys', 'betersys', '127.0.0.1', 'betersys', 'betersys');
+  '127.0.0.1:2121', 'betersys', 'betersys', '127.0.0.1', 'betersys', 'betersys', 1);
 
 -- A user
 INSERT INTO BSccGebruikers (Gebruikersnaam, GebruikerOndertekenaar, PatientDossierFormulier, WijzigEersteHoofdletter, GebruikerInnerJoin, LaasteMededeling, Actief, Vestiging, AuthPatientDossier)

@@ -541,10 +541,16 @@ namespace BeterSysUtil
                     " ArtsBDatum >= " + ScriptaMySql.MaakMySqlDatum(DatumVanaf) + " and " +
                     " ArtsBDatum <= " + ScriptaMySql.MaakMySqlDatum(DatumEinde);
 
+                DataTable dtNieuw = DataTabellen.dtAlgemeen(sSQLArtsBeschikbaar);
+                if (dtNieuw == null)
+                {
+                    return new DataTable();
+                }
+
                 dateAlleArtsBeschikbaarDatumVanaf = DatumVanaf;
                 dateAlleArstBeschikbaarDatumEinde = DatumEinde;
 
-                McbClass.dtAlleArtsBeschikbaar = DataTabellen.dtAlgemeen(sSQLArtsBeschikbaar);
+                McbClass.dtAlleArtsBeschikbaar = dtNieuw;
             }
             string sFilter = "";
             int iFilterCount = 0;
@@ -954,7 +960,7 @@ namespace BeterSysUtil
                 sql = sql + " and ((" + tabel + ".SpecialismeNummer) = '" + SqlTekst(SpecialismeCode) + "')";
             }
             sql = sql + ") order by BeginDatum DESC;";
-            DataTable dt = DataTabellen.dtAlgemeen(sql);
+            DataTable dt = DataTabellen.dtAlgemeen(sql) ?? new DataTable();
             // Adds a display column in the form "description (DBCNummer)", for example "Griep
             // (12)".
             dt.Columns.Add("DiagnoseMCB", typeof(string));
@@ -1166,7 +1172,7 @@ namespace BeterSysUtil
             string sql = "";
             if (AlleenHoofdVestigingen)
             {
-                sql = "select * from BSccVestigingen where ((('HoofdVestiging') = 'VestigingNummer'));";
+                sql = "select * from BSccVestigingen where (((HoofdVestiging) = VestigingNummer));";
             }
             else
             {

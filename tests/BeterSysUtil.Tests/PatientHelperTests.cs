@@ -158,6 +158,7 @@ namespace BeterSysUtil.Tests
             Assert.Equal(2, (await DataTabellen.dtPatientZKV(1, 14002)).Rows.Count);
             Assert.Equal(DateTime.Today.Year - 2000 - (DateTime.Today < new DateTime(DateTime.Today.Year, 6, 15) ? 1 : 0), DataTabellen.BerekenLeeftijd(new DateTime(2000, 6, 15)));
             Assert.Contains(DataTabellen.dtVestigingen(false).Rows.Cast<DataRow>(), r => Convert.ToInt32(r["VestigingNummer"]) == 1);
+            Assert.Contains(DataTabellen.dtVestigingen(true).Rows.Cast<DataRow>(), r => Convert.ToInt32(r["VestigingNummer"]) == 1);
             Database.Voer("delete from BS01SysteemTabel where Volgnummer = 14001 or Omschrijving = 'Helpertest teller'");
             Assert.True(DataTabellen.SchrijfSysteemTabel(14001, "tekst", 7));
             Assert.Equal("tekst", await DataTabellen.HaalSysteemTabelString(1, 14001));
