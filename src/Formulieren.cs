@@ -344,7 +344,8 @@ namespace BeterSysUtil
                 string PatientNaam = dtPatient.Rows[0]["PatientNaam"].ToString();
                 if (PatientNaam.IndexOf("System") > -1)
                 {
-                    return await AddPatientInformatie(PatientNummer);
+                    dtPatient = DataTabellen.dtAlgemeen("select * from BS" + ScriptaUtil.Program.VestigingString + "Patient where PatientNummer = " + PatientNummer.ToString());
+                    PatientNaam = dtPatient.Rows[0]["PatientNaam"].ToString();
                 }
                 drPatientInformatie["PatientNaam"] = PatientNaam;
                 drPatientInformatie["PatientCodeNaamgebruik"] = dtPatient.Rows[0]["PatientCodeNaamgebruik"];
@@ -522,7 +523,7 @@ namespace BeterSysUtil
             string[] velden = new string[] { "LogboekDatum", "LogboekGebruiker", "LogboekFormulier", "LogboekAantekening", "LogboekPatientNummer", "LogboekComputer", "LogboekActie" };
             string[] waardes = new string[] { ScriptaUtil.ScriptaMySql.MaakMySqlDatum(DateTime.Today), "'" + ScriptaUtil.Program.Gebruiker + "'", "'" + Formulier + "'", "\"" + Aantekening.Replace("\"", "'") + "\"", "'" + PatientNummer.ToString() + "'", "'" + Environment.MachineName + "'", "'" + Actie + "'" };
             int LogboekNummer =await DataTabellen.HaalSysteemTabelIntOpNaamAsync("LogboekNummer", Vestiging);
-            await BewaarGegevens(TabelNaam, Program.Vestiging, "", LogboekNummer, "LogboekNummer", velden, waardes,false);
+            await BewaarGegevens(TabelNaam, Vestiging, "", LogboekNummer, "LogboekNummer", velden, waardes,false);
         }
 
 
@@ -531,8 +532,8 @@ namespace BeterSysUtil
             string VestStr = ScriptaUtil.Program.VestigingString;
             int DBCParallelNummer = await DataTabellen.HaalSysteemTabelInt(Vestiging, 176);
 
-            string SQLText = "Insert into BS" + VestStr + "PatientDBCParallel as PatientDBCParallel (DBCParallelNummer, DBCParallelDatum, DBCParallelGebruiker, DBCParallelAantekening)  " +
-                "values (" + DBCParallelNummer.ToString() + ", " + DateTime.Today.ToShortDateString() + ", '" + Gebruiker + "', '" + ScriptaUtil.Formulieren.EscapeQuotes(Reden) + "');";
+            string SQLText = "Insert into BS" + VestStr + "PatientDBCParallel (DBCParallelNummer, DBCParallelDatum, DBCParallelGebruiker, DBCParallelAantekening)  " +
+                "values (" + DBCParallelNummer.ToString() + ", " + ScriptaUtil.ScriptaMySql.MaakMySqlDatum(DateTime.Today, true) + ", '" + Gebruiker + "', '" + ScriptaUtil.Formulieren.EscapeQuotes(Reden) + "');";
 
 
             await Formulieren.RunSQLAsync(SQLText, true);
@@ -1255,7 +1256,7 @@ namespace BeterSysUtil
                 }
 
                 ScriptaUtil.ScriptaMessageBoxNew.Show("Webtekst " + WebTekstNummer.ToString() + " gekopieerd uit standaard webteksten, pas deze nog aan naar de eigen tekst, huidige tekst\r\n" + dtWebTekstStandaard.Rows[0]["HTMLTekst"], "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
-                ScriptaUtil.ScriptaMySql.RunSQL("Insert into BS" + Vestiging + "WebTeksten (Volgnummer, HTMLTekst, Omschrijving) VALUES (" + dtWebTekstStandaard.Rows[0]["Volgnummer"] + ",\"" + dtWebTekstStandaard.Rows[0]["HTMLTekst"].ToString().Replace("\"", "'") + "\", '" + dtWebTekstStandaard.Rows[0]["Omschrijving"] + "');");
+                ScriptaUtil.ScriptaMySql.RunSQL("Insert into BS" + Vestiging + "WebTeksten (Volgnummer, HTMLTekst, Omschrijving) VALUES (" + dtWebTekstStandaard.Rows[0]["Volgnummer"] + ",\"" + dtWebTekstStandaard.Rows[0]["HTMLTekst"].ToString().Replace("\"", "'") + "\", '" + ScriptaUtil.Formulieren.EscapeQuotes(dtWebTekstStandaard.Rows[0]["Omschrijving"].ToString()) + "');");
 
                 dt = DataTabellen.dtAlgemeen(SQLText);
 
@@ -3079,7 +3080,7 @@ namespace BeterSysUtil
                     }
                 }
 
-                string idstr = " fietsbel"; 
+                string idstr = " " + TabelVelden.Columns[0].ColumnName.ToString(); 
 
                 strSql = strSql.TrimEnd(',') + " where " + idstr + " = '" + ScriptaUtil.Formulieren.EscapeQuotes(drAdres[0].ToString()) + "'";
 
