@@ -82,11 +82,17 @@ namespace BeterSysUtil
                 return;
             }
 
-            // The permission granted is pubBevoegdheidNummer, set by the caller, not the text box.
+            // The permission granted is the number shown in the text box, which is also saved.
             // Grants run one at a time, in row order.
+            int intBevoegdheidNummer;
+            if (!int.TryParse(tbBevoegdheidNummer.Text, out intBevoegdheidNummer))
+            {
+                ScriptaUtil.ScriptaMessageBoxNew.Show("Vul een geldig bevoegdheidnummer in", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "");
+                return;
+            }
             for (int i = 0; i < dtGebruikers.Rows.Count; i++)
             {
-                await clBevoegdheden.CreateGebruikerBevoegdheid(dtGebruikers.Rows[i]["Gebruikersnaam"].ToString(), pubBevoegdheidNummer);
+                await clBevoegdheden.CreateGebruikerBevoegdheid(dtGebruikers.Rows[i]["Gebruikersnaam"].ToString(), intBevoegdheidNummer);
             }
 
             // Runs only after every grant has finished. With zero matching users the record is
