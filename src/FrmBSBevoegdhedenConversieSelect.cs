@@ -89,9 +89,10 @@ namespace BeterSysUtil
             {
                 if (VersieNummer == 0)
                 {
-                    // Non-numeric input throws and leaves VersieNummer at 0. Entering 0 has the
-                    // same effect, so the next click asks again.
-                    VersieNummer = Convert.ToInt32(ScriptaUtil.InputBox.Show("VersieNummer? ", "", "").Text);
+                    // Non-numeric input leaves VersieNummer at 0 and skips the update. Entering 0
+                    // also leaves it at 0, so the next click asks again.
+                    if (!int.TryParse(ScriptaUtil.InputBox.Show("VersieNummer? ", "", "").Text, out VersieNummer))
+                        return;
                 }
                 await Formulieren.RunSQLAsync("Update BSccBevoegdhedenConversie set AuthVeldNietInCode = " + VersieNummer.ToString() + " where BevoegdheidConversieNummer = " + dgvSelect.Rows[e.RowIndex].Cells["BevoegdheidConversieNummer"].Value.ToString(), true);
                 Ververs();
