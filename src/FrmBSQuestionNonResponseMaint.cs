@@ -40,7 +40,8 @@ namespace BeterSysUtil
             tbScriptaDatum.Text = ScriptaMySql.MaakMySqlDatumTijd(DateTime.Now, false);
 
             // Audit line example: "<date>, jdoe, NOREP, Patient declined".
-            tbScriptaLogAantekening.Text = tbScriptaDatum.Text + ", " + tbScriptaGebruiker.Text + ", " + tbQuestionNonResponseTypeCode.Text + ", " + tbQuestionNonResponseTypeDescription.Text;
+            tbScriptaLogAantekening.Text = tbScriptaDatum.Text + ", " + tbScriptaGebruiker.Text + ", " + tbQuestionNonResponseTypeCode.Text + ", " + tbQuestionNonResponseTypeDescription.Text
+                + (tbScriptaLogAantekening.Text == "" ? "" : "\r\n" + tbScriptaLogAantekening.Text);
             base.SaveAndClose();
         }
 

@@ -151,7 +151,7 @@ namespace BeterSysUtil.Tests
         public void NonResponseTypesListEditAndNew()
         {
             Database.Voer("delete from BS01QuestionNonResponseTypes where QuestionNonResponseType between 500 and 549 or QuestionNonResponseTypeCode like 'SCR1%'");
-            Database.Voer("insert into BS01QuestionNonResponseTypes (QuestionNonResponseType, QuestionNonResponseTypeCode, QuestionNonResponseTypeDescription, QuestionNonResponseTypeActive) values (500, 'SCR1A', 'scr1 oud', 1), (501, 'SCR1B', 'scr1 uit', 0)");
+            Database.Voer("insert into BS01QuestionNonResponseTypes (QuestionNonResponseType, QuestionNonResponseTypeCode, QuestionNonResponseTypeDescription, QuestionNonResponseTypeActive, LogAantekening) values (500, 'SCR1A', 'scr1 oud', 1, 'scr1 eerder'), (501, 'SCR1B', 'scr1 uit', 0, null)");
             TabControl tabs = Container();
             FrmBSQuestionNonResponseSelect select = new FrmBSQuestionNonResponseSelect();
             Formulieren.FormulierOpTabblad(select, "Non-Response", "msAlgemeen");
@@ -164,6 +164,7 @@ namespace BeterSysUtil.Tests
             Veld<TextBox>(maint, "tbQuestionNonResponseTypeNote").Text = "scr1 aantekening";
             Klik(maint, "knSave_Click", maint, EventArgs.Empty);
             Assert.True(Wacht(() => Waarde("select QuestionNonResponseTypeNote from BS01QuestionNonResponseTypes where QuestionNonResponseType = 500") == "scr1 aantekening"));
+            Assert.EndsWith(", SCR1A, scr1 oud\r\nscr1 eerder", Waarde("select LogAantekening from BS01QuestionNonResponseTypes where QuestionNonResponseType = 500"));
 
             int volgende = Convert.ToInt32(Waarde("select nWaarde from BS01SysteemTabel where Omschrijving = 'QuestionNonResponseType'")) + 1;
             Klik(select, "knScriptaNieuw_Click", select, EventArgs.Empty);
