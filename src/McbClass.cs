@@ -344,7 +344,8 @@ namespace BeterSysUtil
                 dtEmailTemplates = await DataTabellen.dtAlgemeenAsync("Select * from BS" + clsProgram.VestigingString + "EmailTemplates order by EmailTemplateCode ");
             }
             string[,] kolommen = new string[,] { { "EmailTemplateNummer", "Nummer", "0" }, { "EmailTemplateCode", "Code", "20" }, { "EmailTemplateNaam", "Naam", "250" } };
-            DataTable dtVierkant = dtEmailTemplates.Select("EmailTemplateActief = true").CopyToDataTable<DataRow>();
+            DataRow[] tempEmailTemplates = dtEmailTemplates.Select("EmailTemplateActief = true");
+            DataTable dtVierkant = tempEmailTemplates.GetUpperBound(0) > -1 ? tempEmailTemplates.CopyToDataTable<DataRow>() : dtEmailTemplates.Clone();
             Formulier.MaakMcb(Voorbeeld, dtVierkant, "mcbEmailTemplates", kolommen, "EmailTemplateNummer", "EmailTemplateNaam", HelpTekst);
         }
 
@@ -620,7 +621,8 @@ namespace BeterSysUtil
             DataTable dtQuestionTypes = McbClass.dtQuestionTypes.Copy();
             if (Actief)
             {
-                dtQuestionTypes = McbClass.dtQuestionTypes.Select("QuestionTypeActive = true").CopyToDataTable<DataRow>();
+                DataRow[] tempQuestionTypes = McbClass.dtQuestionTypes.Select("QuestionTypeActive = true");
+                dtQuestionTypes = tempQuestionTypes.GetUpperBound(0) > -1 ? tempQuestionTypes.CopyToDataTable<DataRow>() : McbClass.dtQuestionTypes.Clone();
             }
             string[,] kolommen = new string[,] { { "QuestionType", "Type", "50" }, { "QuestionTypeDescription", "Omschrijving", "250" }, { "QuestionTypeAnswers", "Answers", "20" } };
             Formulier.MaakMcb(Voorbeeld, dtQuestionTypes, "mcbQuestionTypes", kolommen, "QuestionType", "QuestionTypeDescription", ttHelpTekst);
@@ -660,7 +662,7 @@ namespace BeterSysUtil
             if (QuestionlistType > 0)
             {
                 DataRow[] tempQuestionLists = dtQuestionLists.Select("QuestionListType = " + QuestionlistType.ToString());
-                dtQuestionLists = tempQuestionLists.CopyToDataTable<DataRow>();
+                dtQuestionLists = tempQuestionLists.GetUpperBound(0) > -1 ? tempQuestionLists.CopyToDataTable<DataRow>() : dtQuestionLists.Clone();
             }
             if (AddNoQuestionList)
             {
@@ -673,7 +675,7 @@ namespace BeterSysUtil
             if (QuestionlistType > 0)
             {
                 DataRow[] tempQuestionLists = dtQuestionLists.Select("QuestionListType = " + QuestionlistType.ToString());
-                dtQuestionLists = tempQuestionLists.CopyToDataTable<DataRow>();
+                dtQuestionLists = tempQuestionLists.GetUpperBound(0) > -1 ? tempQuestionLists.CopyToDataTable<DataRow>() : dtQuestionLists.Clone();
             }
             string[,] kolommen = new string[,] { { "QuestionListNumber", "Lijst", "0" }, { "QuestionListName", "Naam", "150" }, { "QuestionListDescription", "Omschrijving", "300" }, { "QuestionListActive", "Actief", "0" } };
             Formulier.MaakMcb(Voorbeeld, dtQuestionLists, "mcbQuestionLists", kolommen, "QuestionListNumber", "QuestionListName", ttHelpTekst);
@@ -748,7 +750,7 @@ namespace BeterSysUtil
         public static async System.Threading.Tasks.Task mcbReceptStofnaamToedieningCreate(Form Formulier, ZendatixTextBox Voorbeeld, int StofnaamNummer, ToolTip ttHelpTekst)
         {
             string[,] kolommen = new string[,] { { "ReceptToedieningNummer", "Nummer", "0" }, { "ReceptToedieningText", "Toediening", "250" } };
-            if (dtReceptStofnaamToediening.Columns.Count == 0 || dtReceptStofnaamToediening.Rows.Count == 0)
+            if (dtReceptStofnaamToediening.Columns.Count == 0 || dtReceptStofnaamToediening.Rows.Count == 0 || dtReceptStofnaamToediening.Select("ReceptStofnaamNummer = " + StofnaamNummer.ToString()).Length == 0)
             {
                 dtReceptStofnaamToediening = await DataTabellen.dtAlgemeenAsync("Select * from BS" + clsProgram.VestigingString + "ReceptToediening where ReceptStofnaamNummer = " + StofnaamNummer.ToString() + " and ReceptToedieningActief = true order by ReceptToedieningText");
             }
@@ -844,7 +846,8 @@ namespace BeterSysUtil
                 DataTable buitenlanden = McbClass.dtBuitenlanden.Copy();
                 if (AlleenActief)
                 {
-                    buitenlanden = McbClass.dtBuitenlanden.Select("LandActief = true").CopyToDataTable<DataRow>();
+                    DataRow[] tempBuitenlanden = McbClass.dtBuitenlanden.Select("LandActief = true");
+                    buitenlanden = tempBuitenlanden.GetUpperBound(0) > -1 ? tempBuitenlanden.CopyToDataTable<DataRow>() : McbClass.dtBuitenlanden.Clone();
                 }
                 await Formulier.MaakMcbAsync(Voorbeeld, buitenlanden, NaamMCB, kolommen, "LandBuitenland", "LandOmschrijving", ttHelpTekst);
             }
@@ -888,7 +891,7 @@ namespace BeterSysUtil
 
         public static void mcbPatientReceptAantalCreate(Form Formulier, ZendatixTextBox Voorbeeld, ToolTip ttHelpTekst, int StofNaamNummer)
         {
-            if (dtPatientReceptAantal.Columns.Count == 0)
+            if (dtPatientReceptAantal.Columns.Count == 0 || dtPatientReceptAantal.Select("ReceptStofNaamNummer = " + StofNaamNummer.ToString()).Length == 0)
             {
                 dtPatientReceptAantal = DataTabellen.dtAlgemeen("Select * from BS" + clsProgram.VestigingString + "ReceptAantal where ReceptStofNaamNummer = " + StofNaamNummer.ToString() + " order by ReceptAantalNaam");
             }
@@ -1157,7 +1160,8 @@ namespace BeterSysUtil
             DataTable dtTraject = McbClass.dtTraject.Copy();
             if (Actief)
             {
-                dtTraject = McbClass.dtTraject.Select("CRMTrajectActief = true").CopyToDataTable<DataRow>();
+                DataRow[] tempTraject = McbClass.dtTraject.Select("CRMTrajectActief = true");
+                dtTraject = tempTraject.GetUpperBound(0) > -1 ? tempTraject.CopyToDataTable<DataRow>() : McbClass.dtTraject.Clone();
             }
             string[,] kolommen = new string[,] { { "CRMTrajectSoort", "Nr", "0" }, { "TrajectOmschrijving", "Omsc", "300" }, { "CRMTrajectStatus", "Status", "0" }, { "TrajectSoortCode", "Code", "50" }, { "TrajectOpbrengst", "Opbrengst", "0" }, { "SpecialismeCode", "Specialisme", "0" }, { "CRMKliniek", "Kliniek", "50" } };
             Formulieren.MaakMcb(Formulier, Voorbeeld, dtTraject, NaamMCB, kolommen, "CRMTrajectSoort", "TrajectOmschrijving", ttHelpTekst);
