@@ -68,7 +68,7 @@ namespace BeterSysUtil
         public bool GetCOVCertificate(out X509Certificate covCertificaat)
         {
             covCertificaat = _GetCertificate();
-            return true;
+            return covCertificaat != null;
         }
 
         void ToonFoutmelding(string Foutmelding)
