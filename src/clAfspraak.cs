@@ -153,9 +153,9 @@ namespace BeterSysUtil
 			#endregion
 
 			#region Afspraken:
-			// Appointments are read with no cancellation filter, so every row for that doctor and
-			// date takes up time.
-			DataTable dtAfspr = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "Afspraken where AfsprDatum = " + ZendatixMySql.MaakMySqlDatum(Datum) + " and ArtsNummer = " + drArtsBeschikbaar["ArtsNummer"].ToString());
+			// Appointments are read without cancelled ones, so every remaining row for that doctor
+			// and date takes up time.
+			DataTable dtAfspr = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "Afspraken where AfsprGeannuleerd = false and AfsprDatum = " + ZendatixMySql.MaakMySqlDatum(Datum) + " and ArtsNummer = " + drArtsBeschikbaar["ArtsNummer"].ToString());
 			for (int iAfspr = 0; iAfspr < dtAfspr.Rows.Count; iAfspr++)
 			{
 				TimeSpan arg5 = (TimeSpan)dtAfspr.Rows[iAfspr]["AfsprTijd"];

@@ -91,7 +91,7 @@ namespace BeterSysUtil.Tests
         }
 
         [Fact]
-        public void CancelledAndPhoneAppointmentsLeaveTimeFreeOnlyForTheDayMaximum()
+        public void PhoneAppointmentsLeaveTimeFreeOnlyForTheDayMaximum()
         {
             Agenda();
             Database.Voer("insert into BS01ArtsBeschikbaar (ArtsBNummer, ArtsNummer, ArtsBDatum, ArtsBTijdVan, ArtsBTijdTot, TijdGeblokkeerd, ToonWeb, LocatieNummer) values (81007, 83, " + S(D1) + ", '09:00', '10:00', 0, 1, 1)");
@@ -100,9 +100,9 @@ namespace BeterSysUtil.Tests
             AfsprakenUtil.ZoekMaximaleVrijeRuimte(83, D1);
             Wacht(() => Max(81007) != "");
             Assert.Equal("60", Max(81007));
-            // The per-row calculation counts every appointment: 09:00-09:20 is the longest.
+            // The per-row calculation leaves the cancelled appointment out but counts the phone one: 09:00-09:40.
             clAfspraak.SetMaxTijdBeschikbaar(D1, Database.Lees("select * from BS01ArtsBeschikbaar where ArtsBNummer = 81007").Rows[0]).Wait();
-            Assert.Equal("20", Max(81007));
+            Assert.Equal("40", Max(81007));
         }
 
         [Fact]
@@ -110,12 +110,12 @@ namespace BeterSysUtil.Tests
         {
             Agenda();
             clAfspraak.SetMaxTijdBeschikbaar(D1).Wait();
-            Assert.Equal("45", Max(81001));  // 09:15-10:00; cancelled and phone appointments count here
+            Assert.Equal("60", Max(81001));  // 10:30-11:30: the cancelled appointment is free, the phone one counts here
             Assert.Equal("", Max(81002));
             Assert.Equal("60", Max(81003));
             Assert.Equal("60", Max(81004));
             Assert.Equal("120", Max(81005));
-            Assert.Contains(D1.ToShortDateString() + " 81, minuten: 45", clAfspraak.TekstEmailVerslagMaxTijdBerekening);
+            Assert.Contains(D1.ToShortDateString() + " 81, minuten: 60", clAfspraak.TekstEmailVerslagMaxTijdBerekening);
         }
 
         [Fact]
