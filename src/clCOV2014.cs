@@ -508,7 +508,8 @@ namespace BeterSysUtil
 						string TestPeilDatum = DateTime.Now.ToShortDateString();
 						try
 						{
-							TestPeilDatum = dtPatientRequests.Rows[I]["PeilDatum"].ToString();
+							if(dtPatientRequests.Rows[I]["PeilDatum"] != DBNull.Value)
+								TestPeilDatum = dtPatientRequests.Rows[I]["PeilDatum"].ToString();
 						}
 						catch{}
 
