@@ -14,6 +14,11 @@ namespace BeterSysUtil
         /// </summary>
         public static async Task<bool> HuisartsMerge(int HoofdHuisartsNummer, int SubHuisartsNummer)
         {
+            if (HoofdHuisartsNummer == SubHuisartsNummer)
+            {
+                ScriptaMessageBoxNew.Show("Hoofdhuisartsnummer en subhuisartsnummer zijn gelijk, procedure afgebroken");
+                return false;
+            }
             DataTable dtHoofdhuisarts = await DataTabellen.dtAlgemeenAsync("Select * from BSccHuisArtsen where HuisArtsNummer = " + HoofdHuisartsNummer.ToString());
             if (dtHoofdhuisarts.Rows.Count == 0)
             {
