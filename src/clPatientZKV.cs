@@ -31,7 +31,7 @@ namespace BeterSysUtil
         public DateTime pubZoekDatum { get { return zkvZoekDatum;  } set { zkvZoekDatum = value; } }
         public string pubZKVRoepNaam { get { return zkvRoepNaam;  } }
         /// <summary>
-        /// Throws if read before zkvIngangsDatum is set; nothing in this class assigns it.
+        /// Throws if read before zkvIngangsDatum is set; a lookup that finds a row assigns it.
         /// </summary>
         public DateTime pubIngangsDatum { get { return (DateTime)zkvIngangsDatum; } }
         public string pubPatientZKVOpmerking { get { return zkvPatientOpmerking; } set { zkvPatientOpmerking = value; } }
@@ -105,6 +105,7 @@ namespace BeterSysUtil
             zkvPolisNummer = dtZKV.Rows[0]["PatZKVInschrijfnummer"].ToString();
             zkvPatientOpmerking = dtZKV.Rows[0]["PatZKVOpmerking"].ToString();
             zkvRoepNaam = dtZKV.Rows[0]["ZKVRoepnaam"].ToString();
+            zkvIngangsDatum = System.Convert.ToDateTime(dtZKV.Rows[0]["PatZKVDatumIngang"]);
             return fncZoekPatientZKV;
         }
         /// <summary>

@@ -75,6 +75,7 @@ namespace BeterSysUtil.Tests
             Assert.True(zkv.fncZoekPatientZKV(14001, new DateTime(2021, 5, 1)));
             Assert.Equal("Zorgverzekeraar Zuid", zkv.pubZKVRoepNaam);
             Assert.Equal("Z1", zkv.pubPolisNummer);
+            Assert.Equal(new DateTime(2020, 1, 1), zkv.pubIngangsDatum);
             Assert.False(zkv.fncZoekPatientZKV(14001, new DateTime(2010, 1, 1)));
             Assert.StartsWith("Geen ZKV records", zkv.pubZKVFoutmelding);
             Assert.False(zkv.fncZoekPatientZKV(14002, new DateTime(2020, 1, 1)));
