@@ -257,8 +257,11 @@ namespace BeterSysUtil
                 zstRet.Tabelnaam = "Patient";
                 zstRet.VeldInhoud = dtPatient.Rows[0]["PatientAchternaam"].ToString().Trim();
                 // Capitalises only the first character and leaves the rest as stored. An empty
-                // surname makes Substring(0, 1) throw.
-                zstRet.VeldInhoud = zstRet.VeldInhoud.Substring(0, 1).ToUpper() + zstRet.VeldInhoud.Substring(1);
+                // surname is left as it is.
+                if (zstRet.VeldInhoud.Length > 0)
+                {
+                    zstRet.VeldInhoud = zstRet.VeldInhoud.Substring(0, 1).ToUpper() + zstRet.VeldInhoud.Substring(1);
+                }
                 zstRet.Toelichting = "De achternaam (eigennaam) van de patient zonder voorvoegsels voorafgaand aan de achternaam";
                 return zstRet;
             }
@@ -642,7 +645,7 @@ namespace BeterSysUtil
             get
             {
                 // Number 0 returns Onbekend without loading, so the afspraak getters then read
-                // dtAfspraak as it is, and an empty table makes Rows[0] throw.
+                // dtAfspraak as it is, and with an empty table they keep the Onbekend content.
                 if (AfspraakNummer == 0)
                 {
                     if (Program.ShowDebugMessages)
@@ -815,6 +818,10 @@ namespace BeterSysUtil
                 var zstRet = AfspraakTabel;
                 zstRet.Toelichting = "De datum waarop de afspraak voor de eerste keer is ingevoerd";
                 zstRet.VeldNaam = "AfspraakDatumInvoer";
+                if (dtAfspraak.Rows.Count == 0)
+                {
+                    return zstRet;
+                }
                 string datum = dtAfspraak.Rows[0]["AfsprDatumInvoer"].ToString();
                 // An empty entry date (DBNull) shows today's date instead of failing.
                 if (datum == "")
@@ -839,6 +846,10 @@ namespace BeterSysUtil
                 var zstRet = AfspraakTabel;
                 zstRet.Toelichting = "De datum van de afspraak";
                 zstRet.VeldNaam = "afspraakdatum";
+                if (dtAfspraak.Rows.Count == 0)
+                {
+                    return zstRet;
+                }
                 zstRet.VeldInhoud = Convert.ToDateTime(dtAfspraak.Rows[0]["AfsprDatum"]).ToShortDateString();
                 return zstRet;
             }
@@ -854,6 +865,10 @@ namespace BeterSysUtil
                 var zstRet = AfspraakTabel;
                 zstRet.Toelichting = "De datum van de afspraak in het lange datum formaat";
                 zstRet.VeldNaam = "afspraakdatumlang";
+                if (dtAfspraak.Rows.Count == 0)
+                {
+                    return zstRet;
+                }
                 zstRet.VeldInhoud = Convert.ToDateTime(dtAfspraak.Rows[0]["AfsprDatum"]).ToLongDateString();
                 return zstRet;
             }
@@ -869,6 +884,10 @@ namespace BeterSysUtil
                 var zstRet = AfspraakTabel;
                 zstRet.Toelichting = "De tijd van de afspraak in korte notatie";
                 zstRet.VeldNaam = "afspraaktijdkort";
+                if (dtAfspraak.Rows.Count == 0)
+                {
+                    return zstRet;
+                }
                 zstRet.VeldInhoud = Convert.ToDateTime(dtAfspraak.Rows[0]["AfsprTijd"].ToString()).ToShortTimeString();
                 return zstRet;
             }

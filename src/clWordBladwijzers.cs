@@ -98,9 +98,10 @@ namespace BeterSysUtil
                     sPatientNaam = "mevrouw " + sPatientNaam;
                 }
 
-                // Throws on an empty surname. The try below replaces this value with PatientNaam
-                // when that column exists and is not empty.
-                string sPatientNaamComp = dtPatient.Rows[0]["PatientAchternaam"].ToString().Substring(0, 1).ToUpper() + dtPatient.Rows[0]["PatientAchternaam"].ToString().Substring(1); 
+                // An empty surname is left as it is. The try below replaces this value with
+                // PatientNaam when that column exists and is not empty.
+                string sPatientNaamComp = dtPatient.Rows[0]["PatientAchternaam"].ToString();
+                if (sPatientNaamComp.Length > 0) sPatientNaamComp = sPatientNaamComp.Substring(0, 1).ToUpper() + sPatientNaamComp.Substring(1);
                 try
 
                 {
