@@ -635,7 +635,7 @@ namespace BeterSysUtil
                 FactuurRegel["HoofdDiagnoseCode"] = dtDBC.Rows[i]["HoofdDiagnoseCode"].ToString();
                 FactuurRegel["BehandelasGevalideerd"] = dtDBC.Rows[i]["BehandelasGevalideerd"].ToString();
                 FactuurRegel["Machtiging"] = dtDBC.Rows[i]["Machtiging"].ToString();
-                ohw.VulFactuurRegel(FactuurRegel, Vestiging, runnummer);
+                await ohw.VulFactuurRegelAsync(FactuurRegel, Vestiging, runnummer);
 
                 int PatientNummer = System.Convert.ToInt32(dtDBC.Rows[i]["PatientNummer"]);
                 int DBCNummer = System.Convert.ToInt32(dtDBC.Rows[i]["DBCNummer"]);

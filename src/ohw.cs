@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using ScriptaUtil;
 using AxAcroPDFLib;
@@ -158,7 +159,7 @@ namespace BeterSysUtil
                     NieuweRegel["BehandelAsGevalideerd"] = ValidatieModule.BehandelAs(Convert.ToInt32(dtDBC.Rows[i]["DBCNummer"]), DatumTM);
                     // Fills insurer, end class, declaration code and amounts into the row before
                     // it is added to Regels.
-                    ohw.VulFactuurRegel(NieuweRegel, Vestiging, 0);
+                    await ohw.VulFactuurRegelAsync(NieuweRegel, Vestiging, 0);
                     Regels.Rows.Add(NieuweRegel);
                 }
             }
@@ -372,6 +373,11 @@ namespace BeterSysUtil
         /// <param name="Vestiging"></param>
         public static async void VulFactuurRegel(DataRow FactuurRegel, int Vestiging, int RunNummer)
         {
+            await VulFactuurRegelAsync(FactuurRegel, Vestiging, RunNummer);
+        }
+
+        internal static async Task VulFactuurRegelAsync(DataRow FactuurRegel, int Vestiging, int RunNummer)
+        {
             // The debtor defaults to 0 and is only overwritten when an end class is found.
             FactuurRegel["FactuurDebiteur"] = 0;
 
@@ -506,7 +512,7 @@ namespace BeterSysUtil
                            " and (DatumEinde >= " + ScriptaUtil.ScriptaMySql.MaakMySqlDatum(Convert.ToDateTime(BeginDatum), true) + " or isnull(DatumEinde));";
             DataTable dtPAS = DataTabellen.dtAlgemeen(sqlPAS);
             // A null table means the query itself failed, not that it found no rows.
-            if (dtPAS == null)
+            while (dtPAS == null)
             {
                 if (ScriptaMessageBoxNew.Show("Probleem bij ophalen van de data, nogmaals proberen? ", "Opnieuw", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {

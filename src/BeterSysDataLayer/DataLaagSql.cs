@@ -30,8 +30,8 @@ namespace BeterSysDataLayer
         }
 
         /// <summary>
-        /// Finishes on the calling thread, as ScriptaMySql's Async forms do: callers read the result right
-        /// after an un-awaited call (ohw.VulFactuurRegel through ZoekGegevens.ZoekActueleZKV).
+        /// Finishes on the calling thread, as ScriptaMySql's Async forms do: callers may read the result right
+        /// after an un-awaited call.
         /// </summary>
         public static Task<DataTable> dtAlgemeenAsync(string sql, params MySqlParameter[] Parameters)
         {
