@@ -78,7 +78,7 @@ namespace BeterSysUtil
             string sqlSelect = MaakSQL(Vestiging, DatumTM, AfgeslotenDBC, NietAfgesloten);
             DataTable dtDBC = DataTabellen.dtAlgemeen(sqlSelect, 1);
 
-            // issue #1148: If DBC settled together with DBC before the date you enter the DBC will be in OHW list
+            // If DBC settled together with DBC before the date you enter the DBC will be in OHW list
             // I add the DBCs that are not relvant here. One could also alter that DBC, but then the quotum calculation might be wrong
             DataTable dtReedsGefactureerd = new DataTable();
             dtReedsGefactureerd.Columns.Add(new DataColumn("DBCNummer", typeof(int)));
@@ -155,7 +155,6 @@ namespace BeterSysUtil
                     NieuweRegel["ZorgtypeCode"] = dtDBC.Rows[i]["ZorgtypeCode"].ToString();
                     NieuweRegel["HoofdDiagnoseCode"] = dtDBC.Rows[i]["HoofdDiagnoseCode"].ToString();
 
-                    // issue 1215
                     NieuweRegel["BehandelAsGevalideerd"] = ValidatieModule.BehandelAs(Convert.ToInt32(dtDBC.Rows[i]["DBCNummer"]), DatumTM);
                     // Fills insurer, end class, declaration code and amounts into the row before
                     // it is added to Regels.
@@ -257,7 +256,7 @@ namespace BeterSysUtil
 
             for (int x = RegelNummer; x <= Regels.Rows.Count - 1; x++)
             {
-                // issue 602: §4.3 OHW haspelwerk
+                // §4.3 OHW haspelwerk
                 if (Convert.ToInt32(Regels.Rows[x]["SpecialismeNummer"]) < 1000)
                 {
                     e.Graphics.DrawString(Regels.Rows[x]["PatientNummer"].ToString(), verdana9, Brushes.Black, TabPatientNummer, Top, strF);

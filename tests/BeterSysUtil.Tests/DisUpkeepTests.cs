@@ -12,7 +12,7 @@ using Xunit;
 namespace BeterSysUtil.Tests
 {
     /// <summary>
-    /// DIS delivery and data upkeep (issue 10). Rows use keys 10000-10999. The c:\ paths of the code
+    /// DIS delivery and data upkeep. Rows use keys 10000-10999. The c:\ paths of the code
     /// land, under Mono, as files named by the whole Windows path in the working folder; the tests
     /// run in a folder of their own.
     /// </summary>
