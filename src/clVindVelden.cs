@@ -30,13 +30,13 @@ namespace BeterSysUtil
         /// <summary>
         /// Vanuit de aanroepende form kan gekozen worden wat te tonen.
         /// </summary>
-        public static DataTable VindenVelden(clVervangVelden test)
+        public static DataTable VindenVelden(clVervangVelden vervangVelden)
         {
             DataTable Veldnaam = new DataTable();
             Veldnaam.Columns.Add(new DataColumn("Veldnaam", typeof(string)));
             // Only public instance properties of type stringVeld are collected; private table
             // helpers such as PatientTabel are left out.
-            PropertyInfo[] pInfos = test.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
+            PropertyInfo[] pInfos = vervangVelden.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
             for (int i = 0; i < pInfos.Length; i++)
             {
                 if (pInfos[i].PropertyType == typeof(stringVeld))
@@ -47,17 +47,17 @@ namespace BeterSysUtil
             // The numbers are turned from 0 to -1 before any getter runs, so that they load a
             // sample row instead of returning Onbekend. This changes the object that was passed
             // in.
-            if (test.AfspraakNummer == 0)
+            if (vervangVelden.AfspraakNummer == 0)
             {
-                test.AfspraakNummer = -1; //default is 0, maar dat moet worden gezet als geen afspraak actief is.
+                vervangVelden.AfspraakNummer = -1; //default is 0, maar dat moet worden gezet als geen afspraak actief is.
             }
-            if (test.PatientNummer == 0)
+            if (vervangVelden.PatientNummer == 0)
             {
-                test.PatientNummer = -1;
+                vervangVelden.PatientNummer = -1;
             }
-            if (test.CRMCustomer == 0)
+            if (vervangVelden.CRMCustomer == 0)
             {
-                test.CRMCustomer = -1;
+                vervangVelden.CRMCustomer = -1;
             }
             DataTable Gebruik = new DataTable();
            Gebruik.Columns.Add(new DataColumn("VeldNaam", typeof(string)));
@@ -69,18 +69,18 @@ namespace BeterSysUtil
             {
                 // Invokes every getter, each of which may run database queries; a getter that
                 // throws (for example on an empty table) aborts the whole list.
-                stringVeld test1 = (stringVeld)test.GetType().InvokeMember(Veldnaam.Rows[i]["Veldnaam"].ToString(), BindingFlags.GetProperty, binder: null, target: test, args: null);
+                stringVeld veld = (stringVeld)vervangVelden.GetType().InvokeMember(Veldnaam.Rows[i]["Veldnaam"].ToString(), BindingFlags.GetProperty, binder: null, target: vervangVelden, args: null);
                 
-                if ((test1.CRMVeld == false && _toonBeterSysVelden == true) || (test1.CRMVeld == true && _toonCRMVelden == true))
+                if ((veld.CRMVeld == false && _toonBeterSysVelden == true) || (veld.CRMVeld == true && _toonCRMVelden == true))
                 {
-                    Gebruik.Rows.Add(new object[] { test1.VeldNaam, test1.Toelichting, test1.Tabelnaam, test1.VeldInhoud });
+                    Gebruik.Rows.Add(new object[] { veld.VeldNaam, veld.Toelichting, veld.Tabelnaam, veld.VeldInhoud });
                 }
 
                
             }
 
             
-            if (test.VragenlijstLink != "")
+            if (vervangVelden.VragenlijstLink != "")
             {
                 // The field name ends in a space, so it cannot be used to build the
                 // "%vragenlijstlink%" token; this row is only shown as information.

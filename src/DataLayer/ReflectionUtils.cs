@@ -37,7 +37,7 @@ namespace BeterSysUtil.DataLayer
                 else
                 {
                     // decision based on field's type
-                    var wawa = field.Name;
+                    var fieldName = field.Name;
                 }
             }
         }
