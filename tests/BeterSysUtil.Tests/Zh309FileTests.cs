@@ -10,11 +10,11 @@ namespace BeterSysUtil.Tests
     /// The ZH309 insurer file (Factuur309Class): run number, the file per insurer (610-character records) and the credit note.
     /// </summary>
     [Collection("db")]
-    public class Invoicing4Tests
+    public class Zh309FileTests
     {
         private static readonly string map = Path.Combine(Path.GetTempPath(), "zh309-74") + "/";
 
-        public Invoicing4Tests()
+        public Zh309FileTests()
         {
             if (Directory.Exists(map))
                 Directory.Delete(map, true);

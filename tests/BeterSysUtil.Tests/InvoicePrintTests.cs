@@ -15,9 +15,9 @@ namespace BeterSysUtil.Tests
     /// a test reads back the PDF it lands in.
     /// </summary>
     [Collection("db")]
-    public class Invoicing2Tests
+    public class InvoicePrintTests
     {
-        public Invoicing2Tests()
+        public InvoicePrintTests()
         {
             Database.Voer("delete from BS01PatientFactuurRegels where PatientFactuurVolgnummer between 72000 and 72999");
             foreach (string t in new[] { "Patient", "PatientAdres", "PatientFacturen", "PatientDBC", "PatientDBCFactuur", "PatientZKV", "FacturenFoutmeldingen", "ZorgSubTrajecten" })

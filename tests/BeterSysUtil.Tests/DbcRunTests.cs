@@ -9,11 +9,11 @@ namespace BeterSysUtil.Tests
 {
     /// <summary>The DBC run and the EI invoice file per insurer, with its printouts.</summary>
     [Collection("db")]
-    public class Invoicing3Tests
+    public class DbcRunTests
     {
         private readonly string map = Path.Combine(Path.GetTempPath(), "betersys-ei73") + "/";
 
-        public Invoicing3Tests()
+        public DbcRunTests()
         {
             foreach (string t in new[] { "Patient", "PatientAdres", "PatientZKV", "FacturenFoutmeldingen", "PatientDBC", "PatientDBCFactuur" })
                 Database.Voer("delete from BS01" + t + (t.StartsWith("PatientDBC") ? " where DBCNummer" : " where PatientNummer") + " between 73000 and 73999");
@@ -134,9 +134,9 @@ namespace BeterSysUtil.Tests
             Patient(73021, 73001); Patient(73022, 73001);
             DBC(73021, 73021, "7301");
             DBC(73022, 73022, "7301", "2024-05-01", "2024-04-01");
-            string[] pdf = Invoicing2Tests.Afdrukken("Ongeldige DBC Data", 1, () =>
+            string[] pdf = InvoicePrintTests.Afdrukken("Ongeldige DBC Data", 1, () =>
             {
-                Invoicing2Tests.PrintVanuitVoorbeeld();
+                InvoicePrintTests.PrintVanuitVoorbeeld();
                 FactuurClass.UitvoerenDBCFacturering(1);
             });
             Database.Voer("delete from BS01PatientDBC where DBCNummer = 73022");
@@ -156,11 +156,11 @@ namespace BeterSysUtil.Tests
                 + "('EI73032', 73002, 1, 132.50, '2024-07-01', 73900), ('EI73033', 73002, 1, 10.00, '2024-07-01', 73901)");
             Database.Voer("insert into BS01FacturenFoutmeldingen (PatientNummer, DBCNummer, Foutmelding, Runnummer) values (73031, 73041, 'Geen geldige eindklasse gevonden', 73900), "
                 + "(73031, 73042, 'Honorarium = 0', 73901), (73032, 73043, 'Geen geldige eindklasse gevonden', 73900)");
-            string[] pdf = Invoicing2Tests.Afdrukken("runnummer 73900", 2, () =>
+            string[] pdf = InvoicePrintTests.Afdrukken("runnummer 73900", 2, () =>
             {
-                Invoicing2Tests.PrintVanuitVoorbeeld();
+                InvoicePrintTests.PrintVanuitVoorbeeld();
                 FactuurClass.AfdrukFactuurTotalen(73900);
-                Invoicing2Tests.PrintVanuitVoorbeeld();
+                InvoicePrintTests.PrintVanuitVoorbeeld();
                 FactuurClass.AfdrukFactuurFoutmeldingen(73900);
             });
             Assert.Equal(2, pdf.Length);

@@ -12,9 +12,9 @@ namespace BeterSysUtil.Tests
     /// The GP, last-30, CRM, import, care-production, replication, note and birth-date screens (key range 50500-50999).
     /// </summary>
     [Collection("db")]
-    public class ScreenTests2
+    public class ToolScreenTests
     {
-        public ScreenTests2()
+        public ToolScreenTests()
         {
             Database.Voer("delete from BSccHuisArtsen where HuisArtsNummer between 50500 and 50999");
             Database.Voer("delete from BSccHuisArtsenMerge where SubHuisartsNummer between 50500 and 50999");

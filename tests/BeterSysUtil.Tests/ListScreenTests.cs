@@ -12,9 +12,9 @@ namespace BeterSysUtil.Tests
     /// payment service providers. Keys 500-549.
     /// </summary>
     [Collection("db")]
-    public class ScreenTests1
+    public class ListScreenTests
     {
-        public ScreenTests1()
+        public ListScreenTests()
         {
             Database.Voer("update BSccGebruikers set LaasteMededeling = 999999 where GebruikersNaam = 'beheer'");
             Database.Login();

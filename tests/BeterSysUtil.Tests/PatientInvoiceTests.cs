@@ -13,15 +13,15 @@ namespace BeterSysUtil.Tests
     /// clinic's letterhead. Keys 75000-75999.
     /// </summary>
     [Collection("db")]
-    public class Invoicing5Tests
+    public class PatientInvoiceTests
     {
-        public Invoicing5Tests()
+        public PatientInvoiceTests()
         {
             Database.Voer("delete from BS01PatientFactuurRegels where PatientFactuurVolgnummer between 75000 and 75999");
             foreach (string t in new[] { "Patient", "PatientAdres", "PatientFacturen" })
                 Database.Voer("delete from BS01" + t + " where PatientNummer between 75000 and 75999");
-            Invoicing2Tests.Patient(75001, "Jansen");
-            Invoicing2Tests.Patient(75002, "Pietersen");
+            InvoicePrintTests.Patient(75001, "Jansen");
+            InvoicePrintTests.Patient(75002, "Pietersen");
         }
 
         private static void Factuur(int volgnummer, int patient, string regel, string aantal, string prijs)
@@ -35,7 +35,7 @@ namespace BeterSysUtil.Tests
         /// <summary>The text of a printed file, PDF or PostScript (Ghostscript reads both; Mono prints to file as PostScript).</summary>
         private static string Tekst(string bestand)
         {
-            return Invoicing2Tests.Uitvoer("gs", "-q -dNOPAUSE -dBATCH -dSAFER -sDEVICE=txtwrite -sOutputFile=- \"" + bestand + "\"");
+            return InvoicePrintTests.Uitvoer("gs", "-q -dNOPAUSE -dBATCH -dSAFER -sDEVICE=txtwrite -sOutputFile=- \"" + bestand + "\"");
         }
 
         [Fact]
@@ -56,17 +56,17 @@ namespace BeterSysUtil.Tests
             File.Delete(mail);
             Assert.True(clBeterSysFactuur2017.PrintFactuurNVZ(75001, 75001, true, mail)); // to be sent by mail: kept as PDF
             Assert.Equal(File.ReadAllBytes(jpg), File.ReadAllBytes(template));
-            string pdf = Invoicing2Tests.Uitvoer("pdftotext", "\"" + mail + "\" -");
+            string pdf = InvoicePrintTests.Uitvoer("pdftotext", "\"" + mail + "\" -");
             foreach (string tekst in new[] { "De heer Jansen", "Factuurstraat 3001", "1234AB Utrecht", "Factuurnummer: F75001", "Patientnummer: 75001", "Consult NVZ", "7,25", "21,75" })
                 Assert.Contains(tekst, pdf);
-            Assert.Contains(" image ", Invoicing2Tests.Uitvoer("pdfimages", "-list \"" + mail + "\"")); // the template behind it
+            Assert.Contains(" image ", InvoicePrintTests.Uitvoer("pdfimages", "-list \"" + mail + "\"")); // the template behind it
 
             // printed on the default printer (lp); cups-pdf names its copy after the file
             string map = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             DateTime voor = DateTime.Now;
             Assert.True(clBeterSysFactuur2017.PrintFactuurNVZ(75002, 75002));
             Func<bool> geprint = () => Directory.GetFiles(map, "Factuur_F75002*.pdf").Any(f => File.GetLastWriteTime(f) >= voor);
-            Invoicing2Tests.Wacht(geprint);
+            InvoicePrintTests.Wacht(geprint);
             Assert.True(geprint());
         }
 
@@ -102,7 +102,7 @@ namespace BeterSysUtil.Tests
             {
                 FactuurClass.pubPatientNummer = -1;
             }
-            Invoicing2Tests.Wacht(() => File.Exists(pad) && Tekst(pad).Contains("F75003"));
+            InvoicePrintTests.Wacht(() => File.Exists(pad) && Tekst(pad).Contains("F75003"));
             string tekst = Tekst(pad);
             foreach (string t in new[] { "Jansen, A.", "Klantnummer: 75001", "Lasertherapie NVZ", "45,00" })
                 Assert.Contains(t, tekst);
@@ -117,7 +117,7 @@ namespace BeterSysUtil.Tests
             Program.Vestiging = 2;
             try
             {
-                string[] pdf = Invoicing2Tests.Afdrukken("Zorggroep Voorbeeld Oost", 1, () => FactuurClass.AfdrukNAWZBC(2));
+                string[] pdf = InvoicePrintTests.Afdrukken("Zorggroep Voorbeeld Oost", 1, () => FactuurClass.AfdrukNAWZBC(2));
                 Assert.Single(pdf); // one page; libgdiplus draws the page's hundredths of an inch as points, so only the heading stays on it
                 Assert.StartsWith("Pages:1", pdf[0]);
             }
