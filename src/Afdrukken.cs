@@ -197,7 +197,7 @@ namespace BeterSysUtil
                 intBehandelRegel = intBehandeling;
                 string strBehandelDatum = Convert.ToDateTime(dtBehandelingen.Rows[intBehandeling]["BehandelingDatum"]).ToShortDateString();
                 e.Graphics.DrawString(strBehandelDatum, VerdanaBody, Brushes.Black, 20, behandely);
-                SizeF siR = (SizeF)e.Graphics.MeasureString(dtBehandelingen.Rows[intBehandeling]["BehandelingOpmerking"].ToString(), VerdanaBody, 600);
+                SizeF siR = e.Graphics.MeasureString(dtBehandelingen.Rows[intBehandeling]["BehandelingOpmerking"].ToString(), VerdanaBody, 600);
                 drBehandeling = new Rectangle(120, behandely, 600, (int)siR.Height);
                 e.Graphics.DrawString(dtBehandelingen.Rows[intBehandeling]["BehandelingOpmerking"].ToString(), VerdanaBody, Brushes.Black, drBehandeling);
                 behandely += (int)siR.Height;
@@ -330,18 +330,18 @@ namespace BeterSysUtil
             for (int intPrescription = newpage; intPrescription < dtPrescription.Rows.Count; intPrescription++)
             {
 
-                SizeF s1 = (SizeF)e.Graphics.MeasureString(dtPrescription.Rows[intPrescription]["MedicineName"].ToString(), VerdanaBody, 100);
-                SizeF s2 = (SizeF)e.Graphics.MeasureString(dtPrescription.Rows[intPrescription]["MedicineNote"].ToString(), VerdanaBody, 350);
-                SizeF s3 = (SizeF)e.Graphics.MeasureString(dtPrescription.Rows[intPrescription]["ApplicationText"].ToString(), VerdanaBody, 100);
-                SizeF s4 = (SizeF)e.Graphics.MeasureString(dtPrescription.Rows[intPrescription]["ApplicationNote"].ToString(), VerdanaBody, 340);
+                SizeF s1 = e.Graphics.MeasureString(dtPrescription.Rows[intPrescription]["MedicineName"].ToString(), VerdanaBody, 100);
+                SizeF s2 = e.Graphics.MeasureString(dtPrescription.Rows[intPrescription]["MedicineNote"].ToString(), VerdanaBody, 350);
+                SizeF s3 = e.Graphics.MeasureString(dtPrescription.Rows[intPrescription]["ApplicationText"].ToString(), VerdanaBody, 100);
+                SizeF s4 = e.Graphics.MeasureString(dtPrescription.Rows[intPrescription]["ApplicationNote"].ToString(), VerdanaBody, 340);
 
                 int heightMedicineName = (int)s1.Height;
                 int heightMedicineNote = (int)s2.Height;
                 int heightApplicationText = (int)s3.Height;
                 int heightApplicationNote = (int)s4.Height;
                 int widthMedicineName = (int)s1.Width;
-                int widthMedicineMote = (int)s2.Width;
-                int widthApplicationErxt = (int)s3.Width;
+                int widthMedicineNote = (int)s2.Width;
+                int widthApplicationText = (int)s3.Width;
                 int widthApplicationNote = (int)s4.Width;
 
 
@@ -358,11 +358,11 @@ namespace BeterSysUtil
                 {
                     drMedicineName = new Rectangle(X, y, widthMedicineName + 15, heightMedicineName);
                     X += widthMedicineName + 25;
-                    drMedicineNote = new Rectangle(X, y, widthMedicineMote + 15, heightMedicineNote);
+                    drMedicineNote = new Rectangle(X, y, widthMedicineNote + 15, heightMedicineNote);
                     X = 20;
                     y += Math.Max(heightMedicineName, heightMedicineNote);
-                    drApplicationText = new Rectangle(X, y, widthApplicationErxt + 15, heightApplicationText);
-                    X += widthApplicationErxt + 25;
+                    drApplicationText = new Rectangle(X, y, widthApplicationText + 15, heightApplicationText);
+                    X += widthApplicationText + 25;
                     drApplicationNote = new Rectangle(X, y, widthApplicationNote + 15, heightApplicationNote);
                     X = 20;
                     y += Math.Max(heightApplicationText, heightApplicationNote);
@@ -373,9 +373,9 @@ namespace BeterSysUtil
                     // height in turn.
                     drMedicineName = new Rectangle(20, y, widthMedicineName, heightMedicineName);
                     y += heightMedicineName;
-                    drMedicineNote = new Rectangle(20, y, widthMedicineMote, heightMedicineNote);
+                    drMedicineNote = new Rectangle(20, y, widthMedicineNote, heightMedicineNote);
                     y += heightMedicineNote;
-                    drApplicationText = new Rectangle(20, y, widthApplicationErxt, heightApplicationText);
+                    drApplicationText = new Rectangle(20, y, widthApplicationText, heightApplicationText);
                     y += heightApplicationText;
                     drApplicationNote = new Rectangle(20, y, widthApplicationNote, heightApplicationNote);
                     y += heightApplicationNote;
@@ -717,7 +717,7 @@ namespace BeterSysUtil
                 }
                 else
                 {
-                    dtOmzet.Rows[i]["DeclaratieCode"] = DeclaratieCode.ToString();
+                    dtOmzet.Rows[i]["DeclaratieCode"] = DeclaratieCode;
                 }
 
 
@@ -935,19 +935,19 @@ namespace BeterSysUtil
             gedetailleerd = Gedetailleerd;
             splitsOmzetSpecialisme = SplitsOmzetSpecialisme;
 
-            string strSQlPatient = Program.VestigingString;
+            string vestigingString = Program.VestigingString;
 
             // BehandelDatum falls back to PatientFactuurDatum when PatientBehandelDatum is null.
             // The same expression filters the period when FactuurDatum is false.
             string strSQl = "Select PatientFacturen.*, if(isnull(PatientBehandelDatum), PatientFactuurDatum, PatientBehandelDatum) as BehandelDatum "
-                + ", PatientFactuurRegels.*, Patient.PatientNummer, Patient.PatientNaam, Artikelen.ArtikelGroep, ArtikelGroep.ArtikelGroep as ArtikelGroep1 from BS" + strSQlPatient + "PatientFacturen as PatientFacturen "
-                + " INNER JOIN BS" + strSQlPatient + "Patient as Patient "
+                + ", PatientFactuurRegels.*, Patient.PatientNummer, Patient.PatientNaam, Artikelen.ArtikelGroep, ArtikelGroep.ArtikelGroep as ArtikelGroep1 from BS" + vestigingString + "PatientFacturen as PatientFacturen "
+                + " INNER JOIN BS" + vestigingString + "Patient as Patient "
                 + "ON PatientFacturen.PatientNummer = Patient.PatientNummer "
-                + "INNER JOIN BS" + strSQlPatient + "PatientFactuurRegels as PatientFactuurRegels "
+                + "INNER JOIN BS" + vestigingString + "PatientFactuurRegels as PatientFactuurRegels "
                 + "ON PatientFacturen.PatientFactuurVolgnummer = PatientFactuurRegels.PatientFactuurVolgnummer "
-                + "INNER JOIN BS" + strSQlPatient + "Artikelen as Artikelen "
+                + "INNER JOIN BS" + vestigingString + "Artikelen as Artikelen "
                 + "on PatientFactuurRegels.ArtikelVolgnummer = Artikelen.ArtikelVolgNummer "
-                + " Inner join BS" + strSQlPatient + "ArtikelGroep as ArtikelGroep on Artikelen.ArtikelGroepVolgnummer = ArtikelGroep.ArtikelGroepVolgnummer ";
+                + " Inner join BS" + vestigingString + "ArtikelGroep as ArtikelGroep on Artikelen.ArtikelGroepVolgnummer = ArtikelGroep.ArtikelGroepVolgnummer ";
             if (FactuurDatum)
             {
                 strSQl = strSQl + " where PatientFactuurDatum >= " + ScriptaMySql.MaakMySqlDatum(datumVanaf) + " and PatientFactuurDatum <= " + ScriptaMySql.MaakMySqlDatum(datumTot);

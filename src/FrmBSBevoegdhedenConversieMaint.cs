@@ -112,7 +112,7 @@ namespace BeterSysUtil
                 tbBevoegdheidCode.Text = pubBevoegdheidCode;
                 tbBevoegdheidNummer.Text = pubBevoegdheidNummer.ToString();
                 tbBevoegdheidCategorie.Text = pubBevoegdheidCategorie.ToString();
-                tbBevoegdheidGebruikerVeld.Text = pubGebruikersVeld.ToString();
+                tbBevoegdheidGebruikerVeld.Text = pubGebruikersVeld;
             }
         }
 

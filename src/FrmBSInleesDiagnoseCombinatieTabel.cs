@@ -28,10 +28,10 @@ namespace BeterSysUtil
         protected override async System.Threading.Tasks.Task VulDGVAsync()
         {
             dgvSelect.Columns.Clear();
-            System.Data.DataTable dtFB = await ScriptaUtil.ScriptaMySql.dtAlgemeenAsync("Select * from " +
+            System.Data.DataTable dtInleesHistorie = await ScriptaUtil.ScriptaMySql.dtAlgemeenAsync("Select * from " +
                     "BSccDiagnoseCombinatieTabelInlees" + " order by DiagnoseCombinatieInleesNummer DESC  ", Program.ConnectString, "Terug");
             dgvSelect.Columns.Clear();
-            dgvSelect.DataSource = dtFB;
+            dgvSelect.DataSource = dtInleesHistorie;
             ScriptaUtil.Formulieren.AddTekstKolom(dgvSelect, "DiagnoseCombinatieInleesBestand", "DiagnoseCombinatieInleesBestand", "DiagnoseCombinatieInleesBestand", 30, 0);
             ScriptaUtil.Formulieren.AddTekstKolom(dgvSelect, "DiagnoseCombinatieInleesDatum", "DiagnoseCombinatieInleesDatum", "DiagnoseCombinatieInleesDatum", 10, -1);
             ScriptaUtil.Formulieren.AddTekstKolom(dgvSelect, "DiagnoseCombinatieInleesRegels", "Regels", "DiagnoseCombinatieInleesRegels", 10, 0, "Totaal aantal ingelezen regels");

@@ -79,7 +79,7 @@ namespace BeterSysUtil
                             string strBody = "pubPatientNummer is niet gezet, pubdtPatient wel. PatientNummer: " + pubPatientNummer.ToString()
                                             + "\r\nFormuliernaam (nuttig indien != FrmBSPatientStandaard):" + Name
                                             + "\r\nVestiging: " + Program.VestigingString+ "\r\n"
-                                            + Name + "\r\n" + Program.Gebruiker + ",  " + Environment.MachineName + "\r\n\r\n" + Environment.StackTrace.ToString();
+                                            + Name + "\r\n" + Program.Gebruiker + ",  " + Environment.MachineName + "\r\n\r\n" + Environment.StackTrace;
 
                             EMail.MailToScriptaSync("FrmBSPatientStandaard, pubPatientNummer is niet gezet",strBody);
                         }

@@ -218,21 +218,21 @@ namespace BeterSysUtil
 
         public static void mcbAVGCategorieenCreate(Form Formulier, ZendatixTextBox tbVoorbeeld, ToolTip ttHelpTekst, bool AlleenActief = true, string NaamMCB = "mcbAVGCategorieen")
         {
-            DataTable dtArtikelCategorieen = BeterSysDataLayer.AVGCategorieen.AVGCategorieen.dtAVGCategorieen.Copy();
+            DataTable dtAVGCategorieen = BeterSysDataLayer.AVGCategorieen.AVGCategorieen.dtAVGCategorieen.Copy();
             if (AlleenActief)
             {
-                DataRow[] rowArray = dtArtikelCategorieen.Select("AVGCategorieActief = true");
+                DataRow[] rowArray = dtAVGCategorieen.Select("AVGCategorieActief = true");
                 if (rowArray.GetUpperBound(0) == -1)
                 {
-                    dtArtikelCategorieen = BeterSysDataLayer.AVGCategorieen.AVGCategorieen.dtAVGCategorieen.Clone();
+                    dtAVGCategorieen = BeterSysDataLayer.AVGCategorieen.AVGCategorieen.dtAVGCategorieen.Clone();
                 }
                 else
                 {
-                    dtArtikelCategorieen = rowArray.CopyToDataTable<DataRow>();
+                    dtAVGCategorieen = rowArray.CopyToDataTable<DataRow>();
                 }
             }
             string[,] kolommen = new string[,] { { "AVGCategorieID", "AVGCategorieID", "0" }, { "AVGCategorieCode", "Code", "50" }, { "AVGCategorieNaam", "Omschrijving", "250" } };
-            Formulieren.MaakMcb(Formulier, tbVoorbeeld, dtArtikelCategorieen, NaamMCB, kolommen, "AVGCategorieID", "AVGCategorieCode", ttHelpTekst);
+            Formulieren.MaakMcb(Formulier, tbVoorbeeld, dtAVGCategorieen, NaamMCB, kolommen, "AVGCategorieID", "AVGCategorieCode", ttHelpTekst);
         }
 
         public static void mcbReceptStandaardCreate(Form Formulier, ZendatixTextBox tbVoorbeeld, ToolTip ttHelpTekst, int ArtsNummer, bool AlleenActief = true, string NaamMCB = "mcbReceptStandaard")
@@ -345,8 +345,8 @@ namespace BeterSysUtil
             }
             string[,] kolommen = new string[,] { { "EmailTemplateNummer", "Nummer", "0" }, { "EmailTemplateCode", "Code", "20" }, { "EmailTemplateNaam", "Naam", "250" } };
             DataRow[] tempEmailTemplates = dtEmailTemplates.Select("EmailTemplateActief = true");
-            DataTable dtVierkant = tempEmailTemplates.GetUpperBound(0) > -1 ? tempEmailTemplates.CopyToDataTable<DataRow>() : dtEmailTemplates.Clone();
-            Formulier.MaakMcb(Voorbeeld, dtVierkant, "mcbEmailTemplates", kolommen, "EmailTemplateNummer", "EmailTemplateNaam", HelpTekst);
+            DataTable dtActieveEmailTemplates = tempEmailTemplates.GetUpperBound(0) > -1 ? tempEmailTemplates.CopyToDataTable<DataRow>() : dtEmailTemplates.Clone();
+            Formulier.MaakMcb(Voorbeeld, dtActieveEmailTemplates, "mcbEmailTemplates", kolommen, "EmailTemplateNummer", "EmailTemplateNaam", HelpTekst);
         }
 
         public static void mcbSpecialismeCategorieCreate(Form Formulier, ZendatixTextBox tbVoorbeeld, ToolTip ttHelpTekst, bool AlleenActief = true)
@@ -430,21 +430,21 @@ namespace BeterSysUtil
 
         public static void mcbCRMDefaultNotesCreate(Form Formulier, ZendatixTextBox tbVoorbeeld, ToolTip ttHelpTekst, bool AlleenActief = true, string NaamMCB = "mcbCRMDefaultNotes")
         {
-            DataTable dtMarkerking = BeterSysDataLayer.CRMDefaultNotes.CRMDefaultNotes.dtCRMDefaultNotes.Copy();
+            DataTable dtCRMDefaultNotes = BeterSysDataLayer.CRMDefaultNotes.CRMDefaultNotes.dtCRMDefaultNotes.Copy();
             if (AlleenActief)
             {
-                DataRow[] rowArray = dtMarkerking.Select("CRMDefaultNotesActive = true");
+                DataRow[] rowArray = dtCRMDefaultNotes.Select("CRMDefaultNotesActive = true");
                 if (rowArray.GetUpperBound(0) == -1)
                 {
-                    dtMarkerking = BeterSysDataLayer.CRMDefaultNotes.CRMDefaultNotes.dtCRMDefaultNotes.Clone();
+                    dtCRMDefaultNotes = BeterSysDataLayer.CRMDefaultNotes.CRMDefaultNotes.dtCRMDefaultNotes.Clone();
                 }
                 else
                 {
-                    dtMarkerking = rowArray.CopyToDataTable<DataRow>();
+                    dtCRMDefaultNotes = rowArray.CopyToDataTable<DataRow>();
                 }
             }
             string[,] kolommen = new string[,] { { "CRMDefaultNotesNumber", "CRMDefaultNotesNumber", "0" }, { "CRMDefaultNotesCode", "Code", "100" }, { "CRMDefaultNotesContent", "Omschrijving", "250" } };
-            Formulieren.MaakMcb(Formulier, tbVoorbeeld, dtMarkerking, NaamMCB, kolommen, "CRMDefaultNotesNumber", "CRMDefaultNotesCode", ttHelpTekst);
+            Formulieren.MaakMcb(Formulier, tbVoorbeeld, dtCRMDefaultNotes, NaamMCB, kolommen, "CRMDefaultNotesNumber", "CRMDefaultNotesCode", ttHelpTekst);
         }
 
         public static async void mcbCRMBehandelCategorieCreate(Form Formulier, ZendatixTextBox Voorbeeld, ToolTip HelpTekst)
@@ -558,9 +558,8 @@ namespace BeterSysUtil
             {
                 ZendatixMessageBoxNew.Show("Definieer eerst de ZKV Debiteuren", "", MessageBoxButtons.OK, MessageBoxIcon.None);
             }
-            DataTable debiteuren = dtZKVDebiteuren;
             string[,] kolommen = new string[,] { { "ZKVDebiteurNummer", "Nummer", "0" }, { "ZKVDebiteurAVCode", "AVCode", "30" }, { "ZKVDebiteurNaam", "Naam", "250" } };
-            await Formulier.MaakMcbAsync(Voorbeeld, debiteuren, "mcbZKVDebiteuren", kolommen, "ZKVDebiteurNummer", "ZKVDebiteurAVCode", HelpTekst);
+            await Formulier.MaakMcbAsync(Voorbeeld, dtZKVDebiteuren, "mcbZKVDebiteuren", kolommen, "ZKVDebiteurNummer", "ZKVDebiteurAVCode", HelpTekst);
         }
 
         public static async System.Threading.Tasks.Task mcbICD10Create(Form Formulier, ZendatixTextBox Voorbeeld, string Specialisme, int DBCDiagnose, ToolTip HelpTekst)
@@ -1433,8 +1432,7 @@ namespace BeterSysUtil
 
         public static void mcbBrievenCreate(Form Formulier, ZendatixTextBox Voorbeeld, int MySQLServer, int Vestiging, ToolTip ttHelpTekst)
         {
-            string vestigingstring = Program.VestigingString;
-            DataTable table = DataTabellen.dtAlgemeen("Select * from BS" + vestigingstring + "Documenten where PatientNummer = 0 and NonActief = false");
+            DataTable table = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "Documenten where PatientNummer = 0 and NonActief = false");
             string[,] kolommen = new string[,] { { "DocumentNummer", "Nummer", "0" }, { "DocBetreft", "Betreft", "250" } };
             Formulieren.MaakMcb(Formulier, Voorbeeld, table, "mcbBrief", kolommen, "DocumentNummer", "DocBetreft", ttHelpTekst);
             ((MultiColumnComboBox)Formulier.Controls["mcbBrief"]).SelectedIndex = -1;

@@ -37,7 +37,7 @@ namespace BeterSysUtil
         /// </summary>
         public static void BeterSysClinicHeader(ref FastReport.Report rptStandaard, int XKliniek = 419, int YKliniek = 19, bool InHeader = true)
         {
-            string vkwklinker = Program.dtVestiging.Rows[0]["VestigingNaam"].ToString() + "\r\n" +
+            string vKliniekGegevens = Program.dtVestiging.Rows[0]["VestigingNaam"].ToString() + "\r\n" +
                 Program.dtVestiging.Rows[0]["VestAdres"].ToString() + "\r\n" +
                 Program.dtVestiging.Rows[0]["VestPostcode"].ToString() + " " + Program.dtVestiging.Rows[0]["VestPlaats"].ToString();
 
@@ -46,7 +46,7 @@ namespace BeterSysUtil
             var HoogteVak = 55;
             txtHeaderClinic.Bounds = new RectangleF(XKliniek, YKliniek, 226, HoogteVak);
             txtHeaderClinic.Border.Lines = FastReport.BorderLines.All;
-            txtHeaderClinic.Text = vkwklinker;
+            txtHeaderClinic.Text = vKliniekGegevens;
             if (InHeader)
             {
                 ((FastReport.PageHeaderBand)rptStandaard.FindObject("PageHeader1")).Objects.Add(txtHeaderClinic);

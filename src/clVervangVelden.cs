@@ -391,8 +391,7 @@ namespace BeterSysUtil
         {
             get
             {
-                var zstRet = new stringVeld() { VeldInhoud = "Onbekend gegeven", VeldNaam = "Onbekend", Toelichting= "Een onbekend gegeven is opgevraagd, neem contact op met Helpdesk Voorbeeld" };
-                return zstRet;
+                return new stringVeld() { VeldInhoud = "Onbekend gegeven", VeldNaam = "Onbekend", Toelichting= "Een onbekend gegeven is opgevraagd, neem contact op met Helpdesk Voorbeeld" };
             }
             set
             {
@@ -921,8 +920,7 @@ namespace BeterSysUtil
             }
 
             string URL = "https://webservice.voorbeeld.example/";
-            var dtV = Program.dtVestiging;
-            string cVragenlijstURL = dtV.Rows[0]["VragenlijstURL"].ToString();
+            string cVragenlijstURL = Program.dtVestiging.Rows[0]["VragenlijstURL"].ToString();
             // Uses the branch's own URL only when it is longer than one character; otherwise the
             // default address is kept.
             if (cVragenlijstURL.Length > 1)
@@ -935,7 +933,7 @@ namespace BeterSysUtil
                 URL = URL + "/";
             }
 
-            return URL + "index.php?cl=" + ScriptaUtil.Program.VestigingString + "&pt=" + PatientNummer.ToString() + "&ql=" + dt.Rows[0]["QuestionListNumber"].ToString() + "&qls=" + VragenlijstNummer.ToString();
+            return URL + "index.php?cl=" + ScriptaUtil.Program.VestigingString + "&pt=" + PatientNummer.ToString() + "&ql=" + dt.Rows[0]["QuestionListNumber"].ToString() + "&qls=" + VragenlijstNummer;
         }
 
 
