@@ -187,10 +187,10 @@ namespace BeterSysUtil
             int FactVolgNummer = await DataTabellen.HaalSysteemTabelInt(Vestiging, 360);
             string[] velden = { "PatientFactuurNaarAV", "PatientNummer", "PatientFactuurDatum", "PatientFactuurNummer" };
             string[] waardes = { "0", PatientNummer.ToString(), ScriptaMySql.MaakMySqlDatum(DateTime.Today), FactNummer };
-            string e = "BS" + ScriptaUtil.Program.VestigingString + "PatientFacturen";
+            string tabelFacturen = "BS" + ScriptaUtil.Program.VestigingString + "PatientFacturen";
             // The header is saved under FactVolgNummer, and the line below refers to it through
             // PatientFactuurVolgnummer, so the header is written first.
-            await ScriptaUtil.Formulieren.BewaarGegevens(e, "PatientFactuurVolgnummer", FactVolgNummer, "", velden, waardes, false);
+            await ScriptaUtil.Formulieren.BewaarGegevens(tabelFacturen, "PatientFactuurVolgnummer", FactVolgNummer, "", velden, waardes, false);
             await DataTabellen.HaalSysteemTabelInt(Vestiging, 364);
 
             int prijsInt = await DataTabellen.HaalSysteemTabelInt(Vestiging, 900, 0);
@@ -296,18 +296,18 @@ namespace BeterSysUtil
             // untouched.
             if (UrenTot >= UrenAnnuleringsMargeTarief1)
             {
-                string Gelimineerd = ScriptaUtil.InputBox.Show("Annuleringsreden", "Wat is de annuleringsreden ? ", "", false, false).Text;
+                string RedenAnnulering = ScriptaUtil.InputBox.Show("Annuleringsreden", "Wat is de annuleringsreden ? ", "", false, false).Text;
                 // An empty reason stops the cancellation but still returns true.
-                if (Gelimineerd == "")
+                if (RedenAnnulering == "")
                 {
                     ScriptaMessageBoxNew.Show("Annulering afgebroken", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
                     return true;
                 }
                 // Both quote kinds become backticks before the reason reaches the overload, which
                 // escapes what remains.
-                Gelimineerd = Gelimineerd.Replace("\"", "`");
-                Gelimineerd = Gelimineerd.Replace("'", "`");
-                return await AnnuleerAfspraak(ScriptaUtil.Program.Vestiging, AfspraakNummer, Program.Gebruiker, Gelimineerd, true);
+                RedenAnnulering = RedenAnnulering.Replace("\"", "`");
+                RedenAnnulering = RedenAnnulering.Replace("'", "`");
+                return await AnnuleerAfspraak(ScriptaUtil.Program.Vestiging, AfspraakNummer, Program.Gebruiker, RedenAnnulering, true);
             }
             return false;
         }
@@ -390,13 +390,13 @@ namespace BeterSysUtil
             {
                 TimeSpan TijdVan = (TimeSpan)dtActueelGeblokkeerd.Rows[l2]["ArtsBTijdVan"];
                 TimeSpan TijdTot = (TimeSpan)dtActueelGeblokkeerd.Rows[l2]["ArtsBTijdTot"];
-                int TijdVojIng = TijdVan.Hours * 60 + TijdVan.Minutes;
-                int TijdTotIng = TijdTot.Hours * 60 + TijdTot.Minutes;
+                int TijdVanInt = TijdVan.Hours * 60 + TijdVan.Minutes;
+                int TijdTotInt = TijdTot.Hours * 60 + TijdTot.Minutes;
                 string Filter2 = "ArtsNummer = " + dtActueelGeblokkeerd.Rows[l2]["ArtsNummer"] + " and Datum = '" + Convert.ToDateTime(dtActueelGeblokkeerd.Rows[l2]["ArtsBDatum"]).ToShortDateString() + "'";
                 DataRow[] FilterDt2 = dtMinutenHoofd.Select(Filter2);
                 for (int Telling = 0; Telling < FilterDt2.Length; Telling++)
                 {
-                    for (int TellingMin = TijdVojIng; TellingMin < TijdTotIng; TellingMin++)
+                    for (int TellingMin = TijdVanInt; TellingMin < TijdTotInt; TellingMin++)
                     {
                         int Regel = Convert.ToInt32(FilterDt2[Telling]["RegelNummer"]);
                         // A block clears its minutes on every specialism row of that doctor on

@@ -163,7 +163,6 @@ namespace BeterSysUtil
                 sBSccWebTekstenStandaard = "BS"+ScriptaUtil.Program.VestigingString+"WebTeksten";
             }
             string sql = "nog niets";
-            DataTable dt;
             if (WebTekstNummer == 0)
             {
                 sql = "select * from " + sBSccWebTekstenStandaard;
@@ -173,8 +172,7 @@ namespace BeterSysUtil
                 sql = "select * from " + sBSccWebTekstenStandaard + " where (((" + sBSccWebTekstenStandaard + ".volgnummer) = " + WebTekstNummer.ToString() + "));";
             }
             
-            dt = await dtAlgemeenAsync(sql);
-            return dt;
+            return await dtAlgemeenAsync(sql);
         }
         public static async Task<DataTable> dtStdDgvColumns(string BronTabel)
         {
@@ -366,8 +364,7 @@ namespace BeterSysUtil
                 q = q + " and (( Afspraken.AfsprLocatie) = " + Locatie.ToString() + ")";
             }
             q = q + ") ORDER BY AfsprTijd;";
-            DataTable dt = await DataTabellen.dtAlgemeenAsync(q);
-            return dt;
+            return await DataTabellen.dtAlgemeenAsync(q);
         }
         /// <summary>
         /// ZKVNummer 0 lists insurers by short name, only active ones unless OokNietActief is set.
@@ -393,8 +390,7 @@ namespace BeterSysUtil
             {
                 sql = "select * from " + sBSccZiektekostenVerzekeraars + " where ZKVNummer = " + ZKVNummer.ToString() + ";";
             }
-            DataTable dt = await dtAlgemeenAsync(sql);
-            return dt;
+            return await dtAlgemeenAsync(sql);
         }
         public static DataTable dtAfspraken(int Vestiging, int ArtsNummer, DateTime Datum)
         {
@@ -519,7 +515,7 @@ namespace BeterSysUtil
         /// range and always loads the cache.
         /// </summary>
         static System.DateTime dateAlleArtsBeschikbaarDatumVanaf = System.Convert.ToDateTime(null);
-        static System.DateTime dateAlleArstBeschikbaarDatumEinde = System.Convert.ToDateTime(null);
+        static System.DateTime dateAlleArtsBeschikbaarDatumEinde = System.Convert.ToDateTime(null);
         /// <summary>
         /// Reads the availability of all doctors for the date range into the shared cache
         /// McbClass.dtAlleArtsBeschikbaar, then filters it in memory. ArtsNummer -1 means every
@@ -530,7 +526,7 @@ namespace BeterSysUtil
         {
             // The cache is reloaded only when it is empty or the range has changed. Changes made
             // in the database for the same range do not appear until one of those happens.
-            if((McbClass.dtAlleArtsBeschikbaar.Rows.Count == 0) || (dateAlleArtsBeschikbaarDatumVanaf != DatumVanaf) || (dateAlleArstBeschikbaarDatumEinde != DatumEinde))
+            if((McbClass.dtAlleArtsBeschikbaar.Rows.Count == 0) || (dateAlleArtsBeschikbaarDatumVanaf != DatumVanaf) || (dateAlleArtsBeschikbaarDatumEinde != DatumEinde))
             {
                 string sSQLArtsBeschikbaar = "Select * from BS" + ScriptaUtil.Program.VestigingString + "ArtsBeschikbaar as ArtsBeschikbaar " +
                     " inner join  BS" + ScriptaUtil.Program.VestigingString + "Artsen  as Artsen " +
@@ -548,7 +544,7 @@ namespace BeterSysUtil
                 }
 
                 dateAlleArtsBeschikbaarDatumVanaf = DatumVanaf;
-                dateAlleArstBeschikbaarDatumEinde = DatumEinde;
+                dateAlleArtsBeschikbaarDatumEinde = DatumEinde;
 
                 McbClass.dtAlleArtsBeschikbaar = dtNieuw;
             }
@@ -675,14 +671,14 @@ namespace BeterSysUtil
         public static DataTable dtArtikelGroep(int Vestiging, bool AlleenActief)
         {
             string sql = "Leeg";
-            string BSccArtikelGroep = "BS" + ScriptaUtil.Program.VestigingString + "ArtikelGroep";
+            string sBSArtikelGroep = "BS" + ScriptaUtil.Program.VestigingString + "ArtikelGroep";
             if(AlleenActief == false)
             {
-                sql = "Select * from " + BSccArtikelGroep + " order by ArtikelGroep;";
+                sql = "Select * from " + sBSArtikelGroep + " order by ArtikelGroep;";
             }
             else
             {
-                sql = "Select * from " + BSccArtikelGroep + " WHERE (((ArtikelGroepActief) = 1));";
+                sql = "Select * from " + sBSArtikelGroep + " WHERE (((ArtikelGroepActief) = 1));";
             }
             return DataTabellen.dtAlgemeen(sql);
         }
@@ -721,8 +717,8 @@ namespace BeterSysUtil
         }
         public static DataTable dtBehandelAs(string SpecialismeCode)
         {
-            string BSccBehandelAs = "BSccBehandelcode";
-            return DataTabellen.dtAlgemeen("select Behandelcode, BehandelcodeOmschrijving from " + BSccBehandelAs + 
+            string BSccBehandelcode = "BSccBehandelcode";
+            return DataTabellen.dtAlgemeen("select Behandelcode, BehandelcodeOmschrijving from " + BSccBehandelcode + 
                 " WHERE (((SpecialismeCode) = '" + SqlTekst(SpecialismeCode) + "'));");
         }
         /// <summary>

@@ -225,10 +225,10 @@ Hierna kan de factuur geschreven worden
             dtFactuur.Rows.Add(new object[] { Regel });
 
 
-            string sTemp;
-            Record06(dtZorgSubTraject.Rows[0], out sTemp);
-            PatientFactuurEI = PatientFactuurEI + "\r\n" + sTemp;
-            dtFactuur.Rows.Add(new object[] { sTemp });
+            string Regel06;
+            Record06(dtZorgSubTraject.Rows[0], out Regel06);
+            PatientFactuurEI = PatientFactuurEI + "\r\n" + Regel06;
+            dtFactuur.Rows.Add(new object[] { Regel06 });
 
             for (int iZA = 0; iZA < dtZorgActiviteiten.Rows.Count; iZA++)
             {
@@ -502,17 +502,17 @@ Hierna kan de factuur geschreven worden
                     dtFactuur.Rows.Add(dr04);
 
 
-                    string TemperRecord = "";
+                    string Regel06 = "";
                     try
                     {
-                        Record06(dtZorgSubTrajecten.Rows[i], out TemperRecord);
+                        Record06(dtZorgSubTrajecten.Rows[i], out Regel06);
                     }
                     catch (Exception ex)
                     {
                         ScriptaMessageBoxNew.Show("Contoso Support: " + ex.Message);
                     }
                     DataRow dr06 = dtFactuur.NewRow();
-                    dr06["Regel"] = TemperRecord;
+                    dr06["Regel"] = Regel06;
                     PatientFactuurEI = PatientFactuurEI + "\r\n" + dr06["Regel"].ToString();
                     dtFactuur.Rows.Add(dr06);
 
@@ -529,7 +529,7 @@ Hierna kan de factuur geschreven worden
                         for (iZA = 0; iZA < dtZorgActiviteiten.Rows.Count; iZA++)
                         {
                             string Regel16 = await Record16(dtZorgActiviteiten.Rows[iZA]["BehandelingNummer"].ToString());
-                            PatientFactuurEI = PatientFactuurEI + "\r\n" + Regel16.ToString();
+                            PatientFactuurEI = PatientFactuurEI + "\r\n" + Regel16;
                             dtFactuur.Rows.Add(new object[] { Regel16 });
                         }
                     }
@@ -682,8 +682,7 @@ Hierna kan de factuur geschreven worden
 
         public async Task<int> InsertPatientFactuur(string ZorgSubTrajectZKV, Int32 Honorarium, Int32 Kosten, string PatientNummer)
         {
-            Int32 iSysteemRegel = await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurVolgnummer");
-            Int32 PatientFactuurVolgnummer = iSysteemRegel;
+            Int32 PatientFactuurVolgnummer = await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurVolgnummer");
 
             await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "PatientFacturen (PatientNummer, PatientFactuurDatum, PatientFactuurVolgnummer, PatientFactuurNummer, PatientFactuurGeprint, PatientFactuurBedrag, PatientFactuurRegelEenOmschrijving, PatientVerzekerdeZorg, PatientFactuurComputer, PatientFactuurGebruiker, PatientFactuurVersie, Debiteur) values (" + (PatientNummer)
                     + ", " + ScriptaMySql.MaakMySqlDatum(DateTime.Today)
@@ -691,7 +690,7 @@ Hierna kan de factuur geschreven worden
                     + ", '" + pubFactuurNummer + "', " + "1"   // FactuurGeprint veld toegevoegd extra kolom 
                     + ", " + ((Convert.ToDouble(Honorarium) + Convert.ToDouble(Kosten)) / 100.000).ToString(System.Globalization.CultureInfo.InvariantCulture) // decimal opgeslagen = 213405897167 i.p.v. 2134058.97 daarom float gebruiken, dat werkt in dit geval wel
                     + ", 'Verzekerde zorg', " + "1"   // PatientVerzekerdeZorg
-                    + ", '" + System.Environment.MachineName.ToString()
+                    + ", '" + System.Environment.MachineName
                     + "', '" + Program.Gebruiker
                     + "', '" + ScriptaUtil.Computer.VersieNummer()
                     + "', '" + ZorgSubTrajectZKV + "');", true);
@@ -799,7 +798,7 @@ Hierna kan de factuur geschreven worden
             Record = Record + (AantalPrestatieRecords + AantalTariefRecords + AantalVerzekerdenRecords + AantalDebiteurRecords + AantalZorgActiviteitRecords).ToString().PadLeft(7, '0');
             Record = Record + Math.Abs(TotaalDeclaratieBedrag).ToString().PadLeft(11, '0');
             FactuurTotaalBedrag = TotaalDeclaratieBedrag;
-            FactuurTotaalBedrag = FactuurTotaalBedrag / (double)100.0;
+            FactuurTotaalBedrag = FactuurTotaalBedrag / 100.0;
 
             if (TotaalDeclaratieBedrag > 0) { Record = Record + "D"; } else { Record = Record + "C"; }
 
@@ -878,7 +877,7 @@ Hierna kan de factuur geschreven worden
             if (Record.Length != ZH309RecordLengte)
             {
                 ScriptaMessageBoxNew.Show("record 16 heeft niet de juiste lengte, nu is de lengte " + Record.Length + "\r\nPatient: " + PatientDossier.pubPatientNummer
-                + "\r\n" + Record.ToString());
+                + "\r\n" + Record);
             }
             return Record;
         }
@@ -994,12 +993,12 @@ Hierna kan de factuur geschreven worden
             AantalDebiteurRecords = AantalDebiteurRecords + 1;
             sFactuurRegel = sFactuurRegel + drPatient["PatientNummer"].ToString().PadRight(11, '0');
             sFactuurRegel = sFactuurRegel + Convert.ToDateTime(drPatient["PatientGeboorteDatum"]).ToString("yyyyMMdd");
-            string sTemp = "1";
+            string GeslachtCode = "1";
             if (drPatient["PatientGeslacht"].ToString().ToLower() == "v")
             {
-                sTemp = "2";
+                GeslachtCode = "2";
             }
-            sFactuurRegel = sFactuurRegel + sTemp;
+            sFactuurRegel = sFactuurRegel + GeslachtCode;
             sFactuurRegel = sFactuurRegel + "1";  // Aanschrijfcode
             string AchternaamDebiteur = NaamVerzekerdeCleanen(drPatient["PatientAchternaam"].ToString());
             if (AchternaamDebiteur.Length > 25)
@@ -1386,7 +1385,7 @@ Hierna kan de factuur geschreven worden
             FactuurNummerExtern = pubFactuurNummer;
             if (Record.Length != ZH309RecordLengte)
             {
-                ScriptaMessageBoxNew.Show("record 1 heeft niet de goede lengte, is nu: " + Record.Length.ToString() + "\r\n " + Record.ToString());
+                ScriptaMessageBoxNew.Show("record 1 heeft niet de goede lengte, is nu: " + Record.Length.ToString() + "\r\n " + Record);
             }
             return Record;
         }
@@ -1406,7 +1405,7 @@ Hierna kan de factuur geschreven worden
                 return await BewaarFoutmelding("Geen adres bij patiënt gevonden"); 
             }
 
-            if (!Convert.ToBoolean(PatientAdres.pubAdresBuitenland))
+            if (!PatientAdres.pubAdresBuitenland)
             {
                 if (PatientAdres.pubPAdrPostcode == "")
                 {
@@ -1431,7 +1430,7 @@ Hierna kan de factuur geschreven worden
             }
             try
             {
-                if (PatientAdres.pubPAdrHuisNummer.ToString().Trim() != Convert.ToInt32(PatientAdres.pubPAdrHuisNummer).ToString().Trim()) 
+                if (PatientAdres.pubPAdrHuisNummer.Trim() != Convert.ToInt32(PatientAdres.pubPAdrHuisNummer).ToString().Trim()) 
                 { 
                     return await BewaarFoutmelding("Onjuist huisnummer bij patient " + PatientAdres.pubPatientNummer.ToString() + " (huisnummer toevoeging moet in een apart veld)");
                 }
@@ -1523,13 +1522,13 @@ Hierna kan de factuur geschreven worden
             sFactuurRegel = sFactuurRegel + Uzovi;
             sFactuurRegel = sFactuurRegel + PatientZKV.pubPatZKVInschrijfnummer.PadRight(15, ' ');
             sFactuurRegel = sFactuurRegel + PatientDossier.pubPatientNummer.ToString().PadRight(11, ' ');
-            sFactuurRegel = sFactuurRegel + Convert.ToDateTime(PatientDossier.pubPatientGeboorteDatum).ToString("yyyyMMdd");
-            string sTemp = "1";
+            sFactuurRegel = sFactuurRegel + PatientDossier.pubPatientGeboorteDatum.ToString("yyyyMMdd");
+            string GeslachtCode = "1";
             if (PatientDossier.pubPatientGeslacht.ToLower() == "v")
             {
-                sTemp = "2";
+                GeslachtCode = "2";
             }
-            sFactuurRegel = sFactuurRegel + sTemp;
+            sFactuurRegel = sFactuurRegel + GeslachtCode;
             sFactuurRegel = sFactuurRegel + "1";  // Aanschrijfcode
             string AchternaamVerzekerde = NaamVerzekerdeCleanen(PatientDossier.pubPatientAchternaam);
 
@@ -1542,7 +1541,7 @@ Hierna kan de factuur geschreven worden
                 sFactuurRegel = sFactuurRegel + AchternaamVerzekerde.PadRight(25, ' ');
             }
 
-            sFactuurRegel = sFactuurRegel + PatientDossier.pubPatientVoorvoegsel.ToString().PadRight(10, ' ');
+            sFactuurRegel = sFactuurRegel + PatientDossier.pubPatientVoorvoegsel.PadRight(10, ' ');
 
             if (PatientDossier.pubPatientCodeNaamgebruik == 1)
             {
@@ -1553,7 +1552,7 @@ Hierna kan de factuur geschreven worden
             else
             {
                 sFactuurRegel = sFactuurRegel + "2";
-                string sTempEchtgenoot = PatientDossier.pubPatientEchtgenoot.ToString().PadRight(25, ' ');
+                string sTempEchtgenoot = PatientDossier.pubPatientEchtgenoot.PadRight(25, ' ');
                 if (sTempEchtgenoot.Length > 25)
                 {
                     sTempEchtgenoot = sTempEchtgenoot.Substring(0, 25);
@@ -1578,19 +1577,19 @@ Hierna kan de factuur geschreven worden
             sFactuurRegel = sFactuurRegel + tempPostcode;
             if (PatientAdres.pubAdresBuitenland)
             {
-                sFactuurRegel = sFactuurRegel + PatientAdres.pubPAdrPostcodeBuitenland.ToString().PadLeft(9, ' ');
+                sFactuurRegel = sFactuurRegel + PatientAdres.pubPAdrPostcodeBuitenland.PadLeft(9, ' ');
             }
             else
             {
                 sFactuurRegel = sFactuurRegel + "".PadLeft(9, ' ');
             }
-            sFactuurRegel = sFactuurRegel + PatientAdres.pubPAdrHuisNummer.ToString().Trim().PadLeft(5, '0');
-            sFactuurRegel = sFactuurRegel + PatientAdres.pubPAdrHuisnummerToevoeging.ToString().Trim().PadRight(6, ' ');
-            if (PatientAdres.pubLandBuitenland.ToString() != "")
+            sFactuurRegel = sFactuurRegel + PatientAdres.pubPAdrHuisNummer.Trim().PadLeft(5, '0');
+            sFactuurRegel = sFactuurRegel + PatientAdres.pubPAdrHuisnummerToevoeging.Trim().PadRight(6, ' ');
+            if (PatientAdres.pubLandBuitenland != "")
             {
-                if (PatientAdres.pubLandBuitenland.ToString() != "0")
+                if (PatientAdres.pubLandBuitenland != "0")
                 {
-                    string sqlTemp = "Select * from BS" + Program.VestigingString + "Buitenlanden where LandBuitenland = " + PatientAdres.pubLandBuitenland.ToString();
+                    string sqlTemp = "Select * from BS" + Program.VestigingString + "Buitenlanden where LandBuitenland = " + PatientAdres.pubLandBuitenland;
                     DataTable dtTemp = DataTabellen.dtAlgemeen(sqlTemp);
                     if (dtTemp.Rows.Count == 0)
                     {
@@ -1618,9 +1617,9 @@ Hierna kan de factuur geschreven worden
 
             if (sFactuurRegel.Length != ZH309RecordLengte)
             {
-                string xx = "record 2 heeft niet de goede lengte, is nu: " + sFactuurRegel.Length.ToString() + "\r\n " + sFactuurRegel.ToString();
-                ScriptaMessageBoxNew.Show(xx);
-                await BewaarFoutmelding(xx);
+                string Melding = "record 2 heeft niet de goede lengte, is nu: " + sFactuurRegel.Length.ToString() + "\r\n " + sFactuurRegel;
+                ScriptaMessageBoxNew.Show(Melding);
+                await BewaarFoutmelding(Melding);
             }
             return sFactuurRegel;
         }

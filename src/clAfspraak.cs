@@ -116,12 +116,12 @@ namespace BeterSysUtil
 			// and nothing is stored for them.
 			if (Convert.ToBoolean(drArtsBeschikbaar["TijdGeblokkeerd"]) == false)
 			{
-				TimeSpan arg = (TimeSpan)drArtsBeschikbaar["ArtsBTijdVan"];
-				int ArtsBeschikbaarVanafTijd = (int)arg.TotalMinutes;
-				TimeSpan arg2 = (TimeSpan)drArtsBeschikbaar["ArtsBTijdTot"];
+				TimeSpan ArtsBTijdVan = (TimeSpan)drArtsBeschikbaar["ArtsBTijdVan"];
+				int ArtsBeschikbaarVanafTijd = (int)ArtsBTijdVan.TotalMinutes;
+				TimeSpan ArtsBTijdTot = (TimeSpan)drArtsBeschikbaar["ArtsBTijdTot"];
 				// One row per minute from the start time up to, but not including, the end time.
 				// Example: 09:00–10:00 adds minutes 540 to 599.
-				for (int ArtsBeschikbaarMinuut = ArtsBeschikbaarVanafTijd; ArtsBeschikbaarMinuut < arg2.TotalMinutes; ArtsBeschikbaarMinuut++)
+				for (int ArtsBeschikbaarMinuut = ArtsBeschikbaarVanafTijd; ArtsBeschikbaarMinuut < ArtsBTijdTot.TotalMinutes; ArtsBeschikbaarMinuut++)
 				{
 					dtBeschikbaarTijd.Rows.Add(ArtsBeschikbaarMinuut, true);
 				}
@@ -136,12 +136,12 @@ namespace BeterSysUtil
 			DataTable dtBlokkeringen = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "ArtsBeschikbaar where ArtsBDatum = " + ZendatixMySql.MaakMySqlDatum(drArtsBeschikbaar["ArtsBDatum"].ToString()) + " and ArtsNummer = " + drArtsBeschikbaar["ArtsNummer"].ToString() + " and TijdGeblokkeerd = true");
 			for (int iBlokkering = 0; iBlokkering < dtBlokkeringen.Rows.Count; iBlokkering++)
 			{
-				TimeSpan arg3 = (TimeSpan)dtBlokkeringen.Rows[iBlokkering]["ArtsBTijdVan"];
-				int BlokkeringVanaf = (int)arg3.TotalMinutes;
-				TimeSpan arg4 = (TimeSpan)dtBlokkeringen.Rows[iBlokkering]["ArtsBTijdTot"];
+				TimeSpan BlokkeringTijdVan = (TimeSpan)dtBlokkeringen.Rows[iBlokkering]["ArtsBTijdVan"];
+				int BlokkeringVanaf = (int)BlokkeringTijdVan.TotalMinutes;
+				TimeSpan BlokkeringTijdTot = (TimeSpan)dtBlokkeringen.Rows[iBlokkering]["ArtsBTijdTot"];
 				// Only minutes that fall inside this slot's table are marked taken. A blocking
 				// outside the slot finds no row and is skipped.
-				for (int BlokkTot = BlokkeringVanaf; BlokkTot < (int)arg4.TotalMinutes; BlokkTot++)
+				for (int BlokkTot = BlokkeringVanaf; BlokkTot < (int)BlokkeringTijdTot.TotalMinutes; BlokkTot++)
 				{
 					DataRow[] drBlokkeringen = dtBeschikbaarTijd.Select("Minuut = " + BlokkTot.ToString());
 					if (drBlokkeringen.GetUpperBound(0) > -1)
@@ -158,8 +158,8 @@ namespace BeterSysUtil
 			DataTable dtAfspr = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "Afspraken where AfsprGeannuleerd = false and AfsprDatum = " + ZendatixMySql.MaakMySqlDatum(Datum) + " and ArtsNummer = " + drArtsBeschikbaar["ArtsNummer"].ToString());
 			for (int iAfspr = 0; iAfspr < dtAfspr.Rows.Count; iAfspr++)
 			{
-				TimeSpan arg5 = (TimeSpan)dtAfspr.Rows[iAfspr]["AfsprTijd"];
-				int AfsprVanaf = (int)arg5.TotalMinutes;
+				TimeSpan AfsprTijd = (TimeSpan)dtAfspr.Rows[iAfspr]["AfsprTijd"];
+				int AfsprVanaf = (int)AfsprTijd.TotalMinutes;
 				// An appointment covers AfsprDuur minutes from its start time. Minutes outside the
 				// slot are ignored, as with blockings.
 				for (int AfsprTot = AfsprVanaf; AfsprTot < AfsprVanaf + Convert.ToInt32(dtAfspr.Rows[iAfspr]["AfsprDuur"]); AfsprTot++)

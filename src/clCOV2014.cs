@@ -550,7 +550,7 @@ namespace BeterSysUtil
 				string strMeldinginhoud = "bij het uitvoeren van automatische COV zijn de volgende foutmeldingen geconstateerd:\r\n";
 				for(int J=0; J<Foutmeldingen.Count; J++)
 				{
-					strMeldinginhoud = strMeldinginhoud + Foutmeldingen[J].ToString() + "\r\n";
+					strMeldinginhoud = strMeldinginhoud + Foutmeldingen[J] + "\r\n";
 				}
 				strMeldinginhoud += "\r\nHoogachtend,\r\nBeterSys";
 				strMeldinginhoud += "\r\nProces: BeterSysUtil.clCOV2014.COVBatchControle";

@@ -138,8 +138,7 @@ namespace BeterSysUtil
                     }
                     else
                     {
-                        int intVolgendNummer = await ZendatixUtil.SysteemTabel.HaalSysteemTabelInt(ZendatixUtil.Program.Vestiging, 330, "BS", 2);
-                        pubPatZKVNummer = intVolgendNummer;
+                        pubPatZKVNummer = await ZendatixUtil.SysteemTabel.HaalSysteemTabelInt(ZendatixUtil.Program.Vestiging, 330, "BS", 2);
                         for (int t = 0; t < dtZKVBestaand.Rows.Count; t++)
                         {
                             await Formulieren.RunSQLAsync("Update BS" + ZendatixUtil.Program.VestigingString + "PatientZKV set " +
@@ -150,8 +149,7 @@ namespace BeterSysUtil
                 }
                 else
                 {
-                    int intVolgendNummer = await DataTabellen.HaalSysteemTabelInt(ZendatixUtil.Program.Vestiging, 330);
-                    pubPatZKVNummer = intVolgendNummer;
+                    pubPatZKVNummer = await DataTabellen.HaalSysteemTabelInt(ZendatixUtil.Program.Vestiging, 330);
                 }
             }
             else
