@@ -274,10 +274,10 @@ namespace BeterSysUtil
 
 
             DataTable dtFactuurRegelsGrid = DataTabellen.dtAlgemeen("Select ArtikelOmschrijving as Omschrijving, ArtikelPrijs as Prijs, ArtikelAantal as Aantal, ArtikelPrijs*ArtikelAantal as Bedrag, ArtikelToelichting as Regel2 from BS" + Program.VestigingString + "PatientFactuurRegels where PatientFactuurVolgnummer = " + PatientFactuurVolgnummer + " and FactuurToelichting = false;", Program.MySQLServer);
-            DataTable dtFactuurRegelsEen3 = DataTabellen.dtAlgemeen("Select FactuurRegelToelichting as Omschrijving, ArtikelPrijs as Prijs, ArtikelAantal as Aantal, ArtikelPrijs*ArtikelAantal as Bedrag, ArtikelToelichting as Regel2, Onderstreept, FontGrootte  from BS" + Program.VestigingString + "PatientFactuurRegels where PatientFactuurVolgnummer = " + PatientFactuurVolgnummer + " and FactuurToelichting = true and TweedePagina = false;");
+            DataTable dtFactuurRegelsEerste = DataTabellen.dtAlgemeen("Select FactuurRegelToelichting as Omschrijving, ArtikelPrijs as Prijs, ArtikelAantal as Aantal, ArtikelPrijs*ArtikelAantal as Bedrag, ArtikelToelichting as Regel2, Onderstreept, FontGrootte  from BS" + Program.VestigingString + "PatientFactuurRegels where PatientFactuurVolgnummer = " + PatientFactuurVolgnummer + " and FactuurToelichting = true and TweedePagina = false;");
             List<string[]> PDFFactuurToelichting = new List<string[]>();
-            for (int i = 0; i < dtFactuurRegelsEen3.Rows.Count; i++)
-                PDFFactuurToelichting.Add(new string[3] { dtFactuurRegelsEen3.Rows[i]["Omschrijving"] + "\r\n", dtFactuurRegelsEen3.Rows[i]["Onderstreept"].ToString(), dtFactuurRegelsEen3.Rows[i]["FontGrootte"].ToString() });
+            for (int i = 0; i < dtFactuurRegelsEerste.Rows.Count; i++)
+                PDFFactuurToelichting.Add(new string[3] { dtFactuurRegelsEerste.Rows[i]["Omschrijving"] + "\r\n", dtFactuurRegelsEerste.Rows[i]["Onderstreept"].ToString(), dtFactuurRegelsEerste.Rows[i]["FontGrootte"].ToString() });
             DataTable dtFactuurRegelsTweede = DataTabellen.dtAlgemeen("Select FactuurRegelToelichting as Omschrijving, ArtikelPrijs as Prijs, ArtikelAantal as Aantal, ArtikelPrijs*ArtikelAantal as Bedrag, ArtikelToelichting as Regel2, Onderstreept, FontGrootte  from BS" + Program.VestigingString + "PatientFactuurRegels where PatientFactuurVolgnummer = " + PatientFactuurVolgnummer + " and FactuurToelichting = true and TweedePagina = true;");
             List<string[]> PDFFactuurTweede = new List<string[]>();
             for (int i = 0; i < dtFactuurRegelsTweede.Rows.Count; i++)
@@ -410,13 +410,13 @@ namespace BeterSysUtil
             {
                 if (printerName == "")
                 {
-                    PrintDialog pDNAW = new PrintDialog();
-                    if (pDNAW.ShowDialog() != DialogResult.OK)
+                    PrintDialog printerKeuze = new PrintDialog();
+                    if (printerKeuze.ShowDialog() != DialogResult.OK)
                     {
                         ScriptaMessageBoxNew.Show("Printen is afgebroken, factuur is niet definitief gemaakt!", "", MessageBoxButtons.OK, MessageBoxIcon.None, true);
                     return false;
                     }
-                    printerName = pDNAW.PrinterSettings.PrinterName;
+                    printerName = printerKeuze.PrinterSettings.PrinterName;
                 }
 
                 if (!Herprint && ZorgSubTrajectNummer > 0)
@@ -457,22 +457,22 @@ namespace BeterSysUtil
                     System.Drawing.SizeF stF = e.Graphics.MeasureString(Zakgegevens1, FontHeader, 600);
                     int X = 20;
                     int rekeningX = 800;
-                    int rekeningY = 595;
+                    int gegevensKolomX = 595;
                     System.Drawing.Rectangle TextLayout1 = new System.Drawing.Rectangle(X, 30, 600, (int)stF.Height);
 
                     // Draw String to the printer.
                     // Apply the string, brush, and layout rectangle.
                     e.Graphics.DrawString(Zakgegevens1, FontHeader, PenZwart, TextLayout1);
 
-                    e.Graphics.DrawString("Voorbeeldstraat 1", FontMini, System.Drawing.Brushes.Black, (float)rekeningY, 180);
-                    e.Graphics.DrawString("1000 AA  Voorbeeldstad", FontMini, System.Drawing.Brushes.Black, (float)rekeningY, 200);
-                    e.Graphics.DrawString("Tel: 000 - 000 0000", FontMini, System.Drawing.Brushes.Black, (float)rekeningY, 220);
-                    e.Graphics.DrawString("info@kliniek-oost.example", FontMini, System.Drawing.Brushes.Black, (float)rekeningY, 240);
+                    e.Graphics.DrawString("Voorbeeldstraat 1", FontMini, System.Drawing.Brushes.Black, (float)gegevensKolomX, 180);
+                    e.Graphics.DrawString("1000 AA  Voorbeeldstad", FontMini, System.Drawing.Brushes.Black, (float)gegevensKolomX, 200);
+                    e.Graphics.DrawString("Tel: 000 - 000 0000", FontMini, System.Drawing.Brushes.Black, (float)gegevensKolomX, 220);
+                    e.Graphics.DrawString("info@kliniek-oost.example", FontMini, System.Drawing.Brushes.Black, (float)gegevensKolomX, 240);
 
-                    e.Graphics.DrawString("Rekening: 00.00.00.000", FontMini, System.Drawing.Brushes.Black, (float)rekeningY, 280);
-                    e.Graphics.DrawString("BIC: BANKNL00", FontMini, System.Drawing.Brushes.Black, (float)rekeningY, 300);
-                    e.Graphics.DrawString("IBAN: NL00BANK0000000000", FontMini, System.Drawing.Brushes.Black, (float)rekeningY, 320);
-                    e.Graphics.DrawString("AGB 00-000000", FontMini, System.Drawing.Brushes.Black, (float)rekeningY, 340);
+                    e.Graphics.DrawString("Rekening: 00.00.00.000", FontMini, System.Drawing.Brushes.Black, (float)gegevensKolomX, 280);
+                    e.Graphics.DrawString("BIC: BANKNL00", FontMini, System.Drawing.Brushes.Black, (float)gegevensKolomX, 300);
+                    e.Graphics.DrawString("IBAN: NL00BANK0000000000", FontMini, System.Drawing.Brushes.Black, (float)gegevensKolomX, 320);
+                    e.Graphics.DrawString("AGB 00-000000", FontMini, System.Drawing.Brushes.Black, (float)gegevensKolomX, 340);
 
                     string ditIsnota = "Gelieve deze factuur binnen 4 weken na factuurdatum te betalen onder vermelding van factuurnummer en patientnummer.";
 
@@ -1441,14 +1441,14 @@ namespace BeterSysUtil
                 //Zoek printers
                 if (AfdrukKopieFactuur == false)
                 {
-                    DataTable dt1x = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "ComputerInstellingen where Gebruiker = '" + EscapeSql(Program.Gebruiker) + "' and Computer = '" + EscapeSql(Environment.MachineName) + "' and Omschrijving = 'PrinterFactuur';");
-                    if (dt1x.Rows.Count > 0)
+                    DataTable dtPrinterFactuur = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "ComputerInstellingen where Gebruiker = '" + EscapeSql(Program.Gebruiker) + "' and Computer = '" + EscapeSql(Environment.MachineName) + "' and Omschrijving = 'PrinterFactuur';");
+                    if (dtPrinterFactuur.Rows.Count > 0)
                     {
-                        pd.PrinterSettings.PrinterName = dt1x.Rows[0]["sWaarde"].ToString();
+                        pd.PrinterSettings.PrinterName = dtPrinterFactuur.Rows[0]["sWaarde"].ToString();
                         try
                         {
-                            if (dt1x.Rows[0]["sWaardeEncrypted"].ToString() != "")
-                                pd.PrinterSettings.PrinterName = ScriptaUtil.Encryptie.Decrypt(dt1x.Rows[0]["sWaardeEncrypted"].ToString(), true, Program.ScriptaCode);
+                            if (dtPrinterFactuur.Rows[0]["sWaardeEncrypted"].ToString() != "")
+                                pd.PrinterSettings.PrinterName = ScriptaUtil.Encryptie.Decrypt(dtPrinterFactuur.Rows[0]["sWaardeEncrypted"].ToString(), true, Program.ScriptaCode);
                         }
                         catch { };
                     }
@@ -1459,10 +1459,10 @@ namespace BeterSysUtil
                 }
                 else
                 {
-                    DataTable dt2k = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "ComputerInstellingen where Gebruiker = '" + EscapeSql(Program.Gebruiker) + "' and Computer = '" + EscapeSql(Environment.MachineName) + "' and Omschrijving = 'PrinterKopieFactuur';");
-                    if (dt2k.Rows.Count > 0)
+                    DataTable dtPrinterKopieFactuur = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "ComputerInstellingen where Gebruiker = '" + EscapeSql(Program.Gebruiker) + "' and Computer = '" + EscapeSql(Environment.MachineName) + "' and Omschrijving = 'PrinterKopieFactuur';");
+                    if (dtPrinterKopieFactuur.Rows.Count > 0)
                     {
-                        pd.PrinterSettings.PrinterName = dt2k.Rows[0]["sWaarde"].ToString();
+                        pd.PrinterSettings.PrinterName = dtPrinterKopieFactuur.Rows[0]["sWaarde"].ToString();
                     }
                     else
                     {
@@ -1544,7 +1544,7 @@ namespace BeterSysUtil
         private static void pdFacturenTotaal_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
 
-            int RegelBreedte = 20;
+            int RegelHoogte = 20;
             int RegelTabVermelding = 40;
             int RegelTabFactuurNummer = 450;
             int RegelTabAantal = 650;
@@ -1568,7 +1568,7 @@ namespace BeterSysUtil
                 e.Graphics.DrawString(bedrag.ToString("n2"), FontTekst, PenZwart, RegelTabBedrag, RegelPositieY, strf);
                 TotaalFacturen = TotaalFacturen + bedrag;
                 TabelRegel++;
-                RegelPositieY = RegelPositieY + RegelBreedte;
+                RegelPositieY = RegelPositieY + RegelHoogte;
 
                 if (RegelPositieY > e.PageBounds.Height - 120)
                 {
@@ -1610,27 +1610,27 @@ namespace BeterSysUtil
         {
             int lineheight = 20;             //Minimum lineheight
             int rejTabPatient = 40;          // Position in line
-            int rejTabRoepnaam = 140;
-            int rejTabNaam = 240;
+            int rejTabDBCNummer = 140;
+            int rejTabFoutmelding = 240;
             int rejposy = 80;
-            int nMaxWidth = e.PageBounds.Width - 50 - rejTabNaam;
+            int nMaxWidth = e.PageBounds.Width - 50 - rejTabFoutmelding;
 
             Afdrukken.PrintHeader("Foutmeldingen facturering runnummer " + runnummer.ToString(), e);
 
             Afdrukken.PrintFooter(e);
             // Draw the Table Headers
             e.Graphics.DrawString("Patient", FontTekst, System.Drawing.Brushes.Black, rejTabPatient, 60);
-            e.Graphics.DrawString("DBC Nr", FontTekst, System.Drawing.Brushes.Black, rejTabRoepnaam, 60);
-            e.Graphics.DrawString("Foutmelding", FontTekst, System.Drawing.Brushes.Black, rejTabNaam, 60);
+            e.Graphics.DrawString("DBC Nr", FontTekst, System.Drawing.Brushes.Black, rejTabDBCNummer, 60);
+            e.Graphics.DrawString("Foutmelding", FontTekst, System.Drawing.Brushes.Black, rejTabFoutmelding, 60);
 
             for (int i = (int)TabelRegel; i < dtFoutmeldingen.Rows.Count; i++)
              {
                  e.Graphics.DrawString(dtFoutmeldingen.Rows[i]["PatientNummer"].ToString(), FontTekst, System.Drawing.Brushes.Black, rejTabPatient, rejposy);
-                 e.Graphics.DrawString(dtFoutmeldingen.Rows[i]["DBCNummer"].ToString(), FontTekst, System.Drawing.Brushes.Black, rejTabRoepnaam, rejposy);
+                 e.Graphics.DrawString(dtFoutmeldingen.Rows[i]["DBCNummer"].ToString(), FontTekst, System.Drawing.Brushes.Black, rejTabDBCNummer, rejposy);
 
                  string tekst = dtFoutmeldingen.Rows[i]["Foutmelding"].ToString();
                  System.Drawing.SizeF TextBounds = e.Graphics.MeasureString(tekst, FontTekst, nMaxWidth);
-                 System.Drawing.Rectangle TextLayout = new System.Drawing.Rectangle(rejTabNaam, rejposy, nMaxWidth, (int)TextBounds.Height);
+                 System.Drawing.Rectangle TextLayout = new System.Drawing.Rectangle(rejTabFoutmelding, rejposy, nMaxWidth, (int)TextBounds.Height);
                  e.Graphics.DrawString(tekst, FontTekst, PenZwart, TextLayout);
                  TabelRegel++;
                  if ((int)TextBounds.Height > lineheight)
@@ -2317,7 +2317,7 @@ namespace BeterSysUtil
             dtFactuurRegels.Rows.Add(r99naVrolegging);
 
             // Factuur wegschrijven
-            string EIFactuur = SchrijfFactuur(dtFactuurRegels, sFactuurNummer, FactuurDirectory);
+            string EIFactuurInhoud = SchrijfFactuur(dtFactuurRegels, sFactuurNummer, FactuurDirectory);
 
 
             if (HerprintFactuur == "0")
@@ -2345,7 +2345,7 @@ namespace BeterSysUtil
                 waardesFactuur[7] = "'" + sFactuurNummer + "'";
                 waardesFactuur[8] = Uzovi;
                 waardesFactuur[9] = runnummer.ToString();
-                waardesFactuur[10] = EIFactuur;
+                waardesFactuur[10] = EIFactuurInhoud;
                 await Formulieren.BewaarGegevens("ZKVFacturen", Program.Vestiging, sFactuurNummer, 0, "FactuurNummer", veldenFactuur, waardesFactuur, false);
             }
             AfdrukFactuurFoutmeldingen(runnummer);
@@ -2666,11 +2666,11 @@ namespace BeterSysUtil
         }
         public static async System.Threading.Tasks.Task<string> FactuurNummer(int Vestiging)
         {
-            string str1 = await DataTabellen.HaalSysteemTabelString(Vestiging, 362);
-            string str2 = (await DataTabellen.HaalSysteemTabelInt(Vestiging, 361)).ToString();
-            string str3 = await DataTabellen.HaalSysteemTabelString(Vestiging, 363);
+            string FactuurNummerPrefix = await DataTabellen.HaalSysteemTabelString(Vestiging, 362);
+            string FactuurNummerVolgnummer = (await DataTabellen.HaalSysteemTabelInt(Vestiging, 361)).ToString();
+            string FactuurNummerSuffix = await DataTabellen.HaalSysteemTabelString(Vestiging, 363);
 
-            return str1 + str2 + str3;
+            return FactuurNummerPrefix + FactuurNummerVolgnummer + FactuurNummerSuffix;
         }
         public static async System.Threading.Tasks.Task<bool> BewaarFont(int Vestiging, string Omschrijving, System.Drawing.Font Lettertype)
         {

@@ -93,14 +93,14 @@ namespace BeterSysUtil
         /// </summary>
         protected virtual void CloseForm()
         {
-            TabControl tabControlSerach;
+            TabControl tabControlContainer;
 
             Close();
             if (pubSelectform != "" && pubSelectform.ToLower() != "none" && !base.Modal)
             {
                 try
                 {
-                    tabControlSerach = (TabControl)Application.OpenForms["FrmBSContainer"].Controls["Tabcontrol1"];
+                    tabControlContainer = (TabControl)Application.OpenForms["FrmBSContainer"].Controls["Tabcontrol1"];
                 }
                 catch
                 {
@@ -111,7 +111,7 @@ namespace BeterSysUtil
 
                 try
                 {
-                    tabControlSerach.SelectedTab.Controls[pubSelectform].Show();
+                    tabControlContainer.SelectedTab.Controls[pubSelectform].Show();
                 }
                 catch
                 {

@@ -117,7 +117,7 @@ namespace BeterSysUtil
                 StartRegel++;
 
                 string KolomNaam;
-                string VeldFileFormat;
+                string VeldFormat;
                 NuPositie = 45;
                 // Row height is at least 20. A wrapped field raises it to its measured height plus
                 // 5.
@@ -125,7 +125,7 @@ namespace BeterSysUtil
                 for (int i2 = 0; i2 < RapportVelden.Rows.Count; i2++)
                 {
                     KolomNaam = RapportVelden.Rows[i2]["TabelveldNaam"].ToString();
-                    VeldFileFormat = RapportVelden.Rows[i2]["RapportVeldFormat"].ToString();
+                    VeldFormat = RapportVelden.Rows[i2]["RapportVeldFormat"].ToString();
 
                     if (Convert.ToBoolean(RapportVelden.Rows[i2]["KolomRechts"]))
                     {
@@ -138,12 +138,12 @@ namespace BeterSysUtil
                         NuPositie = NuPositie + Convert.ToInt32(Rapport.Rows[0]["KolomSpacing"]);
                     }
 
-                    if ((VeldFileFormat == "c2"))
+                    if ((VeldFormat == "c2"))
                     {
                         // Format "c2" is a currency with 2 decimals, in the current culture.
                         e.Graphics.DrawString(Convert.ToDecimal(RapportContent.Rows[NuRegel][KolomNaam]).ToString("c2"), RapportFont, PenZwart, NuPositie, NuPositieY, UitlijnVelden);
                     }
-                    else if ((VeldFileFormat == "ShortDate"))
+                    else if ((VeldFormat == "ShortDate"))
                     {
                         // An empty date field is left blank, because converting it to a date would
                         // throw.

@@ -106,15 +106,15 @@ namespace BeterSysUtil
                 // Ga alle 10 verrichtingen af
                 for (int NumVerrichting = 1; NumVerrichting < 11; NumVerrichting++)
                 {
-                    int VkBehandelTabel = 0;
+                    int VrtBehandelTabel = 0;
                     string VerrichtingString = ("Vrt_" + NumVerrichting.ToString());
                     string AantalString = ("Vrt_" + NumVerrichting.ToString() + "_aant");
                     if (!(dtValidatieRecords.Rows[NumValRec][AantalString].ToString() == ""))
                     {
                         int VrtValidatieTabel; // Verrichtingenlog, aantal aanwezig in validatieklasse
                         VrtValidatieTabel = Convert.ToInt32(dtValidatieRecords.Rows[NumValRec][AantalString]);
-                        VkBehandelTabel = AantalVerrichtingen(dtValidatieRecords.Rows[NumValRec][VerrichtingString].ToString(), BehandelingenAanValidatieKlasse);
-                        if ((VrtValidatieTabel == 0 && VkBehandelTabel > VrtValidatieTabel) || (VrtValidatieTabel > 0 && VkBehandelTabel < VrtValidatieTabel))
+                        VrtBehandelTabel = AantalVerrichtingen(dtValidatieRecords.Rows[NumValRec][VerrichtingString].ToString(), BehandelingenAanValidatieKlasse);
+                        if ((VrtValidatieTabel == 0 && VrtBehandelTabel > VrtValidatieTabel) || (VrtValidatieTabel > 0 && VrtBehandelTabel < VrtValidatieTabel))
                         {
                             goto VolgendeRecord;
                         }
@@ -251,15 +251,15 @@ namespace BeterSysUtil
                 /// Ga alle 10 verrichtingen af
                 for (int NumVerrichting = 1; NumVerrichting < 11; NumVerrichting++)
                 {
-                    int VkBehandelTabel = 0;
+                    int VrtBehandelTabel = 0;
                     string VerrichtingString = ("Vrt_" + NumVerrichting.ToString());
                     string AantalString = ("Vrt_" + NumVerrichting.ToString() + "_aant");
                     if (!(dtValidatieRecords.Rows[NumValRec][AantalString].ToString() == ""))
                     {
                         int VrtValidatieTabel; // tabel, aantal aanwezig in validatieklasse
                         VrtValidatieTabel = Convert.ToInt32(dtValidatieRecords.Rows[NumValRec][AantalString]);
-                        VkBehandelTabel = AantalVerrichtingen(dtValidatieRecords.Rows[NumValRec][VerrichtingString].ToString(), BehandelingenAanValidatieKlasse);
-                        if ((VrtValidatieTabel == 0 && VkBehandelTabel > VrtValidatieTabel) || (VrtValidatieTabel > 0 && VkBehandelTabel < VrtValidatieTabel))
+                        VrtBehandelTabel = AantalVerrichtingen(dtValidatieRecords.Rows[NumValRec][VerrichtingString].ToString(), BehandelingenAanValidatieKlasse);
+                        if ((VrtValidatieTabel == 0 && VrtBehandelTabel > VrtValidatieTabel) || (VrtValidatieTabel > 0 && VrtBehandelTabel < VrtValidatieTabel))
                         {
                             goto VolgendeRecord;
                         }

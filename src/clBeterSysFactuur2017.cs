@@ -146,12 +146,12 @@ namespace BeterSysUtil
             };
             if (!MyFactuur2017.ZendatixFactuur2017Afdruk())
             {
-                string Beide = "Bij het maken van de factuur zijn de volgende fouten opgetreden:";
+                string Foutmeldingen = "Bij het maken van de factuur zijn de volgende fouten opgetreden:";
                 for (int Teller = 0; Teller < MyFactuur2017.pubFoutmeldingen.Count; Teller++)
                 {
-                    Beide = Beide + "\r\n" + MyFactuur2017.pubFoutmeldingen[Teller];
+                    Foutmeldingen = Foutmeldingen + "\r\n" + MyFactuur2017.pubFoutmeldingen[Teller];
                 };
-                ZendatixMessageBoxNew.Show(Beide, "", MessageBoxButtons.OK, MessageBoxIcon.None, true);
+                ZendatixMessageBoxNew.Show(Foutmeldingen, "", MessageBoxButtons.OK, MessageBoxIcon.None, true);
                 return false;
             };
             return true;

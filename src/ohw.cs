@@ -170,10 +170,10 @@ namespace BeterSysUtil
             pdOHW.PrintPage += pdOHW_PrintPage;
             pdOHW.BeginPrint += pdOHW_BeginPrint;
             pdOHW.DefaultPageSettings.Landscape = true;
-            PrintDialog MyFastReportDialog = new PrintDialog {Document = pdOHW};
+            PrintDialog printDialog = new PrintDialog {Document = pdOHW};
             // Cancelling the printer choice ends the run with nothing printed or previewed. The
             // Regels table stays filled until the next run.
-            if (MyFastReportDialog.ShowDialog() != DialogResult.OK)
+            if (printDialog.ShowDialog() != DialogResult.OK)
                 return;
 
             if (EerstPreview) 

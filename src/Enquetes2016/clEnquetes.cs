@@ -40,8 +40,8 @@ namespace BeterSysUtil.Enquetes2016
         public static async Task<bool> VerstuurEnqueteHerinnering(int QuestionListSentNumber,  int QuestionListReminderType,  string QuestionListReminderNote)
         {
             // Bepaal de herinnerings email.
-            var dtTemp = DataTabellen.dtAlgemeen("Select * from BS" + ZendatixUtil.Program.VestigingString + "QuestionListsSent where " + "QuestionListSentNumber =  " + QuestionListSentNumber.ToString());
-            var dtQuestionList = DataTabellen.dtAlgemeen("Select * from BS" + ZendatixUtil.Program.VestigingString + "QuestionLists where " + "QuestionListNumber = " + dtTemp.Rows[0]["QuestionListNumber"].ToString());
+            var dtQuestionListSent = DataTabellen.dtAlgemeen("Select * from BS" + ZendatixUtil.Program.VestigingString + "QuestionListsSent where " + "QuestionListSentNumber =  " + QuestionListSentNumber.ToString());
+            var dtQuestionList = DataTabellen.dtAlgemeen("Select * from BS" + ZendatixUtil.Program.VestigingString + "QuestionLists where " + "QuestionListNumber = " + dtQuestionListSent.Rows[0]["QuestionListNumber"].ToString());
             if (dtQuestionList.Rows[0]["QuestionListEmailReminder"].ToString() == "")
             {
                 ZendatixUtil.ZendatixMessageBoxNew.Show("Nog geen herinneringsemail gedefinieerd in de stamgegevens van de vragenlijst");
@@ -59,7 +59,7 @@ namespace BeterSysUtil.Enquetes2016
             {
                 return false;
             }
-            await VersturenEnquete(System.Convert.ToInt32(dtTemp.Rows[0]["PatientNummer"]), QuestionListSentNumber.ToString(), drEmailVersturen);
+            await VersturenEnquete(System.Convert.ToInt32(dtQuestionListSent.Rows[0]["PatientNummer"]), QuestionListSentNumber.ToString(), drEmailVersturen);
 
             int QuestionListReminderNumber =  await DataTabellen.HaalSysteemTabelIntOpNaam("QuestionListReminderNumber");
             string SQL = "Insert into BS" + ZendatixUtil.Program.VestigingString + "QuestionListReminders ( " + "QuestionListReminderNumber," + 
@@ -155,12 +155,12 @@ namespace BeterSysUtil.Enquetes2016
             return true;
         }
 
-        private static async Task VersturenEnquete(int PatientNummer, string QuestionListVersturen, DataRow[] drEmailVersturen, EnqueteType Type = EnqueteType.EnqueteInitieel)
+        private static async Task VersturenEnquete(int PatientNummer, string QuestionListSentNumber, DataRow[] drEmailVersturen, EnqueteType Type = EnqueteType.EnqueteInitieel)
         {
             
             EMailObject oEMail = new EMailObject(ZendatixUtil.Program.Vestiging, Program.Gebruiker);
             oEMail.pubGeadresseerde = PatientNummer.ToString();
-            string VragenLijstLink = clVervangVelden.MaakVragenLijstLink(PatientNummer, QuestionListVersturen);
+            string VragenLijstLink = clVervangVelden.MaakVragenLijstLink(PatientNummer, QuestionListSentNumber);
 
             var oVervangEMailVelden = new clVervangVelden();
             oVervangEMailVelden.PatientNummer = PatientNummer;
