@@ -404,7 +404,7 @@ namespace BeterSysUtil
 
             Formulieren.UploadT(PDFFactuur.PDFFactuur.PDFSaveLocation, Program.Vestiging);
 
-            await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "PatientFacturenGeprint (PatientFactuurGeprintNummer, FactuurNummer,  PatientFactuurNummer, PatientFactuurDatum,  PatientFactuurDatumGeprint,  PatientNummer, Gebruiker, Computer) values (" + (await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurGeprintNummer")) + ", '" + EscapeSql(FactuurNummer) + "', " + PatientFactuurVolgnummer + ", " + ScriptaMySql.MaakMySqlDatum(FactuurDatum) + ", " + ScriptaMySql.MaakMySqlDatumTijd(DateTime.Now, true) + ", " + PatientNummer + ", '" + EscapeSql(Program.Gebruiker) + "', '" + EscapeSql(Environment.MachineName.ToString()) + "');", true);
+            await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "PatientFacturenGeprint (PatientFactuurGeprintNummer, FactuurNummer,  PatientFactuurNummer, PatientFactuurDatum,  PatientFactuurDatumGeprint,  PatientNummer, Gebruiker, Computer) values (" + (await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurGeprintNummer")) + ", '" + EscapeSql(FactuurNummer) + "', " + PatientFactuurVolgnummer + ", " + ScriptaMySql.MaakMySqlDatum(FactuurDatum) + ", " + ScriptaMySql.MaakMySqlDatumTijd(DateTime.Now, true) + ", " + PatientNummer + ", '" + EscapeSql(Program.Gebruiker) + "', '" + EscapeSql(Environment.MachineName) + "');", true);
 
             if (VerwerkMededeling == "Geen bijzonderheden")
             {
@@ -423,7 +423,7 @@ namespace BeterSysUtil
                 {
                     await Formulieren.RunSQLAsync("Update BS" + Program.VestigingString + "ZorgSubTrajecten set ZorgSubTrajectFactuurNummer = '" + EscapeSql(FactuurNummer) + "', ZorgSubTrajectFactuurDatum = " + ScriptaMySql.MaakMySqlDatum(DateTime.Today) + ", ZorgSubTrajectDebiteur = '" + EscapeSql(dtZorgSubTraject.Rows[0]["ZorgSubTrajectZKV"].ToString()) + "' where ZorgSubTrajectNummer = " + dtZorgSubTraject.Rows[0]["ZorgSubTrajectNummer"], true);
                     await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "PatientDBCFactuur (PatientDBCFactuurVolgnummer, DBCNummer, ZKVNummer, Debiteur, FactuurNummer, FactuurDatum, BedragHonorarium, BedragKosten, DBCCode, DeclaratieCode, BeginDatum, EindDatum, Uzovi, PatientNummer, SpecialismeCodeAGB) values (" + (await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurVolgnummer")) + ", " + ZorgSubTrajectNummer + ", '0', " + PatientNummer + ", '" + EscapeSql(FactuurNummer) + "', " + ScriptaMySql.MaakMySqlDatum(DateTime.Today) + ", " + (HonorariumBedrag * 100) + ", " + (KostenBedrag * 100) + ", '" + EscapeSql(dtZorgSubTraject.Rows[0]["ZorgSubTrajectZorgproductCode"].ToString()) + "', '" + EscapeSql(dtZorgSubTraject.Rows[0]["ZorgSubTrajectGrouperDeclaratieCode"].ToString()) + "', " + ScriptaMySql.MaakMySqlDatum(System.Convert.ToDateTime(dtZorgSubTraject.Rows[0]["ZorgSubTrajectStartDatum"])) + ", " + ScriptaMySql.MaakMySqlDatum(System.Convert.ToDateTime(dtZorgSubTraject.Rows[0]["ZorgSubTrajectEindDatum"])) + ", '0000', " + dtZorgSubTraject.Rows[0]["PatientNummer"] + ", '0310')", true);
-                    await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "PatientFacturen (PatientNummer, PatientFactuurDatum, PatientFactuurVolgnummer, PatientFactuurNummer, PatientFactuurGeprint, PatientFactuurBedrag, PatientFactuurRegelEenOmschrijving, PatientVerzekerdeZorg, Debiteur) values (" + dtZorgSubTraject.Rows[0]["PatientNummer"] + ", " + ScriptaMySql.MaakMySqlDatum(DateTime.Today) + ", " + (await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurVolgnummer")) + ", '" + EscapeSql(FactuurNummer) + "', " + 1 + ", " + Convert.ToDouble(HonorariumBedrag + KostenBedrag).ToString(CultureInfo.InvariantCulture) + ", 'Verzekerde zorg', " + 1 + ", '" + PatientNummer + "');", true);
+                    await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "PatientFacturen (PatientNummer, PatientFactuurDatum, PatientFactuurVolgnummer, PatientFactuurNummer, PatientFactuurGeprint, PatientFactuurBedrag, PatientFactuurRegelEenOmschrijving, PatientVerzekerdeZorg, Debiteur) values (" + dtZorgSubTraject.Rows[0]["PatientNummer"] + ", " + ScriptaMySql.MaakMySqlDatum(DateTime.Today) + ", " + (await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurVolgnummer")) + ", '" + EscapeSql(FactuurNummer) + "', " + 1 + ", " + (HonorariumBedrag + KostenBedrag).ToString(CultureInfo.InvariantCulture) + ", 'Verzekerde zorg', " + 1 + ", '" + PatientNummer + "');", true);
                 }
 
             }
@@ -781,8 +781,8 @@ namespace BeterSysUtil
                 e.Graphics.DrawString(dtPatient.Rows[0]["PatientNaam"].ToString(), FontTekst, PenZwart, PuntAdres);
                 if (dtAdres.Rows.Count > 0)
                 {
-                    e.Graphics.DrawString(dtAdres.Rows[0]["PAdrStraat"] + " " + dtAdres.Rows[0]["PAdrHuisnummer"] + " " + dtAdres.Rows[0]["PAdrHuisnummerToevoeging"], FontTekst, PenZwart, (int)PuntAdres.X, (int)PuntAdres.Y + 20);
-                    e.Graphics.DrawString(dtAdres.Rows[0]["PAdrPostcode"].ToString().ToUpper() + " " + dtAdres.Rows[0]["PAdrPlaats"], FontTekst, PenZwart, (int)PuntAdres.X, (int)PuntAdres.Y + 40);
+                    e.Graphics.DrawString(dtAdres.Rows[0]["PAdrStraat"] + " " + dtAdres.Rows[0]["PAdrHuisnummer"] + " " + dtAdres.Rows[0]["PAdrHuisnummerToevoeging"], FontTekst, PenZwart, PuntAdres.X, PuntAdres.Y + 20);
+                    e.Graphics.DrawString(dtAdres.Rows[0]["PAdrPostcode"].ToString().ToUpper() + " " + dtAdres.Rows[0]["PAdrPlaats"], FontTekst, PenZwart, PuntAdres.X, PuntAdres.Y + 40);
                 }
 
                 BehandelDatum = BehandelDatum + "\r\nFactuurdatum: " + ((System.DateTime)dtFactuur.Rows[0]["PatientFactuurDatum"]).ToString("dd-MMM-yyyy");
@@ -792,8 +792,8 @@ namespace BeterSysUtil
                 e.Graphics.DrawString(BijBetalingVermelden, FontTekst, PenZwart, PuntRekening);
                 if (FactuurVerzekerdeZorg)
                 {
-                    e.Graphics.DrawString("Geboortedatum: " + System.Convert.ToDateTime(dtPatient.Rows[0]["PatientGeboorteDatum"]).ToShortDateString(), FontTekst, PenZwart, (int)PuntRekening.X, (int)PuntRekening.Y + 40, strn);
-                    e.Graphics.DrawString("Patientnummer: " + dtFactuur.Rows[0]["PatientNummer"], FontTekst, PenZwart, (int)PuntRekening.X, (int)PuntRekening.Y + 60, strn);
+                    e.Graphics.DrawString("Geboortedatum: " + System.Convert.ToDateTime(dtPatient.Rows[0]["PatientGeboorteDatum"]).ToShortDateString(), FontTekst, PenZwart, PuntRekening.X, PuntRekening.Y + 40, strn);
+                    e.Graphics.DrawString("Patientnummer: " + dtFactuur.Rows[0]["PatientNummer"], FontTekst, PenZwart, PuntRekening.X, PuntRekening.Y + 60, strn);
                 }
             }
             else
@@ -809,8 +809,8 @@ namespace BeterSysUtil
 
                     if (dtAdres.Rows.Count > 0)
                     {
-                        e.Graphics.DrawString(dtAdres.Rows[0]["PAdrStraat"] + " " + dtAdres.Rows[0]["PAdrHuisnummer"] + " " + dtAdres.Rows[0]["PAdrHuisnummerToevoeging"], FontTekst, PenZwart, (int)PuntAdres.X, (int)PuntAdres.Y + 20);
-                        e.Graphics.DrawString(dtAdres.Rows[0]["PAdrPostcode"].ToString().ToUpper() + " " + dtAdres.Rows[0]["PAdrPlaats"], FontTekst, PenZwart, (int)PuntAdres.X, (int)PuntAdres.Y + 40);
+                        e.Graphics.DrawString(dtAdres.Rows[0]["PAdrStraat"] + " " + dtAdres.Rows[0]["PAdrHuisnummer"] + " " + dtAdres.Rows[0]["PAdrHuisnummerToevoeging"], FontTekst, PenZwart, PuntAdres.X, PuntAdres.Y + 20);
+                        e.Graphics.DrawString(dtAdres.Rows[0]["PAdrPostcode"].ToString().ToUpper() + " " + dtAdres.Rows[0]["PAdrPlaats"], FontTekst, PenZwart, PuntAdres.X, PuntAdres.Y + 40);
                     }
 
 
@@ -823,8 +823,7 @@ namespace BeterSysUtil
                     {
                         try
                         {
-                            DateTime dat = DateTime.Today;
-                            e.Graphics.DrawString("Factuurdatum " + dat.ToString("dd-MMM-yyyy"), FontTekst, PenZwart, PuntAanhef);
+                                            e.Graphics.DrawString("Factuurdatum " + DateTime.Today.ToString("dd-MMM-yyyy"), FontTekst, PenZwart, PuntAanhef);
                         }
                         catch
                         {
@@ -853,8 +852,8 @@ namespace BeterSysUtil
                     e.Graphics.DrawString(dtPatient.Rows[0]["PatientNaam"].ToString(), FontTekst, PenZwart, PuntAdres);
                     if (dtAdres.Rows.Count > 0)
                     {
-                        e.Graphics.DrawString(dtAdres.Rows[0]["PAdrStraat"] + " " + dtAdres.Rows[0]["PAdrHuisnummer"] + " " + dtAdres.Rows[0]["PAdrHuisnummerToevoeging"], FontTekst, PenZwart, (int)PuntAdres.X, (int)PuntAdres.Y + 20);
-                        e.Graphics.DrawString(dtAdres.Rows[0]["PAdrPostcode"].ToString().ToUpper() + " " + dtAdres.Rows[0]["PAdrPlaats"], FontTekst, PenZwart, (int)PuntAdres.X, (int)PuntAdres.Y + 40);
+                        e.Graphics.DrawString(dtAdres.Rows[0]["PAdrStraat"] + " " + dtAdres.Rows[0]["PAdrHuisnummer"] + " " + dtAdres.Rows[0]["PAdrHuisnummerToevoeging"], FontTekst, PenZwart, PuntAdres.X, PuntAdres.Y + 20);
+                        e.Graphics.DrawString(dtAdres.Rows[0]["PAdrPostcode"].ToString().ToUpper() + " " + dtAdres.Rows[0]["PAdrPlaats"], FontTekst, PenZwart, PuntAdres.X, PuntAdres.Y + 40);
                     }
 
                     e.Graphics.DrawString("Factuurdatum " + ((System.DateTime)dtFactuur.Rows[0]["PatientFactuurDatum"]).ToString("dd-MMM-yyyy"), FontTekst, PenZwart, PuntAanhef);
@@ -1097,7 +1096,7 @@ namespace BeterSysUtil
             if (dtFactuur.Rows[0]["PatientFactuurDisclaimer"].ToString() == "1")
             {
                 PuntDisclaimer.Y = 900;
-                System.Drawing.Rectangle TextLayout1 = new System.Drawing.Rectangle(PuntDisclaimer.X, PuntDisclaimer.Y + 40, (int)e.PageBounds.Width - PuntDisclaimer.X - 50, 100);
+                System.Drawing.Rectangle TextLayout1 = new System.Drawing.Rectangle(PuntDisclaimer.X, PuntDisclaimer.Y + 40, e.PageBounds.Width - PuntDisclaimer.X - 50, 100);
                 e.Graphics.DrawString(Disclaimer, FontTekst, PenZwart, TextLayout1);
             }
 
@@ -1243,21 +1242,21 @@ namespace BeterSysUtil
         {
             PrintNAWGegevensZBC(sender, e);
             PrintNAWGegevensPatient(sender, e);
-            e.Graphics.DrawString("DBCCode", fontBasisU, System.Drawing.Brushes.Black, (int)PuntRekening.X, 570);
-            e.Graphics.DrawString("DeclaratieCode", fontBasisU, System.Drawing.Brushes.Black, (int)PuntRekening.X + 150, 570);
-            e.Graphics.DrawString(dtDBCFactuur.Rows[0]["DBCCode"].ToString(), fontBasis, System.Drawing.Brushes.Black, (int)PuntRekening.X, 600);
-            e.Graphics.DrawString(dtDBCFactuur.Rows[0]["DeclaratieCode"].ToString(), fontBasis, System.Drawing.Brushes.Black, (int)PuntRekening.X + 150, 600);
+            e.Graphics.DrawString("DBCCode", fontBasisU, System.Drawing.Brushes.Black, PuntRekening.X, 570);
+            e.Graphics.DrawString("DeclaratieCode", fontBasisU, System.Drawing.Brushes.Black, PuntRekening.X + 150, 570);
+            e.Graphics.DrawString(dtDBCFactuur.Rows[0]["DBCCode"].ToString(), fontBasis, System.Drawing.Brushes.Black, PuntRekening.X, 600);
+            e.Graphics.DrawString(dtDBCFactuur.Rows[0]["DeclaratieCode"].ToString(), fontBasis, System.Drawing.Brushes.Black, PuntRekening.X + 150, 600);
 
             int RechtsX1 = 600;
             int RechtsX2 = 700;
             strf.Alignment = StringAlignment.Far;
             strn.Alignment = StringAlignment.Near;
 
-            e.Graphics.DrawString("Honorarium", fontBasisU, System.Drawing.Brushes.Black, (int)RechtsX1, 570, strf);
-            e.Graphics.DrawString("Kosten", fontBasisU, System.Drawing.Brushes.Black, (int)RechtsX2, 570, strf);
-            e.Graphics.DrawString((System.Convert.ToDouble(dtDBCFactuur.Rows[0]["BedragHonorarium"]) / 100).ToString("n2"), fontBasis, System.Drawing.Brushes.Black, (int)RechtsX1, 600, strf);
-            e.Graphics.DrawString((System.Convert.ToDouble(dtDBCFactuur.Rows[0]["BedragKosten"]) / 100).ToString("n2"), fontBasis, System.Drawing.Brushes.Black, (int)RechtsX2, 600, strf);
-            e.Graphics.DrawString("Totaalbedrag: " + ((System.Convert.ToDouble(dtDBCFactuur.Rows[0]["BedragKosten"]) + System.Convert.ToDouble(dtDBCFactuur.Rows[0]["BedragHonorarium"])) / 100).ToString("n2"), fontBasis, System.Drawing.Brushes.Black, (int)RechtsX2, 800, strf);
+            e.Graphics.DrawString("Honorarium", fontBasisU, System.Drawing.Brushes.Black, RechtsX1, 570, strf);
+            e.Graphics.DrawString("Kosten", fontBasisU, System.Drawing.Brushes.Black, RechtsX2, 570, strf);
+            e.Graphics.DrawString((System.Convert.ToDouble(dtDBCFactuur.Rows[0]["BedragHonorarium"]) / 100).ToString("n2"), fontBasis, System.Drawing.Brushes.Black, RechtsX1, 600, strf);
+            e.Graphics.DrawString((System.Convert.ToDouble(dtDBCFactuur.Rows[0]["BedragKosten"]) / 100).ToString("n2"), fontBasis, System.Drawing.Brushes.Black, RechtsX2, 600, strf);
+            e.Graphics.DrawString("Totaalbedrag: " + ((System.Convert.ToDouble(dtDBCFactuur.Rows[0]["BedragKosten"]) + System.Convert.ToDouble(dtDBCFactuur.Rows[0]["BedragHonorarium"])) / 100).ToString("n2"), fontBasis, System.Drawing.Brushes.Black, RechtsX2, 800, strf);
             DataTable dt = DataTabellen.dtAlgemeen("Select Lekenvertaling from BSccEindklasseTabel where DBCPrestatieCode = " + dtDBCFactuur.Rows[0]["DBCCode"].ToString() + " and SpecialismeCodeAGB = 0310;");
             if (dt.Rows.Count != 0)
             {
@@ -1271,8 +1270,8 @@ namespace BeterSysUtil
                 e.Graphics.DrawString(ditIsnota, fontBasis, PenZwart, TextLayout);
 
             }
-            e.Graphics.DrawString("Datum aanvang behandeling : " + System.Convert.ToDateTime(dtDBCFactuur.Rows[0]["BeginDatum"]).ToShortDateString(), fontBasis, System.Drawing.Brushes.Black, (int)PuntRekening.X, 680);
-            e.Graphics.DrawString("Datum einde behandeling (max 1 jaar): " + System.Convert.ToDateTime(dtDBCFactuur.Rows[0]["EindDatum"]).ToShortDateString(), fontBasis, System.Drawing.Brushes.Black, (int)PuntRekening.X, 700);
+            e.Graphics.DrawString("Datum aanvang behandeling : " + System.Convert.ToDateTime(dtDBCFactuur.Rows[0]["BeginDatum"]).ToShortDateString(), fontBasis, System.Drawing.Brushes.Black, PuntRekening.X, 680);
+            e.Graphics.DrawString("Datum einde behandeling (max 1 jaar): " + System.Convert.ToDateTime(dtDBCFactuur.Rows[0]["EindDatum"]).ToShortDateString(), fontBasis, System.Drawing.Brushes.Black, PuntRekening.X, 700);
         }
         private static void pdDBCFactuur_BeginPrint(object sender, System.Drawing.Printing.PrintEventArgs e)
         {
@@ -1559,7 +1558,7 @@ namespace BeterSysUtil
             e.Graphics.DrawString("Aantal", FontTekst, System.Drawing.Brushes.Black, RegelTabAantal, 60, strf);
             e.Graphics.DrawString("Bedrag", FontTekst, System.Drawing.Brushes.Black, RegelTabBedrag, 60, strf);
 
-            for (int i = (int)TabelRegel; i < dtFacturenTotaal.Rows.Count; i++)
+            for (int i = TabelRegel; i < dtFacturenTotaal.Rows.Count; i++)
             {
                 e.Graphics.DrawString(dtFacturenTotaal.Rows[i]["ZKVRoepnaam"].ToString(), FontTekst, System.Drawing.Brushes.Black, RegelTabVermelding, RegelPositieY);
                 e.Graphics.DrawString(dtFacturenTotaal.Rows[i]["FactuurNummer"].ToString(), FontTekst, System.Drawing.Brushes.Black, RegelTabFactuurNummer, RegelPositieY);
@@ -1623,7 +1622,7 @@ namespace BeterSysUtil
             e.Graphics.DrawString("DBC Nr", FontTekst, System.Drawing.Brushes.Black, rejTabDBCNummer, 60);
             e.Graphics.DrawString("Foutmelding", FontTekst, System.Drawing.Brushes.Black, rejTabFoutmelding, 60);
 
-            for (int i = (int)TabelRegel; i < dtFoutmeldingen.Rows.Count; i++)
+            for (int i = TabelRegel; i < dtFoutmeldingen.Rows.Count; i++)
              {
                  e.Graphics.DrawString(dtFoutmeldingen.Rows[i]["PatientNummer"].ToString(), FontTekst, System.Drawing.Brushes.Black, rejTabPatient, rejposy);
                  e.Graphics.DrawString(dtFoutmeldingen.Rows[i]["DBCNummer"].ToString(), FontTekst, System.Drawing.Brushes.Black, rejTabDBCNummer, rejposy);
@@ -1666,7 +1665,7 @@ namespace BeterSysUtil
                 double FactuurTotaal = (double)0;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    FactuurTotaal = FactuurTotaal + (double)(System.Convert.ToInt32(dt.Rows[i]["ArtikelAantal"]) * System.Convert.ToDouble(dt.Rows[i]["ArtikelPrijs"]));
+                    FactuurTotaal = FactuurTotaal + (System.Convert.ToInt32(dt.Rows[i]["ArtikelAantal"]) * System.Convert.ToDouble(dt.Rows[i]["ArtikelPrijs"]));
                 }
                 await Formulieren.RunSQLAsync("Update BS" + VestigingString + "PatientFacturen set PatientFactuurBedrag = " + FactuurTotaal.ToString(System.Globalization.CultureInfo.InvariantCulture) + " where PatientFactuurVolgnummer = " + PatientFactuurVolgnummer.ToString(), true);
 
@@ -1947,8 +1946,7 @@ namespace BeterSysUtil
                 veldenfoutmelding[4] = "Runnummer";
                 if (dtAdres.Rows.Count == 0)
                 {
-                    string OmschrijvingOtherData = "PatientNummer " + PatientNummer.ToString() + " heeft geen adres, geen factuur gemaakt";
-                    await BewaarFoutmeldingFacturering(PatientNummer, OmschrijvingOtherData);
+                    await BewaarFoutmeldingFacturering(PatientNummer, "PatientNummer " + PatientNummer.ToString() + " heeft geen adres, geen factuur gemaakt");
                 }
                 else if (dtAdres.Rows[0]["PAdrHuisNummer"].ToString() == "")
                 {
@@ -1965,8 +1963,7 @@ namespace BeterSysUtil
                     {
                         if (dtAdres.Rows[0]["PAdrHuisNummer"].ToString().Trim() != Convert.ToInt32(dtAdres.Rows[0]["PAdrHuisNummer"]).ToString().Trim())
                         {
-                            string OmschrijvingOtherData = "PatientNummer " + PatientNummer.ToString() + " heeft een onjuist huisnummer (meestal toevoeging), geen factuur gemaakt";
-                            await BewaarFoutmeldingFacturering(PatientNummer, OmschrijvingOtherData);
+                            await BewaarFoutmeldingFacturering(PatientNummer, "PatientNummer " + PatientNummer.ToString() + " heeft een onjuist huisnummer (meestal toevoeging), geen factuur gemaakt");
                             continue;
                         }
                     }
@@ -1980,13 +1977,11 @@ namespace BeterSysUtil
                     }
                     else if (dtPatient.Rows[0]["PatientSofi"].ToString() == "")
                     {
-                        string OmschrijvingOtherData = "PatientNummer " + PatientNummer.ToString() + " heeft geen BSN, geen factuur gemaakt";
-                        await BewaarFoutmeldingFacturering(PatientNummer, OmschrijvingOtherData);
+                        await BewaarFoutmeldingFacturering(PatientNummer, "PatientNummer " + PatientNummer.ToString() + " heeft geen BSN, geen factuur gemaakt");
                     }
                     else if (dtPatient.Rows[0]["PatientAchternaam"].ToString().Length > 25)
                     {
-                        string FoutMelding = "Achternaam patient langer dan 25 tekens (" + dtPatient.Rows[0]["PatientAchternaam"] + "), wordt met eerste 25 tekens gefactureerd";
-                        await BewaarFoutmeldingFacturering(PatientNummer, FoutMelding);
+                        await BewaarFoutmeldingFacturering(PatientNummer, "Achternaam patient langer dan 25 tekens (" + dtPatient.Rows[0]["PatientAchternaam"] + "), wordt met eerste 25 tekens gefactureerd");
                     }
                     else
                     {
@@ -1995,8 +1990,7 @@ namespace BeterSysUtil
                         {
                             if (System.Convert.ToInt32(dtPatient.Rows[0]["PatientSofi"]) == 0)
                             {
-                                string OmschrijvingOtherData = "BSN Onjuist";
-                                await BewaarFoutmeldingFacturering(PatientNummer, OmschrijvingOtherData);
+                                await BewaarFoutmeldingFacturering(PatientNummer, "BSN Onjuist");
                                 continue;
                             }
                         }
@@ -2006,13 +2000,11 @@ namespace BeterSysUtil
                         }
                         if (conv == 1)
                         {
-                            string OmschrijvingOtherData = "BSN Onjuist (catch op conversie naar int32)";
-                            await BewaarFoutmeldingFacturering(PatientNummer, OmschrijvingOtherData);
+                            await BewaarFoutmeldingFacturering(PatientNummer, "BSN Onjuist (catch op conversie naar int32)");
                         }
                         else if (Polisnummer == "")
                         {
-                            string OmschrijvingOtherData = "Polisnummer niet ingevuld";
-                            await BewaarFoutmeldingFacturering(PatientNummer, OmschrijvingOtherData);
+                            await BewaarFoutmeldingFacturering(PatientNummer, "Polisnummer niet ingevuld");
                         }
                         else
                         {
@@ -2020,15 +2012,13 @@ namespace BeterSysUtil
 
                             if (VoorLetters.Length > 6)
                             {
-                                string OmschrijvingOtherData = "Voorletters max 6 tekens(" + VoorLetters + ")";
-                                await BewaarFoutmeldingFacturering(PatientNummer, OmschrijvingOtherData);
+                                await BewaarFoutmeldingFacturering(PatientNummer, "Voorletters max 6 tekens(" + VoorLetters + ")");
                             }
                             else
                             {
                                 if (Polisnummer.Length > 15)
                                 {
-                                    string OmschrijvingOtherData = "Polisnummer langer dan 15 tekens";
-                                    await BewaarFoutmeldingFacturering(PatientNummer, OmschrijvingOtherData);
+                                    await BewaarFoutmeldingFacturering(PatientNummer, "Polisnummer langer dan 15 tekens");
                                 }
                                 else
                                 {
@@ -2478,17 +2468,17 @@ namespace BeterSysUtil
             TariefStruct = new DBCPrijsStruct();
             TariefStruct.DeclaratieCode = "0";
 
-            if (Behandelas.ToString() == "")
+            if (Behandelas == "")
             {
                 if (RunNummer > 0) SchrijfFacturenFoutmeldingen(PatientNummer, DBCNummer, "Behandelas is leeg", true, RunNummer);
                 return TariefStruct;
             }
-            if (Zorgtype.ToString() == "")
+            if (Zorgtype == "")
             {
                 if (RunNummer > 0) SchrijfFacturenFoutmeldingen(PatientNummer, DBCNummer, "Zorgtype is leeg", true, RunNummer);
                 return TariefStruct;
             }
-            if (DiagnoseCode.ToString() == "")
+            if (DiagnoseCode == "")
             {
                 if (RunNummer > 0) SchrijfFacturenFoutmeldingen(PatientNummer, DBCNummer, "DiagnoseCode is leeg", true, RunNummer);
                 return TariefStruct;
@@ -2597,14 +2587,14 @@ namespace BeterSysUtil
                 {
                     if (ZKVWiskundig)
                     {
-                        TariefStruct.ZKVKostenBedrag = System.Convert.ToInt32(System.Math.Round(System.Convert.ToDouble(System.Convert.ToInt32(TariefStruct.NZAKostenBedrag) * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageKosten"])) / 100.0, 0));
-                        TariefStruct.ZKVHonorariumBedrag = System.Convert.ToInt32(System.Math.Round(System.Convert.ToDouble(System.Convert.ToInt32(TariefStruct.NZAHonorariumBedrag) * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageHonorarium"]) / 100.0), 0));
+                        TariefStruct.ZKVKostenBedrag = System.Convert.ToInt32(System.Math.Round(System.Convert.ToDouble(TariefStruct.NZAKostenBedrag * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageKosten"])) / 100.0, 0));
+                        TariefStruct.ZKVHonorariumBedrag = System.Convert.ToInt32(System.Math.Round(System.Convert.ToDouble(TariefStruct.NZAHonorariumBedrag * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageHonorarium"]) / 100.0), 0));
                     
                     }
                     else
                     {
-                        TariefStruct.ZKVKostenBedrag = (System.Convert.ToInt32(TariefStruct.NZAKostenBedrag) * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageKosten"])) / 100;
-                        TariefStruct.ZKVHonorariumBedrag = (System.Convert.ToInt32(TariefStruct.NZAHonorariumBedrag) * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageHonorarium"])) / 100;
+                        TariefStruct.ZKVKostenBedrag = (TariefStruct.NZAKostenBedrag * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageKosten"])) / 100;
+                        TariefStruct.ZKVHonorariumBedrag = (TariefStruct.NZAHonorariumBedrag * System.Convert.ToInt32(dtZKVTarief.Rows[0]["PercentageHonorarium"])) / 100;
                     }
                 }
 
@@ -2715,11 +2705,11 @@ namespace BeterSysUtil
                     string[] waardesFont = new string[6];
                     waardesFont[0] = "'" + RetourFont.Name + "'";
                     waardesFont[1] = RetourFont.Size.ToString();
-                    waardesFont[2] = System.Convert.ToBoolean(RetourFont.Strikeout).ToString();
-                    waardesFont[3] = System.Convert.ToBoolean(RetourFont.Underline).ToString();
-                    waardesFont[4] = System.Convert.ToBoolean(RetourFont.Bold).ToString();
-                    waardesFont[5] = System.Convert.ToBoolean(RetourFont.Italic).ToString();
-                    await Formulieren.BewaarGegevens("AfdrukFonts", Program.Vestiging, FontOmschrijving.ToString(), 0, "FontOmschrijving", veldenFont, waardesFont, false);
+                    waardesFont[2] = RetourFont.Strikeout.ToString();
+                    waardesFont[3] = RetourFont.Underline.ToString();
+                    waardesFont[4] = RetourFont.Bold.ToString();
+                    waardesFont[5] = RetourFont.Italic.ToString();
+                    await Formulieren.BewaarGegevens("AfdrukFonts", Program.Vestiging, FontOmschrijving, 0, "FontOmschrijving", veldenFont, waardesFont, false);
                 }
             }
             else

@@ -36,7 +36,7 @@ namespace BeterSysUtil
                 tbScriptaKeyValue.Text = (await DataTabellen.HaalSysteemTabelIntOpNaam("QuestionNonResponseType")).ToString();
             }
             tbScriptaGebruiker.Text = ScriptaUtil.Program.Gebruiker;
-            tbScriptaComputer.Text = System.Environment.MachineName.ToString();
+            tbScriptaComputer.Text = System.Environment.MachineName;
             tbScriptaDatum.Text = ScriptaMySql.MaakMySqlDatumTijd(DateTime.Now, false);
 
             // Audit line example: "<date>, jdoe, NOREP, Patient declined".

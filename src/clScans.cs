@@ -36,7 +36,7 @@ namespace BeterSysUtil
                                 // again.
                                 if (FTPSize == fiBestand.Length)
                                 {
-                                    await Formulieren.RunSQLAsync("update BS" + ZendatixUtil.Program.VestigingString + "Scans set ScanUploadChecked = true, ScanComputer ='" + Environment.MachineName.ToString() + "', ScanUploadDatum = " + ZendatixMySql.MaakMySqlDatumTijd(DateTime.Now) + " where ScanBestand = '" + fiBestand.Name.Replace("'", "''") + "'", true);
+                                    await Formulieren.RunSQLAsync("update BS" + ZendatixUtil.Program.VestigingString + "Scans set ScanUploadChecked = true, ScanComputer ='" + Environment.MachineName + "', ScanUploadDatum = " + ZendatixMySql.MaakMySqlDatumTijd(DateTime.Now) + " where ScanBestand = '" + fiBestand.Name.Replace("'", "''") + "'", true);
                                 }
                             }
                             else

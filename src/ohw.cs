@@ -43,8 +43,6 @@ namespace BeterSysUtil
         /// </summary>
         private static string MaakSQL(int Vestiging, DateTime DatumTM, bool AfgeslotenDBC, bool NietAfgesloten)
         {
-            string functionReturnValue = null;
-
             string sqlSelect = "SELECT * FROM BS" + Program.VestigingString + "PatientDBC" +
                                " WHERE BeginDatum < " + ScriptaUtil.ScriptaMySql.MaakMySqlDatum (DatumTM) +
                                " and (BeginDatum > '2008-01-01') " +
@@ -53,8 +51,7 @@ namespace BeterSysUtil
                                " and GefactureerdOpPeildatum = false" +
                                " and Substring(SpecialismeNummer,1,1) = '0' and ZorgtypeCode <> '' and HoofdDiagnoseCode <> '' and Behandelas <> '' ";
 
-            functionReturnValue = sqlSelect + " order by PatientNummer";
-            return functionReturnValue;
+            return sqlSelect + " order by PatientNummer";
         }
 
 
@@ -506,7 +503,7 @@ namespace BeterSysUtil
             }
 
             string sqlPAS = "Select * from BS" + Program.VestigingString + "PassantenTarieven where DeclaratieCode = " +
-                           DeclaratieCode.ToString().Trim() +
+                           DeclaratieCode.Trim() +
                            " and DatumVanaf <= " + ScriptaUtil.ScriptaMySql.MaakMySqlDatum(Convert.ToDateTime(BeginDatum), true) +
                            " and (DatumEinde >= " + ScriptaUtil.ScriptaMySql.MaakMySqlDatum(Convert.ToDateTime(BeginDatum), true) + " or isnull(DatumEinde));";
             DataTable dtPAS = DataTabellen.dtAlgemeen(sqlPAS);
@@ -560,8 +557,8 @@ namespace BeterSysUtil
                 }
                 // Truncation always drops fractions of a cent. For example 12345 at 87.5 percent
                 // gives 10801.875, which becomes 10801.
-                FactuurKosten = Convert.ToInt32(Math.Truncate(Convert.ToInt32(FactuurKostenNZA) * PercentageKosten / 100));
-                FactuurHonorarium = Convert.ToInt32(Math.Truncate(Convert.ToInt32(FactuurHonorariumNZA) * PercentageHonorarium / 100));
+                FactuurKosten = Convert.ToInt32(Math.Truncate(FactuurKostenNZA * PercentageKosten / 100));
+                FactuurHonorarium = Convert.ToInt32(Math.Truncate(FactuurHonorariumNZA * PercentageHonorarium / 100));
 
                 string tblZKVPrijsAfspraken = "BS" + Program.VestigingString + "ZKVPrijsAfspraken";
                 string tblZKVContract = "BS" + Program.VestigingString + "ZKVContract";
@@ -569,7 +566,7 @@ namespace BeterSysUtil
                                                                   " inner join " + tblZKVContract + " on " +
                                                                   tblZKVPrijsAfspraken + ".ZKVContractNummer = " + tblZKVContract + ".ZKVcontractNummer" +
                                                                   " where " + tblZKVPrijsAfspraken + ".ZKVNummer = " + ZKVNummer +
-                                                                  " and DeclaratieCode = '" + SqlTekst(DeclaratieCode.ToString().Trim()) + "' " +
+                                                                  " and DeclaratieCode = '" + SqlTekst(DeclaratieCode.Trim()) + "' " +
                                                                   " and DatumVanaf <= " + ScriptaUtil.ScriptaMySql.MaakMySqlDatum(Convert.ToDateTime(BeginDatum), true) +
                                                                   " and (DatumEinde >= " + ScriptaUtil.ScriptaMySql.MaakMySqlDatum(Convert.ToDateTime(BeginDatum), true) + " or Isnull(DatumEinde));");
                 // A fixed price agreement for this declaration code overrides the percentages. The
@@ -590,8 +587,8 @@ namespace BeterSysUtil
                 FactuurDebiteur = PatientNummer.ToString();
                 PercentageKosten = 100;
                 PercentageHonorarium = 100;
-                FactuurKosten = Convert.ToInt32 (FactuurKostenNZA);
-                FactuurHonorarium = Convert.ToInt32(FactuurHonorariumNZA);
+                FactuurKosten = FactuurKostenNZA;
+                FactuurHonorarium = FactuurHonorariumNZA;
             }
             return true;
         }

@@ -166,8 +166,7 @@ namespace BeterSysUtil.Enquetes2016
             oVervangEMailVelden.PatientNummer = PatientNummer;
             oVervangEMailVelden.VragenlijstLink = VragenLijstLink;
             oEMail.pubInhoud = oVervangEMailVelden.VervangVelden(drEmailVersturen[0]["HTMLTekst"].ToString());
-            bool IsHTML = System.Convert.ToBoolean(drEmailVersturen[0]["IsHTML"]);
-            oEMail.VerzendAsHTML = IsHTML;
+            oEMail.VerzendAsHTML = System.Convert.ToBoolean(drEmailVersturen[0]["IsHTML"]);
             oEMail.pubOnderwerp = drEmailVersturen[0]["Onderwerp"].ToString();
 
             oEMail.m_DirectTransmit = true;
