@@ -28,7 +28,7 @@ namespace BeterSysUtil
                                 (ScriptaUtil.Program.VestigingString + "PatientAdres where isnull(PAdrDatumEinde) and PatientNummer =" +
                                 (" " + (dtDubbeleAdresRecords.Rows[i]["PatientNummer"]?.ToString() + " order by PAdrDatumIngang DESC, PAdrNummer DESC")))));
                     DataTable dtPatientAdres = DataTabellen.dtAlgemeen(ssql2);
-                    DateTime dtTotNu = new DateTime(2000, 1, 1);
+                    DateTime DatumEinde = new DateTime(2000, 1, 1);
                     // Starts at 1 so row 0 is never updated. With three open addresses starting
                     // 2021, 2019 and 2015, the 2019 row gets end date 2021 and the 2015 row gets
                     // end date 2019.
@@ -36,10 +36,10 @@ namespace BeterSysUtil
                     {
                         // An unreadable or null start date on the newer row falls back to 1
                         // January 2000 as the end date.
-                        dtTotNu = new DateTime(2000, 1, 1);
+                        DatumEinde = new DateTime(2000, 1, 1);
                         try
                         {
-                            dtTotNu = Convert.ToDateTime(dtPatientAdres.Rows[(j - 1)]["PAdrDatumIngang"]);
+                            DatumEinde = Convert.ToDateTime(dtPatientAdres.Rows[(j - 1)]["PAdrDatumIngang"]);
                         }
                         catch
                         {
@@ -50,7 +50,7 @@ namespace BeterSysUtil
                         await Formulieren.RunSQLAsync(("Update" +
                                     (" " + ((("BS" +
                                     (ScriptaUtil.Program.VestigingString + ("PatientAdres set PAdrDatumEinde =" +
-                                    (" " + (ScriptaMySql.MaakMySqlDatum(dtTotNu) + (" where PAdrNummer =" +
+                                    (" " + (ScriptaMySql.MaakMySqlDatum(DatumEinde) + (" where PAdrNummer =" +
                                     (" " + dtPatientAdres.Rows[j]["PAdrNummer"].ToString()))))))) + "")))), true);
                     }
                 }
@@ -102,8 +102,8 @@ namespace BeterSysUtil
                     // Compares as text, so 10 and 010 count as different. Assumes the SysteemTabel
                     // row with this Volgnummer exists, since Rows[0] is read without a count
                     // check.
-                    if (dtSysteemTabelItem.Rows[0]["nWaarde"].ToString() != dtPrimaryKeyWaarden.Rows[0][sPrimaryKey.ToString()].ToString())
-                        ScriptaMessageBoxNew.Show(sPrimaryKey.ToString() + " van Tabel " + dtControleTabellen.Rows[i]["TabelNaam"].ToString()
+                    if (dtSysteemTabelItem.Rows[0]["nWaarde"].ToString() != dtPrimaryKeyWaarden.Rows[0][sPrimaryKey].ToString())
+                        ScriptaMessageBoxNew.Show(sPrimaryKey + " van Tabel " + dtControleTabellen.Rows[i]["TabelNaam"].ToString()
                             + " komt niet overheen met de waarde in het systeemtabel");
                 }
             }
@@ -182,24 +182,24 @@ namespace BeterSysUtil
                 }
                 //Apotheek
                 string sTableNaam1 = "BS" + ScriptaUtil.Program.VestigingString + "PatientApotheek";
-                DataTable dtPatientAdres1 = DataTabellen.dtAlgemeen("Select * from " + sTableNaam1 + " where ((( "
+                DataTable dtPatientApotheek = DataTabellen.dtAlgemeen("Select * from " + sTableNaam1 + " where ((( "
                     + sTableNaam1 + ".PatientNummer) = " + drPatient["PatientNummer"]?.ToString() + ") and "
                     + "(isnull(" + sTableNaam1 + ".PApotDatumEinde)));");
                 // Errors in the pharmacy check, such as a null PApotNummer in Convert.ToInt32, are
                 // swallowed, so that patient gets no pharmacy entry in the report.
                 try
                 {
-                    if (dtPatientAdres1.Rows.Count == 0)
+                    if (dtPatientApotheek.Rows.Count == 0)
                     {
                         Rapport = Rapport + "Voor patientnummer " + drPatient["PatientNummer"]?.ToString() + " geen actuele apotheek aangetroffen, nog handmatig te corrigeren. " + "\r";
                     }
                     else
                     {
-                        if (Convert.ToInt32(dtPatientAdres1.Rows[0]["PApotNummer"]) != Convert.ToInt32(drPatient["PApotNummer"]))
+                        if (Convert.ToInt32(dtPatientApotheek.Rows[0]["PApotNummer"]) != Convert.ToInt32(drPatient["PApotNummer"]))
                         {
                             Rapport = Rapport + "Voor patientnummer " + drPatient["PatientNummer"]?.ToString() + " een foutieve actuele apotheek aangetroffen, dit is gecorrigeerd. " + "\r";
                             await Formulieren.RunSQLAsync("Update BS" + ScriptaUtil.Program.VestigingString + "Patient set PApotNummer = "
-                                + dtPatientAdres1.Rows[0]["PApotNummer"].ToString()
+                                + dtPatientApotheek.Rows[0]["PApotNummer"].ToString()
                             + " where PatientNummer = " + drPatient["PatientNummer"]?.ToString(), true);
                         }
 
@@ -214,10 +214,10 @@ namespace BeterSysUtil
 
                 //Huisarts
                 string sTableNaam2 = "BS" + ScriptaUtil.Program.VestigingString + "PatientHuisarts";
-                DataTable dtPatientAdres2 = DataTabellen.dtAlgemeen("Select * from " + sTableNaam2 + " where ((( "
+                DataTable dtPatientHuisarts = DataTabellen.dtAlgemeen("Select * from " + sTableNaam2 + " where ((( "
                     + sTableNaam2 + ".PatientNummer) = " + drPatient["PatientNummer"]?.ToString() + ") and "
                     + "(isnull(" + sTableNaam2 + ".PHuisDatumEinde)));");
-                if (dtPatientAdres2.Rows.Count == 0)
+                if (dtPatientHuisarts.Rows.Count == 0)
                 {
                     Rapport = Rapport + "Voor patientnummer " + drPatient["PatientNummer"]?.ToString() + " geen actuele Huisarts aangetroffen, nog handmatig te corrigeren. " + "\r";
                 }
@@ -225,12 +225,12 @@ namespace BeterSysUtil
                 {
                     // A patient without a GP link holds 0 (the column's default), so it differs and is
                     // corrected. A null or other value that cannot be converted throws and ends the whole check.
-                    if (Convert.ToInt32(dtPatientAdres2.Rows[0]["PHuisNummer"]) != Convert.ToInt32(drPatient["PHuisNummer"]))
+                    if (Convert.ToInt32(dtPatientHuisarts.Rows[0]["PHuisNummer"]) != Convert.ToInt32(drPatient["PHuisNummer"]))
                     {
                         Rapport = Rapport + "Voor patientnummer " + drPatient["PatientNummer"]?.ToString()
                             + " een foutieve actuele Huisarts aangetroffen, dit is gecorrigeerd. " + "\r";
                         await Formulieren.BewaarGegevens("Patient", Program.Vestiging, "", Convert.ToInt32(drPatient["PatientNummer"]),
-                            "PatientNummer", new[] { "PHuisNummer" }, new[] { dtPatientAdres2.Rows[0]["PHuisNummer"].ToString() }, false);
+                            "PatientNummer", new[] { "PHuisNummer" }, new[] { dtPatientHuisarts.Rows[0]["PHuisNummer"].ToString() }, false);
 
                     }
                 }

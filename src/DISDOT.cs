@@ -157,7 +157,7 @@ namespace BeterSysUtil
             string sProdTest = "PROD";
             // The answer goes into the zip name and the slip. Only a 4-character answer such as
             // PROD or TEST keeps the slip at the length checked below.
-            if (ZendatixUtil.Program.ZendatixMedewerker) sProdTest = ZendatixUtil.InputBox.Show("Aanleversoort PROD of TEST", "Aanleversoort", "PROD").Text.ToString();
+            if (ZendatixUtil.Program.ZendatixMedewerker) sProdTest = ZendatixUtil.InputBox.Show("Aanleversoort PROD of TEST", "Aanleversoort", "PROD").Text;
             // The default name is for standard 7.0 ("_070_"). It is rebuilt with "_080_" for 2017
             // and later, because the slip embeds the name and must match the zip that is created.
             string ZipFileNaam = "DIS_SZG_DBC_" + sProdTest + "_070_" + vzcode + "_00_" + sDatum + "_" + s2000Sec;
@@ -206,9 +206,9 @@ namespace BeterSysUtil
             // Length for 2016: 8 AGB + 2 + 4 version + 8 date + 2 sequence + 48 name + 45 for
             // three 15-wide fields + 8×7 counts + 14 user + 8 KvK = 195. Standard 2017 adds a
             // 7-wide medicine count and a 12-wide KvK branch: 214.
-            int cti = 195;
-            if (pubDISStandaard > 2016) cti = 214;
-            if (stringPakbon.Length != cti)
+            int VerwachteLengte = 195;
+            if (pubDISStandaard > 2016) VerwachteLengte = 214;
+            if (stringPakbon.Length != VerwachteLengte)
             {
                 DISDOTProblemen.Add("Lengte pakbon onjuist");
                 FatalError = true;
@@ -465,11 +465,11 @@ namespace BeterSysUtil
                     }
                     // Length for 2016: 40+15+15+4+8+4+8+10+8+10+6+9+9+4+9+15+8+32 = 214. From 2017
                     // on, the 9-wide and 32-wide blank fields are dropped: 173.
-                    int cti = 214;
-                    if (pubDISStandaard >= 2017) cti = 173;
-                    if (str.Length != cti)
+                    int VerwachteLengte = 214;
+                    if (pubDISStandaard >= 2017) VerwachteLengte = 173;
+                    if (str.Length != VerwachteLengte)
                     {
-                        DISDOTProblemen.Add("Lengte Zorgprofiel is onjuist, moet " + cti.ToString() + " zijn, is " + str.Length.ToString());
+                        DISDOTProblemen.Add("Lengte Zorgprofiel is onjuist, moet " + VerwachteLengte.ToString() + " zijn, is " + str.Length.ToString());
                         FatalError = true;
                     }
                     stringZorgProfiel = stringZorgProfiel + str + "\r\n";
@@ -494,11 +494,11 @@ namespace BeterSysUtil
             str += MaakDatumEEJJMMDD(Convert.ToDateTime(drSubTraject["ZorgSubTrajectEindDatum"]));
             str += drSubTraject["SpecialismeCode"].ToString().Trim().PadLeft(4, '0');
             str += drSubTraject["ZorgSubtrajectZorgtype"].ToString().PadRight(10, ' ');              // Zorgtype
-            string tytv = drSubTraject["ZorgSubTrajectZorgvraagCode"].ToString().Trim();
+            string ZorgvraagCode = drSubTraject["ZorgSubTrajectZorgvraagCode"].ToString().Trim();
             // A zorgvraag code of "0" counts as empty and is written as blanks.
-            if (tytv.Length > 0 && tytv != "0")
+            if (ZorgvraagCode.Length > 0 && ZorgvraagCode != "0")
             {
-                str += tytv.PadLeft(10, ' ');    // Zorgvraag
+                str += ZorgvraagCode.PadLeft(10, ' ');    // Zorgvraag
             }
             else
             {
@@ -639,16 +639,16 @@ namespace BeterSysUtil
             str += " ".PadLeft(8, ' ');
             str += "0101";
             str += "04";
-            int cti = 91;
+            int VerwachteLengte = 91;
             if (pubDISStandaard == 2016)
             {
                 str += " ".PadLeft(15, ' ');
             }
             else
             {
-                cti = 76;
+                VerwachteLengte = 76;
             }
-            if (str.Length != cti)
+            if (str.Length != VerwachteLengte)
             {
                 DISDOTProblemen.Add("Zorgtraject heeft niet de juiste lengte");
                 FatalError = true;
@@ -769,9 +769,9 @@ namespace BeterSysUtil
             }
             // Length for 2017 and later: 8+2+15+25+10+1+36+6+6+5+4+2+8+1+9 = 138. Standard 2016
             // adds a 32-wide link number: 170.
-            int cti = 170;
-            if (pubDISStandaard > 2016) cti = 138;
-            if (Patient.Length != cti)
+            int VerwachteLengte = 170;
+            if (pubDISStandaard > 2016) VerwachteLengte = 138;
+            if (Patient.Length != VerwachteLengte)
             {
                 DISDOTProblemen.Add("Lengte patientrecord bij patient: " + PatientNummer.ToString() + " is niet juist.");
                 FatalError = true;
@@ -816,16 +816,16 @@ namespace BeterSysUtil
             int aantal = 0;
             for (int i = 0; i < dtAanleveren.Rows.Count; i++)
             {
-                string str = dtAanleveren.Rows[i]["PatientNummer"].ToString();
+                string PatientNummer = dtAanleveren.Rows[i]["PatientNummer"].ToString();
                 // A row missing its hash or dataset is fatal and is not counted.
                 if (dtAanleveren.Rows[i]["ZorgSubTrajectHashDIS"].ToString() == "")
                 {
-                    DISDOTProblemen.Add("ZorgSubTrajectHashDIS is niet gevuld bij patient " + str);
+                    DISDOTProblemen.Add("ZorgSubTrajectHashDIS is niet gevuld bij patient " + PatientNummer);
                     FatalError = true;
                 }
                 else if (dtAanleveren.Rows[i]["ZorgSubTrajectDeclaratieDataSet"].ToString() == "")
                 {
-                    DISDOTProblemen.Add("ZorgSubTrajectDeclaratieDataSet is niet gevuld bij patient: " + str + "\r\n" +
+                    DISDOTProblemen.Add("ZorgSubTrajectDeclaratieDataSet is niet gevuld bij patient: " + PatientNummer + "\r\n" +
                         "Waarschijnlijk kan dit opgelost worden door de regel (opnieuw) aan de grouper aan te bieden");
                     FatalError = true;
                 }

@@ -51,7 +51,7 @@ namespace BeterSysUtil
 
         protected string m_VestigingString = "000";
 
-        protected int[] m_PatientNummerAan = new int[50];
+        protected int[] m_PatientNummerAan = new int[MaxAdressen];
 
         protected int m_ServerNummerRead = 1;
 
@@ -185,7 +185,7 @@ namespace BeterSysUtil
                 await Formulieren.RunSQLAsync("Insert into BS" + m_VestigingString + "PatientEMail (EMailNummer, PatientNummer, Datum, DatumTijd, EMailInhoud, EMailOnderwerp, Gebruiker, EMailAdres, EMailComputer) Values (" + EMailNummer.ToString() + ", " + m_PatientNummerAan[i].ToString() + ", " + ZendatixMySql.MaakMySqlDatum(DateTime.Today) + ", " + ZendatixMySql.MaakMySqlDatumTijd(DateTime.Now, true) + ", \"" + m_Inhoud + "\", '" + ZendatixUtil.Formulieren.EscapeQuotes(Onderwerp) + "', '" + m_Gebruiker + "', '" + ZendatixUtil.Formulieren.EscapeQuotes(m_Geadresseerde[i]) + "', '" + System.Environment.MachineName + "')", false);
 
                 string strVerwijzing = "\"zie email" + "\"";
-                await Formulieren.RunSQLAsync("Insert into BS" + m_VestigingString + "PatientContact (PatientContactNummer, PatientNummer, ContactDatum, ContactSoort, ContactOmschrijving, ContactTabelNummer, ContactInhoud, ContactSoortNummer, Alert, Gebruiker, Computer) Values (" + ContactNummer.ToString() + ", " + m_PatientNummerAan[i].ToString() + ", " + ZendatixMySql.MaakMySqlDatum(DateTime.Today) + ", 'EMail', \"" + Onderwerp + "\", " + EMailNummer.ToString() + ", " + strVerwijzing + ", 10002, false, '" + m_Gebruiker + "', '" + System.Environment.MachineName.ToString() + "');", true);
+                await Formulieren.RunSQLAsync("Insert into BS" + m_VestigingString + "PatientContact (PatientContactNummer, PatientNummer, ContactDatum, ContactSoort, ContactOmschrijving, ContactTabelNummer, ContactInhoud, ContactSoortNummer, Alert, Gebruiker, Computer) Values (" + ContactNummer.ToString() + ", " + m_PatientNummerAan[i].ToString() + ", " + ZendatixMySql.MaakMySqlDatum(DateTime.Today) + ", 'EMail', \"" + Onderwerp + "\", " + EMailNummer.ToString() + ", " + strVerwijzing + ", 10002, false, '" + m_Gebruiker + "', '" + System.Environment.MachineName + "');", true);
 
                 await Formulieren.RunSQLAsync("Insert into BS" + ZendatixUtil.Program.VestigingString + "PatientInteracties ( InteractieNummer,InteractieType,PatientNummer,InteractieActief,InteractieComputer,InteractieDatum,InteractieDocument,InteractieGebruiker,InteractieTitel,InteractieVerslag ) values (" + (await DataTabellen.HaalSysteemTabelIntOpNaam(@"InteractieNummer")).ToString() + ", 18 ," + m_PatientNummerAan[i].ToString() + ",1,'" + System.Environment.MachineName + "','" + ZendatixMySql.MaakMySqlDatumTijd(DateTime.Now, false) + "'," + EMailNummer.ToString() + ",'" + ZendatixUtil.Program.Gebruiker + "',\"" + Onderwerp + "\",'')", true);
 

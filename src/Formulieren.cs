@@ -164,7 +164,7 @@ namespace BeterSysUtil
         {
             FrmBSPatientStandaard BS = (FrmBSPatientStandaard)Formulieren.FomulierInstantieer(FormulierNaam, "BeterSys");
             BS.pubPatientNummer = PatientNummer;
-            ScriptaUtil.ScriptaForm ToonForm = (ScriptaUtil.ScriptaForm)BS;
+            ScriptaUtil.ScriptaForm ToonForm = BS;
 
             string TabbladNaam = await MaakPatientTab(PatientNummer);
 
@@ -816,21 +816,21 @@ namespace BeterSysUtil
         private static async System.Threading.Tasks.Task<string[,]> ArrayVeldenPatient(int Vestiging, int PatientNummer)
         {
             BeterSysDataLayer.Patient.Patient clPat = await BeterSysDataLayer.Patient.Patient.PatientDossier(PatientNummer);
-            string PatientAchternaam = (clPat.pubPatientVoorvoegsel.ToString() + " " + clPat.pubPatientAchternaam.ToString()).Trim();
+            string PatientAchternaam = (clPat.pubPatientVoorvoegsel + " " + clPat.pubPatientAchternaam).Trim();
 
             string[,] ArrayPatientVelden = new string[15, 2];
             ArrayPatientVelden[0, 0] = "patientachternaam";
             ArrayPatientVelden[0, 1] = PatientAchternaam;
             ArrayPatientVelden[1, 0] = "patientgeslacht";
-            ArrayPatientVelden[1, 1] = ((clPat.pubPatientGeslacht.ToString().ToUpper() == "M") ? "heer" : "mevrouw");
+            ArrayPatientVelden[1, 1] = ((clPat.pubPatientGeslacht.ToUpper() == "M") ? "heer" : "mevrouw");
             ArrayPatientVelden[2, 0] = "patientgeslachtU";
-            ArrayPatientVelden[2, 1] = ((clPat.pubPatientGeslacht.ToString().ToUpper() == "M") ? "Heer" : "Mevrouw");
+            ArrayPatientVelden[2, 1] = ((clPat.pubPatientGeslacht.ToUpper() == "M") ? "Heer" : "Mevrouw");
             ArrayPatientVelden[3, 0] = "patientgeboortenaam";
-            ArrayPatientVelden[3, 1] = (clPat.pubPatientVoorvoegsel.ToString() + " " + clPat.pubPatientAchternaam.ToString()).Trim();
+            ArrayPatientVelden[3, 1] = (clPat.pubPatientVoorvoegsel + " " + clPat.pubPatientAchternaam).Trim();
             ArrayPatientVelden[4, 0] = "patientvoorletters";
-            ArrayPatientVelden[4, 1] = clPat.pubPatientVoorletters.ToString();
+            ArrayPatientVelden[4, 1] = clPat.pubPatientVoorletters;
             ArrayPatientVelden[5, 0] = "patientvoornaam";
-            ArrayPatientVelden[5, 1] = clPat.pubPatientVoornaam.ToString();
+            ArrayPatientVelden[5, 1] = clPat.pubPatientVoornaam;
             ArrayPatientVelden[6, 0] = "patientnummer";
             ArrayPatientVelden[6, 1] = PatientNummer.ToString();
             ArrayPatientVelden[7, 0] = "patientbriefaanhef";
@@ -838,7 +838,7 @@ namespace BeterSysUtil
             ArrayPatientVelden[8, 0] = "patientgeboortedatum";
             ArrayPatientVelden[8, 1] = clPat.pubPatientGeboorteDatum.ToString("d-M-yyyy");
             ArrayPatientVelden[9, 0] = "patientbsn";
-            ArrayPatientVelden[9, 1] = clPat.pubPatientSofi.ToString();
+            ArrayPatientVelden[9, 1] = clPat.pubPatientSofi;
             ArrayPatientVelden[10, 0] = "patientnaam";
             ArrayPatientVelden[10, 1] = clPat.pubPatientNaam;
             ArrayPatientVelden[11, 0] = "patientaanhef";
@@ -1047,11 +1047,11 @@ namespace BeterSysUtil
                 {
                     drData = dt.Rows[0];
 
-                    double IncasseringskostenDecimal = Convert.ToDouble(drData["BedragOpenstaand"]);
+                    double BedragOpenstaand = Convert.ToDouble(drData["BedragOpenstaand"]);
 
                     DataTable dtVestiging = DataTabellen.dtAlgemeen("Select ReminderCost from BSccVestigingen where VestigingNummer = " + Vestiging.ToString() + ";");
                     double ReminderCostsDbl = Convert.ToDouble(dtVestiging.Rows[0]["ReminderCost"]);
-                    double TotalDebtIncCostCurr = IncasseringskostenDecimal + ReminderCostsDbl;
+                    double TotalDebtIncCostCurr = BedragOpenstaand + ReminderCostsDbl;
 
                     string[,] ArrayOpenstaand = new string[9, 2];
                     ArrayOpenstaand[0, 0] = "openfactuurnummer";
@@ -1063,7 +1063,7 @@ namespace BeterSysUtil
                     ArrayOpenstaand[3, 0] = "openfactuurbedrag";
                     ArrayOpenstaand[3, 1] = Convert.ToDouble(drData["FactuurBedrag"].ToString()).ToString("N2");
                     ArrayOpenstaand[4, 0] = "openfactuurbedragopenstaand";
-                    ArrayOpenstaand[4, 1] = IncasseringskostenDecimal.ToString("n2").PadLeft(10, ' ');
+                    ArrayOpenstaand[4, 1] = BedragOpenstaand.ToString("n2").PadLeft(10, ' ');
                     ArrayOpenstaand[5, 0] = "openfactuurstatus";
                     ArrayOpenstaand[5, 1] = drData["StatusOpenFactuur"].ToString();
                     ArrayOpenstaand[6, 0] = "openfactuuraantekeningen";
@@ -1285,14 +1285,14 @@ namespace BeterSysUtil
 
                 else if (TabelNaam == "Artsen")
                 {
-                   string[,] Assarr = new string[,] { { "behandelaarnaam", "nog niet bepaald" }, { "behandelaarnaamkort", "nog niet bepaald" } }; //defaults
+                   string[,] ArrayBehandelaar = new string[,] { { "behandelaarnaam", "nog niet bepaald" }, { "behandelaarnaamkort", "nog niet bepaald" } }; //defaults
 
                     if (dt.Rows.Count > 0)
                     {
-                        Assarr = new string[,] { { "behandelaarnaam", dt.Rows[0]["BehandelaarNaam"].ToString() }, { "behandelaarnaamkort", dt.Rows[0]["BehandelaarNaam"].ToString() } };
+                        ArrayBehandelaar = new string[,] { { "behandelaarnaam", dt.Rows[0]["BehandelaarNaam"].ToString() }, { "behandelaarnaamkort", dt.Rows[0]["BehandelaarNaam"].ToString() } };
                     }
 
-                    StandaardTekst = VervangVelden(StandaardTekst, Assarr);
+                    StandaardTekst = VervangVelden(StandaardTekst, ArrayBehandelaar);
 
                 }
 
@@ -1300,7 +1300,7 @@ namespace BeterSysUtil
                 {
                    
                     string afspraakTijdKort = (Convert.ToDateTime(dt.Rows[0]["AfsprDatum"]) + (TimeSpan)dt.Rows[0]["AfsprTijd"]).ToString("HH:mm", Program.cultureNL);
-                        string[,] Asarr = new string[,]
+                        string[,] ArrayAfspraak = new string[,]
                             {
                                 { "artsnummer", dt.Rows[0]["ArtsNummer"].ToString() },
                                 { "afsprdatum", Convert.ToDateTime(dt.Rows[0]["AfsprDatum"]).ToString("D",Program.cultureNL) },
@@ -1313,14 +1313,14 @@ namespace BeterSysUtil
                                 
                             };
 
-                        StandaardTekst = VervangVelden(StandaardTekst, Asarr);
+                        StandaardTekst = VervangVelden(StandaardTekst, ArrayAfspraak);
 
                 }
 
                 else if (TabelNaam == "PatientOpenstaandeFacturen")
                 {
                   
-                        string[,] arr = new string[,]
+                        string[,] ArrayOpenstaand = new string[,]
                             {
                                 { "factuurnummer", dt.Rows[0]["FactuurNummer"].ToString() },
                                 { "factuurdatum", null},
@@ -1328,9 +1328,9 @@ namespace BeterSysUtil
 
                             };
 
-                        arr[1, 1] = Convert.ToDateTime(dt.Rows[0]["FactuurDatum"]).ToShortDateString();
+                        ArrayOpenstaand[1, 1] = Convert.ToDateTime(dt.Rows[0]["FactuurDatum"]).ToShortDateString();
 
-                        StandaardTekst = VervangVelden(StandaardTekst, arr);
+                        StandaardTekst = VervangVelden(StandaardTekst, ArrayOpenstaand);
                     
                 }
 
@@ -1340,12 +1340,12 @@ namespace BeterSysUtil
             TimeSpan TS = new TimeSpan(7, 0, 0, 0);
             DateTime VolgendeWeek = DateTime.Today + TS;
 
-            string[,] Sharr = new string[,]
+            string[,] ArrayAlgemeen = new string[,]
                 {
                     { "volgendeweek", VolgendeWeek.ToShortDateString() }
                 };
 
-            StandaardTekst = VervangVelden(StandaardTekst, Sharr);
+            StandaardTekst = VervangVelden(StandaardTekst, ArrayAlgemeen);
             return StandaardTekst;
 
         }
@@ -1472,8 +1472,8 @@ namespace BeterSysUtil
                 }
                 DebugMededelingen.Add("Uri is nu: " + uri);
 
-                FtpWebRequest request2 = (FtpWebRequest)WebRequest.Create(uri);
-                request2.Credentials = new NetworkCredential(Program.ftpUserID, Program.ftpPassword);
+                FtpWebRequest uploadRequest = (FtpWebRequest)WebRequest.Create(uri);
+                uploadRequest.Credentials = new NetworkCredential(Program.ftpUserID, Program.ftpPassword);
 
                 //do we need the word-subdir?
                 if (wordflag == true)
@@ -1493,29 +1493,29 @@ namespace BeterSysUtil
                     }
                 }
 
-                request2.KeepAlive = false;
-                request2.Method = WebRequestMethods.Ftp.UploadFile;
-                request2.UseBinary = true;
-                request2.ContentLength = fInfo.Length;
+                uploadRequest.KeepAlive = false;
+                uploadRequest.Method = WebRequestMethods.Ftp.UploadFile;
+                uploadRequest.UseBinary = true;
+                uploadRequest.ContentLength = fInfo.Length;
                 int buffLength = 2048;
                 byte[] buff = new byte[buffLength];
-                FileStream stream3 = fInfo.OpenRead();
+                FileStream bestandStream = fInfo.OpenRead();
 
                 try
                 {
                     DebugMededelingen.Add("Start van de try");
-                    Stream stream4 = request2.GetRequestStream();
-                    int contentLen = stream3.Read(buff, 0, buffLength);
+                    Stream uploadStream = uploadRequest.GetRequestStream();
+                    int contentLen = bestandStream.Read(buff, 0, buffLength);
                     while (contentLen != 0)
                     {
 
-                        stream4.Write(buff, 0, contentLen);
-                        contentLen = stream3.Read(buff, 0, buffLength);
+                        uploadStream.Write(buff, 0, contentLen);
+                        contentLen = bestandStream.Read(buff, 0, buffLength);
 
 
                     }
-                    stream4.Close();
-                    stream3.Close();
+                    uploadStream.Close();
+                    bestandStream.Close();
                     DebugMededelingen.Add("Einde van de try");
                 }
                 catch (Exception ey)
@@ -1554,7 +1554,7 @@ namespace BeterSysUtil
                 //Dit wordt alleen gerapporteerd wanneer debug aan staat.
                 if (Program.ShowDebugMessages == true)
                 {
-                    ScriptaUtil.ScriptaMessageBoxNew.Show("FtpDirectoryExists, catch webexception, message:\r\n" + ex.Message.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
+                    ScriptaUtil.ScriptaMessageBoxNew.Show("FtpDirectoryExists, catch webexception, message:\r\n" + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
                 }
             }
             return exists;
@@ -1645,8 +1645,8 @@ namespace BeterSysUtil
             else if (RangeOpenRecordset.Rows.Count > 1)
             {
                 FrmBSPatientZoek2 frmZoek = new FrmBSPatientZoek2(RangeOpenRecordset);
-                frmZoek.PositieLeft = (int)Linkerbovenhoek.X;
-                frmZoek.PositieTop = (int)Linkerbovenhoek.Y;
+                frmZoek.PositieLeft = Linkerbovenhoek.X;
+                frmZoek.PositieTop = Linkerbovenhoek.Y;
 
                 frmZoek.ShowDialog();
                 GezochtPatientNummer = frmZoek.pubGezochtPatientNummer;
@@ -1732,12 +1732,12 @@ namespace BeterSysUtil
             ToonFormulier.Controls.Add(pnlPat);
 
 
-            int RooosterDuur = (EindeUur - StartUur);
+            int RoosterDuur = (EindeUur - StartUur);
 
             for (int i = StartUur; i < EindeUur; i++)
             {
                 System.Windows.Forms.TextBox Tekst = new System.Windows.Forms.TextBox();
-                Tekst.Location = new Point(PanelLocatie.X-30, PanelLocatie.Y + (i - StartUur)*formaat.Height/RooosterDuur);
+                Tekst.Location = new Point(PanelLocatie.X-30, PanelLocatie.Y + (i - StartUur)*formaat.Height/RoosterDuur);
                 Tekst.Size = new Size(25,15);
                 Tekst.Text = i.ToString() + ":00";
                 ToonFormulier.Controls.Add(Tekst);
@@ -1750,17 +1750,17 @@ namespace BeterSysUtil
            {
                for (int i = 0; i < dtBeschikbaarheid.Rows.Count; i++)
                {
-                   System.Windows.Forms.Panel pnlPatameter = new System.Windows.Forms.Panel();
+                   System.Windows.Forms.Panel pnlBeschikbaarheid = new System.Windows.Forms.Panel();
                    TimeSpan TijdVan, TijdTot;
                    TijdVan = Convert.ToDateTime(dtBeschikbaarheid.Rows[i]["ArtsBTijdVan"].ToString()).TimeOfDay;
                    TijdTot = Convert.ToDateTime(dtBeschikbaarheid.Rows[i]["ArtsBTijdTot"].ToString()).TimeOfDay;
 
-                   pnlPatameter.Location = new Point(PanelLocatie.X, PanelLocatie.Y + formaat.Height * ((TijdVan.Hours * 60 + TijdVan.Minutes) - StartUur * 60) / (RooosterDuur * 60));
-                   pnlPatameter.Size = new Size(formaat.Width, formaat.Height * ((TijdTot.Hours - TijdVan.Hours) * 60 + (TijdTot.Minutes - TijdVan.Minutes)) / (RooosterDuur * 60));
-                   pnlPatameter.BackColor=Color.LightGray;
-                   pnlPatameter.Tag = "Panel";
+                   pnlBeschikbaarheid.Location = new Point(PanelLocatie.X, PanelLocatie.Y + formaat.Height * ((TijdVan.Hours * 60 + TijdVan.Minutes) - StartUur * 60) / (RoosterDuur * 60));
+                   pnlBeschikbaarheid.Size = new Size(formaat.Width, formaat.Height * ((TijdTot.Hours - TijdVan.Hours) * 60 + (TijdTot.Minutes - TijdVan.Minutes)) / (RoosterDuur * 60));
+                   pnlBeschikbaarheid.BackColor=Color.LightGray;
+                   pnlBeschikbaarheid.Tag = "Panel";
 
-                   ToonFormulier.Controls.Add(pnlPatameter);
+                   ToonFormulier.Controls.Add(pnlBeschikbaarheid);
 
                }
            }
@@ -1808,11 +1808,11 @@ namespace BeterSysUtil
             }
 
             string FormulierDLLNaam = Application.ProductName + "." + NaamMaintFormulier + "," + Application.ProductName;
-            System.Type T;
+            System.Type FormulierType;
 
-            T = System.Type.GetType(FormulierDLLNaam);
+            FormulierType = System.Type.GetType(FormulierDLLNaam);
 
-            if (T == null)
+            if (FormulierType == null)
             {
                 ScriptaUtil.ScriptaMessageBoxNew.Show("Formulier " + FormulierDLLNaam + " niet gevonden, waarschuw Voorbeeld Support.", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
 
@@ -1821,7 +1821,7 @@ namespace BeterSysUtil
             {
                 System.Windows.Forms.Form myForm;
                 myForm = (System.Windows.Forms.Form)
-                    Activator.CreateInstance(T);
+                    Activator.CreateInstance(FormulierType);
 
                 myForm.Name = NaamMaintFormulier;
 
@@ -1933,7 +1933,7 @@ namespace BeterSysUtil
                 if (ScriptaUtil.Program.ScriptaMedewerker == true)
                     ScriptaUtil.ScriptaMessageBoxNew.Show("Voorbeeld Support 22-08-2022\r\nVerwijder Tagarray uit aanroep!", "", MessageBoxButtons.OK, MessageBoxIcon.None, false, "", "formulier");
             }
-            string Scriptaformname = ((System.Windows.Forms.Control)ToonFormulier).Name;
+            string Scriptaformname = ToonFormulier.Name;
             ToonFormulier.AutoScroll = true;
             try
             {
@@ -1982,7 +1982,7 @@ namespace BeterSysUtil
                 //als de pagina al bestaat ook controleren of het formulier ook op de pagina bestaat
                 for (int i = 0; i < frmContainer.TabPages[tabbladnaam].Controls.Count; i++)
                 {
-                    if (frmContainer.TabPages[tabbladnaam].Controls[i].Name == ((System.Windows.Forms.Control)ToonFormulier).Name)
+                    if (frmContainer.TabPages[tabbladnaam].Controls[i].Name == ToonFormulier.Name)
                     {
                         frmContainer.TabPages[tabbladnaam].Controls[i].Show();
                         TabbladOpenAlIndex = true;
@@ -2009,19 +2009,19 @@ namespace BeterSysUtil
             {
                 ScriptaUtil.ScriptaTabPage TabNewPage = new ScriptaUtil.ScriptaTabPage();
                 TabNewPage.Name = tabbladnaam;
-                int ntb = tabbladnaam.IndexOf("\r\n");
-                if (ntb > 0)
+                int PositieNieuweRegel = tabbladnaam.IndexOf("\r\n");
+                if (PositieNieuweRegel > 0)
                 {
 
                     frmContainer.ItemSize = new System.Drawing.Size(90, 50);
                     frmContainer.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
-                    if (tabbladnaam.Length / 2 > ntb)
+                    if (tabbladnaam.Length / 2 > PositieNieuweRegel)
                     {
-                        TabNewPage.Text = tabbladnaam.Substring(ntb + 2);
+                        TabNewPage.Text = tabbladnaam.Substring(PositieNieuweRegel + 2);
                     }
                     else
                     {
-                        TabNewPage.Text = tabbladnaam.Substring(0, ntb);
+                        TabNewPage.Text = tabbladnaam.Substring(0, PositieNieuweRegel);
                     }
                 }
                 else
@@ -2087,18 +2087,18 @@ namespace BeterSysUtil
             
         {
             string FormulierDLLNaam = ApplicatieNaam + "." + formuliernaam + "," + ApplicatieNaam;
-            System.Type T;
+            System.Type FormulierType;
 
-            T = System.Type.GetType(FormulierDLLNaam);
+            FormulierType = System.Type.GetType(FormulierDLLNaam);
 
-            if (T == null)
+            if (FormulierType == null)
             {
                 ScriptaUtil.ScriptaMessageBoxNew.Show("Formulier " + FormulierDLLNaam + " niet gevonden, waarschuw Voorbeeld Support.", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
                 return null;
             }
 
             FrmBeterSys ToonFormulier;
-            ToonFormulier = (FrmBeterSys)Activator.CreateInstance(T);
+            ToonFormulier = (FrmBeterSys)Activator.CreateInstance(FormulierType);
             ToonFormulier.Name = formuliernaam;
 
             ToonFormulier.AutoScroll = true;
@@ -2172,16 +2172,15 @@ namespace BeterSysUtil
             clPat = await BeterSysDataLayer.Patient.Patient.PatientDossier(PatientNummer);
 
             string FormulierDLLNaam = ApplicatieNaam + "." + formuliernaam + "," + ApplicatieNaam;
-            System.Type T;
+            System.Type FormulierType;
 
-            T = System.Type.GetType(FormulierDLLNaam);
-            if (T == null)
+            FormulierType = System.Type.GetType(FormulierDLLNaam);
+            if (FormulierType == null)
             {
                 ScriptaUtil.ScriptaMessageBoxNew.Show("Formulier " + FormulierDLLNaam + " niet gevonden, waarschuw Voorbeeld Support.", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
                 return null;
             }
-            System.Windows.Forms.Control CntrlTemp =(System.Windows.Forms.Control) Activator.CreateInstance(T);
-            System.Windows.Forms.Form ToonFormulier = (Form)CntrlTemp;
+            System.Windows.Forms.Form ToonFormulier = (Form)Activator.CreateInstance(FormulierType);
             ToonFormulier.Name = formuliernaam;
             ToonFormulier.AutoScroll = true;
 
@@ -2259,19 +2258,19 @@ namespace BeterSysUtil
                 TabNewPage.Name = PatientTabbladNaam;
 
                 //Multiline
-                int ntb = PatientTabbladNaam.IndexOf("\r\n");
-                if (ntb > 0)
+                int PositieNieuweRegel = PatientTabbladNaam.IndexOf("\r\n");
+                if (PositieNieuweRegel > 0)
                 {
 
                     tc1.ItemSize = new System.Drawing.Size(90, 50);
                     tc1.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
-                    if (PatientTabbladNaam.Length / 2 > ntb)
+                    if (PatientTabbladNaam.Length / 2 > PositieNieuweRegel)
                     {
-                        TabNewPage.Text = PatientTabbladNaam.Substring(ntb + 2);
+                        TabNewPage.Text = PatientTabbladNaam.Substring(PositieNieuweRegel + 2);
                     }
                     else
                     {
-                        TabNewPage.Text = PatientTabbladNaam.Substring(0, ntb);
+                        TabNewPage.Text = PatientTabbladNaam.Substring(0, PositieNieuweRegel);
                     }
 
                 }
@@ -2360,17 +2359,17 @@ namespace BeterSysUtil
 
         {
             string FormulierDLLnaam = ApplicatieNaam + "." + formuliernaam + "," + ApplicatieNaam;
-            System.Type T;
+            System.Type FormulierType;
 
-            T = System.Type.GetType(FormulierDLLnaam);
+            FormulierType = System.Type.GetType(FormulierDLLnaam);
 
-            if (T == null)
+            if (FormulierType == null)
             {
                 ScriptaUtil.ScriptaMessageBoxNew.Show("Formulier " + FormulierDLLnaam + " niet gevonden, waarschuw Voorbeeld Support.", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
                 return null;
             }
 
-            return (System.Windows.Forms.Form)Activator.CreateInstance(T);
+            return (System.Windows.Forms.Form)Activator.CreateInstance(FormulierType);
         }
         [Obsolete("Gebruik versie met instantiering van formulier, gebruik FormulierInstantieer om op naam te openen ")]
         public static Form FormulierOpTabblad(string formuliernaam, string tabbladnaam, string MenuStripNaam, string[] TagArray, bool ToonDialog, string ApplicatieNaam, string AanroependTabbladNaam)
@@ -2455,19 +2454,19 @@ namespace BeterSysUtil
             {
                 System.Windows.Forms.TabPage TabNewPage = new System.Windows.Forms.TabPage();
                 TabNewPage.Name = tabbladnaam;
-                int ntb = tabbladnaam.IndexOf("\r\n");
-                if (ntb > 0)
+                int PositieNieuweRegel = tabbladnaam.IndexOf("\r\n");
+                if (PositieNieuweRegel > 0)
                 {
 
                     tc1.ItemSize = new System.Drawing.Size(90, 50);
                     tc1.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
-                    if (tabbladnaam.Length / 2 > ntb)
+                    if (tabbladnaam.Length / 2 > PositieNieuweRegel)
                     {
-                        TabNewPage.Text = tabbladnaam.Substring(ntb + 2);
+                        TabNewPage.Text = tabbladnaam.Substring(PositieNieuweRegel + 2);
                     }
                     else
                     {
-                        TabNewPage.Text = tabbladnaam.Substring(0, ntb);
+                        TabNewPage.Text = tabbladnaam.Substring(0, PositieNieuweRegel);
                     }
                 }
                 else
@@ -2549,11 +2548,11 @@ namespace BeterSysUtil
                 ApplicatieNaam = "BeterSys";
             }
             string FormulierDLLnaam = ApplicatieNaam + "." + formuliernaam + "," + ApplicatieNaam;
-            System.Type T;
+            System.Type FormulierType;
 
-            T = System.Type.GetType(FormulierDLLnaam);
+            FormulierType = System.Type.GetType(FormulierDLLnaam);
 
-            if (T == null)
+            if (FormulierType == null)
             {
                 ScriptaUtil.ScriptaMessageBoxNew.Show("Formulier " + FormulierDLLnaam + " niet gevonden, waarschuw Voorbeeld Support.", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
             }
@@ -2561,7 +2560,7 @@ namespace BeterSysUtil
 
             try
             { 
-                return (ScriptaUtil.ScriptaForm)(System.Windows.Forms.Form)Activator.CreateInstance(T);
+                return (ScriptaUtil.ScriptaForm)Activator.CreateInstance(FormulierType);
             }
             catch
             {
@@ -2619,15 +2618,15 @@ namespace BeterSysUtil
         /// </summary>
         public static string VoorletterPuntjes(System.Windows.Forms.TextBox TbVoorletters)
         {
-            char[] karActies = "., ".ToCharArray();
-            string intActies =ScriptaUtil.Formulieren.StripSpaces(TbVoorletters.Text , karActies).ToUpper();
+            char[] TeVerwijderenTekens = "., ".ToCharArray();
+            string Voorletters =ScriptaUtil.Formulieren.StripSpaces(TbVoorletters.Text , TeVerwijderenTekens).ToUpper();
 
-            if (intActies.Length > 6)
+            if (Voorletters.Length > 6)
             {
                 ScriptaUtil.ScriptaMessageBoxNew.Show("Maximaal 6 voorletters toegestaan, meerdere tekens verwijderd", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
-                intActies = intActies.Substring(0, 6);
+                Voorletters = Voorletters.Substring(0, 6);
             }
-            return VoorletterPuntjes(intActies);
+            return VoorletterPuntjes(Voorletters);
 
         }
 
@@ -3004,27 +3003,27 @@ namespace BeterSysUtil
                 string KolomNaam = "";
                 string DataWaarde = "";
 
-                DateTime dt; //temporary datetime object for dataconversion
-                DataRow drAdres = TabelVelden.Rows[0];
+                DateTime Datum; //temporary datetime object for dataconversion
+                DataRow drWaarden = TabelVelden.Rows[0];
                 for (int i = 0; i < TabelVelden.Columns.Count; i++)
                 {
-                    KolomNaam = KolomNaam + TabelVelden.Columns[i].ColumnName.ToString() + ",";
+                    KolomNaam = KolomNaam + TabelVelden.Columns[i].ColumnName + ",";
 
-                    if (TabelVelden.Columns[i].ColumnName.ToString().IndexOf("Datum") > 0)
+                    if (TabelVelden.Columns[i].ColumnName.IndexOf("Datum") > 0)
                     {
-                        dt = Convert.ToDateTime(drAdres[i]);
+                        Datum = Convert.ToDateTime(drWaarden[i]);
 
-                        DataWaarde = DataWaarde + "'" + dt.Year.ToString() + "-" + dt.Month.ToString().PadLeft(2, '0') + "-" + dt.Day.ToString().PadLeft(2, '0') + "',";
+                        DataWaarde = DataWaarde + "'" + Datum.Year.ToString() + "-" + Datum.Month.ToString().PadLeft(2, '0') + "-" + Datum.Day.ToString().PadLeft(2, '0') + "',";
 
 
                     }
                     else if (TabelVelden.Columns[i].DataType.ToString().ToLower() == "system.boolean")
                     {
-                        DataWaarde = DataWaarde + drAdres[i].ToString() + ",";
+                        DataWaarde = DataWaarde + drWaarden[i].ToString() + ",";
                     }
                     else
                     {
-                        DataWaarde = DataWaarde + "'" + ScriptaUtil.Formulieren.EscapeQuotes(drAdres[i].ToString()) + "',";
+                        DataWaarde = DataWaarde + "'" + ScriptaUtil.Formulieren.EscapeQuotes(drWaarden[i].ToString()) + "',";
                     }
                 }
 
@@ -3057,32 +3056,32 @@ namespace BeterSysUtil
 
                 strSql = "Update " + TabelNaam + " SET ";
 
-                DataRow drAdres;
+                DataRow drWaarden;
 
-                drAdres = TabelVelden.Rows[0];
-                DateTime dt; //temporary datetime object for dataconversion
+                drWaarden = TabelVelden.Rows[0];
+                DateTime Datum; //temporary datetime object for dataconversion
 
                 //We beginnen bij 1 omdat het eerste veld in de where qualifier wordt gebruikt.
                 for (int i = 1; i < TabelVelden.Columns.Count; i++)
                 {
-                    strSql = strSql + TabelVelden.Columns[i].ColumnName.ToString() + "  = ";
+                    strSql = strSql + TabelVelden.Columns[i].ColumnName + "  = ";
 
                     //Bij datetime velden moet er anders worden omgegaan met de value toekenning.
-                    if (TabelVelden.Columns[i].ColumnName.ToString().IndexOf("Datum") > 0)
+                    if (TabelVelden.Columns[i].ColumnName.IndexOf("Datum") > 0)
                     {
-                        dt = Convert.ToDateTime(drAdres[i]);
+                        Datum = Convert.ToDateTime(drWaarden[i]);
 
-                        strSql = strSql + "'" + dt.Year.ToString() + "-" + dt.Month.ToString().PadLeft(2, '0') + "-" + dt.Day.ToString().PadLeft(2, '0') + "',";
+                        strSql = strSql + "'" + Datum.Year.ToString() + "-" + Datum.Month.ToString().PadLeft(2, '0') + "-" + Datum.Day.ToString().PadLeft(2, '0') + "',";
                     }
                     else
                     {
-                        strSql = strSql + "'" + ScriptaUtil.Formulieren.EscapeQuotes(drAdres[i].ToString()) + "',";
+                        strSql = strSql + "'" + ScriptaUtil.Formulieren.EscapeQuotes(drWaarden[i].ToString()) + "',";
                     }
                 }
 
-                string idstr = " " + TabelVelden.Columns[0].ColumnName.ToString(); 
+                string idstr = " " + TabelVelden.Columns[0].ColumnName; 
 
-                strSql = strSql.TrimEnd(',') + " where " + idstr + " = '" + ScriptaUtil.Formulieren.EscapeQuotes(drAdres[0].ToString()) + "'";
+                strSql = strSql.TrimEnd(',') + " where " + idstr + " = '" + ScriptaUtil.Formulieren.EscapeQuotes(drWaarden[0].ToString()) + "'";
 
 
                 ScriptaUtil.ScriptaMySql.RunSQL(strSql);

@@ -57,9 +57,9 @@ namespace BeterSysUtil
             {
                 sqlSelect30 = "Select * from BS" + ScriptaUtil.Program.VestigingString + pubNaamDatatable + " order by " + pubKeyVeld + " desc limit 0,30";
             }
-            DataTable dtFB = await DataTabellen.dtAlgemeenAsync(sqlSelect30);
+            DataTable dtLaatste30 = await DataTabellen.dtAlgemeenAsync(sqlSelect30);
             dgvSelect.Columns.Clear();
-            dgvSelect.DataSource = dtFB;
+            dgvSelect.DataSource = dtLaatste30;
             dgvSelect.pubSQLDGV = sqlSelect30;
             for (int iVeldTonen = 0; iVeldTonen < pubDtVeldenTonen.Rows.Count; iVeldTonen++)
             {

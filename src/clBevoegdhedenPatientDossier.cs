@@ -108,9 +108,9 @@ namespace BeterSysUtil
         }
      private bool ZoekBevoegdheid(ref int Bevoegdheden, int Volgnummer)
             {
-                 if (Bevoegdheden >= Math.Pow(2, Convert.ToDouble(Volgnummer)))
+                 if (Bevoegdheden >= Math.Pow(2, Volgnummer))
                     {
-                        Bevoegdheden = Bevoegdheden - Convert.ToInt32(Math.Pow(2, Convert.ToDouble(Volgnummer)));
+                        Bevoegdheden = Bevoegdheden - Convert.ToInt32(Math.Pow(2, Volgnummer));
                         return true;
                     }
                 else

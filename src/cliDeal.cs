@@ -36,9 +36,8 @@ namespace BeterSysUtil
             }
             // .Result blocks this thread until the query finishes.
             DataTable dtPSP = DataTabellen.dtAlgemeenAsync("Select * from BSccPaymentServiceProviders where PSPNummer = " + iDealPSP).Result;
-            string TestString = dtPSP.Rows[0]["PSPURL"] + "?id=" + PatientFactuurRegel + "&vestiging=" + Vestiging;
-            string DlgUrl = new WebClient().DownloadString(TestString);
-            return DlgUrl;
+            string AanvraagUrl = dtPSP.Rows[0]["PSPURL"] + "?id=" + PatientFactuurRegel + "&vestiging=" + Vestiging;
+            return new WebClient().DownloadString(AanvraagUrl);
         }
     }
 }
