@@ -109,13 +109,8 @@ namespace BeterSysUtil
 
         static public async void BewaarSMS(string PatientNummer, string GSM, string Inhoud)
         {
-            await Formulieren.RunSQLAsync("Insert into BS" + ZendatixUtil.Program.VestigingString + "PatientSMS (SMSNummer, PatientNummer, GSM, Inhoud, SMSDatum, SMSTijd, Gebruiker) values (" + (await DataTabellen.HaalSysteemTabelInt(ZendatixUtil.Program.Vestiging, 720)).ToString() + ", " + PatientNummer + ", '" + EscapeSql(GSM) + "', \"" + EscapeSql(Inhoud.Replace("\"", "'")) + "\", " + ZendatixMySql.MaakMySqlDatum(DateTime.Today, true) + ", " + ZendatixMySql.MaakMySqlTijd(DateTime.Now, true) + ", '" + ZendatixUtil.Program.Gebruiker + "');", true);
-            await Formulieren.RunSQLAsync("Insert into BS" + ZendatixUtil.Program.VestigingString + "PatientContact (PatientContactNummer, PatientNummer, ContactDatum, ContactSoort, ContactOmschrijving, ContactInhoud) values (" + (await DataTabellen.HaalSysteemTabelInt(ZendatixUtil.Program.Vestiging, 530)).ToString() + ", " + PatientNummer + ", " + ZendatixMySql.MaakMySqlDatum(DateTime.Today, true) + ", 'SMS', 'SMS " + ZendatixMySql.MaakMySqlDatumTijd(DateTime.Now, false) + ", " + ZendatixUtil.Program.Gebruiker + "', \"" + EscapeSql(Inhoud.Replace("\"", "'")) + "\") ", true);
-        }
-
-        private static string EscapeSql(string waarde)
-        {
-            return waarde.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
+            await Formulieren.RunSQLAsync("Insert into BS" + ZendatixUtil.Program.VestigingString + "PatientSMS (SMSNummer, PatientNummer, GSM, Inhoud, SMSDatum, SMSTijd, Gebruiker) values (" + (await DataTabellen.HaalSysteemTabelInt(ZendatixUtil.Program.Vestiging, 720)).ToString() + ", " + PatientNummer + ", '" + Formulieren.EscapeQuotes(GSM) + "', \"" + Formulieren.EscapeQuotes(Inhoud.Replace("\"", "'")) + "\", " + ZendatixMySql.MaakMySqlDatum(DateTime.Today, true) + ", " + ZendatixMySql.MaakMySqlTijd(DateTime.Now, true) + ", '" + ZendatixUtil.Program.Gebruiker + "');", true);
+            await Formulieren.RunSQLAsync("Insert into BS" + ZendatixUtil.Program.VestigingString + "PatientContact (PatientContactNummer, PatientNummer, ContactDatum, ContactSoort, ContactOmschrijving, ContactInhoud) values (" + (await DataTabellen.HaalSysteemTabelInt(ZendatixUtil.Program.Vestiging, 530)).ToString() + ", " + PatientNummer + ", " + ZendatixMySql.MaakMySqlDatum(DateTime.Today, true) + ", 'SMS', 'SMS " + ZendatixMySql.MaakMySqlDatumTijd(DateTime.Now, false) + ", " + ZendatixUtil.Program.Gebruiker + "', \"" + Formulieren.EscapeQuotes(Inhoud.Replace("\"", "'")) + "\") ", true);
         }
 
         static public int HeeftSMS(int Vestiging)
