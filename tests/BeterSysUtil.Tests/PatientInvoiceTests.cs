@@ -38,16 +38,23 @@ namespace BeterSysUtil.Tests
             return InvoicePrintTests.Uitvoer("gs", "-q -dNOPAUSE -dBATCH -dSAFER -sDEVICE=txtwrite -sOutputFile=- \"" + bestand + "\"");
         }
 
-        [Fact]
-        public void PrintFactuurNVZPrintsOrKeepsEachInvoiceOnTheDownloadedTemplate()
+        /// <summary>The invoice template on the file server, as the options screen uploads it; the local copy of the file.</summary>
+        private static string Template()
         {
-            string jpg = Path.Combine(Path.GetTempPath(), "nvz75000.jpg"), template = @"c:\myfiles\betersys\01\FactuurTemplate2017.jpg";
+            string jpg = Path.Combine(Path.GetTempPath(), "nvz75000.jpg");
             using (Bitmap b = new Bitmap(210, 297))
             {
                 using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.AliceBlue);
                 b.Save(jpg, ImageFormat.Jpeg);
             }
-            Assert.True(Formulieren.FTPUpload(jpg, 1, "Factuurtemplate2017.jpg")); // as the options screen uploads it
+            Assert.True(Formulieren.FTPUpload(jpg, 1, "Factuurtemplate2017.jpg"));
+            return jpg;
+        }
+
+        [Fact]
+        public void PrintFactuurNVZPrintsOrKeepsEachInvoiceOnTheDownloadedTemplate()
+        {
+            string jpg = Template(), template = @"c:\myfiles\betersys\01\FactuurTemplate2017.jpg";
             File.Delete(template);
             clBeterSysFactuur2017.FactuurTemplateGedownload = false;
             Factuur(75001, 75001, "Consult NVZ", "3", "7.25");
@@ -90,6 +97,7 @@ namespace BeterSysUtil.Tests
         [Fact]
         public void AfdrukFactuurToPdfWritesTheInvoiceWhereTheCodeSays()
         {
+            Template();
             Factuur(75003, 75001, "Lasertherapie NVZ", "2", "45.00");
             string pad = @"C:\myfiles\betersys\01\Verkoopfacturen\Factuur_F75003_75001.pdf";
             File.Delete(pad);
