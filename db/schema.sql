@@ -240,7 +240,7 @@ CREATE TABLE IF NOT EXISTS `BSccGebruikerBevoegdheden` (
 );
 CREATE TABLE IF NOT EXISTS `BSccGebruikers` (
   `Gebruikersnaam` VARCHAR(255) NOT NULL,
-  `AuthPatientDossier` TINYINT(1) NOT NULL DEFAULT 0,
+  `AuthPatientDossier` INT NOT NULL DEFAULT 0,
   `LaasteMededeling` INT NOT NULL DEFAULT 0,
   `GebruikerOndertekenaar` VARCHAR(255) DEFAULT NULL,
   `PatientDossierFormulier` VARCHAR(255) DEFAULT NULL,
@@ -1808,9 +1808,9 @@ VALUES (1, 'Kliniek Centrum', 'Stationsplein 1', '1012AB', 'Amsterdam', '020-123
   '', '5801802001', 'dis', '12345678', '000012345678', 'http://127.0.0.1/vragenlijst', 1, 1,
   '127.0.0.1:2121', 'betersys', 'betersys', '127.0.0.1', 'betersys', 'betersys', 1);
 
--- A user
+-- A user, with all 22 patient-dossier rights (AuthPatientDossier holds one bit a right)
 INSERT INTO BSccGebruikers (Gebruikersnaam, GebruikerOndertekenaar, PatientDossierFormulier, WijzigEersteHoofdletter, GebruikerInnerJoin, LaasteMededeling, Actief, Vestiging, AuthPatientDossier)
-VALUES ('beheer', '1', 'FrmBSPatientBehandelingen', 1, '', 0, 1, 1, 1);
+VALUES ('beheer', '1', 'FrmBSPatientBehandelingen', 1, '', 0, 1, 1, 4194303);
 
 -- Counters and values of vestiging 1 (a counter gives nWaarde + 1; missing counters are added by the code)
 INSERT INTO BS01SysteemTabel (Volgnummer, Omschrijving, nWaarde, sWaarde) VALUES

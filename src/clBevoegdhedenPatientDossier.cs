@@ -29,7 +29,9 @@ namespace BeterSysUtil
 
        public bool AuthorisatiesLees()
         {
-            int Bevoegdheden = Convert.ToInt32(Math.Pow(2, 22)) - 1;
+            System.Data.DataTable dtGebruiker = ScriptaUtil.ScriptaMySql.LeesMetParameters("", "Select AuthPatientDossier from BSccGebruikers where GebruikersNaam = @gebruiker",
+                new MySqlConnector.MySqlParameter("@gebruiker", ZendatixUtil.Program.Gebruiker));
+            int Bevoegdheden = dtGebruiker.Rows.Count == 0 ? 0 : Convert.ToInt32(dtGebruiker.Rows[0]["AuthPatientDossier"]);
             clAuthIntake = ZoekBevoegdheid(ref Bevoegdheden, 21);
             clAuthAnamnese = ZoekBevoegdheid(ref Bevoegdheden, 20);
             clAuthDebiteur = ZoekBevoegdheid(ref Bevoegdheden, 19);
@@ -104,7 +106,7 @@ namespace BeterSysUtil
                 Bevoegdheden = Bevoegdheden + Convert.ToInt32(Math.Pow(2, 0));
             string MySQL = "Update BSccGebruikers set AuthPatientDossier = " + Bevoegdheden + " where GebruikersNaam = '" + ZendatixUtil.Program.Gebruiker + "';";
 
-            return true;
+            return ZendatixUtil.ZendatixMySql.RunSQL(MySQL);
         }
      private bool ZoekBevoegdheid(ref int Bevoegdheden, int Volgnummer)
             {

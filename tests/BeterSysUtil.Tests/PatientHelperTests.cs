@@ -150,6 +150,22 @@ namespace BeterSysUtil.Tests
             clBevoegdhedenPatientDossier dossier = new clBevoegdhedenPatientDossier();
             Assert.True(dossier.AuthorisatiesLees());
             Assert.All(typeof(clBevoegdhedenPatientDossier).GetProperties(), p => Assert.True((bool)p.GetValue(dossier), p.Name));
+            // a user with only the DOT right (bit 1) gets only that; the photo right (bit 8) is stored with it
+            string gebruiker = ZendatixUtil.Program.Gebruiker;
+            Database.Voer("update BSccGebruikers set AuthPatientDossier = 2 where Gebruikersnaam = 'pat14002'");
+            try
+            {
+                ZendatixUtil.Program.Gebruiker = "pat14002";
+                Assert.True(dossier.AuthorisatiesLees());
+                Assert.Equal(new[] { "clAuthDOT" }, typeof(clBevoegdhedenPatientDossier).GetProperties().Where(p => (bool)p.GetValue(dossier)).Select(p => p.Name));
+                dossier.clAuthFoto = true;
+                Assert.True(dossier.AuthorisatiesSchrijf());
+                Assert.Equal(258, Convert.ToInt32(Lees("select AuthPatientDossier from BSccGebruikers where Gebruikersnaam = 'pat14002'")));
+            }
+            finally
+            {
+                ZendatixUtil.Program.Gebruiker = gebruiker;
+            }
         }
 
         [Fact]
