@@ -189,8 +189,8 @@ namespace BeterSysUtil
 
         private bool VervangVeldenAfspraak()
         {
-            // Zero means no appointment, which counts as success with nothing replaced.
-            if (m_AfspraakNummer == 0) return true;
+            // Zero means no appointment: only the practitioner fields of a set ArtsNummer are replaced.
+            if (m_AfspraakNummer == 0) return VervangVeldenArts();
             //20-11-2018 uitgebreid met locatie
             DataTable dtAfspraak = DataTabellen.dtAlgemeen("Select Afspraken.*, Locaties.* from BS" + Program.VestigingString + "Afspraken as Afspraken " +
                                                             " left outer join BS" + Program.VestigingString + "Locaties as Locaties " +
@@ -206,6 +206,7 @@ namespace BeterSysUtil
             if (dtVelden.Rows.Count == 0)
             {
                 ScriptaMessageBoxNew.Show("Geen te vervangen velden in Afspraak gevonden", "");
+                VervangVeldenArts();
                 return false;
             }
 

@@ -117,6 +117,8 @@ namespace BeterSysUtil.Tests
             var tekst = new EmailTekst("%patientaanhefU%, %patientnummer%, %artsnaam%, %afspraaktijdkort%, %Kamer%, %gebruiker%, %datumvandaagkort%, %datumvandaag%", 1) { PatientNummer = 11001, AfspraakNummer = 11001, Gebruiker = "beheer" };
             string vandaag = DateTime.Today.ToShortDateString();
             Assert.Equal("Mevrouw A.B. van Dam, 11001, dr. T. Test, 9:30, kamer 3, beheer, " + vandaag + ", " + vandaag, tekst.EmailTekstCreate());
+            // a practitioner without an appointment
+            Assert.Equal("Mevrouw A.B. van Dam, dr. T. Test", new EmailTekst("%patientaanhefU%, %artsnaam%", 1) { PatientNummer = 11001, ArtsNummer = 11001, Gebruiker = "beheer" }.EmailTekstCreate());
         }
 
         [Fact]
