@@ -11,7 +11,7 @@ namespace BeterSysUtil
         /// </summary>
         public static bool ZH308(int Vestiging, int ZKVNummer)
         {
-            String Tabel = "BS" + Program.VestigingString + "PatientDBC";
+            String Tabel = "BS" + Vestiging.ToString().PadLeft(2, '0') + "PatientDBC";
             System.Data.DataTable dt = DataTabellen.dtAlgemeen("Select * from " + Tabel + " where ZKVNummer = " + ZKVNummer.ToString() +
                                 " and BehandelasGevalideerd <> '' " +
                                 " and FactuurNummer = '';");

@@ -397,6 +397,18 @@ namespace BeterSysUtil.Tests
             MethodInfo zh308 = typeof(DISDOT).Assembly.GetType("BeterSysUtil.ExterneIntegratie").GetMethod("ZH308");
             Assert.Equal(true, zh308.Invoke(null, new object[] { 1, 10101 }));
             Assert.Equal(false, zh308.Invoke(null, new object[] { 1, 10102 }));
+            // the branch asked for, not the one logged in
+            Database.Voer("create table if not exists BS02PatientDBC like BS01PatientDBC");
+            Program.VestigingString = "02";
+            try
+            {
+                Assert.Equal(true, zh308.Invoke(null, new object[] { 1, 10101 }));
+            }
+            finally
+            {
+                Program.VestigingString = "01";
+                Database.Voer("drop table BS02PatientDBC");
+            }
         }
     }
 }
