@@ -96,13 +96,12 @@ namespace BeterSysUtil
                 else
                 {
                     string sPrimaryKey = dtControleTabellen.Rows[i]["TabelVeldNaam"].ToString();
-                    DataTable dtSysteemTabelItem = DataTabellen.dtAlgemeen(" Select * from BS" + ScriptaUtil.Program.VestigingString + "SysteemTabel where Volgnummer = "
-                        + dtControleTabellen.Rows[i]["SysteemTabelVolgnummer"].ToString(),1);
+                    DataTable dtSysteemTabelItem = DataTabellen.dtAlgemeen(" Select * from BS" + ScriptaUtil.Program.VestigingString + "SysteemTabel where Volgnummer = '"
+                        + dtControleTabellen.Rows[i]["SysteemTabelVolgnummer"].ToString() + "'",1);
 
-                    // Compares as text, so 10 and 010 count as different. Assumes the SysteemTabel
-                    // row with this Volgnummer exists, since Rows[0] is read without a count
-                    // check.
-                    if (dtSysteemTabelItem.Rows[0]["nWaarde"].ToString() != dtPrimaryKeyWaarden.Rows[0][sPrimaryKey].ToString())
+                    // Compares as text, so 10 and 010 count as different. An empty Volgnummer or
+                    // one without a SysteemTabel row counts as not matching.
+                    if (dtSysteemTabelItem.Rows.Count == 0 || dtSysteemTabelItem.Rows[0]["nWaarde"].ToString() != dtPrimaryKeyWaarden.Rows[0][sPrimaryKey].ToString())
                         ScriptaMessageBoxNew.Show(sPrimaryKey + " van Tabel " + dtControleTabellen.Rows[i]["TabelNaam"].ToString()
                             + " komt niet overheen met de waarde in het systeemtabel");
                 }

@@ -202,16 +202,19 @@ namespace BeterSysUtil.Tests
             Database.Voer("insert into BSccTabelVelden (TabelNaam, ClientTabel, TabelVeldType, TabelVeldNaam, TabelVeldPrimary, SysteemTabelVolgnummer) values ('DisAanlevering', '1', 'int', 'DISAanlevernummer', 1, 367)");
             Database.Voer("delete from BS01DisAanlevering where DISAanlevernummer between 10000 and 10999");
             Database.Voer("insert into BS01DisAanlevering (DISAanlevernummer, DatumAanlevering) values (10020, '2020-01-01')");
+            Database.Voer("insert into BSccTabelVelden (TabelNaam, ClientTabel, TabelVeldType, TabelVeldNaam, TabelVeldPrimary, SysteemTabelVolgnummer) values ('Patient', '1', 'int', 'PatientNummer', 1, null)"); // no counter
             try
             {
                 using (var m = new Meldingen())
                 {
                     BestandsIntegriteit.ControleerVolgnummer(1, "");
                     Assert.Contains("DISAanlevernummer van Tabel DisAanlevering komt niet overheen", m.Alles);
+                    Assert.Contains("PatientNummer van Tabel Patient komt niet overheen", m.Alles);
                 }
             }
             finally
             {
+                Database.Voer("delete from BSccTabelVelden where TabelNaam = 'Patient' and TabelVeldNaam = 'PatientNummer'");
                 Database.Voer("delete from BSccTabelVelden where TabelNaam = 'DisAanlevering'");
                 Database.Voer("delete from BS01DisAanlevering where DISAanlevernummer = 10020");
             }
