@@ -4,12 +4,13 @@ using BeterSysDataLayer;
 using System.Data;
 using ZendatixUtil;
 using System.Windows.Forms;
+using System.Threading.Tasks;
 
 namespace BeterSysUtil
 {
     public static class ClassZorgActiviteiten
     {
-        public async static void UpdateZorgActiviteiten2015(string VestigingNummer, string ConnectString, string Specialisme)
+        public async static Task UpdateZorgActiviteiten2015(string VestigingNummer, string ConnectString, string Specialisme)
   {
    string VestigingString = VestigingNummer.PadLeft(2, '0');
             DataTable dtZorgactiviteitenNZA = DataTabellen.dtAlgemeen("Select * from BSccZorgactiviteiten2015", 1);
@@ -46,7 +47,7 @@ namespace BeterSysUtil
             };
 
   }
-        public async static void UpdateZorgActiviteiten(string VestigingNummer, string ConnectString)
+        public async static Task UpdateZorgActiviteiten(string VestigingNummer, string ConnectString)
         {
             string VestigingString = VestigingNummer.PadLeft(2, '0');
             DataTable dtSpecialismen = DataTabellen.dtAlgemeen("Select * from BS" + VestigingString + "Specialismen where  SubString(SpecialismeCode,1,1) = '0' and SpecialismeActief = true", 1);

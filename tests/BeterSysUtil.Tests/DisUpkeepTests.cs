@@ -313,7 +313,7 @@ namespace BeterSysUtil.Tests
         }
 
         [Fact]
-        public void UpdateZorgActiviteitenInsertsNewCodesAndEndsOldOnes()
+        public async System.Threading.Tasks.Task UpdateZorgActiviteitenInsertsNewCodesAndEndsOldOnes()
         {
             Database.Login();
             Database.Voer("delete from BSccZorgactiviteiten where Zorgactiviteit_code like 'T100%'");
@@ -323,9 +323,8 @@ namespace BeterSysUtil.Tests
                 "('T10081', 'Consult', '2024-01-01', null, '3'), ('T10082', 'Oud consult', '2020-01-01', '2023-12-31', '2'), ('T10083', 'Andere tak', '2024-01-01', null, null)");
             Database.Voer("insert into BS01ZorgActiviteiten (ZorgActiviteitNummer, ZorgactiviteitCode, IngangsDatum, SpecialismeCode, ZorgactiviteitActief) values (10082, 'T10082', '2020-01-01', '0310', 1)");
             Database.Voer("insert into BSccZorgactiviteiten2015 (Zorgactiviteit_Code, Zorgactiviteit_Omschrijving, IngangsDatum, EindDatum) values ('T10084', 'Consult 2015', '2015-01-01', null), ('T10085', 'Beeindigd', '2015-01-01', '2016-01-01')");
-            ClassZorgActiviteiten.UpdateZorgActiviteiten("1", "");
-            ClassZorgActiviteiten.UpdateZorgActiviteiten2015("1", "", "0303");
-            Wacht(() => Database.Lees("select * from BS01ZorgActiviteiten where ZorgactiviteitCode in ('T10081', 'T10084', 'T10085') or EindDatum is not null and ZorgactiviteitCode = 'T10082'").Rows.Count == 4);
+            await ClassZorgActiviteiten.UpdateZorgActiviteiten("1", "");
+            await ClassZorgActiviteiten.UpdateZorgActiviteiten2015("1", "", "0303");
             DataTable dt = Database.Lees("select ZorgactiviteitCode, SpecialismeCode, ValidatieKlasse, EindDatum, ZorgactiviteitActief, NZAOmschrijving from BS01ZorgActiviteiten where ZorgactiviteitCode like 'T100%' order by ZorgactiviteitCode");
             Assert.Equal(new[] { "T10081|0310|3||True|Consult", "T10082|0310||31-12-2023|False|", "T10084|0303|0||True|Consult 2015", "T10085|0303|0|01-01-2016|False|Beeindigd" },
                 dt.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Select(v => v is DateTime d ? d.ToString("dd-MM-yyyy") : v.ToString()))));
