@@ -11,8 +11,8 @@ namespace BeterSysUtil
     {
         /// <summary>
         /// Finds the treatment classification of a care track, using only the treatments up to and
-        /// including DatumTM. It returns 0 when there are no treatments, no rule matches, or the
-        /// user stops after a database error.
+        /// including DatumTM. It returns 0 when the care track is not found, there are no
+        /// treatments, no rule matches, or after a database error.
         /// </summary>
         public static int BehandelAsZorgtraject(int Vestiging,int ZorgtrajectNummer, DateTime DatumTM)
         {
@@ -25,6 +25,8 @@ namespace BeterSysUtil
                     return 0;
                 }
             }
+            if (dtZt == null || dtZt.Rows.Count == 0)
+                return 0;
             DateTime ZtStartDatum;
             string SpecialismeCode;
             string DatTbl;

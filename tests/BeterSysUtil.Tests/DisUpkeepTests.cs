@@ -388,6 +388,7 @@ namespace BeterSysUtil.Tests
             Assert.Equal(31, ValidatieModule.BehandelAs(10091, new DateTime(2025, 6, 1)));
             Regels("VK_1, AfgeleideBehandelas='1', '35'"); // a rule without a care type
             Assert.Equal(35, ValidatieModule.BehandelAsZorgtraject(1, 10091, new DateTime(2025, 6, 1)));
+            Assert.Equal(0, ValidatieModule.BehandelAsZorgtraject(1, 10999, new DateTime(2025, 6, 1))); // no such care track
         }
 
         [Fact]
