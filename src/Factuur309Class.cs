@@ -250,7 +250,7 @@ Hierna kan de factuur geschreven worden
 
             string FactuurInEens = SchrijfFactuur(dtFactuur, FactuurPad);
 
-            InsertZKVFactuur(TotaalDeclaratieBedrag / (Decimal)100.0);
+            await InsertZKVFactuur(TotaalDeclaratieBedrag / (Decimal)100.0);
 
             Int32 BedragHonorarium = Convert.ToInt32(dtZorgSubTraject.Rows[0]["ZorgSubTrajectHonorarium"]) * -1;
             Int32 BedragKosten = Convert.ToInt32(dtZorgSubTraject.Rows[0]["ZorgSubTrajectKosten"]) * -1;
@@ -262,7 +262,7 @@ Hierna kan de factuur geschreven worden
 
             DateTime ZorgSubTrajectEindDatum = Convert.ToDateTime(dtZorgSubTraject.Rows[0]["ZorgSubTrajectEindDatum"]);
 
-            InsertPatientDBCFactuur(dtZorgSubTraject.Rows[0]["ZorgSubTrajectNummer"].ToString(), dtZorgSubTraject.Rows[0]["ZorgSubTrajectZKV"].ToString(), BedragHonorarium, BedragKosten, ZSTZorgproductCode,
+            await InsertPatientDBCFactuur(dtZorgSubTraject.Rows[0]["ZorgSubTrajectNummer"].ToString(), dtZorgSubTraject.Rows[0]["ZorgSubTrajectZKV"].ToString(), BedragHonorarium, BedragKosten, ZSTZorgproductCode,
           GrouperDeclaratieCode, ZorgSubTrajectStartDatum, ZorgSubTrajectEindDatum, intPatientNummer.ToString(), dtZorgSubTraject.Rows[0]["SpecialismeCode"].ToString(), PatientFactuurEI, Convert.ToInt32(DebiteurDebetNota));
             return true;
         }
@@ -595,7 +595,7 @@ Hierna kan de factuur geschreven worden
                         string SpecialismeCode = dtZorgSubTrajecten.Rows[i]["SpecialismeCode"].ToString();
 
 
-                        InsertPatientDBCFactuur(ZorgSubTrajectNummer, ZorgSubTrajectZKV, BedragHonorarium, BedragKosten, ZSTZorgproductCode,
+                        await InsertPatientDBCFactuur(ZorgSubTrajectNummer, ZorgSubTrajectZKV, BedragHonorarium, BedragKosten, ZSTZorgproductCode,
                         GrouperDeclaratieCode, ZorgSubTrajectStartDatum, ZorgSubTrajectEindDatum, PatientNummer, SpecialismeCode, dtZorgSubTrajecten.Rows[i]["FactuurEI"].ToString());
 
                         int PatientFactuurVolgnummer = await InsertPatientFactuur(ZorgSubTrajectZKV, BedragHonorarium, BedragKosten, PatientNummer);
@@ -604,7 +604,7 @@ Hierna kan de factuur geschreven worden
                 }
 
                 decimal TotaalDeclaratieBedragDec = TotaalDeclaratieBedrag / (Decimal)100;
-                InsertZKVFactuur(TotaalDeclaratieBedragDec);
+                await InsertZKVFactuur(TotaalDeclaratieBedragDec);
 
             }
 
@@ -637,7 +637,7 @@ Hierna kan de factuur geschreven worden
             return true;
         }
 
-        public async void InsertZKVFactuur(decimal TotaalDeclaratieBedragDec)
+        public async Task InsertZKVFactuur(decimal TotaalDeclaratieBedragDec)
         {
             await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "ZKVFacturen (ZKVNummer, "
             + " DatumVanaf, "
@@ -698,7 +698,7 @@ Hierna kan de factuur geschreven worden
             return PatientFactuurVolgnummer;
 
         }
-        public async void InsertPatientDBCFactuur(string ZorgSubTrajectNummer, string ZorgSubTrajectZKV, Int32 Honorarium, Int32 Kosten
+        public async Task InsertPatientDBCFactuur(string ZorgSubTrajectNummer, string ZorgSubTrajectZKV, Int32 Honorarium, Int32 Kosten
                         , string ZSTZorgProductCode, string GrouperDeclaratieCode, DateTime ZorgSubTrajectStartDatum
                         , DateTime ZorgSubTrajectEindDatum, string PatientNummer, string SpecialismeCode, string FactuurEI, Int32 FactuurDebiteur = 0)
         {
@@ -1186,8 +1186,8 @@ Hierna kan de factuur geschreven worden
             {
                 dtAlleSpecialismen = DataTabellen.dtAlgemeen("Select * from BSccSpecialisme ");
             }
-            DataTable dtSpecialisme = dtAlleSpecialismen.Select("SpecialismeCode = '" + drZorgSubTraject["SpecialismeCode"].ToString().PadLeft(4, '0') + "'").CopyToDataTable();
-            if (dtSpecialisme.Rows[0]["SpecialismeZorgVraagVerplicht"].ToString() == "1" && drZorgSubTraject["ZorgSubTrajectZorgvraagCode"].ToString().Trim() != "")
+            DataRow[] drSpecialisme = dtAlleSpecialismen.Select("SpecialismeCode = '" + drZorgSubTraject["SpecialismeCode"].ToString().PadLeft(4, '0') + "'");
+            if (drSpecialisme.Length > 0 && drSpecialisme[0]["SpecialismeZorgVraagVerplicht"].ToString() == "1" && drZorgSubTraject["ZorgSubTrajectZorgvraagCode"].ToString().Trim() != "")
             {
                 ZorgvraagCode = drZorgSubTraject["ZorgSubTrajectZorgvraagCode"].ToString().PadRight(3, ' ');
             }

@@ -122,6 +122,7 @@ namespace BeterSysUtil.Tests
         [Fact]
         public void CreateEIFactuurSkipsAPatientWithABadPolicyNumberAndWritesTheErrorRow()
         {
+            Database.Voer("update BS01ZorgSubTrajecten set SpecialismeCode = '0320' where ZorgSubTrajectNummer = 74003"); // a specialism without a row: no care demand code
             Factuur309Class zuid = Factureer(74002);
             DataTable fout = Database.Lees("select DBCNummer, Foutmelding, Runnummer from BS01FacturenFoutmeldingen where PatientNummer = 74004");
             Assert.Equal(74004, fout.Rows[0][0]);
@@ -131,6 +132,7 @@ namespace BeterSysUtil.Tests
             DataTable zst = Database.Lees("select ControleerPatient, ZorgSubTrajectFactuurNummer from BS01ZorgSubTrajecten where ZorgSubTrajectNummer = 74004");
             Assert.Equal(new object[] { (sbyte)0, DBNull.Value }, zst.Rows[0].ItemArray);
             Assert.DoesNotContain(File.ReadAllLines(zuid.pubFacturenGeschreven.Single()), regel => regel.Contains("333444555"));
+            Assert.Contains(File.ReadAllLines(zuid.pubFacturenGeschreven.Single()), regel => regel.Contains("222333443"));
         }
 
         [Fact]
