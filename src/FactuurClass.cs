@@ -232,7 +232,7 @@ namespace BeterSysUtil
             OmschrijvingOtherData = "Zorgproductcode: " + ZorgProductCode + "\r\nDeclaratiecode: " + dtZorgSubTraject.Rows[0]["ZorgSubTrajectGrouperDeclaratieCode"] + "\r\nDiagnosecode: " + dtZorgSubTraject.Rows[0]["ZorgSubTrajectDiagnoseCode"].ToString().PadLeft(3, '0');
             string ZorgTrajectNummer = dtZorgSubTraject.Rows[0]["ZorgTrajectNummer"].ToString();
             var dtZorgTraject = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "Zorgtrajecten where ZorgtrajectNummer = " + ZorgTrajectNummer);
-            var ICD10 = dtZorgTraject.Rows[0]["ICD10"].ToString();
+            var ICD10 = dtZorgTraject.Rows.Count == 0 ? "" : dtZorgTraject.Rows[0]["ICD10"].ToString();
             if (ICD10 != "")
                 OmschrijvingOtherData += ", ICD10: " + ICD10;
 
@@ -422,7 +422,7 @@ namespace BeterSysUtil
                 if (!Herprint && ZorgSubTrajectNummer > 0)
                 {
                     await Formulieren.RunSQLAsync("Update BS" + Program.VestigingString + "ZorgSubTrajecten set ZorgSubTrajectFactuurNummer = '" + EscapeSql(FactuurNummer) + "', ZorgSubTrajectFactuurDatum = " + ScriptaMySql.MaakMySqlDatum(DateTime.Today) + ", ZorgSubTrajectDebiteur = '" + EscapeSql(dtZorgSubTraject.Rows[0]["ZorgSubTrajectZKV"].ToString()) + "' where ZorgSubTrajectNummer = " + dtZorgSubTraject.Rows[0]["ZorgSubTrajectNummer"], true);
-                    await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "PatientDBCFactuur (PatientDBCFactuurVolgnummer, DBCNummer, ZKVNummer, Debiteur, FactuurNummer, FactuurDatum, BedragHonorarium, BedragKosten, DBCCode, DeclaratieCode, BeginDatum, EindDatum, Uzovi, PatientNummer, SpecialismeCodeAGB) values (" + (await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurVolgnummer")) + ", " + ZorgSubTrajectNummer + ", '0', " + PatientNummer + ", '" + EscapeSql(FactuurNummer) + "', " + ScriptaMySql.MaakMySqlDatum(DateTime.Today) + ", " + (HonorariumBedrag * 100) + ", " + (KostenBedrag * 100) + ", '" + EscapeSql(dtZorgSubTraject.Rows[0]["ZorgSubTrajectZorgproductCode"].ToString()) + "', '" + EscapeSql(dtZorgSubTraject.Rows[0]["ZorgSubTrajectGrouperDeclaratieCode"].ToString()) + "', " + ScriptaMySql.MaakMySqlDatum(System.Convert.ToDateTime(dtZorgSubTraject.Rows[0]["ZorgSubTrajectStartDatum"])) + ", " + ScriptaMySql.MaakMySqlDatum(System.Convert.ToDateTime(dtZorgSubTraject.Rows[0]["ZorgSubTrajectEindDatum"])) + ", '0000', " + dtZorgSubTraject.Rows[0]["PatientNummer"] + ", '0310')", true);
+                    await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "PatientDBCFactuur (PatientDBCFactuurVolgnummer, DBCNummer, ZKVNummer, Debiteur, FactuurNummer, FactuurDatum, BedragHonorarium, BedragKosten, DBCCode, DeclaratieCode, BeginDatum, EindDatum, Uzovi, PatientNummer, SpecialismeCodeAGB) values (" + (await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurVolgnummer")) + ", " + ZorgSubTrajectNummer + ", '0', " + PatientNummer + ", '" + EscapeSql(FactuurNummer) + "', " + ScriptaMySql.MaakMySqlDatum(DateTime.Today) + ", " + (HonorariumBedrag * 100).ToString(CultureInfo.InvariantCulture) + ", " + (KostenBedrag * 100).ToString(CultureInfo.InvariantCulture) + ", '" + EscapeSql(dtZorgSubTraject.Rows[0]["ZorgSubTrajectZorgproductCode"].ToString()) + "', '" + EscapeSql(dtZorgSubTraject.Rows[0]["ZorgSubTrajectGrouperDeclaratieCode"].ToString()) + "', " + ScriptaMySql.MaakMySqlDatum(System.Convert.ToDateTime(dtZorgSubTraject.Rows[0]["ZorgSubTrajectStartDatum"])) + ", " + ScriptaMySql.MaakMySqlDatum(System.Convert.ToDateTime(dtZorgSubTraject.Rows[0]["ZorgSubTrajectEindDatum"])) + ", '0000', " + dtZorgSubTraject.Rows[0]["PatientNummer"] + ", '0310')", true);
                     await Formulieren.RunSQLAsync("Insert into BS" + Program.VestigingString + "PatientFacturen (PatientNummer, PatientFactuurDatum, PatientFactuurVolgnummer, PatientFactuurNummer, PatientFactuurGeprint, PatientFactuurBedrag, PatientFactuurRegelEenOmschrijving, PatientVerzekerdeZorg, Debiteur) values (" + dtZorgSubTraject.Rows[0]["PatientNummer"] + ", " + ScriptaMySql.MaakMySqlDatum(DateTime.Today) + ", " + (await DataTabellen.HaalSysteemTabelIntOpNaam("PatientFactuurVolgnummer")) + ", '" + EscapeSql(FactuurNummer) + "', " + 1 + ", " + (HonorariumBedrag + KostenBedrag).ToString(CultureInfo.InvariantCulture) + ", 'Verzekerde zorg', " + 1 + ", '" + PatientNummer + "');", true);
                 }
 
@@ -1132,7 +1132,7 @@ namespace BeterSysUtil
         }
         #endregion
 
-        public static void PatientDBCFactuur(int Vestiging)
+        public static async System.Threading.Tasks.Task PatientDBCFactuur(int Vestiging)
         {
             DataTable dtDBCFactuur = DataTabellen.dtAlgemeen("Select * from BS" + Program.VestigingString + "PatientDBCFactuur where Uzovi = 0 and Not isnull(Einddatum) and Debiteur > 0 and Isnull(FactuurNummer) and PatientNummer > 200 and BedragHonorarium <> 0 and BedragKosten <> 0 and Begindatum > '2008-01-01' and DBCFactureerbaar = true order by Debiteur, BeginDatum ;");
             if (dtDBCFactuur.Rows.Count == 0)
@@ -1142,11 +1142,11 @@ namespace BeterSysUtil
             }
             for (int i = 0; i < dtDBCFactuur.Rows.Count; i++)
             {
-                FactuurClass.AfdrukPatientFactuurDBC(System.Convert.ToInt32(dtDBCFactuur.Rows[i]["PatientDBCFactuurVolgnummer"]), false);
+                await FactuurClass.AfdrukPatientFactuurDBC(System.Convert.ToInt32(dtDBCFactuur.Rows[i]["PatientDBCFactuurVolgnummer"]), false);
             }
         }
 
-        public static async void AfdrukPatientFactuurDBC(int PatientDBCFactuurVolgnummer, bool EerstNaarScherm = false)
+        public static async System.Threading.Tasks.Task AfdrukPatientFactuurDBC(int PatientDBCFactuurVolgnummer, bool EerstNaarScherm = false)
         {
             pbEerstNaarScherm = EerstNaarScherm;
             BijBetalingVermelden = "Bij betaling vermelden:\r\n";
@@ -2544,7 +2544,7 @@ namespace BeterSysUtil
             else
             {
                 TariefStruct.NZAKostenBedrag = System.Convert.ToInt32(dtNZAKostenTarief.Rows[0]["Tarief"]);
-                if (dtNZAHonorariumTarief == null)
+                if (dtNZAHonorariumTarief.Rows.Count == 0)
                 {
                     TariefStruct.NZAHonorariumBedrag = 0;
                 }

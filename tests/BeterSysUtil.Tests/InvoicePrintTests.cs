@@ -115,7 +115,7 @@ namespace BeterSysUtil.Tests
             Database.Voer("insert into BS01PatientDBCFactuur (PatientDBCFactuurVolgnummer, DBCNummer, PatientNummer, Begindatum, Einddatum, DBCCode, DeclaratieCode, BedragHonorarium, BedragKosten, BehandelasGevalideerd, Uzovi, Debiteur, DBCFactureerbaar) values "
                 + "(72001, 72001, 72001, '2024-01-05', '2024-02-01', '072710001', '72710', 5000, 12050, '7102', '0', '72001', 1), (72002, 72002, 72002, '2024-01-06', '2024-02-02', '072710002', '72711', 7000, 3000, '7102', '0', '72002', 1), "
                 + "(72003, 72003, 72002, '2024-01-07', null, '072710003', '72712', 7000, 3000, '7102', '0', '72002', 1)"); // not closed: no invoice yet
-            string[] pdf = Afdrukken("07271000", 2, () => FactuurClass.PatientDBCFactuur(1));
+            string[] pdf = Afdrukken("07271000", 2, () => FactuurClass.PatientDBCFactuur(1).Wait());
             Assert.Equal(2, pdf.Length);
             Assert.Contains("072710001", pdf[0] + pdf[1]);
             Assert.Contains("70,00", pdf[0] + pdf[1]);
@@ -167,6 +167,10 @@ namespace BeterSysUtil.Tests
             Dialogen.BeantwoordMelding(DialogResult.OK); // "Honorarium is 0 ..."
             Assert.False(FactuurClass.CreateDOTPatientInvoice(false, "", false, 72002, false).Result);
             Assert.Equal("", Database.Lees("select ifnull(ZorgSubTrajectFactuurNummer, '') from BS01ZorgSubTrajecten where ZorgSubTrajectNummer = 72002").Rows[0][0]);
+            // a sub-trajectory whose care trajectory row is missing
+            ZorgSubTraject(72003, 72001, "10000, 2500");
+            Database.Voer("delete from BS01Zorgtrajecten where ZorgtrajectNummer = 72003");
+            Assert.True(FactuurClass.CreateDOTPatientInvoice(false, "", false, 72003, false).Result);
         }
 
         [Fact]

@@ -128,6 +128,9 @@ namespace BeterSysUtil.Tests
             Assert.Equal(4250, a.ZKVHonorariumBedrag); // cut off
             FactuurClass.DBCPrijsStruct p = FactuurClass.BerekenTarieven(d, "0310", "71", "7101", "7102", 71003, 0, 71002, 71002);
             Assert.Equal(new[] { 8000, 4000 }, new[] { p.ZKVKostenBedrag, p.ZKVHonorariumBedrag });
+            Database.Voer("delete from BSccDBCTarieven where DeclaratieCode = '71710' and Kostensoort = '04'"); // a kosten tariff only
+            FactuurClass.DBCPrijsStruct k = FactuurClass.BerekenTarieven(d, "0310", "71", "7101", "7102", 71001, 0, 71001, 71001);
+            Assert.Equal(new[] { 10000, 0, 0 }, new[] { k.NZAKostenBedrag, k.NZAHonorariumBedrag, k.ZKVHonorariumBedrag });
         }
 
         [Fact]
