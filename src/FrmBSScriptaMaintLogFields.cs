@@ -51,9 +51,9 @@ namespace BeterSysUtil
                 ScriptaMessageBoxNew.Show("Keyvalue is nog niet ingevuld, bewaaractie afgebroken, waarschuw Voorbeeldbedrijf", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
                 return;
             }
-            // A user name that is already there is kept here. The async save below always
-            // overwrites it.
-            if (tbScriptaGebruiker.Text == "")
+            // The logged-in user of this save, as the async save below sets it; without a login
+            // the name already there is kept.
+            if (ScriptaUtil.Program.Gebruiker != "")
             {
                 tbScriptaGebruiker.Text = ScriptaUtil.Program.Gebruiker;
             }
