@@ -816,7 +816,7 @@ namespace BeterSysUtil
             {
                 dtEmail = await DataTabellen.dtAlgemeenAsync("Select * from BS" + clsProgram.VestigingString + "EMailOnderwerpen order by OnderwerpOmmschrijving");
             }
-            DataTable dt = new DataTable();
+            DataTable dt = dtEmail.Copy();
             if (EmailType > -1)
             {
                 DataRow[] tempEmail = dtEmail.Select("EmailType = " + EmailType.ToString());

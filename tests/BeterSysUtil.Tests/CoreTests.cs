@@ -140,10 +140,13 @@ namespace BeterSysUtil.Tests
             scherm.Controls.Add(voorbeeld);
             McbClass.mcbCRMResultCreate(scherm, voorbeeld, new ToolTip());
             McbClass.mcbZKVGroepCreate(scherm, voorbeeld, new ToolTip());
+            McbClass.mcbEmailCreate(scherm, voorbeeld, new ToolTip()); // every e-mail type
             Assert.Equal(Database.Lees("select count(*) from BS01CRMResultTypes").Rows[0][0].ToString(),
                 ((DataTable)((ComboBox)scherm.Controls["mcbCRMResults"]).DataSource).Rows.Count.ToString());
             Assert.Equal(Database.Lees("select count(*) from BS01ZKVContractGroepen").Rows[0][0].ToString(),
                 ((DataTable)((ComboBox)scherm.Controls["mcbZKVGroep"]).DataSource).Rows.Count.ToString());
+            Assert.Equal(Database.Lees("select count(*) from BS01EMailOnderwerpen").Rows[0][0].ToString(),
+                ((DataTable)((ComboBox)scherm.Controls["mcbEmail"]).DataSource).Rows.Count.ToString());
             Assert.False(voorbeeld.Visible);
         }
 
