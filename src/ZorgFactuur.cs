@@ -29,7 +29,11 @@ namespace BeterSysUtil
 			}
 			try {
 				StreamReader sr = new StreamReader(file);
-				return SplitOnDoubleQuotes(sr.ReadToEnd());
+				var velden = new ArrayList();
+				foreach (string regel in sr.ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries)) {
+					velden.AddRange(SplitOnDoubleQuotes(regel));
+				}
+				return (string[])velden.ToArray(typeof(string));
 			} catch (Exception ex) {
 				ScriptaUtil.ScriptaMessageBoxNew.Show("Bij het inlezen van gegevens vanuit Contact Guide is de volgende fout opgetreden: " + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
 				return null;

@@ -81,10 +81,10 @@ namespace BeterSysUtil.Tests
         public void ImportContactGuideSplitsTheExportedDebtorOnQuotedCommas()
         {
             string csv = @"L:\AccountView\Velrazo\Debtors.csv"; // one file of that name in the working folder
-            File.WriteAllText(csv, "\"75001\",\"Jansen, A.\",\"Factuurstraat 1\",\"1234AB\",\"Utrecht\"\n");
+            File.WriteAllText(csv, "\"75001\",\"Jansen, A.\",\"Factuurstraat 1\",\"1234AB\",\"Utrecht\"\r\n\"75002\",\"Bakker\",\"Kade 2\",\"3511AB\",\"Utrecht\"\n");
             try
             {
-                Assert.Equal(new[] { "75001", "Jansen, A.", "Factuurstraat 1", "1234AB", "Utrecht" }, ZorgFactuur.ImportContactGuide());
+                Assert.Equal(new[] { "75001", "Jansen, A.", "Factuurstraat 1", "1234AB", "Utrecht", "75002", "Bakker", "Kade 2", "3511AB", "Utrecht" }, ZorgFactuur.ImportContactGuide());
             }
             finally
             {
