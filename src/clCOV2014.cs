@@ -491,7 +491,7 @@ namespace BeterSysUtil
 	}
 	public static class COVBatch
 	{
-		public async static void COVBatchControle(DataTable dtPatientRequests, string Process)							// Tabel met patienten waarvoor een BSN-controle moet worden uitgevoerd
+		public async static System.Threading.Tasks.Task COVBatchControle(DataTable dtPatientRequests, string Process)							// Tabel met patienten waarvoor een BSN-controle moet worden uitgevoerd
 		{
 			DataTable dtPatient;
 			List<string> Foutmeldingen = new List<string>();

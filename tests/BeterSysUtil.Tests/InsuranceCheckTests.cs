@@ -193,13 +193,17 @@ namespace BeterSysUtil.Tests
                 ZendatixUtil.Program.pubemailSMTPPort = ((IPEndPoint)luisteraar.LocalEndpoint).Port;
                 Task<string> mail = OntvangMail(luisteraar);
 
-                COVBatch.COVBatchControle(verzoeken, "test");
+                await COVBatch.COVBatchControle(verzoeken, "test");
 
                 Assert.Same(mail, await Task.WhenAny(mail, Task.Delay(20000)));
                 Assert.Contains("91011 Uzovi wijkt af, huidige Uzovi: 3311, COV Uzovi: 3343", mail.Result);
                 Assert.Contains("91015, er is geen verzekerde, mededeling:BsnOnbekend", mail.Result);
                 DataTable dt = Database.Lees(Resultaten(91011, 91016));
                 Assert.Equal(new[] { 91011, 91014 }, dt.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["COVPatientNummer"])));
+                // a patient that is not there: the caller gets the error
+                verzoeken.Rows.Clear();
+                verzoeken.Rows.Add(91999);
+                await Assert.ThrowsAsync<IndexOutOfRangeException>(() => COVBatch.COVBatchControle(verzoeken, "test"));
             }
             finally
             {
